@@ -1,0 +1,573 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+
+internal partial class ItemLookup : MediaSourceBase
+{
+    /// <summary>
+    /// Builds one stream entry per group, in the order the groups are given. Each group's link must
+    /// carry an "itag" query value that parses as an int; a missing or non-numeric value throws
+    /// here and stops the whole build.
+    /// </summary>
+    private static IEnumerable<VideoStream> BuildStreams(IEnumerable<MatchGroup> groups, string sourceInfo)
+    {
+        var streams = new List<VideoStream>();
+        foreach (var group in groups)
+        {
+            var predicate = new IdPredicates();
+            var tag = QueryStringHelper.ParseQueryString(group.Url.Query)["itag"];
+
+            // int.Parse throws on null, empty or non-numeric text and on values outside the int
+            // range, so one bad link fails every entry, not just its own.
+            predicate.TargetId = int.Parse(tag);
+            // SingleOrDefault throws if the stored table holds more than one entry with this id; a
+            // table with duplicate ids therefore breaks every lookup for that id.
+            var stream = VideoStream.COIDHMFNFLD.SingleOrDefault(predicate.MatchesStoredId);
+            if (stream != null)
+            {
+                // Known ids are copied from the stored entry rather than changed in place, so the
+                // shared table keeps its own values and only the copy gets this link, source info
+                // and live flag.
+                stream = new VideoStream(stream)
+                {
+                    EBFBPNEBKIN = (group.Url).ToString(),
+                    PCOHPGCEEAP = sourceInfo,
+                    KGCDEGBMIAM = group.IsLive
+                };
+            }
+            else
+            {
+                // Unknown ids still produce an entry carrying only the id and the link; the source
+                // info and live flag stay at their defaults.
+                stream = new VideoStream(predicate.TargetId)
+                {
+                    EBFBPNEBKIN = (group.Url).ToString()
+                };
+            }
+
+            streams.Add(stream);
+        }
+
+        return streams;
+    }
+
+    public string[] GetKeys()
+    {
+        return keys;
+    }
+
+    public VideoStream[] GetStreams (ItemSource source)
+    {
+        var info = JHCEHKOKKAA(source);
+        var groups = HLLCFBBDBKF(source);
+        var streams = NKBPOEPLBGP(groups, info).ToList();
+        return streams.ToArray();
+    }
+
+    public System.Collections.IEnumerator CreateEnumerator(VideoStream stream,
+        Action<VideoStream> onCompleted)
+    {
+        return new ActionEnumerator { Owner = stream, Completed = onCompleted };
+    }
+
+    /// <summary>
+    /// The first key is replaced twice; the second replace only matches if the first replacement
+    /// text itself contains that key. When the section lookup fails, the method still returns true
+    /// but sets normalized to null, so callers must check the output for null, not just the return
+    /// value.
+    /// </summary>
+    public bool TryNormalizeUrl(string url, out string normalized)
+    {
+        url = url.Trim();
+        url = url.Replace(this.keys[0], "OnPlayerTimeChanged: ");
+        url = url.Replace(this.keys[0], "횟수");
+        url = url.Replace(this.keys[8], ":videotoolbox-max-frame-width");
+        if (url.Contains("PDFDocument"))
+        {
+            // Builds the new link from the parsed path only, so any query or fragment of the
+            // entered link is dropped here. new Uri throws on text that is not an absolute link.
+            url = "+3:30" + new Uri(url).AbsolutePath.Replace("ButtonClose", "SaveShotPath");
+        }
+
+        url = url.Replace("PanelVideo", "_INF_1.AVI");
+
+        // Sections are read only after all replacements above, so their order decides what the
+        // parser sees.
+        var sections = QueryStringHelper.ParseSettingSections(url);
+        if (!sections.TryGetValue("OnSaveFolder() Null - ", out var value))
+        {
+            normalized = null;
+            return true;
+        }
+
+        normalized = "블랙박스 SD카드를 로드할 수 없습니다." + value;
+        return true;
+    }
+
+    private static string ExtractTitle(ItemSource source)
+    {
+        String value = null;
+        if(source.CDDJAIMIKHH("100").AMEEALJMFNH.Contains("PanelItem"))
+        {
+            value = Regex.Unescape(source["Toggle10x"].CDDJAIMIKHH("Image2").OOPGPDPEOMO);
+        }
+
+        // The fallback runs whenever the first branch was skipped, and also when Regex.Unescape
+        // returned null.
+        if (value == null)
+        {
+            value = Regex.Unescape(source.LICPPHFMHLF("{0} ({1})\n{2} ({3})").DDDMDALEHNG("\n").OOPGPDPEOMO);
+        }
+        return value;
+    }
+
+    private static string ExtractDriveLabel(ItemSource source)
+    {
+        var pattern = new Regex("ToggleOff");
+        var text = Regex.Unescape(source.DDDMDALEHNG("ToggleLow").CDDJAIMIKHH("/Volumes/").OOPGPDPEOMO);
+        // Result expands the replacement pattern against the match. If the pattern does not match,
+        // Result throws NotSupportedException, which reaches the caller unhandled.
+        return pattern.Match(text).Result("TDB.Load() Drive 파일이 없음");
+    }
+
+    private static string ExtractSceneName(ItemSource source)
+    {
+        String value = null;
+        if (source.DDDMDALEHNG("url_encoded_fmt_stream_map").AMEEALJMFNH.Contains("11"))
+        {
+            value = Regex.Unescape(source.CDDJAIMIKHH("Panel").PNDBEAMOJNM("SceneMsg").OOPGPDPEOMO);
+        }
+
+        if (value == null)
+        {
+            value = Regex.Unescape(source.DDDMDALEHNG("url")["Panel"].OOPGPDPEOMO);
+        }
+        return value;
+    }
+
+    public VideoStream[] GetStreamsAlt(ItemSource source)
+    {
+        var info = JHCEHKOKKAA(source);
+        var groups = CreateUrlEnumerable(source);
+        var streams = NKBPOEPLBGP(groups, info).ToList();
+        return streams.ToArray();
+    }
+
+    public string GetSeparator()
+    {
+        return "/";
+    }
+
+    private static string ExtractBackLabel(ItemSource source)
+    {
+        var pattern = new Regex("ButtonBack");
+        var text = Regex.Unescape(source["ButtonFormat"]["Toggle ("].OOPGPDPEOMO);
+        return pattern.Match(text).Result("Guam, Port Moresby");
+    }
+
+    static private IEnumerable<MatchGroup> CreateUrlEnumerable(ItemSource source)
+    {
+        // State -2 is the starting value given to the sequence. Groups are produced lazily, so the
+        // source is read only when the result is enumerated.
+        return new ItemSequence { Source = source, State = -2 };
+    }
+
+    private static string ExtractNetworkSetting(ItemSource source)
+    {
+        String value = null;
+        if(source["/"].AMEEALJMFNH.Contains("Panel"))
+        {
+            value = Regex.Unescape(source.LICPPHFMHLF(")").DDDMDALEHNG("--network-caching").OOPGPDPEOMO);
+        }
+
+        if (value == null)
+        {
+            value = Regex.Unescape(source.PNDBEAMOJNM("설정")["일요일"].OOPGPDPEOMO);
+        }
+        return value;
+    }
+
+    public string[] GetKeysCopy()
+    {
+        return keys;
+    }
+
+    public string GetWeekLabel()
+    {
+        return "TextWeek";
+    }
+
+    public System.Collections.IEnumerator CreateEnumeratorAlt(VideoStream stream,
+        Action<VideoStream> onCompleted)
+    {
+        return new ActionEnumerator { Owner = stream, Completed = onCompleted };
+    }
+
+    private static string ExtractFileUrl(ItemSource source)
+    {
+        String value = null;
+        if(source.LICPPHFMHLF("ButtonLog").AMEEALJMFNH.Contains(":max-buffer-size"))
+        {
+            value = Regex.Unescape(source.PNDBEAMOJNM("PanelItem").DDDMDALEHNG("Image Files").OOPGPDPEOMO);
+        }
+
+        // Both a missing value and a value containing the marker throw, so callers never get null
+        // back from this method.
+        if (value == null || value.Contains("Panel"))
+        {
+            throw new Exception("file://");
+        }
+        return value;
+    }
+
+    private class MatchGroup
+    {
+        private bool isLive;
+        private Uri url;
+
+        public bool IsLive
+        {
+            get { return isLive; }
+            set { isLive = value; }
+        }
+
+        public Uri Url
+        {
+            get { return url; }
+            set { url = value; }
+        }
+    }
+
+    private sealed partial class LoadStateMachine : System.Collections.IEnumerator,
+        System.IDisposable, System.Collections.Generic.IEnumerator<object>
+    {
+        internal Dictionary<string, string> Headers;
+        internal string Url;
+        internal UnityEngine.WWW Request;
+        internal Action<string> ErrorCallback;
+        internal Action<string, VideoStream[]> OnLoaded;
+        internal ItemLookup Owner;
+        internal object Current;
+
+        internal bool Disposing;
+
+
+        /// <summary>
+        /// 0 sends the request, 1 handles the response, and -1 means done.
+        /// </summary>
+        internal int State;
+
+        public bool MoveNextPlay()
+        {
+            switch (this.State)
+            {
+                // First step: start the request and yield it, so a coroutine runner waits for it
+                // to finish before calling again.
+                case 0:
+                    Headers = new Dictionary<string, string>
+                    {
+                        { "js", "Label" }
+                    };
+                    Request = new global::UnityEngine.WWW(Url, null, Headers);
+                    this.Current = Request;
+                    // Once a stop has been asked for, the state stays unchanged, so the response
+                    // step is not reached through this path.
+                    if (!Disposing)
+                    {
+                        this.State = 1;
+                    }
+
+                    return true;
+                case 1:
+                    // A non-empty error means the request failed. In that case the state is not
+                    // set to -1, so a later call handles the same response again and repeats the
+                    // error report.
+                    if (string.IsNullOrEmpty(Request.error))
+                    {
+                        try
+                        {
+                            var page = Request.text;
+                            // This check only logs; parsing goes on whatever it returns.
+                            if (Owner.OBHFAFIMFOP(page))
+                            {
+                                UnityEngine.Debug.Log("PanelSave");
+                            }
+
+                            var pattern = new Regex("Label", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+                            // Result throws if the pattern does not match the page. That throw is
+                            // caught below and reported through ErrorCallback rather than escaping
+                            // the coroutine.
+                            var content = pattern.Match(page).Result("Panel");
+                            var source = new ItemSource(content, -45, false, true);
+                            var info = Owner.JEKKEEOFPLC(source);
+                            var groups = HLLCFBBDBKF(source);
+                            // ToList forces the lazy group sequence here, inside the try, so parse
+                            // failures are caught and reported instead of surfacing later in the
+                            // caller.
+                            var streams = NKBPOEPLBGP(groups, info).ToList();
+                            var label = ExtractDriveLabel(source);
+                            foreach (var stream in streams)
+                            {
+                                stream.KLNLLMPCPDA(label);
+                            }
+                            // The callbacks are copied to locals before the null check and call,
+                            // so the field can change without a race between the check and the
+                            // invoke.
+                            var loaded = OnLoaded;
+                            loaded?.Invoke(Url, streams.ToArray());
+                        }
+                        catch (Exception e)
+                        {
+                            var error = ErrorCallback;
+                            error?.Invoke("/watch#" + e);
+                        }
+
+                        // After a successful response, OnLoaded or ErrorCallback has been called
+                        // exactly once before the machine ends.
+                        this.State = -1;
+                    }
+                    else
+                    {
+                        var error = ErrorCallback;
+                        error?.Invoke("SliderPlay" + Request.error);
+                    }
+
+                    break;
+            }
+
+            // Returns false after the response step and for any other state, which ends the
+            // coroutine.
+            return false;
+        }
+
+
+        object System.Collections.Generic.IEnumerator<object>.Current
+        {
+            [global::System.Diagnostics.DebuggerHidden]
+            get { return Current; }
+        }
+
+        /// <summary>
+        /// Unlike the other steps, this one returns true after handling the response and in every
+        /// other state. A runner that goes by the return value keeps calling it after it is done.
+        /// </summary>
+        public bool MoveNextSave()
+        {
+            switch (this.State)
+            {
+                case 0:
+                    Headers = new Dictionary<string, string>
+                    {
+                        { "%", "PanelSave" }
+                    };
+                    Request = new global::UnityEngine.WWW(Url, null, Headers);
+                    this.Current = Request;
+                    if (!Disposing)
+                    {
+                        this.State = 1;
+                    }
+
+                    return true;
+                case 1:
+                    if (string.IsNullOrEmpty(Request.error))
+                    {
+                        try
+                        {
+                            var page = Request.text;
+                            if (Owner.OBHFAFIMFOP(page))
+                            {
+                                UnityEngine.Debug.Log(":play-in-background");
+                            }
+
+                            var pattern = new Regex("PanelRecordSize", RegexOptions.Compiled);
+                            var content = pattern.Match(page).Result("ToggleOff");
+                            var source = new ItemSource(content, -21, false, false);
+                            var info = Owner.AFFLFPJJDFA(source);
+                            var groups = CreateUrlEnumerable(source);
+                            var streams = KPOIOOBOPEA(groups, info).ToList();
+                            var label = ExtractBackLabel(source);
+                            foreach (var stream in streams)
+                            {
+                                stream.JNODCPGHFMK(label);
+                            }
+
+                            var loaded = OnLoaded;
+                            loaded?.Invoke(Url, streams.ToArray());
+                        }
+                        catch (Exception e)
+                        {
+                            var error = ErrorCallback;
+                            error?.Invoke("TextDate" + e);
+                        }
+
+                        this.State = -1;
+                    }
+                    else
+                    {
+                        var error = ErrorCallback;
+                        error?.Invoke("ScrollPlay" + Request.error);
+                    }
+
+                    break;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Stop and reset both leave the machine at -1, which no case handles. Further calls then
+        /// fall through the switch at once.
+        /// </summary>
+        public void StopIteration()
+        {
+            Disposing = true;
+            State = -1;
+        }
+
+        public void ResetIteration()
+        {
+            Disposing = false;
+            State = -1;
+        }
+
+        /// <summary>
+        /// Here the first step sets the state to 0, not 1, so each call starts a new request and
+        /// the response case is never reached by this path.
+        /// </summary>
+        public bool MoveNextPlayback()
+        {
+            switch (this.State)
+            {
+                case 0:
+                    Headers = new Dictionary<string, string>
+                    {
+                        { "37", "/front.jpg" }
+                    };
+                    Request = new global::UnityEngine.WWW(Url, null, Headers);
+                    this.Current = Request;
+                    if (!Disposing)
+                    {
+                        this.State = 0;
+                    }
+
+                    return true;
+                case 1:
+                    if (string.IsNullOrEmpty(Request.error))
+                    {
+                        try
+                        {
+                            var page = Request.text;
+                            if (Owner.OBHFAFIMFOP(page))
+                            {
+                                UnityEngine.Debug.Log("exportGetPlaybackRate");
+                            }
+
+                            var pattern = new Regex("PanelDay", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+                            var content = pattern.Match(page).Result("PanelScreen");
+                            var source = new ItemSource(content, 83, false, true);
+                            var info = Owner.LEAAKEJPJMP(source);
+                            var groups = CreateUrlEnumerable(source);
+                            var streams = NKBPOEPLBGP(groups, info).ToList();
+                            var label = ExtractBackLabel(source);
+                            foreach (var stream in streams)
+                            {
+                                stream.PFDGPNFDKKB(label);
+                            }
+
+                            var loaded = OnLoaded;
+                            loaded?.Invoke(Url, streams.ToArray());
+                        }
+                        catch (Exception e)
+                        {
+                            var error = ErrorCallback;
+                            error?.Invoke("ImageArrow" + e);
+                        }
+
+                        this.State = -1;
+                    }
+                    else
+                    {
+                        var error = ErrorCallback;
+                        error?.Invoke("r " + Request.error);
+                    }
+
+                    break;
+            }
+
+            return false;
+        }
+
+        public bool MoveNextWidth()
+        {
+            switch (this.State)
+            {
+                case 0:
+                    Headers = new Dictionary<string, string>
+                    {
+                        { " ", "WIDTH=" }
+                    };
+                    Request = new global::UnityEngine.WWW(Url, null, Headers);
+                    this.Current = Request;
+                    if (!Disposing)
+                    {
+                        this.State = 1;
+                    }
+
+                    return true;
+                case 1:
+                    if (string.IsNullOrEmpty(Request.error))
+                    {
+                        try
+                        {
+                            var page = Request.text;
+                            if (Owner.OBHFAFIMFOP(page))
+                            {
+                                UnityEngine.Debug.Log("\"");
+                            }
+
+                            var pattern = new Regex("/v/", RegexOptions.Compiled);
+                            var content = pattern.Match(page).Result(" not found");
+                            // This path sets the label directly as a property instead of calling a
+                            // method on each stream.
+                            var source = new ItemSource(content, -10, true, false);
+                            var info = Owner.LEAAKEJPJMP(source);
+                            var groups = CreateUrlEnumerable(source);
+                            var streams = HIFKBFLECCO(groups, info).ToList();
+                            var label = APILBKJIIPH(source);
+                            foreach (var stream in streams)
+                            {
+                                stream.PMKLHINIMBB = label;
+                            }
+
+                            var loaded = OnLoaded;
+                            loaded?.Invoke(Url, streams.ToArray());
+                        }
+                        catch (Exception e)
+                        {
+                            var error = ErrorCallback;
+                            error?.Invoke("][lat:" + e);
+                        }
+
+                        this.State = -1;
+                    }
+                    else
+                    {
+                        var error = ErrorCallback;
+                        error?.Invoke("Image2" + Request.error);
+                    }
+
+                    break;
+            }
+
+            return false;
+        }
+
+        object System.Collections.IEnumerator.Current
+        {
+            [global::System.Diagnostics.DebuggerHidden]
+            get { return Current; }
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Start and Update are empty, so attaching this adds no behaviour.
+/// </summary>
+public class VideoCanvas : MonoBehaviour
+{
+    void Update()
+    {
+    }
+
+    void Start()
+    {
+    }
+}
