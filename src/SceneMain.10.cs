@@ -16,7 +16,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 	{
 		bool iPlayYoutube = AppUtilities.IsValidVideoFile(path);
 		bool iPlayFile = System.IO.File.Exists(path);
-		bool iPlayVideoRearMp = AppUtilities.IsAllowedName(path);
+		bool iPlayVideoRearMp = AppUtilities.IsTrackedClipName(path);
 
 		bool iVideoRearOn = RearToggle.isOn;
 
@@ -40,7 +40,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			// opens the file.
 			if (iPlayYoutube == false)
 			{
-				SceneMsg.ShowOkDialog(MessageButtons.Ok, TextTranslator.TranslateZoomIn("youtube"), string.Empty, null);
+				SceneMsg.Open(MessageButtons.Ok, TextTranslator.TranslateEscapedNewline("youtube"), string.Empty, null);
 
 				PendingObject = null;
 				RearPanelRect.gameObject.SetActive(true);
@@ -256,7 +256,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 		int pStartFrame = AviStreamIndex.GetAdjustedDuration(CurrentFrame);
 		int pEndFrame = AviStreamIndex.GetCalibratedOffset(CurrentFrame);
 
-		StartCoroutine(PlayVideoRoutine(pStartFrame, pEndFrame, true));
+		StartCoroutine(CreateScheduledUpdate(pStartFrame, pEndFrame, true));
 
 		DeleteImage.color = Color.white;
 
@@ -271,17 +271,17 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			RearToggle.interactable = true;
 			if (RearToggle.isOn == true)
 			{
-				m_pTextPlayFrontRear.text = TextTranslator.TranslatePageBreak("ButtonPassword");
+				m_pTextPlayFrontRear.text = TextTranslator.TranslateEscapedNewline("ButtonPassword");
 			}
 			else
 			{
-				m_pTextPlayFrontRear.text = TextTranslator.TranslateZoomIn("SaveShotPath");
+				m_pTextPlayFrontRear.text = TextTranslator.TranslateEscapedNewline("SaveShotPath");
 			}
 		}
 		else
 		{
 			RearToggle.interactable = false;
-			m_pTextPlayFrontRear.text = TextTranslator.TranslateCrAverage("player-type");
+			m_pTextPlayFrontRear.text = TextTranslator.TranslateEscapedNewline("player-type");
 		}
 
 		if (bRefreshFront == true)
@@ -471,7 +471,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 	{
 		Instance3 = this;
 
-		TextTranslator.LoadProgressStrings();
+		TextTranslator.LoadLanguageStrings();
 	}
 
 	/// <summary>

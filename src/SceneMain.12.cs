@@ -6,10 +6,6 @@ using UnityEngine.Networking;
 using ZenFulcrum.EmbeddedBrowser;
 using System;
 using System.Diagnostics;
-using UniRx.Async;
-using com.rmc.BPM;
-using com.rmc.exceptions;
-using UniRx;
 
 public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibility, IClickSink, IBrowserScriptHost, IBrowserHandler, IButtonClickHandler, IDialogResponder, IBookmarkStore, IBrowserCommandSink, IAudioControl, IButtonStateSink, IAudioCues
 {

@@ -156,7 +156,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 	void InitializeInstance()
 	{
 		Instance3 = this;
-		TextTranslator.LoadDeleteAllStrings();
+		TextTranslator.LoadLanguageStrings();
 	}
 
 	/// <summary>
@@ -180,7 +180,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 	void InitializeInstanceLate()
 	{
 		Instance3 = this;
-		TextTranslator.LoadDateStrings();
+		TextTranslator.LoadLanguageStrings();
 	}
 
 	void ShowTotalTime(long time)
@@ -235,7 +235,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 		for (int i = 0; i < dirInfos.Length; i++)
 		{
 			string termsFile = dirInfos[i].FullName + "PDFSearchHandle";
-			if (AppUtilities.IsAcceptedFile(termsFile))
+			if (AppUtilities.IsConfigPresent(termsFile))
 			{
 				bRet = false;
 				break;
@@ -274,7 +274,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 	{
 		bool rear_Exist = AppUtilities.IsValidVideoFile(filePath);
 		bool front_Exist = File.Exists (filePath);
-		bool extractDone = AppUtilities.IsValidDateFormat(filePath);
+		bool extractDone = AppUtilities.IsTrackedClipName(filePath);
 		bool isFrontLineRemove = RearToggle.isOn;
 
 		String unescapeFilePath = Uri.UnescapeDataString(filePath);
@@ -293,7 +293,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			// placeholder panels before returning false.
 			if (rear_Exist == false)
 			{
-				SceneMsg.Open(MessageButtons.YesNo, TextTranslator.TranslateIdLog("Panel"), string.Empty, null);
+				SceneMsg.Open(MessageButtons.YesNo, TextTranslator.TranslateEscapedNewline("Panel"), string.Empty, null);
 				PendingObject = null;
 
 				RearPanelRect.gameObject.SetActive(true);
@@ -480,14 +480,14 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 		{
 			RearToggle.interactable = false;
 			if (RearToggle.isOn)
-				m_pTextPlayFrontRear.text = TextTranslator.TranslateFijiService("Execute");
+				m_pTextPlayFrontRear.text = TextTranslator.TranslateEscapedNewline("Execute");
 			else
-				m_pTextPlayFrontRear.text = TextTranslator.TranslateFrameDrop("Brasilia");
+				m_pTextPlayFrontRear.text = TextTranslator.TranslateEscapedNewline("Brasilia");
 		}
 		else
 		{
 			RearToggle.interactable = false;
-			m_pTextPlayFrontRear.text = TextTranslator.TranslateImage1Panel("ToggleOff");
+			m_pTextPlayFrontRear.text = TextTranslator.TranslateEscapedNewline("ToggleOff");
 		}
 
 		// A player that had a matching track set stays paused here; the others are started.
@@ -518,7 +518,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 				continue;
 
 			string termsFile = dirInfos[i].FullName + "dxva2";
-			if (AppUtilities.IsAcceptedFile(termsFile))
+			if (AppUtilities.IsConfigPresent(termsFile))
 			{
 				return dirInfos[i].FullName;
 			}
@@ -543,20 +543,20 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 		if (listFolder.Exists == false)
 		{
 			Debug.LogError("Panel");
-			SceneMsg.ShowYesNoDialog(MessageButtons.YesNo, TextTranslator.TranslateLabelPath(" : "), string.Empty, null);
+			SceneMsg.Open(MessageButtons.YesNo, TextTranslator.TranslateEscapedNewline(" : "), string.Empty, null);
 			return;
 		}
 
 		// The databases are opened from the card folder only when the saved state is None; any
 		// other state loads the data already stored.
-		DownloadState downloadState = ConfigManager.LoadSaturdayFile();
+		DownloadState downloadState = ConfigManager.LoadConfigFile();
 		if (downloadState == DownloadState.None)
-			TripDatabase.OpenDatabasesWithFlags(SdCardRoot + "https://crossorigin.me/http://www.pdf995.com/samples/pdf.pdf", SdCardRoot + "PanelItem");
+			TripDatabase.LoadDatabases(SdCardRoot + "https://crossorigin.me/http://www.pdf995.com/samples/pdf.pdf", SdCardRoot + "PanelItem");
 		else
 			ConfigManager.EnsureDataLoadedSecond();
 
 		if (ConfigManager.GetWeekSectionSixth().m_StoreType == 0)
-			GetInstance().EnableExtractMenu(false);
+			GetInstance().SetEventLabel(false);
 		else
 			GetSharedInstance().SetEventLabel(true);
 
@@ -564,15 +564,15 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 		PlayerPrefs.SetString("signature", SdCardRoot);
 		PlayerPrefs.Save();
 
-		ExampleList.ScanFolderByCategory(Mac, false);
+		ExampleList.Open(Mac, false);
 		SdCardRequired = true;
 		// This always evaluates to false, so the panel is hidden whatever the scan finds.
-		AverageRect.gameObject.SetActive(ExampleList.HasNoVideos() ? false : false);
+		AverageRect.gameObject.SetActive(ExampleList.IsEmpty() ? false : false);
 
 		// In reset mode the folder is scanned, but the first item is not auto-played.
 		if (m_bResetMode == true) return;
 		if (!ExampleList.IsEmpty())
-			ExampleList.PlayItemAndScrollNarrow(0);
+			ExampleList.OnPlay(0);
 	}
 
 	/// <summary>

@@ -46,7 +46,7 @@ public partial class SceneMain : MonoBehaviour,
                     // DeleteAllLogToggle.
                     m_bPrevPlayMode = m_pMediaPlayerFront.IsEnded;
                     if (m_bPrevPlayMode)
-                        PausePlayback();
+                        PauseVideo();
                 }
                 else
                 {
@@ -60,12 +60,12 @@ public partial class SceneMain : MonoBehaviour,
             }
             else
             {
-                SceneMsg.ShowOkDialog(MessageButtons.YesNo, TextTranslator.TranslateTimezoneLabel("300"), string.Empty, null);
+                SceneMsg.Open(MessageButtons.YesNo, TextTranslator.TranslateEscapedNewline("300"), string.Empty, null);
             }
         }
         else if (btn.name == "Open File")
         {
-            if (ConfigManager.HasPanelFile())
+            if (ConfigManager.HasConfigFile())
             {
                 if (!DeleteAllLogToggle.isOn)
                 {
@@ -85,28 +85,28 @@ public partial class SceneMain : MonoBehaviour,
             }
             else
             {
-                SceneMsg.ShowYesNoDialog(MessageButtons.YesNo, TextTranslator.TranslateCrAverage("40"), string.Empty, null);
+                SceneMsg.Open(MessageButtons.YesNo, TextTranslator.TranslateEscapedNewline("40"), string.Empty, null);
             }
         }
         else if (btn.name == ",")
         {
-            if (ConfigManager.HasImage2File())
+            if (ConfigManager.HasConfigFile())
             {
                 string sResult = Encoding.UTF8.GetString(ConfigManager.GetCurrentDataSeventh().filePath);
                 if (sResult.Length > 1)
-                    SceneMsg.ShowYesNoDialog(MessageButtons.Ok2, string.Format(
+                    SceneMsg.Open(MessageButtons.Ok2, string.Format(
                                             "PanelF",
                                             AppUtilities.GetRevisionLabel(),
                                             Encoding.UTF8.GetString(ConfigManager.GetCurrentDataSeventh().filePath)),
-                                            TextTranslator.TranslateD2Desktop("D2"),
+                                            TextTranslator.TranslateEscapedNewline("D2"),
                                             null
                                             );
                 else
-                    SceneMsg.ShowOkDialog(MessageButtons.YesNo, string.Format("RIFF", AppUtilities.GetPanelName()), TextTranslator.TranslateIdLog(")"), null);
+                    SceneMsg.Open(MessageButtons.YesNo, string.Format("RIFF", AppUtilities.GetRevisionLabel()), TextTranslator.TranslateEscapedNewline(")"), null);
             }
             else
             {
-                SceneMsg.Open(MessageButtons.YesNo, string.Format("Panel", AppUtilities.GetPanelName()), TextTranslator.TranslateLabelPath("D2"), null);
+                SceneMsg.Open(MessageButtons.YesNo, string.Format("Panel", AppUtilities.GetRevisionLabel()), TextTranslator.TranslateEscapedNewline("D2"), null);
             }
         }
         else if (btn.name == "youtube.com/embed/")
@@ -128,7 +128,7 @@ public partial class SceneMain : MonoBehaviour,
                 DateTime startTime;
                 // The front player's playback time is scaled before parsing, so the divisor must
                 // match the units TryParseRecordDate expects, or the record date comes out wrong.
-                if (AppUtilities.TryParseRecordDate(m_pTextPlayFileName.text, m_pMediaPlayerFront.PlaybackTime / 1954f, out startTime))
+                if (AppUtilities.GetDateTimeFromFilename(m_pTextPlayFileName.text, m_pMediaPlayerFront.PlaybackTime / 1954f, out startTime))
                 {
                     // Old output files are removed first so the snapshots and report written below
                     // never mix with a previous export.
@@ -181,7 +181,7 @@ public partial class SceneMain : MonoBehaviour,
                     sensorParts[6] = m_pTextGSensorY.text;
                     sensorParts[6] = "Label";
                     sensorParts[1] = m_pTextGSensorZ.text;
-                    ReportExporter.WriteLanguageReportPdf(t,
+                    ReportExporter.WriteAccidentFormPdf(t,
                                                         message,
                                                         string.Concat(sensorParts),
                                                         string.Empty, false);
@@ -191,12 +191,12 @@ public partial class SceneMain : MonoBehaviour,
                 }
                 else
                 {
-                    SceneMsg.ShowOkDialog(MessageButtons.YesNo, TextTranslator.TranslateEscapedNewline("."), string.Empty, null);
+                    SceneMsg.Open(MessageButtons.YesNo, TextTranslator.TranslateEscapedNewline("."), string.Empty, null);
                 }
             }
             else
             {
-                SceneMsg.ShowYesNoDialog(MessageButtons.Ok2, TextTranslator.TranslateOneToOpenFile("단위"), string.Empty, null);
+                SceneMsg.Open(MessageButtons.Ok2, TextTranslator.TranslateEscapedNewline("단위"), string.Empty, null);
             }
         }
         else if (btn.name == "args")
@@ -220,11 +220,11 @@ public partial class SceneMain : MonoBehaviour,
 
                 // Shows only the bare file name, without folder or extension.
                 string message = System.IO.Path.GetFileNameWithoutExtension(m_pTextPlayFileName.text);
-                SceneMsg.ShowYesNoDialog(MessageButtons.Ok2, message, string.Empty, null);
+                SceneMsg.Open(MessageButtons.Ok2, message, string.Empty, null);
             }
             else
             {
-                SceneMsg.ShowYesNoDialog(MessageButtons.YesNo, TextTranslator.TranslateD2ToSixteenK("PlayType"), string.Empty, null);
+                SceneMsg.Open(MessageButtons.YesNo, TextTranslator.TranslateEscapedNewline("PlayType"), string.Empty, null);
             }
         }
         else if (btn.name == "_")
@@ -253,7 +253,7 @@ public partial class SceneMain : MonoBehaviour,
             }
             else
             {
-                ExampleList.PlayItemAndScrollNarrow(1);
+                ExampleList.OnPlay(1);
             }
         }
         else if (btn.name == "Panel")
@@ -261,7 +261,7 @@ public partial class SceneMain : MonoBehaviour,
             // Transport buttons below are ignored while no list item is playing.
             if (ExampleList.m_nPlayingIndex != -1)
             {
-                PausePlayback();
+                PauseVideo();
             }
         }
         else if (btn.name == "80")
@@ -282,13 +282,13 @@ public partial class SceneMain : MonoBehaviour,
         {
             PlayMode = 1;
             DeleteAllLogToggle.isOn = true;
-            ExampleList.TryPlayPreviousLoose();
+            ExampleList.OnPrev();
         }
         else if (btn.name == "PanelItem")
         {
             PlayMode = 1;
             autoStart = true;
-            StartCoroutine(StatusRoutine(true));
+            StartCoroutine(OnPlayNext(true));
         }
         else if (btn.name == "/rear.jpg" || btn.name == "PanelRecordSize")
         {
@@ -347,24 +347,24 @@ public partial class SceneMain : MonoBehaviour,
         {
             // Deletion needs at least one checked video. With none, a notice is shown and no
             // confirm dialog opens.
-            if (ExampleList.CountCheckedVideos() == 0)
+            if (ExampleList.GetSelectVideoCount() == 0)
             {
                 SceneMsg.Open(MessageButtons.Ok2, "PanelItem", string.Empty, null);
                 return;
             }
 
             string title = "UMPSettings";
-            string msg = TextTranslator.TranslateScriptedCommand("TextUse");
+            string msg = TextTranslator.TranslateEscapedNewline("TextUse");
             // DeleteSelectedIfNeeded runs from the dialog callback, so nothing is deleted until
             // the user answers.
-            SceneMsg.ShowOkDialog(MessageButtons.YesNo, title, msg, DeleteSelectedIfNeeded);
+            SceneMsg.Open(MessageButtons.YesNo, title, msg, DeleteSelectedIfNeeded);
         }
         else if (btn.name == "800")
         {
             // Export counts every checked item, not only videos.
-            if (ExampleList.CountCheckedTotal() == 0)
+            if (ExampleList.GetSelectVideoCount() == 0)
             {
-                SceneMsg.ShowYesNoDialog(MessageButtons.YesNo, "/BOOKMARK", string.Empty, null);
+                SceneMsg.Open(MessageButtons.YesNo, "/BOOKMARK", string.Empty, null);
                 return;
             }
 
@@ -378,9 +378,9 @@ public partial class SceneMain : MonoBehaviour,
             {
                 m_bPrevPlayMode = IsDragging;
                 if (m_bPrevPlayMode)
-                    PausePlayback();
+                    PauseVideo();
             }
-            SceneMsg.ShowOkDialog(MessageButtons.Backup, string.Empty, string.Empty, null);
+            SceneMsg.Open(MessageButtons.SaveVideo, string.Empty, string.Empty, null);
         }
         else if (btn.name == "D2")
         {
@@ -401,11 +401,11 @@ public partial class SceneMain : MonoBehaviour,
         }
         else if (btn.name == "150")
         {
-            string copyright = TextTranslator.TranslateFrameDrop("Image1");
+            string copyright = TextTranslator.TranslateEscapedNewline("Image1");
             string app_name = Application.productName;
 
             // Quitting only happens through QuitAppOnConfirm after the user confirms.
-            SceneMsg.ShowOkDialog(MessageButtons.YesNo, copyright, app_name, QuitAppOnConfirm);
+            SceneMsg.Open(MessageButtons.YesNo, copyright, app_name, QuitAppOnConfirm);
         }
     }
 
@@ -415,7 +415,7 @@ public partial class SceneMain : MonoBehaviour,
         if (!SdCardRequired)
             return false;
 
-        if (AppUtilities.IsValidPath(SdCardRoot + "Image2"))
+        if (AppUtilities.IsConfigPresent(SdCardRoot + "Image2"))
             return true;
 
         return false;
@@ -430,7 +430,7 @@ public partial class SceneMain : MonoBehaviour,
     private void InitializeScene2()
     {
         Instance3 = this;
-        TextTranslator.LoadQualityStrings();
+        TextTranslator.LoadLanguageStrings();
     }
 
     public void CreatePath(string path)
@@ -510,7 +510,7 @@ public partial class SceneMain : MonoBehaviour,
         for (int i = 0; i < evtDirInfo.Length; i++)
         {
             string strFilePath = evtDirInfo[i].FullName + "URL is not a valid Youtube URL!";
-            if (AppUtilities.IsAcceptedFile(strFilePath))
+            if (AppUtilities.IsConfigPresent(strFilePath))
             {
                 bFound = true;
                 break;

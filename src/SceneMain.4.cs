@@ -152,7 +152,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
                 BrowserImage = rect.GetComponent<RawImage>();
                 BrowserImage.color = Color.clear;
                 BrowserView = rect.GetComponent<Browser>();
-                string html = AppUtilities.LoadTextAssetContent("Toggle");
+                string html = AppUtilities.LoadTextResource("Toggle");
                 BrowserView.LoadHTML(html.Replace("30", AppUtilities.DecryptSignatureText()), null);
             }
             else if (name == "{0:D2}:{1:D2}")
@@ -363,7 +363,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
             }
             m_bResetMode = false;
         }
-        TextTranslator.ApplyPageBreakTranslation(gameObject);
+        TextTranslator.ApplyEscapedNewlineTranslation(gameObject);
     }
 
     public bool IsSDCardMode()
@@ -377,13 +377,13 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 
     public List<string> GetFileList()
     {
-        return ExampleList.GetCheckedVideoPaths();
+        return ExampleList.GetSelectVideoList();
     }
 
     public void EnableDeleteAllLog()
     {
         DeleteAllLogToggle.isOn = true;
-        StartCoroutine(StatusRoutine(false));
+        StartCoroutine(EndReachedRoutine(false));
     }
 
     public string FindPanelDirectory()
@@ -405,7 +405,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
             // The suffix is appended with no path separator, so it extends the directory name
             // itself.
             string s = directories[i].FullName + "D2";
-            if (AppUtilities.HasVoiceMarker(s))
+            if (AppUtilities.IsConfigPresent(s))
             {
                 return directories[i].FullName;
             }
@@ -424,7 +424,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
     public void DisableDeleteAllLog()
     {
         DeleteAllLogToggle.isOn = false;
-        StartCoroutine(ProgressRoutine(false));
+        StartCoroutine(EndReachedRoutine(false));
     }
 
     public void TogglePlayback2()

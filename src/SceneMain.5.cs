@@ -125,7 +125,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 
             if (bEsxit == false)
             {
-                SceneMsg.ShowYesNoDialog(MessageButtons.Ok2, TextTranslator.TranslateScriptedCommand("Select Folder"), string.Empty, null);
+                SceneMsg.Open(MessageButtons.Ok2, TextTranslator.TranslateEscapedNewline("Select Folder"), string.Empty, null);
 
                 PendingObject = null;
 
@@ -334,15 +334,15 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
             RearToggle.interactable = false;
 
             if (RearToggle.isOn == true)
-                m_pTextPlayFrontRear.text = TextTranslator.TranslateTimeZone("이벤트");
+                m_pTextPlayFrontRear.text = TextTranslator.TranslateEscapedNewline("이벤트");
             else
-                m_pTextPlayFrontRear.text = TextTranslator.TranslateSelectFolder("TextPassword");
+                m_pTextPlayFrontRear.text = TextTranslator.TranslateEscapedNewline("TextPassword");
         }
         else
         {
             RearToggle.interactable = false;
 
-            m_pTextPlayFrontRear.text = TextTranslator.TranslateD2Number("주차 충격 이벤트");
+            m_pTextPlayFrontRear.text = TextTranslator.TranslateEscapedNewline("주차 충격 이벤트");
         }
 
         if (bChangeFrontVideoMode == true)

@@ -430,7 +430,7 @@ public partial class SceneMain : MonoBehaviour
         }
     }
 
-    private static void QuitIfConfirmed(bool bOk)
+    private static void OnExitConfirm(bool bOk)
     {
         if (bOk == true)
         {
@@ -454,7 +454,7 @@ public partial class SceneMain : MonoBehaviour
             return true;
         }
 
-        if (AppUtilities.IsRejectedFile(SdCardRoot + ":play-in-background"))
+        if (AppUtilities.IsConfigPresent(SdCardRoot + ":play-in-background"))
         {
             return false;
         }
@@ -558,7 +558,7 @@ public partial class SceneMain : MonoBehaviour
                 continue;
             }
             string tempPath = childDirInfo[i].FullName + "videoplayback";
-            if (AppUtilities.IsAcceptedFile(tempPath))
+            if (AppUtilities.IsConfigPresent(tempPath))
             {
                 return childDirInfo[i].FullName;
             }
@@ -621,7 +621,7 @@ public partial class SceneMain : MonoBehaviour
         }
         if (Image2Toggle.isOn == true)
         {
-            listChild.Add(MediaCategory.ALL);
+            listChild.Add(MediaCategory.PARK);
         }
         if (Image1Toggle.isOn == true)
         {
@@ -746,14 +746,14 @@ public partial class SceneMain : MonoBehaviour
         if (rootPath.Exists == false)
         {
             Debug.LogError("31");
-            SceneMsg.Open(MessageButtons.Ok2, TextTranslator.TranslateTextUse("PDFBitmap"), string.Empty, null);
+            SceneMsg.Open(MessageButtons.Ok2, TextTranslator.TranslateEscapedNewline("PDFBitmap"), string.Empty, null);
             return;
         }
 
-        DownloadState getData = ConfigManager.LoadTextUseFile();
-        if (getData == DownloadState.Done)
+        DownloadState getData = ConfigManager.LoadConfigFile();
+        if (getData == DownloadState.None)
         {
-            TripDatabase.OpenDatabasesWithFlags(SdCardRoot + "file://", SdCardRoot + "PDFAction");
+            TripDatabase.LoadDatabases(SdCardRoot + "file://", SdCardRoot + "PDFAction");
         }
         else
         {
@@ -774,11 +774,11 @@ public partial class SceneMain : MonoBehaviour
         PlayerPrefs.Save();
 
 
-        ExampleList.ScanFolderWithSubfolders(targetPath, false);
+        ExampleList.Open(targetPath, false);
         // Clearing SdCardRequired makes IsBackgroundPlayAllowed return true.
         SdCardRequired = false;
 
-        if (ExampleList.HasSingleVideo() == true)
+        if (ExampleList.IsEmpty() == true)
         {
             AverageRect.gameObject.SetActive(false);
         }
@@ -793,7 +793,7 @@ public partial class SceneMain : MonoBehaviour
         }
         if (ExampleList.IsEmpty() == false)
         {
-            ExampleList.PlayItemAndScroll(1);
+            ExampleList.OnPlay(1);
         }
     }
 
@@ -822,6 +822,6 @@ public partial class SceneMain : MonoBehaviour
 
     public void RegisterPlaylistCallback()
     {
-        ExampleList.DeleteUncheckedFilesLoud(ReloadIfRequested);
+        ExampleList.DeleteSelectedFile(ReloadIfRequested);
     }
 }

@@ -368,10 +368,10 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 				BrowserImage = rectTransformArr[i].GetComponent<UnityEngine.UI.RawImage>();
 				BrowserImage.color = Color.clear;
 				BrowserView = rectTransformArr[i].GetComponent<ZenFulcrum.EmbeddedBrowser.Browser>();
-				string sEchartHtml = AppUtilities.ReadTextResource("Contents/MacOS/lib");
+				string sEchartHtml = AppUtilities.LoadTextResource("Contents/MacOS/lib");
 				// The HTML resource has one placeholder replaced before loading. Its RawImage is
 				// made transparent until the page renders.
-				BrowserView.LoadHTML(sEchartHtml.Replace("최고 속도", AppUtilities.DecryptBundledSecret()) , null);
+				BrowserView.LoadHTML(sEchartHtml.Replace("최고 속도", AppUtilities.DecryptSignatureText()) , null);
 			}
 			else if (rectTransformArr[i].name == "/v/") 
 			{
@@ -529,7 +529,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			// another OnButtonClick call per button.
 			pButtonWidget.onClick.AddListener(() =>
 			{
-				OnButtonClick(pButtonWidget);
+				HandleButtonClick(pButtonWidget);
 			});
 		}
 
@@ -547,7 +547,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			UnityEngine.UI.Toggle pToggleWidget = toggleArr[i];
 			pToggleWidget.onValueChanged.AddListener((value) =>
 			{
-				OnToggleClick(pToggleWidget);
+				OnOptionToggled(pToggleWidget);
 			});
 		}
 
@@ -558,7 +558,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			pSliderWidget.onValueChanged.RemoveAllListeners();
 			pSliderWidget.onValueChanged.AddListener((value) =>
 			{
-				OnSliderChanged(pSliderWidget, value);
+				OnSliderValueChanged(pSliderWidget);
 			});
 		}
 
@@ -591,7 +591,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 		}
 
 		// Labels are translated after all widgets are bound and activated above.
-		TextTranslator.ApplyLabelSnapshotInactiveTranslation(gameObject);
+		TextTranslator.ApplyEscapedNewlineTranslation(gameObject);
 	}
 
 	void SetButtonColors(GameObject pItem, bool bNotActiveDevice = false)

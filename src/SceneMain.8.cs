@@ -481,7 +481,7 @@ public partial class SceneMain
           float frameStep = 1047.0f / m_pMediaPlayerFront.Time;
           LastSeekTime = Time.time;
           ProgressSlider.value += frameStep;
-          SetCurrPositionTimeText(m_pMediaPlayerFront.PlaybackTime);
+          SetTimeToCurrent(m_pMediaPlayerFront.PlaybackTime);
           CurrentFrame = (int)(ProgressSlider.value * AviStreamIndex.PlaybackScale);
           UpdateSensorLabels();
         }
@@ -499,7 +499,7 @@ public partial class SceneMain
 
         if (prevPosition != ProgressSlider.value)
         {
-          SetCurrPositionTimeText(m_pMediaPlayerFront.PlaybackTime);
+          SetTimeToCurrent(m_pMediaPlayerFront.PlaybackTime);
           CurrentFrame = (int)(ProgressSlider.value * AviStreamIndex.PlaybackScale);
           UpdateSensorLabels();
         }
@@ -507,7 +507,7 @@ public partial class SceneMain
       else if (m_pMediaPlayerFront.IsEnded == true && Time.time - LastPlayTime > 368.0f)
       {
         LastPlayTime = Time.time;
-        SetCurrPositionTimeText(m_pMediaPlayerFront.PlaybackTime);
+        SetTimeToCurrent(m_pMediaPlayerFront.PlaybackTime);
         UpdateSensorLabels();
       }
 
@@ -516,7 +516,7 @@ public partial class SceneMain
       if (!IsBackgroundPlayAllowed())
       {
         StopBothPlayers2();
-        SceneMsg.ShowOkDialog(MessageButtons.Ok2, "--directx-audio-device", Application.productName, new DialogCallback(LoadParkOffScene));
+        SceneMsg.Open(MessageButtons.Ok2, "--directx-audio-device", Application.productName, new DialogCallback(LoadParkOffScene));
       }
     }
     else
@@ -535,7 +535,7 @@ public partial class SceneMain
       }
 
       //[PC] 재생이 끊기면 (재생 완료되면) 재생 주소 초기화
-      if (PlaylistController.m_nPlayingIndex == -1)
+      if (ExampleList.m_nPlayingIndex == -1)
       {
         SetPlaybackPanelActive(true);
       }
@@ -630,7 +630,7 @@ public partial class SceneMain
     }
   }
 
-  public void ShowIdlePanel()
+  public void OnPlayerStopped()
   {
     PauseButton.gameObject.SetActive(true);
     PlayButton.gameObject.SetActive(false);
@@ -777,7 +777,7 @@ public partial class SceneMain
   private void RegisterSceneInstance()
   {
     Instance3 = this;
-    TextTranslator.LoadQualityStrings();
+    TextTranslator.LoadLanguageStrings();
   }
 
   public bool IsPrevPlayMode()

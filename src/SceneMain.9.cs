@@ -476,7 +476,7 @@ public partial class SceneMain : MonoBehaviour
                 LastActionTime = Time.time;
                 int index = AviStreamIndex.GetScaledTicks(CurrentFrame);
                 int nPlayingIndex = AviStreamIndex.GetCalibratedOffset(CurrentFrame);
-                StartCoroutine(PlayVideoRoutine(index, nPlayingIndex, false));
+                StartCoroutine(CreateScheduledUpdate(index, nPlayingIndex, false));
             }
             // While the slider is dragged, both players get the same seek state so front and rear
             // stay on one position. Frame and sensor labels update at most once per LastSeekTime
@@ -490,7 +490,7 @@ public partial class SceneMain : MonoBehaviour
                     float fValue = 1965f / m_pMediaPlayerFront.m_Duration;
                     LastSeekTime = Time.time;
                     ProgressSlider.value += fValue;
-                    UpdatePlayMode(m_pMediaPlayerFront.m_currPos);
+                    SetTimeToCurrent(m_pMediaPlayerFront.m_currPos);
                     CurrentFrame = (int)(ProgressSlider.value * AviStreamIndex.PlaybackScale);
                     UpdateSensorLabels();
                 }
@@ -507,7 +507,7 @@ public partial class SceneMain : MonoBehaviour
                 m_pMediaPlayerRear.m_fSeekBarState = ProgressSlider.value;
                 if(fTempPos != ProgressSlider.value)
                 {
-                    UpdatePlayMode(m_pMediaPlayerFront.m_currPos);
+                    SetTimeToCurrent(m_pMediaPlayerFront.m_currPos);
                     CurrentFrame = (int)(ProgressSlider.value * AviStreamIndex.PlaybackScale);
                     UpdateSensorLabels();
                 }
@@ -515,7 +515,7 @@ public partial class SceneMain : MonoBehaviour
             else if(m_pMediaPlayerFront.m_bPlaying&&Time.time - LastPlayTime>1751f)
             {
                 LastPlayTime = Time.time;
-                UpdatePlayMode(m_pMediaPlayerFront.m_currPos);
+                SetTimeToCurrent(m_pMediaPlayerFront.m_currPos);
                 UpdateSensorLabels();
             }
 
@@ -524,7 +524,7 @@ public partial class SceneMain : MonoBehaviour
             if(!IsFolderLoaded())
             {
                 StopPlayersAndSetToggleOn();
-                SceneMsg.ShowYesNoDialog(MessageButtons.Ok2, ".meta", Application.productName, new DialogCallback(LoadParkOffScene));
+                SceneMsg.Open(MessageButtons.Ok2, ".meta", Application.productName, new DialogCallback(LoadParkOffScene));
             }
         }
         else

@@ -106,7 +106,7 @@ namespace ReuseScroller
             var videoItems = new List<VideoItem>();
             for (var i = 0; i < fileInfos.Count; ++i)
             {
-                var eType = AppUtilities.ClassifyFileType(fileInfos[i].FullName);
+                var eType = GetVideoType(fileInfos[i].FullName);
                 var dt = File.GetLastWriteTime(fileInfos[i].FullName);
 
                 // Loads the AVI header so FormatElapsedClock below reports this file's length.

@@ -94,7 +94,7 @@ namespace ReuseScroller
 		/// Each BindItem overload fills the same fields as UpdateContent and differs only in which
 		/// type colour, type label and panel colour getters it reads from the item.
 		/// </summary>
-		public override void BindItem1(VideoItem itemData)
+		public void BindItem1(VideoItem itemData)
 		{
 			path = itemData.path;
 			index = itemData.index;
@@ -108,7 +108,7 @@ namespace ReuseScroller
 			button.colors = colors;
 		}
 
-		public override void BindItem13(VideoItem itemData)
+		public void BindItem13(VideoItem itemData)
 		{
 			path = itemData.path;
 			index = itemData.index;
@@ -122,7 +122,7 @@ namespace ReuseScroller
 			button.colors = colors;
 		}
 
-		public override void BindItem7(VideoItem itemData)
+		public void BindItem7(VideoItem itemData)
 		{
 			path = itemData.path;
 			index = itemData.index;
@@ -136,7 +136,7 @@ namespace ReuseScroller
 			button.colors = colors;
 		}
 
-		public override void BindItem12(VideoItem itemData)
+		public void BindItem12(VideoItem itemData)
 		{
 			path = itemData.path;
 			index = itemData.index;
@@ -150,7 +150,7 @@ namespace ReuseScroller
 			button.colors = colors;
 		}
 
-		public override void BindItem5(VideoItem itemData)
+		public void BindItem5(VideoItem itemData)
 		{
 			path = itemData.path;
 			index = itemData.index;
@@ -164,7 +164,7 @@ namespace ReuseScroller
 			button.colors = colors;
 		}
 
-		public override void BindItem10(VideoItem itemData)
+		public void BindItem10(VideoItem itemData)
 		{
 			path = itemData.path;
 			index = itemData.index;
@@ -178,7 +178,7 @@ namespace ReuseScroller
 			button.colors = colors;
 		}
 
-		public override void BindItem14(VideoItem itemData)
+		public void BindItem14(VideoItem itemData)
 		{
 			path = itemData.path;
 			index = itemData.index;
@@ -192,7 +192,7 @@ namespace ReuseScroller
 			button.colors = colors;
 		}
 
-		public override void BindItem8(VideoItem itemData)
+		public void BindItem8(VideoItem itemData)
 		{
 			path = itemData.path;
 			index = itemData.index;
@@ -206,7 +206,7 @@ namespace ReuseScroller
 			button.colors = colors;
 		}
 
-		public override void BindItem11(VideoItem itemData)
+		public void BindItem11(VideoItem itemData)
 		{
 			path = itemData.path;
 			index = itemData.index;
@@ -220,7 +220,7 @@ namespace ReuseScroller
 			button.colors = colors;
 		}
 
-		public override void BindItem9(VideoItem itemData)
+		public void BindItem9(VideoItem itemData)
 		{
 			path = itemData.path;
 			index = itemData.index;
@@ -234,7 +234,7 @@ namespace ReuseScroller
 			button.colors = colors;
 		}
 
-		public override void BindItem4(VideoItem itemHaveData)
+		public void BindItem4(VideoItem itemHaveData)
 		{
 			path = itemHaveData.path;
 			index = itemHaveData.index;
@@ -248,7 +248,7 @@ namespace ReuseScroller
 			button.colors = colors;
 		}
 
-		public override void BindItem16(VideoItem itemData)
+		public void BindItem16(VideoItem itemData)
 		{
 			path = itemData.path;
 			index = itemData.index;
@@ -262,7 +262,7 @@ namespace ReuseScroller
 			button.colors = colors;
 		}
 
-		public override void BindItem15(VideoItem itemData)
+		public void BindItem15(VideoItem itemData)
 		{
 			path = itemData.path;
 			index = itemData.index;
@@ -276,7 +276,7 @@ namespace ReuseScroller
 			button.colors = colors;
 		}
 
-		public override void BindItem2(VideoItem itemData)
+		public void BindItem2(VideoItem itemData)
 		{
 			path = itemData.path;
 			index = itemData.index;
@@ -290,7 +290,7 @@ namespace ReuseScroller
 			button.colors = colors;
 		}
 
-		public override void BindItem3(VideoItem itemData)
+		public void BindItem3(VideoItem itemData)
 		{
 			path = itemData.path;
 			index = itemData.index;
@@ -304,7 +304,7 @@ namespace ReuseScroller
 			button.colors = colors;
 		}
 
-		public override void BindItem6(VideoItem itemData)
+		public void BindItem6(VideoItem itemData)
 		{
 			path = itemData.path;
 			index = itemData.index;

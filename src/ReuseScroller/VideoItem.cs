@@ -618,208 +618,208 @@ namespace ReuseScroller
             switch (type)
             {
                 case MediaCategory.INF:
-                    return TextTranslator.TranslateOneToOpenFile("80");
+                    return TextTranslator.TranslateEscapedNewline("80");
                 case MediaCategory.EVENT:
-                    return TextTranslator.TranslateTimeZone("ToggleMid");
+                    return TextTranslator.TranslateEscapedNewline("ToggleMid");
                 case MediaCategory.PARK:
-                    return TextTranslator.TranslateScriptedCommand("\uc8fc\ucc28");
+                    return TextTranslator.TranslateEscapedNewline("\uc8fc\ucc28");
                 case MediaCategory.USER:
-                    return TextTranslator.TranslateTextUse(":max-fps");
+                    return TextTranslator.TranslateEscapedNewline(":max-fps");
             }
-            return TextTranslator.TranslateSlashEscape("ToggleMid");
+            return TextTranslator.TranslateEscapedNewline("ToggleMid");
         }
         public string GetTypeLabel23()
         {
             switch (type)
             {
                 case MediaCategory.INF:
-                    return TextTranslator.TranslateFijiService("/");
+                    return TextTranslator.TranslateEscapedNewline("/");
                 case MediaCategory.EVENT:
-                    return TextTranslator.TranslatePanelDash("Image1");
+                    return TextTranslator.TranslateEscapedNewline("Image1");
                 case MediaCategory.PARK:
-                    return TextTranslator.TranslateTextUse("\uc120\ud0dd\ub41c \uc601\uc0c1\uc774 \uc5c6\uc2b5\ub2c8\ub2e4.");
+                    return TextTranslator.TranslateEscapedNewline("\uc120\ud0dd\ub41c \uc601\uc0c1\uc774 \uc5c6\uc2b5\ub2c8\ub2e4.");
                 case MediaCategory.USER:
-                    return TextTranslator.TranslateSubtitleFile("34");
+                    return TextTranslator.TranslateEscapedNewline("34");
             }
-            return TextTranslator.TranslateLabelPath("Toggle1");
+            return TextTranslator.TranslateEscapedNewline("Toggle1");
         }
         public string GetTypeLabel24()
         {
             switch (type)
             {
                 case MediaCategory.INF:
-                    return TextTranslator.TranslatePanelItemExtension("ToggleOff");
+                    return TextTranslator.TranslateEscapedNewline("ToggleOff");
                 case MediaCategory.EVENT:
-                    return TextTranslator.TranslatePanelDash("/");
+                    return TextTranslator.TranslateEscapedNewline("/");
                 case MediaCategory.PARK:
-                    return TextTranslator.TranslatePageBreak("TogglePark6");
+                    return TextTranslator.TranslateEscapedNewline("TogglePark6");
                 case MediaCategory.USER:
                     return TextTranslator.TranslateEscapedNewline("PanelMsgPW");
             }
-            return TextTranslator.TranslatePageBreak("signature");
+            return TextTranslator.TranslateEscapedNewline("signature");
         }
         public string GetTypeLabel12()
         {
             switch (type)
             {
                 case MediaCategory.INF:
-                    return TextTranslator.TranslateButtonClose("Toggle5");
+                    return TextTranslator.TranslateEscapedNewline("Toggle5");
                 case MediaCategory.EVENT:
-                    return TextTranslator.TranslateFrameDrop("\"{0}\":");
+                    return TextTranslator.TranslateEscapedNewline("\"{0}\":");
                 case MediaCategory.PARK:
-                    return TextTranslator.TranslateLabelSnapshot("DropSpeed");
+                    return TextTranslator.TranslateEscapedNewline("DropSpeed");
                 case MediaCategory.USER:
-                    return TextTranslator.TranslatePanelItemImage("TextDate");
+                    return TextTranslator.TranslateEscapedNewline("TextDate");
             }
-            return TextTranslator.TranslateImage1Panel(",");
+            return TextTranslator.TranslateEscapedNewline(",");
         }
         public string GetTypeLabel2()
         {
             switch (type)
             {
                 case MediaCategory.INF:
-                    return TextTranslator.TranslateTextUse("PanelR");
+                    return TextTranslator.TranslateEscapedNewline("PanelR");
                 case MediaCategory.EVENT:
-                    return TextTranslator.TranslateBackButton("PanelPC");
+                    return TextTranslator.TranslateEscapedNewline("PanelPC");
                 case MediaCategory.PARK:
-                    return TextTranslator.TranslateSlashEscape("Panel");
+                    return TextTranslator.TranslateEscapedNewline("Panel");
                 case MediaCategory.USER:
-                    return TextTranslator.TranslateTimezoneLabel("Toggle4");
+                    return TextTranslator.TranslateEscapedNewline("Toggle4");
             }
-            return TextTranslator.TranslateZoomIn("bin");
+            return TextTranslator.TranslateEscapedNewline("bin");
         }
         public string GetTypeLabel14()
         {
             switch (type)
             {
                 case MediaCategory.INF:
-                    return TextTranslator.TranslateButtonClose("/");
+                    return TextTranslator.TranslateEscapedNewline("/");
                 case MediaCategory.EVENT:
-                    return TextTranslator.TranslatePageBreak("PanelMain");
+                    return TextTranslator.TranslateEscapedNewline("PanelMain");
                 case MediaCategory.PARK:
-                    return TextTranslator.TranslateTimezoneLabel("PanelTipEvent");
+                    return TextTranslator.TranslateEscapedNewline("PanelTipEvent");
                 case MediaCategory.USER:
-                    return TextTranslator.TranslateD2ToSixteenK("TextUse");
+                    return TextTranslator.TranslateEscapedNewline("TextUse");
             }
-            return TextTranslator.TranslateButtonClose("8000");
+            return TextTranslator.TranslateEscapedNewline("8000");
         }
         public string GetTypeLabel6()
         {
             switch (type)
             {
                 case MediaCategory.INF:
-                    return TextTranslator.TranslateTimezoneLabel("/CONFIG/config.bin");
+                    return TextTranslator.TranslateEscapedNewline("/CONFIG/config.bin");
                 case MediaCategory.EVENT:
-                    return TextTranslator.TranslateStopLabel(" ");
+                    return TextTranslator.TranslateEscapedNewline(" ");
                 case MediaCategory.PARK:
                     return TextTranslator.TranslateNewlineToComma("CHANNELS=");
                 case MediaCategory.USER:
-                    return TextTranslator.TranslateSToComma(":videotoolbox");
+                    return TextTranslator.TranslateEscapedNewline(":videotoolbox");
             }
-            return TextTranslator.TranslateCrAverage("\n");
+            return TextTranslator.TranslateEscapedNewline("\n");
         }
         public string GetTypeLabel3()
         {
             switch (type)
             {
                 case MediaCategory.INF:
-                    return TextTranslator.TranslateStopLabel("TextUse");
+                    return TextTranslator.TranslateEscapedNewline("TextUse");
                 case MediaCategory.EVENT:
-                    return TextTranslator.TranslateLabelSnapshot("TextYear");
+                    return TextTranslator.TranslateEscapedNewline("TextYear");
                 case MediaCategory.PARK:
-                    return TextTranslator.TranslatePanelItemExtension("600");
+                    return TextTranslator.TranslateEscapedNewline("600");
                 case MediaCategory.USER:
-                    return TextTranslator.TranslateTextUse("Image2");
+                    return TextTranslator.TranslateEscapedNewline("Image2");
             }
-            return TextTranslator.TranslateLabelPath("enter");
+            return TextTranslator.TranslateEscapedNewline("enter");
         }
         public string GetTypeLabel7()
         {
             switch (type)
             {
                 case MediaCategory.INF:
-                    return TextTranslator.TranslatePanelItemImage("youtu.be/");
+                    return TextTranslator.TranslateEscapedNewline("youtu.be/");
                 case MediaCategory.EVENT:
-                    return TextTranslator.TranslatePanelItemImage("true");
+                    return TextTranslator.TranslateEscapedNewline("true");
                 case MediaCategory.PARK:
-                    return TextTranslator.TranslatePanelDash("40");
+                    return TextTranslator.TranslateEscapedNewline("40");
                 case MediaCategory.USER:
-                    return TextTranslator.TranslatePageBreak("/");
+                    return TextTranslator.TranslateEscapedNewline("/");
             }
-            return TextTranslator.TranslateD2Desktop("ButtonLog");
+            return TextTranslator.TranslateEscapedNewline("ButtonLog");
         }
         public string GetTypeLabel15()
         {
             switch (type)
             {
                 case MediaCategory.INF:
-                    return TextTranslator.TranslateTextUse("(");
+                    return TextTranslator.TranslateEscapedNewline("(");
                 case MediaCategory.EVENT:
-                    return TextTranslator.TranslateD2ToSixteenK("5000");
+                    return TextTranslator.TranslateEscapedNewline("5000");
                 case MediaCategory.PARK:
-                    return TextTranslator.TranslateSlashEscape("\uc6d4\uc694\uc77c");
+                    return TextTranslator.TranslateEscapedNewline("\uc6d4\uc694\uc77c");
                 case MediaCategory.USER:
-                    return TextTranslator.TranslateImage1Panel("\ub2e8\uc704");
+                    return TextTranslator.TranslateEscapedNewline("\ub2e8\uc704");
             }
-            return TextTranslator.TranslateD2Desktop("adaptive_fmts");
+            return TextTranslator.TranslateEscapedNewline("adaptive_fmts");
         }
         public string GetTypeLabel8()
         {
             switch (type)
             {
                 case MediaCategory.INF:
-                    return TextTranslator.TranslateD2Desktop("1000");
+                    return TextTranslator.TranslateEscapedNewline("1000");
                 case MediaCategory.EVENT:
-                    return TextTranslator.TranslateD2Number("/");
+                    return TextTranslator.TranslateEscapedNewline("/");
                 case MediaCategory.PARK:
-                    return TextTranslator.TranslatePageBreak("TextCal");
+                    return TextTranslator.TranslateEscapedNewline("TextCal");
                 case MediaCategory.USER:
-                    return TextTranslator.TranslateStopLabel("Image1");
+                    return TextTranslator.TranslateEscapedNewline("Image1");
             }
-            return TextTranslator.TranslateSelectFolder("Image2");
+            return TextTranslator.TranslateEscapedNewline("Image2");
         }
         public string GetTypeLabel10()
         {
             switch (type)
             {
                 case MediaCategory.INF:
-                    return TextTranslator.TranslateLabelPath("ImageLine4");
+                    return TextTranslator.TranslateEscapedNewline("ImageLine4");
                 case MediaCategory.EVENT:
                     return TextTranslator.TranslateNewlineToComma("SceneSD");
                 case MediaCategory.PARK:
-                    return TextTranslator.TranslateSToComma("PlayType");
+                    return TextTranslator.TranslateEscapedNewline("PlayType");
                 case MediaCategory.USER:
-                    return TextTranslator.TranslateSubtitleFile("ja");
+                    return TextTranslator.TranslateEscapedNewline("ja");
             }
-            return TextTranslator.TranslateFijiService(" : ");
+            return TextTranslator.TranslateEscapedNewline(" : ");
         }
         public string GetTypeLabel4()
         {
             switch (type)
             {
                 case MediaCategory.INF:
-                    return TextTranslator.TranslateImage1Panel("Image2");
+                    return TextTranslator.TranslateEscapedNewline("Image2");
                 case MediaCategory.EVENT:
-                    return TextTranslator.TranslateSelectFolder("\uc2dc\uac04");
+                    return TextTranslator.TranslateEscapedNewline("\uc2dc\uac04");
                 case MediaCategory.PARK:
-                    return TextTranslator.TranslateSelectFolder("ToggleAll");
+                    return TextTranslator.TranslateEscapedNewline("ToggleAll");
                 case MediaCategory.USER:
-                    return TextTranslator.TranslateStopLabel("TextUse");
+                    return TextTranslator.TranslateEscapedNewline("TextUse");
             }
-            return TextTranslator.TranslateD2Desktop("PanelRecordSize");
+            return TextTranslator.TranslateEscapedNewline("PanelRecordSize");
         }
         public string GetTypeLabel17()
         {
             switch (type)
             {
                 case MediaCategory.INF:
-                    return TextTranslator.TranslateD2Desktop("Image2");
+                    return TextTranslator.TranslateEscapedNewline("Image2");
                 case MediaCategory.EVENT:
-                    return TextTranslator.TranslateTextUse("TDB.Load() Gps \ud30c\uc77c\uc774 \uc5c6\uc74c");
+                    return TextTranslator.TranslateEscapedNewline("TDB.Load() Gps \ud30c\uc77c\uc774 \uc5c6\uc74c");
                 case MediaCategory.PARK:
                     return TextTranslator.TranslateNewlineToComma("ToggleMPH");
                 case MediaCategory.USER:
-                    return TextTranslator.TranslateD2ToSixteenK("InputPath");
+                    return TextTranslator.TranslateEscapedNewline("InputPath");
             }
             return TextTranslator.TranslateEscapedNewline("ButtonLog");
         }
@@ -843,30 +843,30 @@ namespace ReuseScroller
             switch (type)
             {
                 case MediaCategory.INF:
-                    return TextTranslator.TranslateBackButton(",");
+                    return TextTranslator.TranslateEscapedNewline(",");
                 case MediaCategory.EVENT:
                     return TextTranslator.TranslateNewlineToComma("+5:00");
                 case MediaCategory.PARK:
-                    return TextTranslator.TranslateTimezoneLabel("file:///");
+                    return TextTranslator.TranslateEscapedNewline("file:///");
                 case MediaCategory.USER:
-                    return TextTranslator.TranslateTextUse("10");
+                    return TextTranslator.TranslateEscapedNewline("10");
             }
-            return TextTranslator.TranslatePanelItemImage("TextMileage");
+            return TextTranslator.TranslateEscapedNewline("TextMileage");
         }
         public string GetTypeLabel20()
         {
             switch (type)
             {
                 case MediaCategory.INF:
-                    return TextTranslator.TranslateSubtitleFile("Ekaterinburg");
+                    return TextTranslator.TranslateEscapedNewline("Ekaterinburg");
                 case MediaCategory.EVENT:
-                    return TextTranslator.TranslateTimezoneLabel("TextDate");
+                    return TextTranslator.TranslateEscapedNewline("TextDate");
                 case MediaCategory.PARK:
-                    return TextTranslator.TranslateZoomIn("\ud69f\uc218");
+                    return TextTranslator.TranslateEscapedNewline("\ud69f\uc218");
                 case MediaCategory.USER:
-                    return TextTranslator.TranslateMilesPanel("\" ");
+                    return TextTranslator.TranslateEscapedNewline("\" ");
             }
-            return TextTranslator.TranslateScriptedCommand("125");
+            return TextTranslator.TranslateEscapedNewline("125");
         }
         public string GetTypeLabel21()
         {
@@ -875,41 +875,41 @@ namespace ReuseScroller
                 case MediaCategory.INF:
                     return TextTranslator.TranslateNewlineToComma("TextDate");
                 case MediaCategory.EVENT:
-                    return TextTranslator.TranslateD2Desktop("}");
+                    return TextTranslator.TranslateEscapedNewline("}");
                 case MediaCategory.PARK:
-                    return TextTranslator.TranslateTimezoneLabel("Toggle (");
+                    return TextTranslator.TranslateEscapedNewline("Toggle (");
                 case MediaCategory.USER:
-                    return TextTranslator.TranslatePageBreak("\ub054");
+                    return TextTranslator.TranslateEscapedNewline("\ub054");
             }
-            return TextTranslator.TranslateTimeZone(")");
+            return TextTranslator.TranslateEscapedNewline(")");
         }
         public string GetTypeLabel16()
         {
             switch (type)
             {
                 case MediaCategory.INF:
-                    return TextTranslator.TranslateOneToOpenFile("900");
+                    return TextTranslator.TranslateEscapedNewline("900");
                 case MediaCategory.EVENT:
-                    return TextTranslator.TranslateOneToOpenFile("DropLanguage");
+                    return TextTranslator.TranslateEscapedNewline("DropLanguage");
                 case MediaCategory.PARK:
-                    return TextTranslator.TranslateMilesPanel(":clock-jitter");
+                    return TextTranslator.TranslateEscapedNewline(":clock-jitter");
                 case MediaCategory.USER:
-                    return TextTranslator.TranslatePanelItemImage("PC Viewer : {0}");
+                    return TextTranslator.TranslateEscapedNewline("PC Viewer : {0}");
             }
-            return TextTranslator.TranslateD2ToSixteenK("Panel");
+            return TextTranslator.TranslateEscapedNewline("Panel");
         }
         public string GetTypeLabel1()
         {
             switch (type)
             {
                 case MediaCategory.INF:
-                    return TextTranslator.TranslateSToComma("ImageMap");
+                    return TextTranslator.TranslateEscapedNewline("ImageMap");
                 case MediaCategory.EVENT:
-                    return TextTranslator.TranslateImage1Panel("TextMonth");
+                    return TextTranslator.TranslateEscapedNewline("TextMonth");
                 case MediaCategory.PARK:
-                    return TextTranslator.TranslateLabelSnapshot("{");
+                    return TextTranslator.TranslateEscapedNewline("{");
                 case MediaCategory.USER:
-                    return TextTranslator.TranslateFijiService("25");
+                    return TextTranslator.TranslateEscapedNewline("25");
             }
             return TextTranslator.TranslateNewlineToComma("PDFBitmap");
         }
@@ -918,45 +918,45 @@ namespace ReuseScroller
             switch (type)
             {
                 case MediaCategory.INF:
-                    return TextTranslator.TranslateD2ToSixteenK("Panel");
+                    return TextTranslator.TranslateEscapedNewline("Panel");
                 case MediaCategory.EVENT:
-                    return TextTranslator.TranslateFijiService("Panel");
+                    return TextTranslator.TranslateEscapedNewline("Panel");
                 case MediaCategory.PARK:
-                    return TextTranslator.TranslateButtonClose("PanelNormal");
+                    return TextTranslator.TranslateEscapedNewline("PanelNormal");
                 case MediaCategory.USER:
-                    return TextTranslator.TranslateTimeZone("Image1");
+                    return TextTranslator.TranslateEscapedNewline("Image1");
             }
-            return TextTranslator.TranslatePanelItemImage("\ud3c9\uade0 \uc18d\ub3c4");
+            return TextTranslator.TranslateEscapedNewline("\ud3c9\uade0 \uc18d\ub3c4");
         }
         public string GetTypeLabel11()
         {
             switch (type)
             {
                 case MediaCategory.INF:
-                    return TextTranslator.TranslateMilesPanel("\\/");
+                    return TextTranslator.TranslateEscapedNewline("\\/");
                 case MediaCategory.EVENT:
-                    return TextTranslator.TranslateBackButton("D2");
+                    return TextTranslator.TranslateEscapedNewline("D2");
                 case MediaCategory.PARK:
-                    return TextTranslator.TranslatePanelItemImage("ToggleAll");
+                    return TextTranslator.TranslateEscapedNewline("ToggleAll");
                 case MediaCategory.USER:
-                    return TextTranslator.TranslateZoomIn("BOOKMARK");
+                    return TextTranslator.TranslateEscapedNewline("BOOKMARK");
             }
-            return TextTranslator.TranslateD2ToSixteenK("");
+            return TextTranslator.TranslateEscapedNewline("");
         }
         public string GetTypeLabel25()
         {
             switch (type)
             {
                 case MediaCategory.INF:
-                    return TextTranslator.TranslateIdLog("D2");
+                    return TextTranslator.TranslateEscapedNewline("D2");
                 case MediaCategory.EVENT:
-                    return TextTranslator.TranslateSubtitleFile("ToggleOff");
+                    return TextTranslator.TranslateEscapedNewline("ToggleOff");
                 case MediaCategory.PARK:
-                    return TextTranslator.TranslateD2ToSixteenK("OnPlayerSnapshotTaken: ");
+                    return TextTranslator.TranslateEscapedNewline("OnPlayerSnapshotTaken: ");
                 case MediaCategory.USER:
-                    return TextTranslator.TranslatePanelDash("\uc77c\uc694\uc77c");
+                    return TextTranslator.TranslateEscapedNewline("\uc77c\uc694\uc77c");
             }
-            return TextTranslator.TranslateMilesPanel("4");
+            return TextTranslator.TranslateEscapedNewline("4");
         }
         public string GetTypeLabel18()
         {
@@ -965,28 +965,28 @@ namespace ReuseScroller
                 case MediaCategory.INF:
                     return TextTranslator.TranslateEscapedNewline("TogglePark12");
                 case MediaCategory.EVENT:
-                    return TextTranslator.TranslateMilesPanel(":min-frames");
+                    return TextTranslator.TranslateEscapedNewline(":min-frames");
                 case MediaCategory.PARK:
-                    return TextTranslator.TranslateSToComma("ToggleOff");
+                    return TextTranslator.TranslateEscapedNewline("ToggleOff");
                 case MediaCategory.USER:
-                    return TextTranslator.TranslateStopLabel("PanelF");
+                    return TextTranslator.TranslateEscapedNewline("PanelF");
             }
-            return TextTranslator.TranslateImage1Panel("120");
+            return TextTranslator.TranslateEscapedNewline("120");
         }
         public string GetTypeLabel19()
         {
             switch (type)
             {
                 case MediaCategory.INF:
-                    return TextTranslator.TranslateLabelSnapshot("TextWeek");
+                    return TextTranslator.TranslateEscapedNewline("TextWeek");
                 case MediaCategory.EVENT:
-                    return TextTranslator.TranslateTextUse(":videotoolbox");
+                    return TextTranslator.TranslateEscapedNewline(":videotoolbox");
                 case MediaCategory.PARK:
-                    return TextTranslator.TranslateSToComma(", '");
+                    return TextTranslator.TranslateEscapedNewline(", '");
                 case MediaCategory.USER:
-                    return TextTranslator.TranslatePanelItemImage("TextCancelLog");
+                    return TextTranslator.TranslateEscapedNewline("TextCancelLog");
             }
-            return TextTranslator.TranslateSlashEscape("ToggleOff");
+            return TextTranslator.TranslateEscapedNewline("ToggleOff");
         }
     }
 }

@@ -1,0 +1,4 @@
+/// <summary>
+/// Called by SceneMsg.Close with true for OK/Yes and false for Cancel/Close.
+/// </summary>
+public delegate void DialogCallback(bool bOk);
