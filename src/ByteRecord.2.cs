@@ -3,44 +3,10 @@ using System;
 /// <summary>
 /// Holds 27 one-byte settings plus a shared Buffer. Each Write method lays the slots out at its own
 /// offsets, and some slots share an index. Read a buffer back with a reader whose offsets match the
-/// writer that filled it. Buffer must be assigned before any Write or Read, or these methods throw
-/// NullReferenceException.
+/// writer that filled it.
 /// </summary>
-public class ByteRecord
+public partial class ByteRecord
 {
-    public byte Slot01;
-    public byte Slot02;
-    public byte Slot03;
-    public byte Slot04;
-    public byte Slot05;
-    public byte Slot06;
-    public byte Slot07;
-    public byte Slot08;
-    public byte Slot09;
-    public byte Slot10;
-    public byte Slot11;
-    public byte Slot12;
-    public byte Slot13;
-    public byte Slot14;
-    public byte Slot15;
-    public byte Slot16;
-    public byte Slot17;
-    public byte Slot18;
-    public byte Slot19;
-    public byte Slot20;
-    public byte Slot21;
-    public byte Slot22;
-    public byte Slot23;
-    public byte Slot24;
-    public byte Slot25;
-    public byte Slot26;
-    public byte Slot27;
-    /// <summary>
-    /// The buffer length is not checked. Each Write or Read throws IndexOutOfRangeException if
-    /// Buffer is shorter than the highest index it uses.
-    /// </summary>
-    public byte[] Buffer;
-
     /// <summary>
     /// Preset values. Every slot is assigned, so no value from an earlier load or read survives.
     /// </summary>

@@ -1,4 +1,5 @@
 public class ConfigManager {
+    public enum DisplayMode : byte { First, Second }
     public static int Year;
     public static int Month;
     public static int Day;
@@ -48,7 +49,7 @@ public class ConfigManager {
     /// currentData is null until a load or an EnsureDataLoaded call.
     /// </summary>
     public static DownloadState ResetAndSaveConfig() {
-        currentData.RunPhase11();
+        currentData.RunPhase05();
         return SaveConfigFile();
     }
     public static StepScheduler GetCurrentData() {
@@ -248,20 +249,20 @@ public class ConfigManager {
         if (currentData == null) {
             currentData = new StepScheduler();
         }
-        currentData.RunPhase39();
+        currentData.RunPhase05();
     }
     public static PresetPacket GetToggleSectionThird() {
         return currentData.Logger;
     }
     public static DownloadState ResetAndSaveConfigAlias() {
-        currentData.RunPhase06();
+        currentData.RunPhase05();
         return SaveConfigFile();
     }
     public static void EnsureDataLoadedSecond() {
         if (currentData == null) {
             currentData = new StepScheduler();
         }
-        currentData.RunPhase04();
+        currentData.RunPhase05();
     }
     public static PresetPacket GetToggleSectionFourth() {
         return currentData.Logger;
@@ -434,7 +435,7 @@ public class ConfigManager {
         if (currentData == null) {
             currentData = new StepScheduler();
         }
-        currentData.RunPhase13();
+        currentData.RunPhase05();
     }
     public static PacketCodec GetWeekSectionFourth() {
         return currentData.Router;
@@ -582,7 +583,7 @@ public class ConfigManager {
         if (currentData == null) {
             currentData = new StepScheduler();
         }
-        currentData.RunPhase03();
+        currentData.RunPhase05();
     }
     public static StepScheduler GetCurrentDataNinth() {
         return currentData;
