@@ -12,20 +12,13 @@ public static partial class AppUtilities
 
     /// <summary>
     /// Reads the firmware text at the start of config.bin: Signed when the camera wrote one,
-    /// None for a blank one or a file that cannot be read.
+    /// None when it is blank.
     /// </summary>
     public static CardFileInfo CheckRoguardSignature(string path)
     {
-        try
+        using (FileStream fs = File.OpenRead(path))
         {
-            using (FileStream fs = File.OpenRead(path))
-            {
-                return fs.ReadByte() > 0 ? CardFileInfo.Signed : CardFileInfo.None;
-            }
-        }
-        catch (IOException)
-        {
-            return CardFileInfo.None;
+            return fs.ReadByte() > 0 ? CardFileInfo.Signed : CardFileInfo.None;
         }
     }
 }
