@@ -1,9 +1,9 @@
 /// <summary>
-/// What AppUtilities.CheckRoguardSignature finds in a card's config.bin: Plain, or Signed when the
-/// file carries the signature. The settings screen shows its language panel only for Signed.
+/// What AppUtilities.CheckRoguardSignature found in a card's config.bin; any value but None shows
+/// the camera language setting.
 /// </summary>
 public enum CardFileInfo
 {
-    Plain,
+    None,
     Signed
 }
