@@ -67,7 +67,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
             ConfigManager.EnsureDataLoaded();
         }
 
-        SetKm(ConfigManager.GetWeekSectionAlias().DistanceUnitType == 0);
+        SetKm(ConfigManager.GetWeekSectionAlias().Trailer == 0);
 
         PlayerPrefs.SetString("LoadVideoPath", SdCardRoot);
         PlayerPrefs.Save();

@@ -555,7 +555,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 		else
 			ConfigManager.EnsureDataLoadedSecond();
 
-		if (ConfigManager.GetWeekSectionSixth().m_StoreType == 0)
+		if (ConfigManager.GetWeekSectionSixth().Trailer == 0)
 			GetInstance().SetEventLabel(false);
 		else
 			GetSharedInstance().SetEventLabel(true);

@@ -92,12 +92,12 @@ public partial class SceneMain : MonoBehaviour,
         {
             if (ConfigManager.HasConfigFile())
             {
-                string sResult = Encoding.UTF8.GetString(ConfigManager.GetCurrentDataSeventh().filePath);
+                string sResult = Encoding.UTF8.GetString(ConfigManager.GetCurrentDataSeventh().szFirmware);
                 if (sResult.Length > 1)
                     SceneMsg.Open(MessageButtons.Ok2, string.Format(
                                             "PanelF",
                                             AppUtilities.GetRevisionLabel(),
-                                            Encoding.UTF8.GetString(ConfigManager.GetCurrentDataSeventh().filePath)),
+                                            Encoding.UTF8.GetString(ConfigManager.GetCurrentDataSeventh().szFirmware)),
                                             TextTranslator.TranslateEscapedNewline("D2"),
                                             null
                                             );
@@ -599,8 +599,8 @@ public partial class SceneMain : MonoBehaviour,
             ConfigManager.EnsureDataLoaded();
         }
 
-        // DistanceUnitType 0 selects kilometres; every other value selects miles.
-        if (ConfigManager.GetWeekSectionAlias().DistanceUnitType == 0)
+        // Trailer 0 (the unit byte) selects kilometres; every other value selects miles.
+        if (ConfigManager.GetWeekSectionAlias().Trailer == 0)
             SceneMain.Instance().SetKm(true);
         else
             SceneMain.Instance().SetKm(false);

@@ -760,7 +760,7 @@ public partial class SceneMain : MonoBehaviour
             ConfigManager.EnsureDataLoadedSecond();
         }
 
-        if (ConfigManager.GetWeekSection().Value == 0)
+        if (ConfigManager.GetWeekSection().Trailer == 0)
         {
             GetSharedInstance().SetEventLabel(true);
         }
