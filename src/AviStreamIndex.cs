@@ -74,7 +74,7 @@ public partial class AviStreamIndex
     /// </summary>
     public static void ReadChunksUntilEnd(ChunkReader reader, int chunkId, int remaining)
     {
-        var selector = new ChunkReader.ChunkSelector(JOLLKDJKIII);
+        var selector = new ChunkReader.ChunkSelector(PCGHLNFNNAO);
         var action = new ChunkReader.ChunkAction(ReadChunksPlain);
 
         try
@@ -183,8 +183,8 @@ public partial class AviStreamIndex
 
         try
         {
-            reader.EPFGDFJDHCD(path);
-            var remaining = reader.IGKLNKFBGPD();
+            reader.GPFPDPGCOJL(path);
+            var remaining = reader.HMLHKCLJOCB;
             var selector = new ChunkReader.ChunkSelector(PCGHLNFNNAO);
             var action = new ChunkReader.ChunkAction(ReadChunksTrace);
             // The loop ends when the reader reports no remaining bytes, when a step returns false,
@@ -192,10 +192,10 @@ public partial class AviStreamIndex
             while (remaining > 1)
             {
                 if (IsCancelled) break;
-                if (!reader.OOPILNENLOE(ref remaining, selector, action)) break;
+                if (!reader.MAKKJIJMOBG(ref remaining, selector, action)) break;
 
             }
-            reader.POKIJJLFAJC();
+            reader.OKIHJMFPOAB();
         }
         catch (Exception ex)
         {
@@ -318,14 +318,14 @@ public partial class AviStreamIndex
     /// </summary>
     public static void ReadChunksFromOne(ChunkReader reader, int chunkId, int remaining)
     {
-        var selector = new ChunkReader.ChunkSelector(IHCEMONMGGB);
+        var selector = new ChunkReader.ChunkSelector(PCGHLNFNNAO);
         var action = new ChunkReader.ChunkAction(ReadChunksFromOne);
 
         try
         {
             while (remaining > 1)
             {
-                if (!reader.IIMEMMBAOND(ref remaining, selector, action)) break;
+                if (!reader.MAKKJIJMOBG(ref remaining, selector, action)) break;
             }
         }
         catch (Exception ex)
@@ -443,13 +443,13 @@ public partial class AviStreamIndex
     /// </summary>
     public static void ReadChunksByOffset(ChunkReader reader, int chunkId, int remaining)
     {
-        var selector = new ChunkReader.ChunkSelector(LGCMIOCBNNH);
+        var selector = new ChunkReader.ChunkSelector(PCGHLNFNNAO);
         var action = new ChunkReader.ChunkAction(ReadChunksByOffset);
         try
         {
             while (remaining > 0)
             {
-                if (!reader.OGOCFBFBAOC(ref remaining, selector, action)) break;
+                if (!reader.MAKKJIJMOBG(ref remaining, selector, action)) break;
             }
         }
         catch (Exception ex)
@@ -500,7 +500,7 @@ public partial class AviStreamIndex
         {
             while (remaining > 0)
             {
-                if (!reader.LCHLKACIJCE(ref remaining, selector, action)) break;
+                if (!reader.MAKKJIJMOBG(ref remaining, selector, action)) break;
             }
         }
         catch (Exception ex)
@@ -573,8 +573,8 @@ public partial class AviStreamIndex
 
         try
         {
-            reader.EPFGDFJDHCD(path);
-            int remaining = reader.CDPCDNDENHI();
+            reader.GPFPDPGCOJL(path);
+            int remaining = reader.HMLHKCLJOCB;
             var selector = new ChunkReader.ChunkSelector(PCGHLNFNNAO);
             var action = new ChunkReader.ChunkAction(ReadChunksUntilEnd);
 
@@ -583,7 +583,7 @@ public partial class AviStreamIndex
                 if (IsCancelled) break;
                 if (!reader.MAKKJIJMOBG(ref remaining, selector, action)) break;
             }
-            reader.NPJMPFBICOP();
+            reader.OKIHJMFPOAB();
         }
         catch (Exception ex)
         {
@@ -638,9 +638,9 @@ public partial class AviStreamIndex
         var reader = new ChunkReader();
         try
         {
-            reader.FMFELJNAMPO(path);
-            var remaining = reader.PEMPPCMGEGD();
-            var selector = new ChunkReader.ChunkSelector(FLLPOAKBPOJ);
+            reader.GPFPDPGCOJL(path);
+            var remaining = reader.HMLHKCLJOCB;
+            var selector = new ChunkReader.ChunkSelector(PCGHLNFNNAO);
             var action = new ChunkReader.ChunkAction(ReadChunksPlain);
             while (remaining > 1)
             {
@@ -708,14 +708,14 @@ public partial class AviStreamIndex
         try
         {
             reader.GPFPDPGCOJL(path);
-            var remaining = reader.PEMPPCMGEGD();
-            var selector = new ChunkReader.ChunkSelector(JOLLKDJKIII);
+            var remaining = reader.HMLHKCLJOCB;
+            var selector = new ChunkReader.ChunkSelector(PCGHLNFNNAO);
             var action = new ChunkReader.ChunkAction(ReadChunksPlain);
 
             while (remaining > 0)
             {
                 if (IsCancelled) break;
-                if (!reader.IIMEMMBAOND(ref remaining, selector, action)) break;
+                if (!reader.MAKKJIJMOBG(ref remaining, selector, action)) break;
             }
             reader.OKIHJMFPOAB();
         }
@@ -743,16 +743,16 @@ public partial class AviStreamIndex
         var reader = new ChunkReader();
         try
         {
-            reader.FMFELJNAMPO(path);
-            var remaining = reader.JEHCBPHBFKD();
-            var selector = new ChunkReader.ChunkSelector(LGCMIOCBNNH);
+            reader.GPFPDPGCOJL(path);
+            var remaining = reader.HMLHKCLJOCB;
+            var selector = new ChunkReader.ChunkSelector(PCGHLNFNNAO);
             var action = new ChunkReader.ChunkAction(ReadChunksFromOne);
             while (remaining > 1)
             {
                 if (IsCancelled) break;
-                if (!reader.FBEDAEGLPJH(ref remaining, selector, action)) break;
+                if (!reader.MAKKJIJMOBG(ref remaining, selector, action)) break;
             }
-            reader.NFGNFEGGEAK();
+            reader.OKIHJMFPOAB();
         }
         catch (Exception ex)
         {
@@ -779,16 +779,16 @@ public partial class AviStreamIndex
         try
         {
             reader.GPFPDPGCOJL(path);
-            var remaining = reader.LDKMOJNNNLD();
+            var remaining = reader.HMLHKCLJOCB;
 
-            var selector = new ChunkReader.ChunkSelector(LGCMIOCBNNH);
+            var selector = new ChunkReader.ChunkSelector(PCGHLNFNNAO);
             var action = new ChunkReader.ChunkAction(ReadChunksPlain);
             while (remaining > 0)
             {
                 if (IsCancelled) break;
-                if (!reader.BMJEJHANMNJ(ref remaining, selector, action)) break;
+                if (!reader.MAKKJIJMOBG(ref remaining, selector, action)) break;
             }
-            reader.NFGNFEGGEAK();
+            reader.OKIHJMFPOAB();
         }
         catch (Exception ex)
         {
@@ -932,13 +932,13 @@ public partial class AviStreamIndex
     /// </summary>
     public static void ReadChunksStep(ChunkReader reader, int chunkId, int remaining)
     {
-        var selector = new ChunkReader.ChunkSelector(BJGCEMIDLPO);
+        var selector = new ChunkReader.ChunkSelector(PCGHLNFNNAO);
         var action = new ChunkReader.ChunkAction(ReadChunksPlain);
         try
         {
             while (remaining > 1)
             {
-                if (!reader.PPCOLJMOHGM(ref remaining, selector, action)) break;
+                if (!reader.MAKKJIJMOBG(ref remaining, selector, action)) break;
             }
         }
         catch (Exception ex)

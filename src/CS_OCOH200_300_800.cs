@@ -36,6 +36,7 @@ public class DRIVE
     /// wire format unchanged.
     /// </summary>
     [DataMember(Name = "EVTNUM")]
+    [Column("EVTNUM")]
     public int EventCount { get; set; }
     [DataMember]
     public int MOTNUM { get; set; }

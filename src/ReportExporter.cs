@@ -33,9 +33,9 @@ public class ReportExporter
         memo = memoPassed;
         rearFirst = rearFirstPassed;
         iTextSharp.text.pdf.BaseFont bf = iTextSharp.text.pdf.BaseFont.CreateFont(UnityEngine.Application.streamingAssetsPath + "/NanumBarunGothic.ttf", "Identity-H", true);
-        iTextSharp.text.Font TITLEFont = new iTextSharp.text.Font(bf, 16f, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.BLACK);
-        iTextSharp.text.Font linkFont = new iTextSharp.text.Font(bf, 10f, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.BLUE);
-        iTextSharp.text.Font BODYFont = new iTextSharp.text.Font(bf, 10f, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.BLACK);
+        iTextSharp.text.Font TITLEFont = new iTextSharp.text.Font(bf, 16f, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Black);
+        iTextSharp.text.Font linkFont = new iTextSharp.text.Font(bf, 10f, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Blue);
+        iTextSharp.text.Font BODYFont = new iTextSharp.text.Font(bf, 10f, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Black);
         System.IO.FileStream fileStream = new System.IO.FileStream(UnityEngine.Application.persistentDataPath + "/report.pdf", System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.None);
         iTextSharp.text.Document doc = new iTextSharp.text.Document();
         iTextSharp.text.pdf.PdfWriter pdfWriter = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, fileStream);

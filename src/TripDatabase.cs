@@ -123,8 +123,8 @@ public class TripDatabase
             return false;
         }
 
-        string DbPath1 = "file://" + TDBPATH;
-        string DbPath2 = "file://" + AIMPATH;
+        string DbPath1 = TDBPATH;
+        string DbPath2 = AIMPATH;
 
         TDBCONN = new SQLiteConnection(DbPath1, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create, false);
         AIMCONN = new SQLiteConnection(DbPath2, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create, false);
@@ -181,7 +181,7 @@ public class TripDatabase
         for (int i = 1; i < Drives.Count; i++)
         {
             Drives[i].START_LOCAL = AppUtilities.AddZeroCount(Drives[i].START);
-            Drives[i].END_LOCAL = AppUtilities.AddOneTick(Drives[i].END);
+            Drives[i].END_LOCAL = AppUtilities.AddZeroCount(Drives[i].END);
         }
     }
     //-------------------------------------
@@ -193,7 +193,7 @@ public class TripDatabase
     {
         long ret = 1;
 
-        long startTime = AppUtilities.ToLegacySeconds(STARTT);
+        long startTime = AppUtilities.ToUnixSeconds(STARTT);
         long endTime = AppUtilities.ToUnixSeconds(ENDT);
 
         for (int i = 0; i < Drives.Count; i++)
@@ -346,8 +346,8 @@ public class TripDatabase
     {
         long ret = 1;
 
-        long startTime = AppUtilities.ToSpecialEpochSeconds(START_DATETIME);
-        long endTime = AppUtilities.ToSpecialEpochSeconds(END_DATETIME);
+        long startTime = AppUtilities.ToUnixSeconds(START_DATETIME);
+        long endTime = AppUtilities.ToUnixSeconds(END_DATETIME);
         for (int i = 0; i < Drives.Count; i++)
         {
             if (Drives[i].END_LOCAL < Drives[i].START_LOCAL)
@@ -402,8 +402,8 @@ public class TripDatabase
     {
         long ret = 0;
 
-        long startTime = AppUtilities.ToCustomEpochSeconds(START_DATETIME);
-        long endTime = AppUtilities.ToEpochSecondsC(END_DATETIME);
+        long startTime = AppUtilities.ToUnixSeconds(START_DATETIME);
+        long endTime = AppUtilities.ToUnixSeconds(END_DATETIME);
 
         for (int i = 1; i < Drives.Count; i++)
         {
