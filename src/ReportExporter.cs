@@ -85,6 +85,7 @@ public class ReportExporter
         doc.Add(new iTextSharp.text.Paragraph("4. " + TextTranslator.TranslateEscapedNewline("메모"), linkFont));
         doc.Add(new iTextSharp.text.Paragraph(memoPassed, BODYFont));
         doc.Close();
+        fileStream.Close();
     }
 
     public static void LaunchReportPrinter(string fileLocation = "")
