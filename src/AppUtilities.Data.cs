@@ -19,7 +19,7 @@ public static partial class AppUtilities
     }
 
     /// <summary>
-    /// Stored card time to the local time the history screen shows.
+    /// Stored card time (UTC) to the local time the history screen shows.
     /// </summary>
     public static long AddZeroCount(long stored)
     {
@@ -34,8 +34,12 @@ public static partial class AppUtilities
         return local - TimeZoneOffsetSeconds();
     }
 
+    /// <summary>
+    /// UTC offset of the time zone set in the card's config.bin (none while no settings are loaded).
+    /// </summary>
     static long TimeZoneOffsetSeconds()
     {
-        return 0;
+        if (ConfigManager.GetCurrentData() == null) return 0;
+        return TimeZoneData.GetUtcOffsetSeconds(ConfigManager.GetMemorySection().SecondByte);
     }
 }

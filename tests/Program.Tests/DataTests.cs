@@ -92,6 +92,24 @@ public class DataTests : IDisposable
     }
 
     [Fact]
+    public void TripDatabase_LocalTimesFollowTheCardTimeZone()
+    {
+        var card = WriteCard(true);
+        ConfigManager.EnsureDataLoaded();
+        byte zone = ConfigManager.GetMemorySection().SecondByte;
+        try
+        {
+            ConfigManager.GetMemorySection().SecondByte = 28; // -3:30
+            TripDatabase.LoadDatabases(card.drive, card.gps);
+            Assert.Equal(TripDatabase.Drives[0].START - 12600, TripDatabase.Drives[0].START_LOCAL);
+            ConfigManager.GetMemorySection().SecondByte = 24; // +0:00
+            TripDatabase.ReloadDrivesLocalTime();
+            Assert.Equal(TripDatabase.Drives[0].START, TripDatabase.Drives[0].START_LOCAL);
+        }
+        finally { ConfigManager.GetMemorySection().SecondByte = zone; }
+    }
+
+    [Fact]
     public void TripDatabase_DeleteRemovesTheDriveFromTheFileOnly()
     {
         var card = WriteCard(true);
