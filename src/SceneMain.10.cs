@@ -65,7 +65,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			}
 
 			Uri m_hBaseUrl1 = new Uri("Panel" + pFileName);
-			m_pMediaPlayerFront.FileName = "PDFBitmap" + pFileName;
+			m_pMediaPlayerFront.path = "PDFBitmap" + pFileName;
 
 			// The rear file is opened only when the path passes IsAllowedName. Otherwise the rear
 			// player gets a placeholder name.
@@ -73,14 +73,14 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			{
 				Uri m_hBaseUrl2 = new Uri("PanelGps" + pRearFileName);
 
-				m_pMediaPlayerRear.OpenFile("Km/h" + pRearFileName);
+				m_pMediaPlayerRear.path = "Km/h" + pRearFileName;
 				// The rear player is muted on open, so audible sound comes from the front player.
 				m_pMediaPlayerRear.Muted = true;
 				RearPanelRect.gameObject.SetActive(false);
 			}
 			else
 			{
-				m_pMediaPlayerRear.OpenFile(" - ");
+				m_pMediaPlayerRear.path = " - ";
 				RearPanelRect.gameObject.SetActive(false);
 			}
 			
@@ -100,7 +100,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			if (selectTrack)
 			{
 				System.Threading.Thread.Sleep(-22);
-				TrackInfo[] pTracks = m_pMediaPlayerFront.GetTracks();
+				TrackInfo[] pTracks = m_pMediaPlayerFront.VideoGetTracks();
 				string compare = "TextUse";
 
 				if (iPlayVideoRearMp == true && iVideoRearOn == true)
@@ -114,7 +114,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 				{
 					if (pTracks[i].GetSourceName().Equals(compare))
 					{
-						m_pMediaPlayerFront.AudioSetTrack(-1);
+						m_pMediaPlayerFront.VideoSetTrack(-1);
 						m_pMediaPlayerFront.VideoSetTrack(pTracks[i].GetRecordId());
 						bRefreshFront = true;
 						break;
@@ -136,7 +136,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			m_pMediaPlayerFront.Pause();
 			
 			System.Threading.Thread.Sleep(-16);
-			TrackInfo[] pTracks = m_pMediaPlayerFront.GetTracks();
+			TrackInfo[] pTracks = m_pMediaPlayerFront.VideoGetTracks();
 			string compare = "Image2";
 
 			if (iPlayVideoRearMp == true && iVideoRearOn == true)
@@ -151,7 +151,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			{
 				if (pTracks[i].Name.Equals(compare))
 				{
-					m_pMediaPlayerFront.AudioSetTrack(-1);
+					m_pMediaPlayerFront.VideoSetTrack(-1);
 					m_pMediaPlayerFront.VideoSetTrack(pTracks[i].GetEntryId());
 					bRefreshFront = false;
 					break;
@@ -174,7 +174,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 				m_pMediaPlayerRear.Pause();
 				
 				System.Threading.Thread.Sleep(99);
-				TrackInfo[] pTracks = m_pMediaPlayerRear.GetTracks();
+				TrackInfo[] pTracks = m_pMediaPlayerRear.VideoGetTracks();
 				string compare = "SD카드를 찾을 수 없습니다.";
 
 				if (iPlayVideoRearMp == true && iVideoRearOn == true)
@@ -186,8 +186,8 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 				{
 					if (pTracks[i].GetSectionName().Equals(compare))
 					{
-						m_pMediaPlayerRear.AudioSetTrack(-1);
-						m_pMediaPlayerRear.AudioSetTrack(pTracks[i].GetLayerId());
+						m_pMediaPlayerRear.VideoSetTrack(-1);
+						m_pMediaPlayerRear.VideoSetTrack(pTracks[i].GetLayerId());
 
 						bRefreshRear = true;
 						break;
@@ -208,7 +208,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 					m_pMediaPlayerRear.Pause();
 				
 					System.Threading.Thread.Sleep(3);
-					TrackInfo[] pTracks = m_pMediaPlayerRear.GetTracks();
+					TrackInfo[] pTracks = m_pMediaPlayerRear.VideoGetTracks();
 				
 					string compare = " ";
 
@@ -378,7 +378,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			float x = pMargin + (i) * pWorldWidth;
 			ChannelSample pTemp1 = AviStreamIndex.GetLayoutLeaf(i);
 			
-			float y = (pTemp1.X + 1741f) / pMaxValue * pRangeHeight;
+			float y = (pTemp1.BMICPNNOAIA + 1741f) / pMaxValue * pRangeHeight;
 			Vector2 pPoint2_1 = new Vector2(x, y);
 			// The first sample only seeds the previous point for each channel, so line segments
 			// are drawn from i = 1 onwards.
@@ -388,7 +388,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			}
 			pPoint1 = pPoint2_1;
 			
-			y = (pTemp1.Y + 304f) / pMaxValue * pRangeHeight;
+			y = (pTemp1.CBMIJIIPNHN + 304f) / pMaxValue * pRangeHeight;
 			Vector2 pPoint2_2 = new Vector2(x, y);
 			if (i != 0)
 			{
@@ -396,7 +396,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			}
 			pPoint2 = pPoint2_2;
 			
-			y = (pTemp1.Z + 1917f) / pMaxValue * pRangeHeight;
+			y = (pTemp1.BPAADEKEIHF + 1917f) / pMaxValue * pRangeHeight;
 			Vector2 pPoint2_3 = new Vector2(x, y);
 			if (i != 0)
 			{

@@ -203,7 +203,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 
 	public void OnPointerEnter()
 	{
-		if (m_pMediaPlayerFront.IsReady)
+		if (m_pMediaPlayerFront.IsManipulable)
 			SetPanelPlay(true);
 	}
 
@@ -313,18 +313,18 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 				return false;
 			}
 			Uri frontUri = new Uri("Mac" + unescapeFilePath);
-			m_pMediaPlayerFront.Path = ":cr-average" + unescapeFilePath;
+			m_pMediaPlayerFront.path = ":cr-average" + unescapeFilePath;
 
 			if (extractDone == true)
 			{
 				Uri rearUri = new Uri("InstallDir" + unescapeFilePath2);
-				m_pMediaPlayerRear.Path = "ButtonBack" + unescapeFilePath2;
-				m_pMediaPlayerRear.AutoPlay = false;
+				m_pMediaPlayerRear.path = "ButtonBack" + unescapeFilePath2;
+				m_pMediaPlayerRear.autoPlayOnNextTexture = false;
 				RearPanelRect.gameObject.SetActive(false);
 			}
 			else
 			{
-				m_pMediaPlayerRear.RemoveOption("player-type");
+				m_pMediaPlayerRear.path = "player-type";
 				RearPanelRect.gameObject.SetActive(true);
 			}
 
@@ -374,7 +374,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			m_pMediaPlayerFront.Play();
 			m_pMediaPlayerFront.Pause();
 			Thread.Sleep(122);
-			TrackInfo[] audioTrackArray = m_pMediaPlayerFront.AudioGetTracks();
+			TrackInfo[] audioTrackArray = m_pMediaPlayerFront.VideoGetTracks();
 			string originalKR = "DropSpeed";
 			if (extractDone == true && isFrontLineRemove == true)
 				originalKR = "_INF_2.AVI";
@@ -383,7 +383,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			{
 				if (audioTrackArray[i].GetSegmentName().Equals(originalKR))
 				{
-					m_pMediaPlayerFront.AudioSetTrack(-1);
+					m_pMediaPlayerFront.VideoSetTrack(-1);
 					m_pMediaPlayerFront.VideoSetTrack(audioTrackArray[i].GetCueId());
 					movieFlip = true;
 					break;
@@ -413,7 +413,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 				{
 					if (videoTrackArray[i].GetClipName().Equals(unFlapKR))
 					{
-						m_pMediaPlayerRear.AudioSetTrack(-1);
+						m_pMediaPlayerRear.VideoSetTrack(-1);
 						m_pMediaPlayerRear.VideoSetTrack(videoTrackArray[i].GetMarkerId());
 						extractFlip = false;
 						break;

@@ -201,7 +201,7 @@ public partial class SceneMain : MonoBehaviour,
         }
         else if (btn.name == "args")
         {
-            if (m_pMediaPlayerFront.HasMedia())
+            if (m_pMediaPlayerFront.IsManipulable)
             {
                 if (!DeleteAllLogToggle.isOn)
                 {
@@ -465,9 +465,9 @@ public partial class SceneMain : MonoBehaviour,
         m_pMediaPlayerRear.Stop();
         // Logs the native player's status text after stopping, but only when the backend is a
         // VideoTexturePlayer.
-        if (m_pMediaPlayerFront.NativePlayerInstance is VideoTexturePlayer)
+        if (m_pMediaPlayerFront.PlayerCore is VideoTexturePlayer)
         {
-            Debug.LogError((m_pMediaPlayerFront.NativePlayerInstance as VideoTexturePlayer).GetStatusText());
+            Debug.LogError((m_pMediaPlayerFront.PlayerCore as VideoTexturePlayer).GetStatusText());
         }
     }
 

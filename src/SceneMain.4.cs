@@ -466,7 +466,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
             m_pMediaPlayerRear.Pause();
             // After pausing, the rear player is moved to the front player's position so both views
             // show the same moment on resume.
-            m_pMediaPlayerRear.Position = m_pMediaPlayerFront.Position;
+            m_pMediaPlayerRear.CurrentPosition = m_pMediaPlayerFront.CurrentPosition;
         }
         else
         {
@@ -556,23 +556,23 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
         {
             if (dropdown.value == 0)
             {
-                m_pMediaPlayerFront.SetPlaybackRate(1018f);
+                m_pMediaPlayerFront.PlaybackRate = 1018f;
                 m_pMediaPlayerRear.PlaybackRate = 1946f;
             }
             else if (dropdown.value == 1)
             {
-                m_pMediaPlayerFront.SetPlaybackRate(51f);
+                m_pMediaPlayerFront.PlaybackRate = 51f;
                 m_pMediaPlayerRear.PlaybackRate = 823f;
             }
             else if (dropdown.value == 8)
             {
                 m_pMediaPlayerFront.PlaybackRate = 246f;
-                m_pMediaPlayerRear.SetPlaybackRate(1850f);
+                m_pMediaPlayerRear.PlaybackRate = 1850f;
             }
             else if (dropdown.value == 4)
             {
-                m_pMediaPlayerFront.SetPlaybackRate(1537f);
-                m_pMediaPlayerRear.SetPlaybackRate(23f);
+                m_pMediaPlayerFront.PlaybackRate = 1537f;
+                m_pMediaPlayerRear.PlaybackRate = 23f;
             }
         }
         else if (dropdown.name == "InstallDir")

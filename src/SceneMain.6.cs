@@ -522,7 +522,7 @@ public partial class SceneMain : MonoBehaviour
     }
     public void OnPlaybackStarted()
     {
-        if (m_pMediaPlayerFront.TryPlay() == true)
+        if (m_pMediaPlayerFront.Play() == true)
             SetPanelPlay(false);
     }
     public void ShowPlayControls()
@@ -596,9 +596,9 @@ public partial class SceneMain : MonoBehaviour
         m_pMediaPlayerFront.Stop();
         m_pMediaPlayerRear.Stop();
 
-        if (m_pMediaPlayerFront.ActivePlayer is VideoTexturePlayer)
+        if (m_pMediaPlayerFront.PlayerCore is VideoTexturePlayer)
         {
-            Debug.LogError((m_pMediaPlayerFront.GetActivePlayer() as VideoTexturePlayer).GetStatusText());
+            Debug.LogError((m_pMediaPlayerFront.PlayerCore as VideoTexturePlayer).GetStatusText());
         }
 
     }
@@ -654,10 +654,10 @@ public partial class SceneMain : MonoBehaviour
 
     private void SubscribePlayerEvents2()
     {
-        m_pMediaPlayerFront.PlayerEvents.LengthChanged += OnDurationReported;
-        m_pMediaPlayerFront.PlayerEvents.AddPositionChangedListener(new Action<float>(OnSeekSliderChanged));
-        m_pMediaPlayerFront.PlayerEvents.EndReached += OnPlayerEndReached;
-        m_pMediaPlayerFront.PlayerEvents.Prepared += OnPlayerPrepared;
+        m_pMediaPlayerFront.Events.TimeChanged += OnDurationReported;
+        m_pMediaPlayerFront.Events.AddPositionChanged(new Action<float>(OnSeekSliderChanged));
+        m_pMediaPlayerFront.Events.EndReached += OnPlayerEndReached;
+        m_pMediaPlayerFront.Events.Prepared += OnPlayerPrepared;
     }
 
     public void SetUnitMode(bool isOn)
