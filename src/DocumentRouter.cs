@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 internal class DocumentRouter : DocumentHandlerBase 
 {
-	public string GetPlaceholderText(BookmarkAnchor anchor,string text)
+	public string ResolveRemotePassword(BookmarkAnchor anchor,string text)
 	{
 		return string.Empty;
 	}
@@ -21,7 +21,7 @@ internal class DocumentRouter : DocumentHandlerBase
 		
 	}
 	
-	public void NavigateToPage(BookmarkAnchor anchor,int pageIndex)
+	public void HandleGoTo(BookmarkAnchor anchor,int pageIndex)
 	{
 		// The page index is passed through unchecked, so range handling is left to GoToPage.
 		anchor.GoToPage(pageIndex);
@@ -40,7 +40,7 @@ internal class DocumentRouter : DocumentHandlerBase
 	/// <summary>
 	/// The empty string is passed as the second argument to every LoadDocument call in this class.
 	/// </summary>
-	public void LoadSourceAtPage(BookmarkAnchor anchor,PdfDocument document,int pageIndex)
+	public void HandleRemoteGoToResolved(BookmarkAnchor anchor,PdfDocument document,int pageIndex)
 	{
 		anchor.LoadDocument(document,string.Empty,pageIndex);
 	}
@@ -60,7 +60,7 @@ internal class DocumentRouter : DocumentHandlerBase
 		anchor.LoadDocument(document,string.Empty,pageIndex);
 	}
 	
-	public string NormalizePath(BookmarkAnchor anchor,string path)
+	public string ResolveRemotePath(BookmarkAnchor anchor,string path)
 	{
 		return path;
 	}
@@ -80,7 +80,7 @@ internal class DocumentRouter : DocumentHandlerBase
 		return path;
 	}
 	
-	public void OnLinkClicked(BookmarkAnchor anchor,string text)
+	public void HandleRemoteGoToUnresolved(BookmarkAnchor anchor,string text)
 	{
 		
 	}
@@ -125,7 +125,7 @@ internal class DocumentRouter : DocumentHandlerBase
 		return path;
 	}
 	
-	public void RoutePdfLink(BookmarkAnchor anchor,string url)
+	public void HandleUri(BookmarkAnchor anchor,string url)
 	{
 		// A null url throws here, before any routing decision is made.
 		string trimmed=url.Trim();
@@ -232,10 +232,10 @@ internal class DocumentRouter : DocumentHandlerBase
 	}
 	
 	/// <summary>
-	/// This uses the same last-four-characters test as RoutePdfLink. Unlike that method, a non-PDF
+	/// This uses the same last-four-characters test as HandleUri. Unlike that method, a non-PDF
 	/// path is ignored and never offered to the browser.
 	/// </summary>
-	public void RoutePdfFile(BookmarkAnchor anchor,string path)
+	public void HandleLaunch(BookmarkAnchor anchor,string path)
 	{
 		string trimmed=path.Trim();
 		if(trimmed.Length>=4&&trimmed.Substring(trimmed.Length-4).ToLower().Contains("pdf"))

@@ -25,7 +25,7 @@ public class PdfDestination : IDisposable
 	/// Takes both the document and destination handles because a destination is only meaningful
 	/// within its document.
 	/// </summary>
-	[System.Runtime.InteropServices.DllImport("pdfrenderer", EntryPoint = "FPDFDest_GetPageIndex")]
+	[System.Runtime.InteropServices.DllImport("pdfrenderer", EntryPoint = "FPDFDest_GetDestPageIndex")]
 	private static extern uint FPDFDest_GetPageIndex(IntPtr documentHandle, IntPtr destHandle);
 
 	public IntPtr GetHandle()

@@ -285,9 +285,10 @@ public class PdfDocument : IDisposable
 
         if (documentBuffer != null)
         {
-            // The managed buffer stays referenced in documentBuffer for the document's whole life
-            // because PDFium reads from the memory passed to FPDF_LoadMemDocument for as long as
-            // the document is open.
+            // PDFium reads from the memory passed to FPDF_LoadMemDocument for as long as the
+            // document is open, so the data is kept in a pinned copy the GC never moves.
+            documentBuffer = GC.AllocateArray<byte>(buffer.Length, true);
+            buffer.CopyTo(documentBuffer, 0);
             nativePointer = FPDF_LoadMemDocument(documentBuffer, documentBuffer.Length, password);
             // A zero handle means PDFium could not open the data, for example a corrupt file or a
             // wrong or missing password, so IsLoaded reports false while FileData still returns
@@ -580,7 +581,7 @@ public class PdfDocument : IDisposable
             // Downloaded bytes are loaded with no password, so an encrypted PDF ends up with
             // IsLoaded false.
             result.Value = new PdfDocument(request.bytes);
-            task.SignalCompletion(true, result.Value);
+            task.NotifyCompletion(true, result.Value);
         }
         else
         {
@@ -588,7 +589,7 @@ public class PdfDocument : IDisposable
             // is created.
             result.Active = true;
             result.Enabled = false;
-            task.SignalCompletion(false, null);
+            task.NotifyCompletion(false, null);
         }
     }
 
@@ -599,8 +600,8 @@ public class PdfDocument : IDisposable
     public static PanelModel<PdfDocument> OpenFromUrlAsync(string url)
     {
         PanelModel<PdfDocument> promise = new PanelModel<PdfDocument>();
-        PDFJS_Library library = PDFJS_Library.ResolveSingleton06();
-        library.RegisterPromise02(LoadDocumentRoutine, promise, url).BeginRoutine();
+        PDFJS_Library library = PDFJS_Library.Instance;
+        library.PreparePromiseCoroutine(LoadDocumentRoutine, promise, url).StartRoutine();
 
         return promise;
     }
@@ -608,8 +609,8 @@ public class PdfDocument : IDisposable
     public static PanelModel<PdfDocument> LoadFromUrl(string url)
     {
         PanelModel<PdfDocument> promise = new PanelModel<PdfDocument>();
-        PDFJS_Library library = PDFJS_Library.ResolveSingleton05();
-        library.RegisterPromise06(LoadDocumentRoutine, promise, url).StartRoutine();
+        PDFJS_Library library = PDFJS_Library.Instance;
+        library.PreparePromiseCoroutine(LoadDocumentRoutine, promise, url).StartRoutine();
 
         return promise;
     }
@@ -618,7 +619,7 @@ public class PdfDocument : IDisposable
     {
         PanelModel<PdfDocument> promise = new PanelModel<PdfDocument>();
         PDFJS_Library library = PDFJS_Library.Instance;
-        library.PreparePromiseCoroutine(LoadDocumentRoutine, promise, url).LaunchRoutine();
+        library.PreparePromiseCoroutine(LoadDocumentRoutine, promise, url).StartRoutine();
 
         return promise;
     }
@@ -626,8 +627,8 @@ public class PdfDocument : IDisposable
     public static PanelModel<PdfDocument> OpenFromUrl(string url)
     {
         PanelModel<PdfDocument> promise = new PanelModel<PdfDocument>();
-        PDFJS_Library library = PDFJS_Library.ENFEHGCJACF();
-        library.RegisterPromise09(LoadDocumentRoutine, promise, url).RestartRoutine();
+        PDFJS_Library library = PDFJS_Library.Instance;
+        library.PreparePromiseCoroutine(LoadDocumentRoutine, promise, url).StartRoutine();
 
         return promise;
     }
@@ -635,8 +636,8 @@ public class PdfDocument : IDisposable
     public static PanelModel<PdfDocument> FetchFromUrl(string url)
     {
         PanelModel<PdfDocument> promise = new PanelModel<PdfDocument>();
-        PDFJS_Library library = PDFJS_Library.ResolveSingleton06();
-        library.RegisterPromise10(LoadDocumentRoutine, promise, url).LaunchRoutine();
+        PDFJS_Library library = PDFJS_Library.Instance;
+        library.PreparePromiseCoroutine(LoadDocumentRoutine, promise, url).StartRoutine();
 
         return promise;
     }
@@ -644,8 +645,8 @@ public class PdfDocument : IDisposable
     public static PanelModel<PdfDocument> FetchFromUrlAsync(string url)
     {
         PanelModel<PdfDocument> promise = new PanelModel<PdfDocument>();
-        PDFJS_Library library = PDFJS_Library.ENFEHGCJACF();
-        library.RegisterPromise05(LoadDocumentRoutine, promise, url).StartRoutine();
+        PDFJS_Library library = PDFJS_Library.Instance;
+        library.PreparePromiseCoroutine(LoadDocumentRoutine, promise, url).StartRoutine();
 
         return promise;
     }

@@ -228,7 +228,7 @@ public class PdfRenderer2 : IDisposable {
 
         // The whole bitmap is filled before every render so that nothing from the previous page
         // remains.
-        pdf.FillRegion7(0, 0, width, height, int.MaxValue);
+        pdf.FillRegion1(0, 0, width, height, int.MaxValue);
 
         // A null settings object falls back to the default flags.
         var flags = settings?.BuildRenderFlagsTwelfth() ?? RenderSettings.defaultRenderSettings.BuildRenderFlagsTwelfth();
@@ -237,7 +237,7 @@ public class PdfRenderer2 : IDisposable {
 
         // A zero buffer pointer makes this method return null. Callers that draw into textures
         // skip the upload in that case.
-        var result = pdf.BufferPointer4();
+        var result = pdf.BufferPointer1();
         if (result == IntPtr.Zero) {
             return null;
         }

@@ -71,7 +71,7 @@ public class PdfTextSearch : IDisposable
 		// FindPrev moves the same native cursor that FindNext moves, so mixing directions steps
 		// back and forth over the same hits.
 		if (FindPrev(handle)) // FPDFText_FindPrev
-			return new Link(textPage.GetPageIndexB(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		// The all -1 Link means no further hit in this direction. Callers should test for it
 		// rather than use the fields.
 		return new Link(-1, -1, -1);
@@ -192,7 +192,7 @@ public class PdfTextSearch : IDisposable
 	public Link PreviousMatchInRange()
 	{
 		if (FindPrev(handle)) // FPDFText_FindPrev
-			return new Link(textPage.GetCharTotalB(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
@@ -240,14 +240,14 @@ public class PdfTextSearch : IDisposable
 	public Link NextMatchByStatus()
 	{
 		if (FindNext(handle)) // FPDFText_FindNext
-			return new Link(textPage.GetPageStatusB(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
 	public Link NextMatchPaged()
 	{
 		if (FindNext(handle)) // FPDFText_FindNext
-			return new Link(textPage.GetPageNumberB(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
@@ -255,14 +255,14 @@ public class PdfTextSearch : IDisposable
 	public Link NextMatchBySize()
 	{
 		if (FindNext(handle)) // FPDFText_FindNext
-			return new Link(textPage.GetPageSize(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
 	public Link PreviousMatchWrapped()
 	{
 		if (FindPrev(handle)) // FPDFText_FindPrev
-			return new Link(textPage.GetPageNumberC(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
@@ -308,7 +308,7 @@ public class PdfTextSearch : IDisposable
 	public Link NextMatchInRange()
 	{
 		if (FindNext(handle)) // FPDFText_FindNext
-			return new Link(textPage.GetPageNumberB(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 	public System.Collections.Generic.IList<Link> CollectLazyMatchesCopy()
@@ -351,7 +351,7 @@ public class PdfTextSearch : IDisposable
 	public Link NextMatchOnPage()
 	{
 		if (FindNext(handle)) // FPDFText_FindNext
-			return new Link(textPage.GetPageNumber(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
@@ -365,7 +365,7 @@ public class PdfTextSearch : IDisposable
 	public Link PreviousMatchStreamed()
 	{
 		if (FindPrev(handle)) // FPDFText_FindPrev
-			return new Link(textPage.GetPageStatus(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
@@ -373,7 +373,7 @@ public class PdfTextSearch : IDisposable
 	public Link PreviousMatchFromPage()
 	{
 		if (FindPrev(handle)) // FPDFText_FindPrev
-			return new Link(textPage.GetPageIndexB(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
@@ -393,14 +393,14 @@ public class PdfTextSearch : IDisposable
 	public Link PreviousMatchBackward()
 	{
 		if (FindPrev(handle)) // FPDFText_FindPrev
-			return new Link(textPage.GetPageStatus(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
 	public Link NextMatchOrdered()
 	{
 		if (FindNext(handle)) // FPDFText_FindNext
-			return new Link(textPage.GetPageStatus(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
@@ -449,7 +449,7 @@ public class PdfTextSearch : IDisposable
 	public Link NextMatchCaseSensitive()
 	{
 		if (FindNext(handle)) // FPDFText_FindNext
-			return new Link(textPage.GetPageIndex(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
@@ -511,7 +511,7 @@ public class PdfTextSearch : IDisposable
 	public Link NextMatchByIndex()
 	{
 		if (FindNext(handle)) // FPDFText_FindNext
-			return new Link(textPage.GetPageIndex(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
@@ -525,7 +525,7 @@ public class PdfTextSearch : IDisposable
 	public Link NextMatchFromPageStart()
 	{
 		if (FindNext(handle)) // FPDFText_FindNext
-			return new Link(textPage.GetPageIndexB(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
@@ -533,14 +533,14 @@ public class PdfTextSearch : IDisposable
 	public Link NextMatchFromOffset()
 	{
 		if (FindNext(handle)) // FPDFText_FindNext
-			return new Link(textPage.GetPageStatusB(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
 	public Link PreviousMatchFromStart()
 	{
 		if (FindPrev(handle)) // FPDFText_FindPrev
-			return new Link(textPage.GetPageNumberC(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
@@ -628,7 +628,7 @@ public class PdfTextSearch : IDisposable
 	public Link NextMatchCached()
 	{
 		if (FindNext(handle)) // FPDFText_FindNext
-			return new Link(textPage.GetPageNumberD(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
@@ -689,21 +689,21 @@ public class PdfTextSearch : IDisposable
 	public Link NextMatchLazy()
 	{
 		if (FindNext(handle)) // FPDFText_FindNext
-			return new Link(textPage.GetCharTotalB(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
 	public Link PreviousMatch()
 	{
 		if (FindPrev(handle)) // FPDFText_FindPrev
-			return new Link(textPage.GetPageSlot(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
 	public Link NextMatch()
 	{
 		if (FindNext(handle)) // FPDFText_FindNext
-			return new Link(textPage.GetPageIndexB(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
@@ -790,21 +790,21 @@ public class PdfTextSearch : IDisposable
 	public Link PreviousMatchFromEnd()
 	{
 		if (FindPrev(handle)) // FPDFText_FindPrev
-			return new Link(textPage.GetPageStatus(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
 	public Link NextMatchFromPage()
 	{
 		if (FindNext(handle)) // FPDFText_FindNext
-			return new Link(textPage.GetPageNumber(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
 	public Link NextMatchForward()
 	{
 		if (FindNext(handle)) // FPDFText_FindNext
-			return new Link(textPage.GetPageStatus(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
@@ -816,14 +816,14 @@ public class PdfTextSearch : IDisposable
 	public Link NextMatchFromStart()
 	{
 		if (FindNext(handle)) // FPDFText_FindNext
-			return new Link(textPage.GetPageIndexB(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
 	public Link PreviousMatchOnPage()
 	{
 		if (FindPrev(handle)) // FPDFText_FindPrev
-			return new Link(textPage.GetCharTotalB(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
@@ -866,21 +866,21 @@ public class PdfTextSearch : IDisposable
 	public Link PreviousMatchFromLast()
 	{
 		if (FindPrev(handle)) // FPDFText_FindPrev
-			return new Link(textPage.GetPageStatusB(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
 	public Link NextMatchBackward()
 	{
 		if (FindNext(handle)) // FPDFText_FindNext
-			return new Link(textPage.GetPageIndex(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
 	public Link NextMatchReversed()
 	{
 		if (FindNext(handle)) // FPDFText_FindNext
-			return new Link(textPage.GetCharTotalB(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
@@ -892,21 +892,21 @@ public class PdfTextSearch : IDisposable
 	public Link NextMatchAll()
 	{
 		if (FindNext(handle)) // FPDFText_FindNext
-			return new Link(textPage.GetPageSize(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
 	public Link NextMatchIgnoringCase()
 	{
 		if (FindNext(handle)) // FPDFText_FindNext
-			return new Link(textPage.GetPageIndexB(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
 	public Link NextMatchFromLast()
 	{
 		if (FindNext(handle)) // FPDFText_FindNext
-			return new Link(textPage.GetPageStatus(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
@@ -919,7 +919,7 @@ public class PdfTextSearch : IDisposable
 	public Link NextMatchWholeWord()
 	{
 		if (FindNext(handle)) // FPDFText_FindNext
-			return new Link(textPage.GetPageIndex(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
@@ -932,14 +932,14 @@ public class PdfTextSearch : IDisposable
 	public Link PreviousMatchPaged()
 	{
 		if (FindPrev(handle)) // FPDFText_FindPrev
-			return new Link(textPage.GetPageStatusB(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 
 	public Link NextMatchUnbounded()
 	{
 		if (FindNext(handle)) // FPDFText_FindNext
-			return new Link(textPage.GetPageStatusB(), GetSchResultIndex(handle), GetSchCount(handle));
+			return new Link(textPage.PageNumber, GetSchResultIndex(handle), GetSchCount(handle));
 		return new Link(-1, -1, -1);
 	}
 

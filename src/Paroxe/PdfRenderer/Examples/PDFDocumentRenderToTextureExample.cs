@@ -13,7 +13,7 @@ namespace Paroxe.PdfRenderer.Examples
 			// Nothing is rendered when the sample bytes fail to load.
 			if (document.IsLoaded) {
 				int pageCount = document.FetchPageCount();
-				PageRenderer renderer = new PageRenderer();
+				PdfRenderer2 renderer = new PdfRenderer2();
 				// Page index wraps by page count, so m_Page 7 in a 5-page document opens index 2.
 				var tmpTexture = (renderer.CreateArgbTextureSized( document.OpenPage(m_Page % pageCount) , 1024,  1024 ));
 				tmpTexture.filterMode = FilterMode.Bilinear;

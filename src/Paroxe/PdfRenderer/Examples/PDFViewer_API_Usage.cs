@@ -28,7 +28,7 @@ namespace Paroxe.PdfRenderer.Examples
       var page = document.OpenPage(0);
       Debug.Log("First Page Size: " + page.GetPageSizeCached(1));
       var textPage = page.RetrieveTextPage();
-      Debug.Log("First Page Chars Count: " + textPage.GetCharCountE());
+      Debug.Log("First Page Chars Count: " + textPage.GetCharCount());
       var results = textPage.SearchText("the", PdfTextSearch.SearchFlags.NONE, 0);
       Debug.Log("Search Results Count: " + results.Count);
       // Keeps the web document on screen two seconds before it is replaced by the bundled asset.

@@ -46,7 +46,7 @@ namespace Paroxe.PdfRenderer.Examples
 
 			// Page size at scale 1 is truncated to whole pixels, so a 612.5 x 792 page renders to
 			// a 612 x 792 texture.
-			PanelModel<Texture2D> renderPromise = PageRenderer.RenderSizedTextureResult(page, (int)page.GetPageSizeCached(1f).x, (int)page.GetPageSizeCached(1f).y);
+			PanelModel<Texture2D> renderPromise = PdfRenderer2.RenderSizedTextureResult(page, (int)page.GetPageSizeCached(1f).x, (int)page.GetPageSizeCached(1f).y);
 			while (!renderPromise.Active)
 				yield return null;
 

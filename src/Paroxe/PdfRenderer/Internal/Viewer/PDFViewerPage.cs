@@ -189,7 +189,7 @@ namespace Paroxe.PdfRenderer.Internal.Viewer
         private string GetBoundedText(PdfTextPage textPage, float left, float top, float right, float bottom)
         {
             // The final argument caps the returned text at 4096 characters.
-            return textPage.GetBoundedTextTwo(left, top, right, bottom, 4096);
+            return textPage.GetBoundedTextWideB(left, top, right, bottom, 4096);
         }
 
         protected override void OnTransformParentChanged()
