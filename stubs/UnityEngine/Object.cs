@@ -269,10 +269,11 @@ namespace UnityEngine
         {
             if (m_Destroyed) return;
             foreach (Transform child in transform.m_Children.ToArray()) child.gameObject.DestroyNow();
+            Transform self = transform;
             foreach (Component c in m_Components.ToArray().Reverse()) c.DestroyComponent();
             m_Destroyed = true;
-            Transform parent = transform.m_Parent;
-            if (parent != null) parent.m_Children.Remove(transform);
+            Transform parent = self.m_Parent;
+            if (parent != null) parent.m_Children.Remove(self);
             s_Roots.Remove(this);
         }
 
