@@ -430,9 +430,9 @@ public class PdfLibrary : IDisposable
         // The native init is guarded by a static flag, not by the instance. Because of that, a
         // wrapper recreated after instance was cleared does not call FPDF_InitLibrary a second
         // time.
+        enabled = true;
         if (!initialized)
         {
-            enabled = true;
             libraryDestroyed = false;
 
             // The notice string is handed to the native init call unchanged. It is marshalled as

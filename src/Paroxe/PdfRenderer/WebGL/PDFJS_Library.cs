@@ -95,7 +95,7 @@ namespace Paroxe.PdfRenderer.WebGL
 				CoroutineTask p = (CoroutineTask)pendingPromises[promiseId];
 				p.Arguments.result = objectHandle;
 				p.Arguments.isResolved = true;
-				p.Arguments.isFailed = true;
+				p.Arguments.isFailed = false;
 				pendingPromises.Remove(promiseId);
 			}
 		}
