@@ -181,6 +181,8 @@ public class PdfTests
 
 		Assert.Equal("1 of 1", panel.m_TotalResultText.text);
 		Assert.Equal(1, viewer.CurrentPageIndex);
+		var shown = (Texture2D)viewer.m_Internal.m_PageContainer.GetChild(1).GetComponent<RawImage>().texture;
+		Assert.Contains(shown.GetPixels32(), c => c.r > 200 && c.g > 180 && c.b < 160);
 		UnityEngine.Object.DestroyImmediate(viewer.gameObject);
 	}
 

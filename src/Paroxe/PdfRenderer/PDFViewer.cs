@@ -249,9 +249,9 @@ namespace Paroxe.PdfRenderer
 		}
 
 		/// <summary>
-		/// The search hits on the page, one rect per character. The renderer draws rects whose
-		/// height is negative, from y + height up to y in page units, so each box runs from its
-		/// top down to its bottom.
+		/// The search hits on the page, one rect per character. The renderer draws a rect of
+		/// negative height from y up to y - height (page units), so each box starts at the
+		/// character's bottom.
 		/// </summary>
 		public IList<ColoredRect> GetBackgroundColoredRectList(PdfPage page)
 		{
@@ -265,7 +265,7 @@ namespace Paroxe.PdfRenderer
 					for (int i = hit.TargetId; i < hit.TargetId + hit.Weight; i++)
 					{
 						Rect box = textPage.GetCharTightRect(i);
-						rects.Add(new ColoredRect(new Rect(box.x, box.y, box.width, -box.height), m_SearchResultColor));
+						rects.Add(new ColoredRect(new Rect(box.x, box.y - box.height, box.width, -box.height), m_SearchResultColor));
 					}
 				}
 			}
