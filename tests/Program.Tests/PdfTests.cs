@@ -187,6 +187,45 @@ public class PdfTests
 	}
 
 	[Fact]
+	public void LeftPanelThumbnailsRenderAndFollowTheCurrentPage()
+	{
+		PDFViewer viewer = MakeViewer();
+		var panel = new GameObject("LeftPanel").AddComponent<PDFViewerLeftPanel>();
+		panel.transform.SetParent(viewer.transform, false);
+		viewer.m_Internal.m_LeftPanel = panel;
+		var strip = new GameObject("Thumbnails");
+		strip.SetActive(false);
+		strip.transform.SetParent(panel.transform, false);
+		panel.m_Thumbnails = strip.AddComponent<PDFThumbnailsViewer>();
+		panel.m_Thumbnails.m_ThumbnailsContainer = (RectTransform)new GameObject("Items").transform;
+		panel.m_Thumbnails.m_ThumbnailsContainer.SetParent(strip.transform, false);
+		var template = new GameObject("Item").AddComponent<PDFThumbnailItem>();
+		template.transform.SetParent(panel.m_Thumbnails.m_ThumbnailsContainer, false);
+		template.m_Highlighted = new GameObject("Highlight").AddComponent<Image>();
+		template.m_Highlighted.transform.SetParent(template.transform, false);
+		template.m_PageIndexLabel = new GameObject("Label").AddComponent<Text>();
+		template.m_PageIndexLabel.transform.SetParent(template.transform, false);
+		template.m_PageThumbnailRawImage = new GameObject("Image").AddComponent<RawImage>();
+		template.m_PageThumbnailRawImage.transform.SetParent(template.transform, false);
+		panel.m_Thumbnails.m_ThumbnailItemPrefab = template;
+		strip.SetActive(true);
+
+		viewer.LoadDocument(new PdfDocument(MakePdf()), string.Empty, 0);
+		for (int i = 0; i < 4; i++)
+			PlayerLoop.RunFrame();
+		var items = panel.m_Thumbnails.m_ThumbnailsContainer.GetComponentsInChildren<PDFThumbnailItem>(true).Skip(1).ToArray();
+		Assert.Equal(new[] { "1", "2" }, items.Select(item => item.m_PageIndexLabel.text));
+		Assert.Equal(148, items[1].m_PageThumbnailRawImage.texture.width);
+		Assert.True(items[0].m_Highlighted.gameObject.activeSelf);
+
+		items[1].OnThumbnailClicked();
+		Assert.Equal(1, viewer.CurrentPageIndex);
+		Assert.False(items[0].m_Highlighted.gameObject.activeSelf);
+		Assert.True(items[1].m_Highlighted.gameObject.activeSelf);
+		UnityEngine.Object.DestroyImmediate(viewer.gameObject);
+	}
+
+	[Fact]
 	public void ViewerLoadsFromWebAfterTheLibraryWasReleased()
 	{
 		GC.Collect();
