@@ -299,7 +299,6 @@ namespace UnityEngine
         static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
         static readonly List<Timer> s_Timers = new List<Timer>();
         static readonly List<Object> s_Destroy = new List<Object>();
-        static readonly object s_MainLock = new object();
 
         internal static void Register(MonoBehaviour mb) { s_Behaviours.Add(mb); }
 
@@ -349,8 +348,12 @@ namespace UnityEngine
                 try { t.m_Action(); } catch (Exception e) { Debug.LogException(e); }
             }
             Each("LateUpdate");
-            foreach (Object o in s_Destroy.ToArray()) Object.DestroyImmediate(o);
+            Object[] doomed = s_Destroy.ToArray();
             s_Destroy.Clear();
+            foreach (Object o in doomed)
+            {
+                try { Object.DestroyImmediate(o); } catch (Exception e) { Debug.LogException(e); }
+            }
             Time.EndFrame();
         }
 
