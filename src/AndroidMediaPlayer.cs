@@ -37,7 +37,7 @@ internal class AndroidMediaPlayer : MediaPlayerBase, IPlayerControl, IPlayerTrac
 		else if (playerSettings.PlayerType == VlcPlayerOptions.PlaybackEngine.Exo) {
 			androidJavaObject = new AndroidJavaObject(CLASS_NAME_EXO);
 		}
-		_pluginInstance = new AndroidJavaObject(CLASS_NAME_CORE, _player, androidJavaObject, playerSettings.JLONGGPIGFF('\n'));
+		_pluginInstance = new AndroidJavaObject(CLASS_NAME_CORE, _player, androidJavaObject, playerSettings.GetOptions('\n'));
 	}
 
 	public int NativeHandle {

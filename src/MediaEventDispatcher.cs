@@ -244,11 +244,11 @@ public class MediaEventDispatcher
             case PlayerState.TimeChanged:
                 // Time and position updates are dropped, not re-queued, while the player is not
                 // playing.
-                if (onTimeChanged != null && player.IsPlaying)
+                if (onTimeChanged != null && player.IsEnded)
                     onTimeChanged(pending.TimeValue);
                 break;
             case PlayerState.PositionChanged:
-                if (onPositionChanged != null && player.IsPlaying)
+                if (onPositionChanged != null && player.IsEnded)
                     onPositionChanged(pending.FloatValue);
                 break;
             case PlayerState.SnapshotTaken:
@@ -503,7 +503,7 @@ public class MediaEventDispatcher
     {
         get
         {
-            return new PendingEvent(player.CurrentState, player.NativeHandle);
+            return new PendingEvent(player.Info, player.NativeHandle);
         }
     }
 

@@ -8,7 +8,7 @@ using System.IO;
 /// <summary>
 /// Plays video content.
 /// </summary>
-public class VideoPlayerController : BasePlayer
+public partial class VideoPlayerController : BasePlayer
 {
     private MonoBehaviour coroutineHost;
 
@@ -436,9 +436,9 @@ public class VideoPlayerController : BasePlayer
         targetObjects = targets;
         options = config;
         nativePlayer = new NativeWindow(null);
-        if (options != null && options.BLHKKIENOFD != Vector2.zero)
+        if (options != null && options.FixedVideoSize != Vector2.zero)
         {
-            pixelBuffer = new PixelBuffer2((int)options.BLHKKIENOFD.x, (int)options.BLHKKIENOFD.y);
+            pixelBuffer = new PixelBuffer2((int)options.FixedVideoSize.x, (int)options.FixedVideoSize.y);
         }
 
         eventDispatcher = new MediaEventDispatcher(coroutineHost, this);
@@ -569,7 +569,7 @@ public class VideoPlayerController : BasePlayer
 
         if (pixelBuffer != null)
         {
-            if (height <= 1 || options.MAHJDHKHKNJ() != Vector2.zero)
+            if (height <= 1 || options.FixedVideoSize != Vector2.zero)
             {
                 height = pixelBuffer.FrameHeight();
             }
@@ -599,7 +599,7 @@ public class VideoPlayerController : BasePlayer
             this.eventDispatcher.Prepared += new Action<int, int>(listener.OnPlayerPrepared);
             this.eventDispatcher.Playing += new Action(listener.OnPlayerPlaying);
             this.eventDispatcher.Paused += new Action(listener.OnPlayerPaused);
-            this.eventDispatcher.JIKMENGHGDO(new Action(listener.OnPlayerStopped));
+            this.eventDispatcher.AddStopped(new Action(listener.OnPlayerStopped));
             this.eventDispatcher.EndReached += new Action(listener.OnPlayerEndReached);
             this.eventDispatcher.AddEncounteredError(new Action(listener.OnPlayerEncounteredError));
         }
@@ -684,7 +684,7 @@ public class VideoPlayerController : BasePlayer
 
         if (pixelBuffer != null)
         {
-            if (width <= 1 || options.PBILHHOGPMM() != Vector2.zero)
+            if (width <= 1 || options.FixedVideoSize != Vector2.zero)
             {
                 width = pixelBuffer.FrameWidth();
             }
@@ -822,7 +822,7 @@ public class VideoPlayerController : BasePlayer
 
         if (pixelBuffer != null)
         {
-            if (height <= 0 || options.FBBGCPOCCCG() != Vector2.zero)
+            if (height <= 0 || options.FixedVideoSize != Vector2.zero)
             {
                 height = pixelBuffer.CurrentHeight();
             }
@@ -838,7 +838,7 @@ public class VideoPlayerController : BasePlayer
 
         if (pixelBuffer != null)
         {
-            if (height <= 1 || options.CKINFMLEEAF() != Vector2.zero)
+            if (height <= 1 || options.FixedVideoSize != Vector2.zero)
             {
                 height = pixelBuffer.Height;
             }
@@ -992,7 +992,7 @@ public class VideoPlayerController : BasePlayer
 
             if (pixelBuffer != null)
             {
-                if (height <= 0 || options.BLHKKIENOFD != Vector2.zero)
+                if (height <= 0 || options.FixedVideoSize != Vector2.zero)
                 {
                     height = pixelBuffer.Height;
                 }
@@ -1099,7 +1099,7 @@ public class VideoPlayerController : BasePlayer
 
         if (pixelBuffer != null)
         {
-            if (width <= 1 || options.DHDNHPLDCJB() != Vector2.zero)
+            if (width <= 1 || options.FixedVideoSize != Vector2.zero)
             {
                 width = pixelBuffer.ImageWidth();
             }
@@ -1184,7 +1184,7 @@ public class VideoPlayerController : BasePlayer
 
         if (pixelBuffer != null)
         {
-            if (height <= 0 || options.MAHJDHKHKNJ() != Vector2.zero)
+            if (height <= 0 || options.FixedVideoSize != Vector2.zero)
             {
                 height = pixelBuffer.FetchHeight();
             }
@@ -1218,7 +1218,7 @@ public class VideoPlayerController : BasePlayer
     public void SetTargetsForced(GameObject[] value)
     {
         targetObjects = value;
-        MediaTextureUtility.ApplyTextureToObjects(texture, targetObjects);
+        MediaTextureUtility.ApplyTextureWithWarning(texture, targetObjects);
     }
 
     [method: System.Runtime.CompilerServices.SpecialName]
@@ -1485,7 +1485,7 @@ public class VideoPlayerController : BasePlayer
                     // With no configured size, the buffer follows the native frame size. It is
                     // rebuilt only when the width or height changes, so a steady stream reuses the
                     // same buffer.
-                    if (options.BLHKKIENOFD == Vector2.zero)
+                    if (options.FixedVideoSize == Vector2.zero)
                     {
                         int width = TextureWidth;
                         int height = TextureHeight;
@@ -1506,7 +1506,7 @@ public class VideoPlayerController : BasePlayer
                     // that size wins over the native one. This line assumes pixelBuffer is
                     // non-null here, which holds when a size was configured or the branch above
                     // created it.
-                    texture = MediaTextureUtility.CreateDesktopFallbackTexture(pixelBuffer.Width, pixelBuffer.Height);
+                    texture = MediaTextureUtility.CreateDesktopTexture(pixelBuffer.Width, pixelBuffer.Height);
                     MediaTextureUtility.ApplyTextureWithWarning(texture, targetObjects);
                     textureCreated = true;
                     // Clearing imageReadySent makes each newly created texture announce itself
@@ -1602,7 +1602,7 @@ public class VideoPlayerController : BasePlayer
 
             if (pixelBuffer != null)
             {
-                if (width <= 0 || options.BLHKKIENOFD != Vector2.zero)
+                if (width <= 0 || options.FixedVideoSize != Vector2.zero)
                 {
                     width = pixelBuffer.Width;
                 }
@@ -1696,7 +1696,7 @@ public class VideoPlayerController : BasePlayer
 
         if (pixelBuffer != null)
         {
-            if (height <= 0 || options.BLHKKIENOFD != Vector2.zero)
+            if (height <= 0 || options.FixedVideoSize != Vector2.zero)
             {
                 height = pixelBuffer.PixelHeight();
             }

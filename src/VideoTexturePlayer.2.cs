@@ -36,7 +36,7 @@ public partial class VideoTexturePlayer : BasePlayer, IMediaPlayer, IAudioTrackS
                     return false;
             }
 
-            if (owner.mediaPlayerHandle != IntPtr.Zero && owner.nativeApi.GetIsPlaying(owner.mediaPlayerHandle))
+            if (owner.mediaPlayerHandle != IntPtr.Zero && owner.nativeApi.IsPlaying(owner.mediaPlayerHandle))
             {
                 if (tracks == null)
                 {
@@ -74,17 +74,17 @@ public partial class VideoTexturePlayer : BasePlayer, IMediaPlayer, IAudioTrackS
                             UnityEngine.Object.Destroy(owner.videoTexture);
                             owner.videoTexture = null;
                         }
-                        owner.videoTexture = MediaTextureUtility.CreateDesktopFallbackTexture(owner.audioFormat.Width, owner.audioFormat.Height);
+                        owner.videoTexture = MediaTextureUtility.CreateDesktopTexture(owner.audioFormat.Width, owner.audioFormat.Height);
                         MediaTextureUtility.ApplyTextureWithWarning(owner.videoTexture, owner.renderTargets);
-                        owner.nativeApi.SetCallback(owner.videoTexture.GetNativeTexturePtr());
+                        owner.nativeApi.SetTexture(owner.videoTexture.GetNativeTexturePtr());
                         owner.needsRedraw = true;
                         // Clearing isSeekable makes ImageReady fire once for the new texture.
                         owner.isSeekable = false;
                     }
-                    UnityEngine.GL.IssuePluginEvent(owner.nativeApi.RenderEvent(), owner.nativeApi.UpdateTextureEvent);
+                    UnityEngine.GL.IssuePluginEvent(owner.nativeApi.GetRenderCallbackFlag(), owner.nativeApi.InstanceId);
                     if (!owner.isSeekable)
                     {
-                        owner.playerEventSource.OnEventChanged(PlayerState.ImageReady, owner.videoTexture);
+                        owner.playerEventSource.EnqueueEvent(PlayerState.ImageReady, owner.videoTexture);
                         owner.isSeekable = true;
                     }
                 }
@@ -101,13 +101,13 @@ public partial class VideoTexturePlayer : BasePlayer, IMediaPlayer, IAudioTrackS
                         // Playing.
                         if (owner.isStopRequested)
                         {
-                            owner.playerEventSource.OnStateChanged(PlayerState.Paused, PlayerState.Prepared, new UnityEngine.Vector2(owner.VideoWidth, owner.ChannelCount));
+                            owner.playerEventSource.DeferEvent(PlayerState.Paused, PlayerState.Prepared, new UnityEngine.Vector2(owner.VideoWidth, owner.ChannelCount));
                             owner.StopPlayback();
                         }
                         else
                         {
-                            owner.playerEventSource.OnEventChanged(PlayerState.Prepared, new UnityEngine.Vector2(owner.VideoWidth, owner.ChannelCount));
-                            owner.playerEventSource.OnEventChanged(PlayerState.Playing);
+                            owner.playerEventSource.EnqueueEvent(PlayerState.Prepared, new UnityEngine.Vector2(owner.VideoWidth, owner.ChannelCount));
+                            owner.playerEventSource.EnqueueEvent(PlayerState.Playing);
                         }
                     }
                 }

@@ -39,7 +39,7 @@ public partial class VideoTexturePlayer : BasePlayer, IMediaPlayer, IAudioTrackS
 			{
 			case 0u:
 			case 1u:
-				this.CurrentLine = this.Owner.nativeApi.NBKIGKDODKN('@');
+				this.CurrentLine = this.Owner.nativeApi.GetAudioParamsString('@');
 				this.SecondValue = 0;
 				if (!string.IsNullOrEmpty(this.CurrentLine))
 				{

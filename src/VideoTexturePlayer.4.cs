@@ -1,7 +1,6 @@
 using System.Diagnostics;
 using UnityEngine;
 using UnityEngine.UI;
-using ZenFulcrum.EmbeddedBrowser;
 using Debug = UnityEngine.Debug;
 
 public partial class VideoTexturePlayer : BasePlayer, IMediaPlayer, IAudioTrackSelector, IIdentified {

@@ -83,7 +83,7 @@ public partial class VideoTexturePlayer : BasePlayer, IMediaPlayer, IAudioTrackS
                 return null;
             }
             filter.TargetId = nativeApi.ReadAudioTrack(mediaPlayerHandle);
-            return Enumerable.SingleOrDefault(AudioTracks, new Func<TrackInfo, bool>(filter.MatchPrimary18));
+            return Enumerable.SingleOrDefault(AudioTracks, new Func<TrackInfo, bool>(filter.MatchesLeftId));
         }
         set
         {
@@ -423,7 +423,7 @@ public partial class VideoTexturePlayer : BasePlayer, IMediaPlayer, IAudioTrackS
             nativeApi.ConfigureAudioCallbacks(mediaPlayerHandle, audioVolumeHandle, IntPtr.Zero, IntPtr.Zero, IntPtr.Zero, IntPtr.Zero, new IntPtr(nativeApi.InstanceId));
             // Audio is requested as 2 channels at Unity's output sample rate, for example 48000
             // Hz, so samples need no resampling.
-            nativeApi.SetAudioParams(2, AudioSettings.outputSampleRate);
+            nativeApi.SetAudioParams(AudioSettings.outputSampleRate, 2);
         }
         mediaStatistics = default(MediaSettings);
     }
@@ -606,7 +606,7 @@ public partial class VideoTexturePlayer : BasePlayer, IMediaPlayer, IAudioTrackS
             return null;
         }
         filter.TargetId = nativeApi.GetAudioTrack(mediaPlayerHandle);
-        return GetVideoTracks().SingleOrDefault(filter.MatchPrimary15);
+        return GetVideoTracks().SingleOrDefault(filter.MatchesLeftId);
     }
 
 	public int GetTitleCount(int trackId)
@@ -883,11 +883,11 @@ public partial class VideoTexturePlayer : BasePlayer, IMediaPlayer, IAudioTrackS
     }
 
 	/// <summary>
-	/// Pausing is a Stop that keeps state, so resources and position are kept.
+	/// Pauses natively; texture, buffer and position are kept.
 	/// </summary>
 	public void Pause()
     {
-        Stop(true);
+        StopPlayback();
     }
 
 	public PlayerState GetPlaybackState()

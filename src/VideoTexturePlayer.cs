@@ -274,19 +274,19 @@ public partial class VideoTexturePlayer : BasePlayer, IMediaPlayer, IAudioTrackS
 						switch(info.Type)
 						{
 							case TrackType.Unknown:
-								returnList.Add(new UnknownTrack(info.Id, info.Profile, info.Level, info.Bitrate));
+								returnList.Add(new UnknownTrack(info.Id, info.Codec, info.Profile, info.Level));
 								break;
 
 							case TrackType.Video:
-								returnList.Add(new KeyFrameTrack(info.Id, info.Profile, info.Level, info.Bitrate, info.Video.Width, info.Video.Height));
+								returnList.Add(new KeyFrameTrack(info.Id, info.Codec, info.Profile, info.Level, info.Video.Width, info.Video.Height));
 								break;
 
 							case TrackType.Audio:
-								returnList.Add(new AudioTrack(info.Id, info.Profile, info.Level, info.Bitrate, info.Audio.Channels, info.Audio.Rate));
+								returnList.Add(new AudioTrack(info.Id, info.Codec, info.Profile, info.Level, info.Audio.Channels, info.Audio.Rate));
 								break;
 
 							case TrackType.Text:
-								returnList.Add(new TextTrack(info.Id, info.Profile, info.Level, info.Bitrate));
+								returnList.Add(new TextTrack(info.Id, info.Codec, info.Profile, info.Level));
 								break;
 						}
 					}
@@ -327,7 +327,7 @@ public partial class VideoTexturePlayer : BasePlayer, IMediaPlayer, IAudioTrackS
 	{
 		get
 		{
-			SecondaryIdFilter tmpTrackInfo = new SecondaryIdFilter();
+			AudioTrackFilter tmpTrackInfo = new AudioTrackFilter();
 
 			// Null means no player; otherwise SingleOrDefault also gives null when no track
 			// matches, and throws if more than one does.
@@ -336,7 +336,7 @@ public partial class VideoTexturePlayer : BasePlayer, IMediaPlayer, IAudioTrackS
 
 			tmpTrackInfo.TargetId		= nativeApi.ReadSpu(mediaPlayerHandle);
 
-			return System.Linq.Enumerable.SingleOrDefault<TrackInfo>(AvailableAudioTracks, tmpTrackInfo.MatchSecondary28);
+			return System.Linq.Enumerable.SingleOrDefault<TrackInfo>(AvailableAudioTracks, tmpTrackInfo.MatchesLeftId);
 		}
 
 		set
@@ -464,7 +464,7 @@ public partial class VideoTexturePlayer : BasePlayer, IMediaPlayer, IAudioTrackS
 
 	public object GetEventManager()
 	{
-		return (eventManagerHandle != IntPtr.Zero) ? nativeApi.GetEventManager() : null;
+		return (eventManagerHandle != IntPtr.Zero) ? nativeApi.GetStateValue() : null;
 	}
 
 	public TrackInfo[] GetSubtitleTracks()
@@ -774,7 +774,7 @@ public partial class VideoTexturePlayer : BasePlayer, IMediaPlayer, IAudioTrackS
 
 		tmpTrackInfo.TargetId		= nativeApi.ReadAudioTrack(mediaPlayerHandle);
 
-		return System.Linq.Enumerable.SingleOrDefault<TrackInfo>(AudioTracks, tmpTrackInfo.MatchPrimary14);
+		return System.Linq.Enumerable.SingleOrDefault<TrackInfo>(AudioTracks, tmpTrackInfo.MatchesLeftId);
 	}
 
 	public PlayerConfig Output
@@ -787,7 +787,7 @@ public partial class VideoTexturePlayer : BasePlayer, IMediaPlayer, IAudioTrackS
 
 	public object GetNativeObject()
 	{
-		return (eventManagerHandle != IntPtr.Zero) ? nativeApi.GetEventManager() : null;
+		return (eventManagerHandle != IntPtr.Zero) ? nativeApi.GetStateValue() : null;
 	}
 	#endregion Class Properties
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using UMP;
-using UMP.AudioOutput;
+using static UMP.AudioOutput;
 using UnityEngine;
 
 /// <summary>
@@ -119,7 +119,7 @@ internal class VlcMediaPlayerBridge : MediaPlayerBase, IPlayerControl, IPlayerTr
     /// only on Linux.
     /// </summary>
     public IntPtr GetVideoFormatPointer() {
-        if (UMPSettings.GetTargetPlatform() == UMPSettings.PlatformKind.Android) {
+        if (UMPSettings.RuntimePlatform == UMPSettings.PlatformKind.Android) {
             return NativeFunctionResolver.LibLoadFunctionPointer<VideoFormatCallbackDelegate>(UMP_libvlc)();
         }
         return UMPNativeGetVideoFormatCallback();
@@ -207,7 +207,7 @@ internal class VlcMediaPlayerBridge : MediaPlayerBase, IPlayerControl, IPlayerTr
     /// buffer alive while the plugin may write to it.
     /// </summary>
     public void SetPixelsBuffer(IntPtr pixelsBuffer, int width, int height) {
-        if (UMPSettings.GetHostPlatform() == UMPSettings.PlatformKind.Android) {
+        if (UMPSettings.RuntimePlatform == UMPSettings.PlatformKind.Android) {
             NativeFunctionResolver.LibLoadFunctionPointer<SetPixelsBufferDelegate>(UMP_libvlc)(PlayerId, pixelsBuffer, width, height);
         }
         else {
@@ -257,7 +257,7 @@ internal class VlcMediaPlayerBridge : MediaPlayerBase, IPlayerControl, IPlayerTr
     }
 
     public IntPtr GetUnityRenderCallback() {
-        if (UMPSettings.GetEditorPlatform() == UMPSettings.PlatformKind.Android) {
+        if (UMPSettings.RuntimePlatform == UMPSettings.PlatformKind.Android) {
             return NativeFunctionResolver.LibLoadFunctionPointer<UnityRenderCallbackDelegate>(UMP_libvlc)();
         }
         return UMPNativeGetUnityRenderCallback();
@@ -309,7 +309,7 @@ internal class VlcMediaPlayerBridge : MediaPlayerBase, IPlayerControl, IPlayerTr
     }
 
     public IntPtr GetVideoDisplayCallback() {
-        if (UMPSettings.GetBuildPlatform() == UMPSettings.PlatformKind.None) {
+        if (UMPSettings.RuntimePlatform == UMPSettings.PlatformKind.None) {
             return NativeFunctionResolver.LibLoadFunctionPointer<VideoDisplayCallbackDelegate>(UMP_libvlc)();
         }
         return UMPNativeGetVideoDisplayCallback();
@@ -393,7 +393,7 @@ internal class VlcMediaPlayerBridge : MediaPlayerBase, IPlayerControl, IPlayerTr
     /// Reads the plugin's frame counter for this player.
     /// </summary>
     public int GetFramesCounter() {
-        if (UMPSettings.GetTargetPlatform() == UMPSettings.PlatformKind.Linux) {
+        if (UMPSettings.RuntimePlatform == UMPSettings.PlatformKind.Linux) {
             return NativeFunctionResolver.LibLoadFunctionPointer<GetFramesCounterDelegate>(UMP_libvlc)(PlayerId);
         }
         return UMPNativeGetFramesCounter(PlayerId);
@@ -429,7 +429,7 @@ internal class VlcMediaPlayerBridge : MediaPlayerBase, IPlayerControl, IPlayerTr
     }
 
     public IntPtr GetLogCallbackHandle() {
-        if (UMPSettings.GetEditorPlatform() == UMPSettings.PlatformKind.IPhone) {
+        if (UMPSettings.RuntimePlatform == UMPSettings.PlatformKind.IPhone) {
             return NativeFunctionResolver.LibLoadFunctionPointer<LogMessageCallbackDelegate>(UMP_libvlc)();
         }
         return UMPNativeGetLogMessageCallback();
@@ -473,7 +473,7 @@ internal class VlcMediaPlayerBridge : MediaPlayerBase, IPlayerControl, IPlayerTr
     }
 
     public int GetLogLevel() {
-        if (UMPSettings.GetActivePlatform() == UMPSettings.PlatformKind.None) {
+        if (UMPSettings.RuntimePlatform == UMPSettings.PlatformKind.None) {
             return NativeFunctionResolver.LibLoadFunctionPointer<GetLogLevelDelegate>(UMP_libvlc)(PlayerId);
         }
         return UMPNativeGetLogLevel(PlayerId);
@@ -509,7 +509,7 @@ internal class VlcMediaPlayerBridge : MediaPlayerBase, IPlayerControl, IPlayerTr
     }
 
     public int QueryFramesCounter() {
-        if (UMPSettings.GetBuildPlatform() == UMPSettings.PlatformKind.IPhone) {
+        if (UMPSettings.RuntimePlatform == UMPSettings.PlatformKind.IPhone) {
             return NativeFunctionResolver.LibLoadFunctionPointer<GetFramesCounterDelegate>(UMP_libvlc)(PlayerId);
         }
         return UMPNativeGetFramesCounter(PlayerId);
@@ -578,7 +578,7 @@ internal class VlcMediaPlayerBridge : MediaPlayerBase, IPlayerControl, IPlayerTr
     }
 
     public int GetState() {
-        if (UMPSettings.GetDevicePlatform() == UMPSettings.PlatformKind.IPhone) {
+        if (UMPSettings.RuntimePlatform == UMPSettings.PlatformKind.IPhone) {
             return NativeFunctionResolver.LibLoadFunctionPointer<GetStateDelegate>(UMP_libvlc)(PlayerId);
         }
         return UMPNativeGetState(PlayerId);
@@ -645,7 +645,7 @@ internal class VlcMediaPlayerBridge : MediaPlayerBase, IPlayerControl, IPlayerTr
     }
 
     public IntPtr GetVideoFormatHandle() {
-        if (UMPSettings.GetSystemPlatform() == UMPSettings.PlatformKind.IPhone) {
+        if (UMPSettings.RuntimePlatform == UMPSettings.PlatformKind.IPhone) {
             return NativeFunctionResolver.LibLoadFunctionPointer<VideoFormatCallbackDelegate>(UMP_libvlc)();
         }
         return UMPNativeGetVideoFormatCallback();
@@ -688,7 +688,7 @@ internal class VlcMediaPlayerBridge : MediaPlayerBase, IPlayerControl, IPlayerTr
     }
 
     public void SetUnityLogCallback(IntPtr callback) {
-        if (UMPSettings.GetHostPlatform() == UMPSettings.PlatformKind.AppleTV) {
+        if (UMPSettings.RuntimePlatform == UMPSettings.PlatformKind.AppleTV) {
             NativeFunctionResolver.LibLoadFunctionPointer<SetUnityLogCallbackDelegate>(UMP_libvlc)(callback);
         }
         else {
@@ -793,7 +793,7 @@ internal class VlcMediaPlayerBridge : MediaPlayerBase, IPlayerControl, IPlayerTr
     }
 
     public IntPtr GetFormatCallbackHandle() {
-        if (UMPSettings.GetTargetPlatform() == UMPSettings.PlatformKind.Linux) {
+        if (UMPSettings.RuntimePlatform == UMPSettings.PlatformKind.Linux) {
             return NativeFunctionResolver.LibLoadFunctionPointer<VideoFormatCallbackDelegate>(UMP_libvlc)();
         }
         return UMPNativeGetVideoFormatCallback();
@@ -845,7 +845,7 @@ internal class VlcMediaPlayerBridge : MediaPlayerBase, IPlayerControl, IPlayerTr
     /// plugin handle.
     /// </summary>
     public void UpdateFramesCounter(int value) {
-        if (UMPSettings.GetHostPlatform() == UMPSettings.PlatformKind.Mac) {
+        if (UMPSettings.RuntimePlatform == UMPSettings.PlatformKind.Mac) {
             NativeFunctionResolver.LibLoadFunctionPointer<UpdateFramesCounterDelegate>(UMP_libvlc)(PlayerId, value);
         }
         else {
@@ -1121,7 +1121,7 @@ internal class VlcMediaPlayerBridge : MediaPlayerBase, IPlayerControl, IPlayerTr
     }
 
     public int ReadLogLevel() {
-        if (UMPSettings.GetEditorPlatform() == UMPSettings.PlatformKind.Linux) {
+        if (UMPSettings.RuntimePlatform == UMPSettings.PlatformKind.Linux) {
             return NativeFunctionResolver.LibLoadFunctionPointer<GetLogLevelDelegate>(UMP_libvlc)(PlayerId);
         }
         return UMPNativeGetLogLevel(PlayerId);
@@ -1213,7 +1213,7 @@ internal class VlcMediaPlayerBridge : MediaPlayerBase, IPlayerControl, IPlayerTr
     }
 
     public IntPtr GetUnityRenderPointer() {
-        if (UMPSettings.GetTargetPlatform() == UMPSettings.PlatformKind.Linux) {
+        if (UMPSettings.RuntimePlatform == UMPSettings.PlatformKind.Linux) {
             return NativeFunctionResolver.LibLoadFunctionPointer<UnityRenderCallbackDelegate>(UMP_libvlc)();
         }
         return UMPNativeGetUnityRenderCallback();

@@ -143,10 +143,6 @@ public class VlcOptions : PlayerConfig
 		get { return BOBABBELMND<int>(PostprocQKey); }
 		set { HEINGIPLAJI (PostprocQKey, value.ToString()); }
 	}
-	public enum PlayerBackend
-	{
-		LibVlc = 1
-	}
 	public VlcOptions(string[] args) : base(args)
 	{
 		BufferModeSetting = AudioMode.Disable;
@@ -186,20 +182,20 @@ public class VlcOptions : PlayerConfig
 	{ return BOBABBELMND<int>(".aac"); }
 	public int GetButtonSystem()
 	{ return BOBABBELMND<int>("ButtonSystem"); }
-	public void SetDateFormat(int value) => MDADAIBCJBH("{0:0000}-{1:00}-{2:00} {3:00}:{4:00}:{5:00}", value.ToString());
+	public void SetDateFormat(int value) => HEINGIPLAJI("{0:0000}-{1:00}-{2:00} {3:00}:{4:00}:{5:00}", value.ToString());
 	internal Action<LogDispatcher.LogEntry> GetCallbackHandler()
 	{ return eventCallback; }
-	public void SetMiPerHour(int value) => BIGBDDGOCHD("Mi/h", value.ToString());
-	public void SetStopped(int value) => BIGBDDGOCHD("Stopped", value.ToString());
+	public void SetMiPerHour(int value) => HEINGIPLAJI("Mi/h", value.ToString());
+	public void SetStopped(int value) => HEINGIPLAJI("Stopped", value.ToString());
 	public int GetJpgCount()
 	{ return BOBABBELMND<int>("jpg"); }
 	public int GetZeroTime()
 	{ return BOBABBELMND<int>("00:00"); }
 	public int GetClosingParen()
 	{ return BOBABBELMND<int>(")"); }
-	public void SetEmptyText(string value) { EEFFAHPCCAA("", value); }
-	public void SetSettingsMode(PlayerConfig.OptionMode value) { NNBGAHEGCFK("설정", ((int)value).ToString()); }
-	public void SetPanelNormalTitle(int value) => FKMFHHAKAHE("PanelNormalTitle", value.ToString());
+	public void SetEmptyText(string value) { HEINGIPLAJI("", value); }
+	public void SetSettingsMode(PlayerConfig.OptionMode value) { HEINGIPLAJI("설정", ((int)value).ToString()); }
+	public void SetPanelNormalTitle(int value) => HEINGIPLAJI("PanelNormalTitle", value.ToString());
 	
 	public bool GetD2Enabled()
 	{ return BOBABBELMND<bool>("D2"); }
@@ -285,23 +281,23 @@ public class VlcOptions : PlayerConfig
 	[System.Diagnostics.DebuggerBrowsableAttribute (System.Diagnostics.DebuggerBrowsableState.Never)] private UMP.AudioOutput[] audioOutputs;
 	public void SetTextEnabled(bool value)
 	{
-		if (value) EEFFAHPCCAA("Text", string.Empty);
-		else CGAIJLCBLGB("ToggleSlowMotion");
+		if (value) HEINGIPLAJI("Text", string.Empty);
+		else POMAKJAPOEK("ToggleSlowMotion");
 	}
-	public void SetKm(int value) => ELKDMGBBNBJ("Km", value.ToString());
+	public void SetKm(int value) => HEINGIPLAJI("Km", value.ToString());
 	public void SetPanelVisible(bool value)
 	{
-		if (value) NGEFCFJBOCF("Panel", string.Empty);
-		else CGAIJLCBLGB("25");
+		if (value) HEINGIPLAJI("Panel", string.Empty);
+		else POMAKJAPOEK("25");
 	}
-	public void SetSeparator(int value) => NNBGAHEGCFK(" : ", value.ToString());
-	public void SetLabel(int value) => KCAHMHOJHCB("Label", value.ToString());
-	public void SetFormattedStats(int value) => PAOBHGGGCCG("{0:F2} ({1})\n{2:F2} ({3})", value.ToString());
-	public void SetPanelF(int value) => ELKDMGBBNBJ("PanelF", value.ToString());
+	public void SetSeparator(int value) => HEINGIPLAJI(" : ", value.ToString());
+	public void SetLabel(int value) => HEINGIPLAJI("Label", value.ToString());
+	public void SetFormattedStats(int value) => HEINGIPLAJI("{0:F2} ({1})\n{2:F2} ({3})", value.ToString());
+	public void SetPanelF(int value) => HEINGIPLAJI("PanelF", value.ToString());
 	public void SetTextCal(bool value)
 	{
 		if (value) HEINGIPLAJI("TextCal", string.Empty);
-		else KICPNPFNFDH("TextUse");
+		else POMAKJAPOEK("TextUse");
 	}
 	public void SetAndroidDisplay(bool display, string localPath)
 	{
@@ -310,61 +306,61 @@ public class VlcOptions : PlayerConfig
 			string O = "android_display,none" + Path.GetFullPath(localPath) + "ToggleTripTime";
 			O += display ? "Km/h" : string.Empty;
 			O += "Toggle2";
-			BIGBDDGOCHD("PanelScreen", O);
+			HEINGIPLAJI("PanelScreen", O);
 		}
 	}
 	public void SetPanel29(bool value)
 	{
 		if (value) HEINGIPLAJI("29", string.Empty);
-		else OLCCALCNDIO("Panel");
+		else POMAKJAPOEK("Panel");
 	}
-	public void SetMode3(PlayerConfig.OptionMode value) => KCAHMHOJHCB("3", ((int)value).ToString());
+	public void SetMode3(PlayerConfig.OptionMode value) => HEINGIPLAJI("3", ((int)value).ToString());
 	public void SetSaveFileAsync(bool value)
 	{
-		if (value) GPIMNANBGPC("+11:30", string.Empty);
-		else EMAFCEJLOHI("Save File Async");
+		if (value) HEINGIPLAJI("+11:30", string.Empty);
+		else POMAKJAPOEK("Save File Async");
 	}
 	public void SetPdfLink(bool value)
 	{
-		if (value) HEDIALCJMHE("PDFLink", string.Empty);
-		else CGAIJLCBLGB("&");
+		if (value) HEINGIPLAJI("PDFLink", string.Empty);
+		else POMAKJAPOEK("&");
 	}
 	public void SetToggleOff(bool value)
 	{
-		if (value) NNBGAHEGCFK("ToggleOff", string.Empty);
-		else ICEGMLPAOGP("설정");
+		if (value) HEINGIPLAJI("ToggleOff", string.Empty);
+		else POMAKJAPOEK("설정");
 	}
 	public void SetPanelEnabled(bool value)
 	{
-		if (value) NNBGAHEGCFK("Panel", string.Empty);
-		else ADNOHJECJMJ("ButtonUnitMile");
+		if (value) HEINGIPLAJI("Panel", string.Empty);
+		else POMAKJAPOEK("ButtonUnitMile");
 	}
 	public void SetThursday(PlayerConfig.OptionMode value)
 	{
-		KCAHMHOJHCB("목요일", ((int)value).ToString());
+		HEINGIPLAJI("목요일", ((int)value).ToString());
 	}
-	public void SetHoe(int value) => BIGBDDGOCHD("회", value.ToString());
-	public void SetTimeFormat(int value) => MDADAIBCJBH("{0:D2}:{1:D2}", value.ToString());
-	public void SetFriday(int value) => KCAHMHOJHCB("금요일", value.ToString());
+	public void SetHoe(int value) => HEINGIPLAJI("회", value.ToString());
+	public void SetTimeFormat(int value) => HEINGIPLAJI("{0:D2}:{1:D2}", value.ToString());
+	public void SetFriday(int value) => HEINGIPLAJI("금요일", value.ToString());
 	public void SetToggleMid(bool value)
 	{
-		if (value) EEFFAHPCCAA("ToggleMid", string.Empty);
-		else KLOEOLCPKIJ("D2");
+		if (value) HEINGIPLAJI("ToggleMid", string.Empty);
+		else POMAKJAPOEK("D2");
 	}
-	public void SetPanel400(int value) => EEFFAHPCCAA("400", value.ToString());
+	public void SetPanel400(int value) => HEINGIPLAJI("400", value.ToString());
 	public void SetPlayerMode(PlayerConfig.OptionMode value)
 	{
-		ELKDMGBBNBJ("F1", ((int)value).ToString());
+		HEINGIPLAJI("F1", ((int)value).ToString());
 		switch (value)
 		{
 			case PlayerConfig.OptionMode.Default:
-			HEDIALCJMHE("YoutubeVideoParser error: maybe your youtube link is incorrect or not supported - ", HardwareDecoders[UMPSettings.CLLGFJJDBDC()]);
+			HEINGIPLAJI("YoutubeVideoParser error: maybe your youtube link is incorrect or not supported - ", HardwareDecoders[UMPSettings.RuntimePlatformFolderName]);
 			break;
 			case PlayerConfig.OptionMode.Disable:
-			KICPNPFNFDH("ImageArrow");
+			POMAKJAPOEK("ImageArrow");
 			break;
 			default:
-			CIFJOEBBOHM("D2", "/yts");
+			HEINGIPLAJI("D2", "/yts");
 			break;
 		}
 	}
@@ -374,18 +370,18 @@ public class VlcOptions : PlayerConfig
 		switch (value)
 		{
 			case PlayerConfig.OptionMode.Default:
-			GPIMNANBGPC("TextFileName", HardwareDecoders[UMPSettings.IPMLPCKEBBL()]);
+			HEINGIPLAJI("TextFileName", HardwareDecoders[UMPSettings.RuntimePlatformFolderName]);
 			break;
 			case PlayerConfig.OptionMode.Disable:
-			CGAIJLCBLGB("https://maps.google.com/maps/api/geocode/json?key=");
+			POMAKJAPOEK("https://maps.google.com/maps/api/geocode/json?key=");
 			break;
 			default:
-			FKMFHHAKAHE("300", "player-type");
+			HEINGIPLAJI("300", "player-type");
 			break;
 		}
 	}
-	public void SetContent(int value) => AFOFHLGEDHO("Content", value.ToString());
-	public void SetPause(int value) => NEOKHDINPHJ("Pause", value.ToString());
-	public void SetExportVolume(int value) => NEOKHDINPHJ("exportGetVolume", value.ToString());
-	public void Set200(int value) => HEDIALCJMHE("200", value.ToString());
+	public void SetContent(int value) => HEINGIPLAJI("Content", value.ToString());
+	public void SetPause(int value) => HEINGIPLAJI("Pause", value.ToString());
+	public void SetExportVolume(int value) => HEINGIPLAJI("exportGetVolume", value.ToString());
+	public void Set200(int value) => HEINGIPLAJI("200", value.ToString());
 }

@@ -295,15 +295,15 @@ namespace UMP
 		public void EnablePlayerEvents()
 		{
 			_mediaPlayer.RemoveListener(this);
-			_mediaPlayer.Metadata.LFMAJAGPPIN += OnPlayerTimeChanged;
-			_mediaPlayer.Metadata.JAGHEKPKCPE += OnPlayerPositionChanged;
+			_mediaPlayer.Metadata.TimeChanged += OnPlayerTimeChanged;
+			_mediaPlayer.Metadata.PositionChanged += OnPlayerPositionChanged;
 		}
 
 		public void DestroyPlayerEvents()
 		{
 			_mediaPlayer.AddListener(this);
-			_mediaPlayer.Metadata.LFMAJAGPPIN -= OnPlayerTimeChanged;
-			_mediaPlayer.Metadata.JAGHEKPKCPE -= OnPlayerPositionChanged;
+			_mediaPlayer.Metadata.TimeChanged -= OnPlayerTimeChanged;
+			_mediaPlayer.Metadata.PositionChanged -= OnPlayerPositionChanged;
 		}
 		#endregion VideoPlayer event handling
 
