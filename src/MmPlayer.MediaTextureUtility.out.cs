@@ -55,7 +55,9 @@ public class MediaTextureUtility {
 			}
 		}
 
-		if (File.Exists(path)) {
+		// A local path gets its prefix back even when the file is missing, so the player reports
+		// the missing file instead of reading the bare path as a network location.
+		if (File.Exists(path) || Path.IsPathRooted(path)) {
 			path = FilePrefix + path;
 		}
 

@@ -1,6 +1,6 @@
 /* Stand-in for the UniversalMediaPlayer native plugin (libUniversalMediaPlayer.so) that
  * src/VlcMediaPlayerBridge.cs imports: the UMPNative* functions over Debian's libvlc.
- * Video callbacks decode into the pixel buffer handed over by managed code, player events and
+ * Video frames are decoded by libvlc and copied into the pixel buffer handed over by managed code, player events and
  * log lines wait in per-player queues (each getter pops, empty once read), audio samples are
  * kept as floats for the managed audio outputs. No graphics device: the render event has no
  * texture to upload to (the managed side reads the pixel buffer). */
@@ -96,22 +96,23 @@ static void on_log(void *data, int level, const libvlc_log_t *ctx, const char *f
 static void *video_lock(void *opaque, void **planes)
 {
     player_t *p = get(id_of(opaque));
-    planes[0] = p->pixels ? p->pixels : p->scratch;
+    planes[0] = p->scratch;
     return NULL;
 }
 
+/* VLC decodes into the scratch picture; each display copies it into the managed buffer (rows
+ * bottom-up when flipped), so a picture shown again while paused gives the same buffer. */
 static void video_display(void *opaque, void *picture)
 {
     player_t *p = get(id_of(opaque));
     pthread_mutex_lock(&p->mutex);
-    if (p->pixels && p->flip) {
-        int stride = p->width * 4;
-        unsigned char *row = malloc(stride);
-        for (int y = 0; y < p->height / 2; y++) {
-            unsigned char *a = p->pixels + (size_t)y * stride, *b = p->pixels + (size_t)(p->height - 1 - y) * stride;
-            memcpy(row, a, stride); memcpy(a, b, stride); memcpy(b, row, stride);
-        }
-        free(row);
+    if (p->pixels && (size_t)p->width * 4 * p->height <= p->scratch_size) {
+        size_t stride = (size_t)p->width * 4;
+        if (p->flip)
+            for (int y = 0; y < p->height; y++)
+                memcpy(p->pixels + y * stride, p->scratch + (size_t)(p->height - 1 - y) * stride, stride);
+        else
+            memcpy(p->pixels, p->scratch, stride * p->height);
     }
     p->frames++;
     pthread_mutex_unlock(&p->mutex);
