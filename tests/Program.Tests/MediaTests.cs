@@ -125,7 +125,9 @@ public class MediaTests : IDisposable
         RunFor(0.5);
         Assert.Same(texture, image.texture);
         Assert.Equal(held, texture.GetPixels32());
-        Assert.NotNull(player.ImageBuf);
+        Assert.NotEmpty(player.ImageBuf);
+        Assert.True(player.IsManipulable);
+        Assert.DoesNotContain("Stopped", events);
 
         // Seek by position, then resume on track 2 (the red stream).
         player.timeValue = 0.5f;
