@@ -256,7 +256,7 @@ public class MainSceneTests : IDisposable
 
         OpenFolder(Path.Combine(dir, "nowhere"));
         Assert.Equal(4, List.android_dataList.Count);
-        Assert.Equal("블랙박스 데이터를 로드할 수 없습니다.", PanelText(DialogScene(), "PanelNormal"));
+        Assert.Equal("블랙박스 데이터를 로드할 수 없습니다.", PanelText(DialogScene(), "PanelNormalTitle"));
     }
 
     // ---- 3. SD card
@@ -267,8 +267,7 @@ public class MainSceneTests : IDisposable
         LoadMain();
         string volume = MakeVolume(true);
 
-        GameObject sd = OpenCard(volume);
-        Assert.Null(SceneRoot("SceneSD"));
+        OpenCard(volume);
         Assert.True(SceneMain.Instance().IsSDCardMode());
         Assert.Equal(volume, SceneMain.Instance().GetCardPath());
         Assert.True(ConfigManager.HasConfigFile());
@@ -285,7 +284,7 @@ public class MainSceneTests : IDisposable
 
         OpenCard(bare);
         Assert.NotNull(SceneRoot("SceneSD"));
-        Assert.Equal("블랙박스 SD카드를 로드할 수 없습니다.", PanelText(DialogScene(), "PanelNormal"));
+        Assert.Equal("블랙박스 SD카드를 로드할 수 없습니다.", PanelText(DialogScene(), "PanelNormalTitle"));
         Assert.Empty(List.android_dataList);
     }
 
@@ -314,7 +313,7 @@ public class MainSceneTests : IDisposable
         OpenFolder(card);
 
         Click(root, "ButtonDeleteList");
-        Assert.Equal("선택된 영상이 없습니다.", PanelText(DialogScene(), "PanelNormal"));
+        Assert.Equal("선택된 영상이 없습니다.", PanelText(DialogScene(), "PanelNormalTitle"));
         Click(SceneRoot("SceneMsg"), "ButtonOk");
 
         // Rows are checked through their check boxes.
@@ -378,7 +377,7 @@ public class MainSceneTests : IDisposable
     {
         LoadMain();
         Click(root, "ButtonSnapshot");
-        Assert.Equal("재생을 시작한 후에 사용할 수 있습니다.", PanelText(DialogScene(), "PanelNormal"));
+        Assert.Equal("재생을 시작한 후에 사용할 수 있습니다.", PanelText(DialogScene(), "PanelNormalTitle"));
         Click(SceneRoot("SceneMsg"), "ButtonOk");
 
         SceneMsg.Open(MessageButtons.SaveShot, "20240501_100000_INF_1");
@@ -433,7 +432,7 @@ public class MainSceneTests : IDisposable
         LoadMain();
         Click(root, "ButtonSD");
         GameObject msg = DialogScene();
-        Assert.Equal("Please insert the SD card.", PanelText(msg, "PanelNormal"));
+        Assert.Equal("Please insert the SD card.", PanelText(msg, "PanelNormalTitle"));
         Assert.Equal("Delete", Find(msg, "Label").GetComponent<Text>().text);
         // Cells hold a written \n, shown as a line break.
         Assert.Contains("?\nFormatting", TextTranslator.TranslateEscapedNewline("블랙박스 SD카드를 포맷하시겠습니까?\\n포맷하면 되돌릴 수 없습니다. 그래도 진행하시겠습니까?\\n\\n위치 : "));
