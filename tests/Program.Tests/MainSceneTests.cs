@@ -199,7 +199,7 @@ public class MainSceneTests : IDisposable
     // ---- 1. start
 
     [Fact]
-    public void Start_RunsFramesAndExits()
+    public async System.Threading.Tasks.Task Start_RunsFramesAndExits()
     {
         string program = Path.Combine(AppContext.BaseDirectory, "Program.dll");
         var info = new ProcessStartInfo("dotnet") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true, RedirectStandardInput = true };
@@ -207,8 +207,10 @@ public class MainSceneTests : IDisposable
         info.Environment["XDG_CONFIG_HOME"] = dir;
         var p = Process.Start(info);
         p.StandardInput.Close();
-        string output = p.StandardOutput.ReadToEndAsync().Result + p.StandardError.ReadToEnd();
-        Assert.True(p.WaitForExit(60000));
+        var stdout = p.StandardOutput.ReadToEndAsync();
+        var stderr = p.StandardError.ReadToEndAsync();
+        await p.WaitForExitAsync();
+        string output = await stdout + await stderr;
         Assert.Equal(0, p.ExitCode);
         // Awake read the translation table.
         Assert.DoesNotContain("LoadTextResource() trans", output);
