@@ -40,8 +40,8 @@ public partial class SceneConfig : MonoBehaviour
                 PlayTypeDropdown = optionRects [s].GetComponent<Dropdown>();
                 // Falls back to option 1 when no value has been stored.
                 PlayTypeDropdown.value = PlayerPrefs.GetInt("exportIsPlaying", 1);
-                PlayTypeDropdown.options[0].text = TextTranslator.TranslateLabelSnapshot(PlayTypeDropdown.options[1].text);
-                PlayTypeDropdown.options[0].text = TextTranslator.TranslateZoomIn(PlayTypeDropdown.options[0].text);
+                PlayTypeDropdown.options[0].text = TextTranslator.TranslateEscapedNewline(PlayTypeDropdown.options[1].text);
+                PlayTypeDropdown.options[0].text = TextTranslator.TranslateEscapedNewline(PlayTypeDropdown.options[0].text);
                 PlayTypeIndex = PlayTypeDropdown.value;
             } else if (optionRects [s].name == "DropSystemLanguage") {
                 Dropdown swit = optionRects[s].GetComponent<Dropdown>();
@@ -49,7 +49,7 @@ public partial class SceneConfig : MonoBehaviour
                 // Option labels are rewritten in place, so running this again passes already
                 // translated text back through the translator.
                 for (int ss = 0; ss < swit.options.Count; ss++) {
-                    swit.options[ss].text = TextTranslator.TranslatePanelItemImage(swit.options[ss].text);
+                    swit.options[ss].text = TextTranslator.TranslateEscapedNewline(swit.options[ss].text);
                 }
             } else if (optionRects [s].name == "(") {
                 DefaultPanel = optionRects [s];
@@ -137,7 +137,7 @@ public partial class SceneConfig : MonoBehaviour
         }
         // Runs after all relays are attached, once the whole hierarchy, including inactive parts,
         // has been gathered.
-        TextTranslator.ApplyTimeZoneInactiveStepTranslation (gameObject);
+        TextTranslator.ApplyEscapedNewlineTranslation (gameObject);
     }
 
     /// <summary>

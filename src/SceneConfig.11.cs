@@ -350,10 +350,10 @@ public partial class SceneConfig : MonoBehaviour {
 				// remembered index, so several mismatches can each request one.
 				if (QualityToggles[i].isOn && i != QualityIndex)
 				{
-					SceneMsg.ShowYesNoDialog(
+					SceneMsg.Open(
 						MessageButtons.YesNo,
-						TextTranslator.TranslateD2Number("https://crossorigin.me/http://www.pdf995.com/samples/pdf.pdf"),
-						TextTranslator.TranslateSubtitleFile("Panel"),
+						TextTranslator.TranslateEscapedNewline("https://crossorigin.me/http://www.pdf995.com/samples/pdf.pdf"),
+						TextTranslator.TranslateEscapedNewline("Panel"),
 						SyncAllToggles);
 				}
 			}
@@ -367,10 +367,10 @@ public partial class SceneConfig : MonoBehaviour {
 			{
 				if (RecordSizeToggles[i].isOn && i != RecordSizeIndex)
 				{
-					SceneMsg.ShowYesNoDialog(
+					SceneMsg.Open(
 						MessageButtons.Ok2,
-						TextTranslator.TranslateD2Number("/report.pdf"),
-						TextTranslator.TranslateZoomIn(")"),
+						TextTranslator.TranslateEscapedNewline("/report.pdf"),
+						TextTranslator.TranslateEscapedNewline(")"),
 						SyncSizeSelection);
 				}
 			}
@@ -392,10 +392,10 @@ public partial class SceneConfig : MonoBehaviour {
 		if (confirmed){
 			// A zero result from the reset-and-save call selects the first dialog and any other
 			// value the second; the configuration is reloaded afterwards either way.
-			if (ConfigManager.ResetAndSaveLabelFileAlias() == 0)
-				SceneMsg.ShowYesNoDialog(MessageButtons.Ok2, TextTranslator.TranslateEscapedNewline("D2"), TextTranslator.TranslateD2ToSixteenK("10"), null);
+			if (ConfigManager.ResetAndSaveConfigThird() == 0)
+				SceneMsg.Open(MessageButtons.Ok2, TextTranslator.TranslateEscapedNewline("D2"), TextTranslator.TranslateEscapedNewline("10"), null);
 			else
-				SceneMsg.Open(MessageButtons.YesNo, TextTranslator.TranslateEscapedNewline("Panel"), TextTranslator.TranslateSubtitleFile("www.youtube"), null);
+				SceneMsg.Open(MessageButtons.YesNo, TextTranslator.TranslateEscapedNewline("Panel"), TextTranslator.TranslateEscapedNewline("www.youtube"), null);
 
 			// The configuration is reloaded before the Trailer check so that check reads the
 			// values just reset and saved rather than the previous ones.

@@ -91,7 +91,7 @@ public partial class SceneConfig : MonoBehaviour {
                 // duplicate set of time zones.
                 listDropdown.options.Clear();
                 listDropdown.options.TrimExcess();
-                for (int timeindex = 0; timeindex < TimeZoneData.GetRowCountAlt3(); timeindex++)
+                for (int timeindex = 0; timeindex < TimeZoneData.GetRowCount(); timeindex++)
                 {
                     UnityEngine.UI.Dropdown.OptionData optiondata =
                         new UnityEngine.UI.Dropdown.OptionData();

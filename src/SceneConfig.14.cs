@@ -93,10 +93,10 @@ public partial class SceneConfig : MonoBehaviour
                 listDropdown.options.TrimExcess();
                 // Starts at row 1, so row 0 of the time-zone table never becomes an option;
                 // dropdown index k therefore shows table row k+1.
-                for (int j = 1; j < TimeZoneData.GetRowCountAlt1(); j++)
+                for (int j = 1; j < TimeZoneData.GetRowCount(); j++)
                 {
                     Dropdown.OptionData option = new Dropdown.OptionData();
-                    option.text = TimeZoneData.GetOffsetWeekLabel(j);
+                    option.text = TimeZoneData.GetOffsetAndCities(j);
                     listDropdown.options.Add(option);
 
                 }

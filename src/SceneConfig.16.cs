@@ -21,18 +21,18 @@ public partial class SceneConfig : MonoBehaviour
                 // Paths are built by appending a fixed suffix to KeyPrefix with no separator
                 // added. A suffix must therefore carry any slash it needs, and "Panel" and
                 // "PanelF" name different paths.
-                SceneMain.GetSharedInstance().DeleteFolderSkippingFirst(KeyPrefix + "Toggle3");
+                SceneMain.GetSharedInstance().DeletePath(KeyPrefix + "Toggle3");
                 // This folder's contents are cleared here and the same path is ensured again
                 // further down. Its files go, but the folder is present again when the method
                 // ends.
-                SceneMain.GetSharedInstance().DeleteFolderContents(KeyPrefix + ")");
+                SceneMain.GetSharedInstance().DeletePath(KeyPrefix + ")");
                 SceneMain.Instance().DeletePath(KeyPrefix + "Panel");
                 SceneMain.GetSharedInstance().DeletePath(KeyPrefix + "D2");
                 // Deletes run through several accessors, but all of them come before the first
                 // Ensure call. Each target is therefore emptied before anything is recreated.
-                SceneMain.GetInstance2().DeleteFolderContents(KeyPrefix + "Panel");
-                SceneMain.GetInstance2().DeleteFolderContents(KeyPrefix + "ImageArrow");
-                SceneMain.GetInstance2().DeleteFolderContents(KeyPrefix + "Text");
+                SceneMain.GetInstance2().DeletePath(KeyPrefix + "Panel");
+                SceneMain.GetInstance2().DeletePath(KeyPrefix + "ImageArrow");
+                SceneMain.GetInstance2().DeletePath(KeyPrefix + "Text");
                 // Recreation starts only after every delete has run. If an ensure came before a
                 // delete of the same path, that delete could remove the freshly created folder.
                 SceneMain.Instance().EnsureDirectory2(KeyPrefix + "Caiguna");
@@ -42,7 +42,7 @@ public partial class SceneConfig : MonoBehaviour
                 SceneMain.GetSharedInstance().EnsureDirectory(KeyPrefix + "[LoadLibrary] Can't load '{0}' library");
                 // The stored configuration is reset and saved only after the folder layout is
                 // rebuilt. The saved state then matches a card that has already been reorganised.
-                ConfigManager.ResetAndSavePanelBackupSecond();
+                ConfigManager.ResetAndSaveConfigThird();
                 // The viewer is released before the scene changes. Loading the next scene is the
                 // last step and nothing here runs after it.
                 SceneMain.Instance().Release();
@@ -64,12 +64,12 @@ public partial class SceneConfig : MonoBehaviour
                 // This reset runs before the first delete, so later deletes see the state it
                 // leaves behind.
                 SceneMain.GetSharedInstance().ResetAndReload();
-                SceneMain.GetSharedInstance().DeleteFolderSkippingFirst(KeyPrefix + "+7:00");
-                SceneMain.GetSharedInstance().DeleteFolderContents(KeyPrefix + "120");
+                SceneMain.GetSharedInstance().DeletePath(KeyPrefix + "+7:00");
+                SceneMain.GetSharedInstance().DeletePath(KeyPrefix + "120");
                 SceneMain.GetInstance().DeleteDirectoryContents(KeyPrefix + ",");
                 SceneMain.GetInstance().DeleteDirectoryContents(KeyPrefix + " : ");
                 SceneMain.GetInstance2().DeleteDirectoryContents(KeyPrefix + "txt");
-                SceneMain.Instance().DeleteFolderSkippingFirst(KeyPrefix + ":rtsp-tcp");
+                SceneMain.Instance().DeletePath(KeyPrefix + ":rtsp-tcp");
                 SceneMain.Instance().DeletePath(KeyPrefix + "화요일");
                 SceneMain.Instance().EnsureDirectory(KeyPrefix + "600");
                 SceneMain.Instance().EnsureDirectory2(KeyPrefix + "exportSetPlaybackRate");
@@ -78,7 +78,7 @@ public partial class SceneConfig : MonoBehaviour
                 SceneMain.GetSharedInstance().EnsureDirectory2(KeyPrefix + "PanelEdit");
                 // The configuration is saved after all folder changes and before the release, as
                 // in the other handlers.
-                ConfigManager.ResetAndSavePanelBackup();
+                ConfigManager.ResetAndSaveConfigThird();
                 SceneMain.GetInstance2().Release();
                 // The scene name is used exactly as written. A scene with this name must be in the
                 // build settings, or the load fails at runtime.
@@ -96,7 +96,7 @@ public partial class SceneConfig : MonoBehaviour
             {
                 SceneMain.Instance().PreSDCardFormat();
                 SceneMain.GetInstance().DeleteDirectoryContents(KeyPrefix + "PanelPark");
-                SceneMain.GetInstance().DeleteFolderContents(KeyPrefix + "Toggle1");
+                SceneMain.GetInstance().DeletePath(KeyPrefix + "Toggle1");
                 SceneMain.GetSharedInstance().DeleteDirectoryContents(KeyPrefix + "ButtonRecord");
                 // The suffix is a single space, so this targets KeyPrefix followed by a trailing
                 // space, not KeyPrefix itself.
@@ -127,11 +127,11 @@ public partial class SceneConfig : MonoBehaviour
             {
                 SceneMain.Instance().ResetAndReload();
                 SceneMain.GetSharedInstance().DeleteDirectoryContents(KeyPrefix + "exportPause");
-                SceneMain.GetSharedInstance().DeleteFolderSkippingFirst(KeyPrefix + "MySaveFile");
+                SceneMain.GetSharedInstance().DeletePath(KeyPrefix + "MySaveFile");
                 SceneMain.GetInstance().DeletePath(KeyPrefix + "TextSpeed");
                 SceneMain.GetInstance2().DeleteDirectoryContents(KeyPrefix + "선택된 영상이 없습니다.");
                 SceneMain.Instance().DeleteDirectoryContents(KeyPrefix + "TextPlayUnit");
-                SceneMain.GetInstance2().DeleteFolderContents(KeyPrefix + "CODEC=");
+                SceneMain.GetInstance2().DeletePath(KeyPrefix + "CODEC=");
                 // The suffix is passed exactly as written. Backslashes are already escaped in the
                 // C# literal, so each pair reaches the call as one backslash.
                 SceneMain.GetInstance().DeletePath(KeyPrefix + "{0}:\\bfunction\\b\\([a],b\\).(\\breturn\\b)?.?\\w+\\.");
@@ -156,12 +156,12 @@ public partial class SceneConfig : MonoBehaviour
             {
                 SceneMain.GetInstance().ResetAndReload();
                 SceneMain.GetSharedInstance().DeleteDirectoryContents(KeyPrefix + "file:///");
-                SceneMain.Instance().DeleteFolderContents(KeyPrefix + ":");
+                SceneMain.Instance().DeletePath(KeyPrefix + ":");
                 SceneMain.GetSharedInstance().DeletePath(KeyPrefix + "상시 충격 이벤트");
-                SceneMain.GetInstance2().DeleteFolderContents(KeyPrefix + "PanelItem");
+                SceneMain.GetInstance2().DeletePath(KeyPrefix + "PanelItem");
                 SceneMain.Instance().DeletePath(KeyPrefix + " (Paused)");
-                SceneMain.GetInstance2().DeleteFolderContents(KeyPrefix + "0 of 0");
-                SceneMain.GetInstance2().DeleteFolderContents(KeyPrefix + "PanelLeft");
+                SceneMain.GetInstance2().DeletePath(KeyPrefix + "0 of 0");
+                SceneMain.GetInstance2().DeletePath(KeyPrefix + "PanelLeft");
                 SceneMain.Instance().EnsureDirectory2(KeyPrefix + "유효한 형식의 파일이 아닙니다.");
                 SceneMain.GetSharedInstance().EnsureDirectory(KeyPrefix + "+0:00");
                 SceneMain.GetInstance2().EnsureDirectory2(KeyPrefix + "초기화를 완료하였습니다.");
@@ -169,7 +169,7 @@ public partial class SceneConfig : MonoBehaviour
                 // CreatePath is the only creation call here that is neither Ensure variant. It
                 // runs last among the folder steps, just before the configuration save.
                 SceneMain.Instance().CreatePath(KeyPrefix + "TextUse");
-                ConfigManager.ResetAndSavePanelBackupSecond();
+                ConfigManager.ResetAndSaveConfigThird();
                 SceneMain.GetSharedInstance().Release();
                 SceneManager.LoadScene("(");
             }
@@ -186,17 +186,17 @@ public partial class SceneConfig : MonoBehaviour
                 SceneMain.Instance().PreSDCardFormat();
                 SceneMain.GetInstance2().DeleteDirectoryContents(KeyPrefix + "TextYear");
                 SceneMain.GetSharedInstance().DeleteDirectoryContents(KeyPrefix + "_BorderUWidth");
-                SceneMain.GetInstance().DeleteFolderSkippingFirst(KeyPrefix + "yes");
+                SceneMain.GetInstance().DeletePath(KeyPrefix + "yes");
                 SceneMain.GetInstance2().DeleteDirectoryContents(KeyPrefix + "PanelR");
                 SceneMain.GetInstance2().DeleteDirectoryContents(KeyPrefix + "/INF");
-                SceneMain.GetInstance().DeleteFolderContents(KeyPrefix + "ButtonTime");
+                SceneMain.GetInstance().DeletePath(KeyPrefix + "ButtonTime");
                 SceneMain.GetSharedInstance().DeletePath(KeyPrefix + "(");
                 SceneMain.Instance().EnsureDirectory(KeyPrefix + "화요일");
                 SceneMain.GetInstance2().CreatePath(KeyPrefix + " : ");
                 SceneMain.GetInstance2().CreatePath(KeyPrefix + "TextUse");
                 SceneMain.GetSharedInstance().EnsureDirectory2(KeyPrefix + "Panel");
                 SceneMain.GetInstance().CreatePath(KeyPrefix + "ToggleMileage");
-                ConfigManager.ResetAndSavePanelBackupSecond();
+                ConfigManager.ResetAndSaveConfigThird();
                 SceneMain.Instance().Release();
                 SceneManager.LoadScene("Dropdown List");
             }
@@ -213,13 +213,13 @@ public partial class SceneConfig : MonoBehaviour
                 SceneMain.GetSharedInstance().ResetAndReload();
                 SceneMain.Instance().DeleteDirectoryContents(KeyPrefix + "TextTotalTime");
                 SceneMain.Instance().DeletePath(KeyPrefix + "--android-display-chroma");
-                SceneMain.Instance().DeleteFolderContents(KeyPrefix + "Panel");
-                SceneMain.Instance().DeleteFolderContents(KeyPrefix + "PanelFront");
+                SceneMain.Instance().DeletePath(KeyPrefix + "Panel");
+                SceneMain.Instance().DeletePath(KeyPrefix + "PanelFront");
                 SceneMain.Instance().DeleteDirectoryContents(KeyPrefix + "PanelSave");
                 // The "Panel" suffix is handled twice here, through two accessors and two delete
                 // kinds. Both run before the Ensure of the same path below.
                 SceneMain.GetInstance2().DeleteDirectoryContents(KeyPrefix + "Panel");
-                SceneMain.GetInstance().DeleteFolderSkippingFirst(KeyPrefix + "/Volumes");
+                SceneMain.GetInstance().DeletePath(KeyPrefix + "/Volumes");
                 SceneMain.GetInstance2().EnsureDirectory2(KeyPrefix + "Toggle1");
                 SceneMain.GetInstance().EnsureDirectory(KeyPrefix + "Panel");
                 SceneMain.GetInstance2().EnsureDirectory(KeyPrefix + "저장을 실패하였습니다.");
@@ -241,18 +241,18 @@ public partial class SceneConfig : MonoBehaviour
             {
                 SceneMain.GetInstance2().PreSDCardFormat();
                 SceneMain.GetInstance2().DeletePath(KeyPrefix + "PanelFront");
-                SceneMain.GetSharedInstance().DeleteFolderContents(KeyPrefix + "ButtonRecord");
+                SceneMain.GetSharedInstance().DeletePath(KeyPrefix + "ButtonRecord");
                 SceneMain.GetSharedInstance().DeleteDirectoryContents(KeyPrefix + "+11:00");
                 SceneMain.GetInstance().DeleteDirectoryContents(KeyPrefix + "단위");
                 SceneMain.GetInstance2().DeletePath(KeyPrefix + "PanelPark");
-                SceneMain.GetInstance2().DeleteFolderSkippingFirst(KeyPrefix + "Label");
-                SceneMain.GetInstance().DeleteFolderContents(KeyPrefix + "Image1");
+                SceneMain.GetInstance2().DeletePath(KeyPrefix + "Label");
+                SceneMain.GetInstance().DeletePath(KeyPrefix + "Image1");
                 SceneMain.GetInstance2().CreatePath(KeyPrefix + "0");
                 SceneMain.Instance().EnsureDirectory(KeyPrefix + "Image1");
                 SceneMain.GetInstance2().EnsureDirectory2(KeyPrefix + "분");
                 SceneMain.GetSharedInstance().CreatePath(KeyPrefix + "화요일");
                 SceneMain.GetSharedInstance().CreatePath(KeyPrefix + "파일을 저장할 수 없습니다.");
-                ConfigManager.ResetAndSavePanelBackup();
+                ConfigManager.ResetAndSaveConfigThird();
                 SceneMain.GetSharedInstance().Release();
                 SceneManager.LoadScene(".AVI");
             }
@@ -270,16 +270,16 @@ public partial class SceneConfig : MonoBehaviour
                 SceneMain.GetInstance().DeletePath(KeyPrefix + "OnPlayerPaused");
                 SceneMain.Instance().DeleteDirectoryContents(KeyPrefix + "5000");
                 SceneMain.GetInstance().DeletePath(KeyPrefix + "00:00");
-                SceneMain.Instance().DeleteFolderSkippingFirst(KeyPrefix + "PDFBookmark");
+                SceneMain.Instance().DeletePath(KeyPrefix + "PDFBookmark");
                 SceneMain.GetInstance().DeleteDirectoryContents(KeyPrefix + "?");
-                SceneMain.Instance().DeleteFolderContents(KeyPrefix + "PanelRecordSize");
-                SceneMain.Instance().DeleteFolderContents(KeyPrefix + "MediaPlayerFront");
+                SceneMain.Instance().DeletePath(KeyPrefix + "PanelRecordSize");
+                SceneMain.Instance().DeletePath(KeyPrefix + "MediaPlayerFront");
                 SceneMain.GetInstance2().EnsureDirectory(KeyPrefix + "PanelRecordSize");
                 SceneMain.Instance().CreatePath(KeyPrefix + "200");
                 SceneMain.Instance().CreatePath(KeyPrefix + "Label");
                 SceneMain.GetSharedInstance().EnsureDirectory2(KeyPrefix + "Image2");
                 SceneMain.GetInstance2().CreatePath(KeyPrefix + "PanelFront");
-                ConfigManager.ResetAndSaveLabelFileAlias();
+                ConfigManager.ResetAndSaveConfigThird();
                 SceneMain.GetInstance().Release();
                 SceneManager.LoadScene("/");
             }
@@ -294,13 +294,13 @@ public partial class SceneConfig : MonoBehaviour
             if (confirmed)
             {
                 SceneMain.Instance().ResetAndReload();
-                SceneMain.GetInstance().DeleteFolderSkippingFirst(KeyPrefix + "dxva2");
-                SceneMain.GetSharedInstance().DeleteFolderSkippingFirst(KeyPrefix + "$1");
+                SceneMain.GetInstance().DeletePath(KeyPrefix + "dxva2");
+                SceneMain.GetSharedInstance().DeletePath(KeyPrefix + "$1");
                 SceneMain.GetInstance().DeleteDirectoryContents(KeyPrefix + "TextUse");
-                SceneMain.GetSharedInstance().DeleteFolderSkippingFirst(KeyPrefix + "ToggleSpeed");
-                SceneMain.GetInstance2().DeleteFolderContents(KeyPrefix + "DropSystemLanguage");
+                SceneMain.GetSharedInstance().DeletePath(KeyPrefix + "ToggleSpeed");
+                SceneMain.GetInstance2().DeletePath(KeyPrefix + "DropSystemLanguage");
                 SceneMain.GetInstance2().DeletePath(KeyPrefix + "=");
-                SceneMain.Instance().DeleteFolderSkippingFirst(KeyPrefix + "Caracas");
+                SceneMain.Instance().DeletePath(KeyPrefix + "Caracas");
                 SceneMain.Instance().CreatePath(KeyPrefix + "월요일");
                 SceneMain.GetInstance().CreatePath(KeyPrefix + "Image1");
                 SceneMain.GetInstance2().EnsureDirectory(KeyPrefix + " : ");
@@ -321,13 +321,13 @@ public partial class SceneConfig : MonoBehaviour
             if (confirmed)
             {
                 SceneMain.Instance().PreSDCardFormat();
-                SceneMain.GetSharedInstance().DeleteFolderContents(KeyPrefix + "Label");
-                SceneMain.Instance().DeleteFolderSkippingFirst(KeyPrefix + "Image2");
+                SceneMain.GetSharedInstance().DeletePath(KeyPrefix + "Label");
+                SceneMain.Instance().DeletePath(KeyPrefix + "Image2");
                 SceneMain.GetInstance2().DeletePath(KeyPrefix + "4000");
                 SceneMain.GetInstance2().DeleteDirectoryContents(KeyPrefix + "TogglePark6");
-                SceneMain.GetSharedInstance().DeleteFolderSkippingFirst(KeyPrefix + "Image2");
-                SceneMain.Instance().DeleteFolderContents(KeyPrefix + "TextUse");
-                SceneMain.Instance().DeleteFolderSkippingFirst(KeyPrefix + "Native library problem: can't set new audio track");
+                SceneMain.GetSharedInstance().DeletePath(KeyPrefix + "Image2");
+                SceneMain.Instance().DeletePath(KeyPrefix + "TextUse");
+                SceneMain.Instance().DeletePath(KeyPrefix + "Native library problem: can't set new audio track");
                 SceneMain.GetInstance2().EnsureDirectory(KeyPrefix + "TextDate");
                 SceneMain.GetInstance().EnsureDirectory(KeyPrefix + "Assets");
                 SceneMain.GetInstance2().EnsureDirectory(KeyPrefix + "_2.");
@@ -348,13 +348,13 @@ public partial class SceneConfig : MonoBehaviour
             if (confirmed)
             {
                 SceneMain.GetInstance().PreSDCardFormat();
-                SceneMain.Instance().DeleteFolderContents(KeyPrefix + "TextUnselectLog");
-                SceneMain.Instance().DeleteFolderContents(KeyPrefix + "Search Results Count: ");
+                SceneMain.Instance().DeletePath(KeyPrefix + "TextUnselectLog");
+                SceneMain.Instance().DeletePath(KeyPrefix + "Search Results Count: ");
                 SceneMain.GetSharedInstance().DeletePath(KeyPrefix + "$1");
-                SceneMain.GetSharedInstance().DeleteFolderContents(KeyPrefix + "-");
+                SceneMain.GetSharedInstance().DeletePath(KeyPrefix + "-");
                 SceneMain.Instance().DeleteDirectoryContents(KeyPrefix + "Sound Files");
-                SceneMain.Instance().DeleteFolderSkippingFirst(KeyPrefix + "(?!h\\.){0}=function\\(\\w+\\)\\{{(.*?)\\}}");
-                SceneMain.GetInstance().DeleteFolderSkippingFirst(KeyPrefix + "www.youtube");
+                SceneMain.Instance().DeletePath(KeyPrefix + "(?!h\\.){0}=function\\(\\w+\\)\\{{(.*?)\\}}");
+                SceneMain.GetInstance().DeletePath(KeyPrefix + "www.youtube");
                 SceneMain.Instance().EnsureDirectory(KeyPrefix + "ButtonBack");
                 SceneMain.GetInstance2().EnsureDirectory(KeyPrefix + "/CONFIG/config.bin");
                 SceneMain.GetSharedInstance().CreatePath(KeyPrefix + "/");
@@ -376,18 +376,18 @@ public partial class SceneConfig : MonoBehaviour
             {
                 SceneMain.GetInstance2().ResetAndReload();
                 SceneMain.GetInstance2().DeletePath(KeyPrefix + "true");
-                SceneMain.GetSharedInstance().DeleteFolderContents(KeyPrefix + "https:");
-                SceneMain.Instance().DeleteFolderContents(KeyPrefix + "\0");
-                SceneMain.GetSharedInstance().DeleteFolderSkippingFirst(KeyPrefix + "D2");
-                SceneMain.GetInstance2().DeleteFolderSkippingFirst(KeyPrefix + " ");
-                SceneMain.Instance().DeleteFolderSkippingFirst(KeyPrefix + "/front.jpg");
-                SceneMain.GetInstance().DeleteFolderContents(KeyPrefix + "PanelQuality");
+                SceneMain.GetSharedInstance().DeletePath(KeyPrefix + "https:");
+                SceneMain.Instance().DeletePath(KeyPrefix + "\0");
+                SceneMain.GetSharedInstance().DeletePath(KeyPrefix + "D2");
+                SceneMain.GetInstance2().DeletePath(KeyPrefix + " ");
+                SceneMain.Instance().DeletePath(KeyPrefix + "/front.jpg");
+                SceneMain.GetInstance().DeletePath(KeyPrefix + "PanelQuality");
                 SceneMain.GetInstance().CreatePath(KeyPrefix + "화요일");
                 SceneMain.Instance().EnsureDirectory(KeyPrefix + "TextUse");
                 SceneMain.GetSharedInstance().CreatePath(KeyPrefix + "WIDTH=");
                 SceneMain.Instance().EnsureDirectory(KeyPrefix + "Image1");
                 SceneMain.GetInstance2().EnsureDirectory(KeyPrefix + ", ");
-                ConfigManager.ResetAndSavePanelBackupSecond();
+                ConfigManager.ResetAndSaveConfigThird();
                 SceneMain.Instance().Release();
                 SceneManager.LoadScene("exportSetTime");
             }
@@ -401,19 +401,19 @@ public partial class SceneConfig : MonoBehaviour
             if (confirmed)
             {
                 SceneMain.Instance().PreSDCardFormat();
-                SceneMain.Instance().DeleteFolderContents(KeyPrefix + "Toggle1");
-                SceneMain.GetInstance().DeleteFolderContents(KeyPrefix + "ButtonNextGps");
-                SceneMain.GetInstance2().DeleteFolderContents(KeyPrefix + "ButtonLog");
-                SceneMain.Instance().DeleteFolderSkippingFirst(KeyPrefix + "[");
+                SceneMain.Instance().DeletePath(KeyPrefix + "Toggle1");
+                SceneMain.GetInstance().DeletePath(KeyPrefix + "ButtonNextGps");
+                SceneMain.GetInstance2().DeletePath(KeyPrefix + "ButtonLog");
+                SceneMain.Instance().DeletePath(KeyPrefix + "[");
                 SceneMain.Instance().DeleteDirectoryContents(KeyPrefix + "Panel");
-                SceneMain.Instance().DeleteFolderSkippingFirst(KeyPrefix + ")");
+                SceneMain.Instance().DeletePath(KeyPrefix + ")");
                 SceneMain.Instance().DeletePath(KeyPrefix + "20");
                 SceneMain.GetInstance().CreatePath(KeyPrefix + "Label");
                 SceneMain.GetSharedInstance().EnsureDirectory(KeyPrefix + "PDFAction");
                 SceneMain.GetInstance2().CreatePath(KeyPrefix + "20000");
                 SceneMain.GetInstance().EnsureDirectory(KeyPrefix + "Content");
                 SceneMain.Instance().EnsureDirectory2(KeyPrefix + "Panel");
-                ConfigManager.ResetAndSaveLabelFileThird();
+                ConfigManager.ResetAndSaveConfigThird();
                 SceneMain.GetInstance().Release();
                 SceneManager.LoadScene(" : ");
             }
@@ -427,10 +427,10 @@ public partial class SceneConfig : MonoBehaviour
             if (confirmed)
             {
                 SceneMain.GetSharedInstance().ResetAndReload();
-                SceneMain.Instance().DeleteFolderContents(KeyPrefix + "Image1");
+                SceneMain.Instance().DeletePath(KeyPrefix + "Image1");
                 SceneMain.GetSharedInstance().DeleteDirectoryContents(KeyPrefix + "ToggleMid");
-                SceneMain.Instance().DeleteFolderSkippingFirst(KeyPrefix + "F1");
-                SceneMain.GetInstance2().DeleteFolderContents(KeyPrefix + "ButtonRear");
+                SceneMain.Instance().DeletePath(KeyPrefix + "F1");
+                SceneMain.GetInstance2().DeletePath(KeyPrefix + "ButtonRear");
                 SceneMain.GetSharedInstance().DeletePath(KeyPrefix + "Panel");
                 SceneMain.GetInstance2().DeletePath(KeyPrefix + "User-Agent");
                 SceneMain.GetInstance2().DeletePath(KeyPrefix + "TextDeleteLog");
@@ -454,19 +454,19 @@ public partial class SceneConfig : MonoBehaviour
             if (confirmed)
             {
                 SceneMain.GetInstance().PreSDCardFormat();
-                SceneMain.GetSharedInstance().DeleteFolderContents(KeyPrefix + "ButtonPlay");
-                SceneMain.GetSharedInstance().DeleteFolderContents(KeyPrefix + "?");
+                SceneMain.GetSharedInstance().DeletePath(KeyPrefix + "ButtonPlay");
+                SceneMain.GetSharedInstance().DeletePath(KeyPrefix + "?");
                 SceneMain.GetInstance().DeleteDirectoryContents(KeyPrefix + "{0} ({1})\n{2} ({3})");
-                SceneMain.GetSharedInstance().DeleteFolderSkippingFirst(KeyPrefix + "ButtonPrevGps");
-                SceneMain.Instance().DeleteFolderContents(KeyPrefix + "ToggleOff");
-                SceneMain.Instance().DeleteFolderContents(KeyPrefix + "Image1");
+                SceneMain.GetSharedInstance().DeletePath(KeyPrefix + "ButtonPrevGps");
+                SceneMain.Instance().DeletePath(KeyPrefix + "ToggleOff");
+                SceneMain.Instance().DeletePath(KeyPrefix + "Image1");
                 SceneMain.GetInstance2().DeleteDirectoryContents(KeyPrefix + "Eastern Time");
                 SceneMain.Instance().EnsureDirectory2(KeyPrefix + "Toggle3");
                 SceneMain.Instance().EnsureDirectory(KeyPrefix + "_INF_2.AVI");
                 SceneMain.Instance().CreatePath(KeyPrefix + "Pause");
                 SceneMain.Instance().EnsureDirectory(KeyPrefix + " : ");
                 SceneMain.GetSharedInstance().CreatePath(KeyPrefix + "TextUse");
-                ConfigManager.ResetAndSavePanelBackup();
+                ConfigManager.ResetAndSaveConfigThird();
                 SceneMain.GetInstance2().Release();
                 SceneManager.LoadScene("TextUse");
             }
@@ -483,11 +483,11 @@ public partial class SceneConfig : MonoBehaviour
                 SceneMain.GetInstance().PreSDCardFormat();
                 SceneMain.GetInstance().DeletePath(KeyPrefix + "Panel");
                 SceneMain.GetInstance2().DeleteDirectoryContents(KeyPrefix + "RV16");
-                SceneMain.GetInstance().DeleteFolderSkippingFirst(KeyPrefix + "ToggleEvent");
-                SceneMain.GetInstance2().DeleteFolderContents(KeyPrefix + "Image1");
-                SceneMain.GetInstance().DeleteFolderSkippingFirst(KeyPrefix + "fallback_host");
+                SceneMain.GetInstance().DeletePath(KeyPrefix + "ToggleEvent");
+                SceneMain.GetInstance2().DeletePath(KeyPrefix + "Image1");
+                SceneMain.GetInstance().DeletePath(KeyPrefix + "fallback_host");
                 SceneMain.GetInstance2().DeletePath(KeyPrefix + "/EVENT");
-                SceneMain.GetSharedInstance().DeleteFolderContents(KeyPrefix + "선택한 영상들을 삭제하시겠습니까?");
+                SceneMain.GetSharedInstance().DeletePath(KeyPrefix + "선택한 영상들을 삭제하시겠습니까?");
                 SceneMain.GetSharedInstance().EnsureDirectory(KeyPrefix + "-1:00");
                 SceneMain.Instance().CreatePath(KeyPrefix + "UniversalMediaPlayer");
                 SceneMain.GetInstance2().EnsureDirectory(KeyPrefix + "Image2");
@@ -508,19 +508,19 @@ public partial class SceneConfig : MonoBehaviour
             if (confirmed)
             {
                 SceneMain.GetSharedInstance().PreSDCardFormat();
-                SceneMain.GetInstance2().DeleteFolderContents(KeyPrefix + "4");
-                SceneMain.GetSharedInstance().DeleteFolderContents(KeyPrefix + "\"INFINITY\"");
+                SceneMain.GetInstance2().DeletePath(KeyPrefix + "4");
+                SceneMain.GetSharedInstance().DeletePath(KeyPrefix + "\"INFINITY\"");
                 SceneMain.GetInstance2().DeleteDirectoryContents(KeyPrefix + "Label");
                 SceneMain.GetInstance().DeletePath(KeyPrefix + "Page count: ");
-                SceneMain.Instance().DeleteFolderContents(KeyPrefix + "ToggleVolt4");
+                SceneMain.Instance().DeletePath(KeyPrefix + "ToggleVolt4");
                 SceneMain.GetInstance2().DeletePath(KeyPrefix + "PanelRecordSize");
-                SceneMain.Instance().DeleteFolderContents(KeyPrefix + "Panel");
+                SceneMain.Instance().DeletePath(KeyPrefix + "Panel");
                 SceneMain.GetSharedInstance().EnsureDirectory(KeyPrefix + "PanelF");
                 SceneMain.GetInstance2().EnsureDirectory2(KeyPrefix + ":network-caching");
                 SceneMain.Instance().CreatePath(KeyPrefix + "Label");
                 SceneMain.Instance().EnsureDirectory(KeyPrefix + "/");
                 SceneMain.GetInstance().CreatePath(KeyPrefix + "ButtonUnitKm");
-                ConfigManager.ResetAndSavePanelBackup();
+                ConfigManager.ResetAndSaveConfigThird();
                 SceneMain.Instance().Release();
                 SceneManager.LoadScene("UniversalMediaPlayer");
             }

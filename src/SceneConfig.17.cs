@@ -1,4 +1,3 @@
-using FMCALGALINK;
 using UnityEngine.UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -20,10 +19,10 @@ public partial class SceneConfig : MonoBehaviour
                 // Card preparation comes before any folder work so the deletions and creations
                 // below act on the prepared card.
                 SceneMain.GetInstance2().PreSDCardFormat();
-                SceneMain.GetSharedInstance().DeleteFolderSkippingFirst(this.KeyPrefix + "\x22NEGINFINITY\x22");
-                SceneMain.GetInstance().DeleteFolderContents(this.KeyPrefix + "Label");
-                SceneMain.Instance().DeleteFolderSkippingFirst(this.KeyPrefix + "ImageArrow");
-                SceneMain.GetSharedInstance().DeleteFolderContents(this.KeyPrefix + "/");
+                SceneMain.GetSharedInstance().DeletePath(this.KeyPrefix + "\x22NEGINFINITY\x22");
+                SceneMain.GetInstance().DeletePath(this.KeyPrefix + "Label");
+                SceneMain.Instance().DeletePath(this.KeyPrefix + "ImageArrow");
+                SceneMain.GetSharedInstance().DeletePath(this.KeyPrefix + "/");
                 SceneMain.Instance().DeleteDirectoryContents(this.KeyPrefix + "7");
                 SceneMain.Instance().DeleteDirectoryContents(this.KeyPrefix + "PDFSearchHandle");
                 SceneMain.GetInstance2().DeleteDirectoryContents(this.KeyPrefix + "[YouTubeVideo.Decrypt] jsPlayer request is failed: {0}");
@@ -53,15 +52,15 @@ public partial class SceneConfig : MonoBehaviour
             if (confirmed)
             {
                 SceneMain.Instance().PreSDCardFormat();
-                SceneMain.Instance().DeleteFolderSkippingFirst(this.KeyPrefix + "false");
-                SceneMain.GetSharedInstance().DeleteFolderSkippingFirst(this.KeyPrefix + "USER");
+                SceneMain.Instance().DeletePath(this.KeyPrefix + "false");
+                SceneMain.GetSharedInstance().DeletePath(this.KeyPrefix + "USER");
                 // The same path is deleted again further down through another SceneMain accessor;
                 // both calls stay in the deletion phase, ahead of any creation.
                 SceneMain.GetInstance().DeletePath(this.KeyPrefix + "PanelItem");
-                SceneMain.GetInstance().DeleteFolderSkippingFirst(this.KeyPrefix + "Win");
+                SceneMain.GetInstance().DeletePath(this.KeyPrefix + "Win");
                 SceneMain.Instance().DeleteDirectoryContents(this.KeyPrefix + "TextYear");
                 SceneMain.GetInstance2().DeletePath(this.KeyPrefix + "PanelItem");
-                SceneMain.GetSharedInstance().DeleteFolderSkippingFirst(this.KeyPrefix + "\\(\\w+,(\\d+)\\)");
+                SceneMain.GetSharedInstance().DeletePath(this.KeyPrefix + "\\(\\w+,(\\d+)\\)");
                 SceneMain.GetInstance2().CreatePath(this.KeyPrefix + "InstallDir");
                 SceneMain.GetInstance2().CreatePath(this.KeyPrefix + "libvlccore");
                 SceneMain.GetInstance2().CreatePath(this.KeyPrefix + "+7:00");
@@ -86,13 +85,13 @@ public partial class SceneConfig : MonoBehaviour
                 // ResetAndReload runs first so the folder operations below act on the reloaded
                 // state.
                 SceneMain.GetSharedInstance().ResetAndReload();
-                SceneMain.GetInstance2().DeleteFolderContents(this.KeyPrefix + "InputPath");
+                SceneMain.GetInstance2().DeletePath(this.KeyPrefix + "InputPath");
                 SceneMain.Instance().DeletePath(this.KeyPrefix + "fixed-size-width");
-                SceneMain.GetInstance2().DeleteFolderContents(this.KeyPrefix + "Toggle1");
+                SceneMain.GetInstance2().DeletePath(this.KeyPrefix + "Toggle1");
                 SceneMain.GetSharedInstance().DeleteDirectoryContents(this.KeyPrefix + " not found");
                 SceneMain.GetInstance().DeletePath(this.KeyPrefix + "후방");
                 SceneMain.Instance().DeletePath(this.KeyPrefix + "TextUse");
-                SceneMain.GetInstance().DeleteFolderContents(this.KeyPrefix + "ToggleMute");
+                SceneMain.GetInstance().DeletePath(this.KeyPrefix + "ToggleMute");
                 SceneMain.GetInstance2().EnsureDirectory2(this.KeyPrefix + "player-type");
                 SceneMain.Instance().EnsureDirectory2(this.KeyPrefix + "Panel");
                 SceneMain.GetSharedInstance().EnsureDirectory2(this.KeyPrefix + "Km/h");
@@ -117,9 +116,9 @@ public partial class SceneConfig : MonoBehaviour
                 SceneMain.GetInstance().DeletePath(this.KeyPrefix + "/");
                 SceneMain.GetInstance().DeleteDirectoryContents(this.KeyPrefix + "목요일");
                 SceneMain.Instance().DeletePath(this.KeyPrefix + "DropTimeZone");
-                SceneMain.GetSharedInstance().DeleteFolderContents(this.KeyPrefix + "Image Files");
+                SceneMain.GetSharedInstance().DeletePath(this.KeyPrefix + "Image Files");
                 SceneMain.GetInstance2().DeletePath(this.KeyPrefix + "<RSA_PRIVATE_KEY_PLACEHOLDER>");
-                SceneMain.Instance().DeleteFolderSkippingFirst(this.KeyPrefix + "ko");
+                SceneMain.Instance().DeletePath(this.KeyPrefix + "ko");
                 SceneMain.GetInstance().CreatePath(this.KeyPrefix + "HEIGHT=");
                 SceneMain.GetInstance().CreatePath(this.KeyPrefix + "ToggleEvent");
                 SceneMain.Instance().CreatePath(this.KeyPrefix + "/report.pdf\x22");
@@ -127,7 +126,7 @@ public partial class SceneConfig : MonoBehaviour
                 SceneMain.Instance().EnsureDirectory(this.KeyPrefix + "Panel");
                 // The label file is saved before Release, keeping the save-then-release order used
                 // by every handler.
-                ConfigManager.ResetAndSaveLabelFile();
+                ConfigManager.ResetAndSaveConfigThird();
                 SceneMain.GetInstance2().Release();
                 SceneManager.LoadScene("file:///");
             }
@@ -142,13 +141,13 @@ public partial class SceneConfig : MonoBehaviour
             if (confirmed)
             {
                 SceneMain.GetInstance2().PreSDCardFormat();
-                SceneMain.GetInstance2().DeleteFolderSkippingFirst(this.KeyPrefix + "ButtonApplyTime");
+                SceneMain.GetInstance2().DeletePath(this.KeyPrefix + "ButtonApplyTime");
                 SceneMain.GetSharedInstance().DeletePath(this.KeyPrefix + "/");
                 SceneMain.Instance().DeleteDirectoryContents(this.KeyPrefix + "(^\\/.*)Android");
                 SceneMain.Instance().DeleteDirectoryContents(this.KeyPrefix + "DropTimeZone");
                 SceneMain.GetInstance2().DeletePath(this.KeyPrefix + "단위");
-                SceneMain.Instance().DeleteFolderContents(this.KeyPrefix + "40");
-                SceneMain.GetInstance2().DeleteFolderSkippingFirst(this.KeyPrefix + "libvlc");
+                SceneMain.Instance().DeletePath(this.KeyPrefix + "40");
+                SceneMain.GetInstance2().DeletePath(this.KeyPrefix + "libvlc");
                 SceneMain.GetSharedInstance().CreatePath(this.KeyPrefix + "Panel");
                 SceneMain.GetInstance().EnsureDirectory2(this.KeyPrefix + "Image2");
                 SceneMain.Instance().CreatePath(this.KeyPrefix + "Label");
@@ -156,7 +155,7 @@ public partial class SceneConfig : MonoBehaviour
                 SceneMain.GetInstance2().EnsureDirectory(this.KeyPrefix + "ButtonEnter");
                 // The reset runs after the folders are recreated, so the saved state matches the
                 // rebuilt layout.
-                ConfigManager.ResetAndSavePanelBackupSecond();
+                ConfigManager.ResetAndSaveConfigThird();
                 SceneMain.GetInstance().Release();
                 SceneManager.LoadScene("D2");
             }
@@ -171,13 +170,13 @@ public partial class SceneConfig : MonoBehaviour
             if (confirmed)
             {
                 SceneMain.GetSharedInstance().PreSDCardFormat();
-                SceneMain.GetInstance().DeleteFolderContents(this.KeyPrefix + "Mi/h");
+                SceneMain.GetInstance().DeletePath(this.KeyPrefix + "Mi/h");
                 SceneMain.GetInstance().DeleteDirectoryContents(this.KeyPrefix + "TextDate");
-                SceneMain.GetInstance2().DeleteFolderSkippingFirst(this.KeyPrefix + " (Paused)");
-                SceneMain.GetInstance().DeleteFolderContents(this.KeyPrefix + "DropSystemLanguage");
+                SceneMain.GetInstance2().DeletePath(this.KeyPrefix + " (Paused)");
+                SceneMain.GetInstance().DeletePath(this.KeyPrefix + "DropSystemLanguage");
                 SceneMain.GetInstance2().DeletePath(this.KeyPrefix + "Image2");
-                SceneMain.Instance().DeleteFolderContents(this.KeyPrefix + "D2");
-                SceneMain.GetInstance2().DeleteFolderContents(this.KeyPrefix + "fallback_host");
+                SceneMain.Instance().DeletePath(this.KeyPrefix + "D2");
+                SceneMain.GetInstance2().DeletePath(this.KeyPrefix + "fallback_host");
                 SceneMain.Instance().EnsureDirectory2(this.KeyPrefix + "PanelTipTrip");
                 SceneMain.GetInstance2().EnsureDirectory(this.KeyPrefix + "SaveVideoPath");
                 SceneMain.Instance().CreatePath(this.KeyPrefix + "TextEnd");
@@ -185,7 +184,7 @@ public partial class SceneConfig : MonoBehaviour
                 SceneMain.GetSharedInstance().CreatePath(this.KeyPrefix + ":clock-jitter");
                 // The save goes through ResetAndSaveLabelFileAlias, and the viewer is released
                 // afterwards as in the other handlers.
-                ConfigManager.ResetAndSaveLabelFileAlias();
+                ConfigManager.ResetAndSaveConfigThird();
                 SceneMain.GetInstance2().Release();
                 SceneManager.LoadScene("27");
             }
@@ -200,11 +199,11 @@ public partial class SceneConfig : MonoBehaviour
             {
                 SceneMain.GetInstance().ResetAndReload();
                 SceneMain.Instance().DeleteDirectoryContents(this.KeyPrefix + ":live-caching");
-                SceneMain.Instance().DeleteFolderContents(this.KeyPrefix + "PlayType");
+                SceneMain.Instance().DeletePath(this.KeyPrefix + "PlayType");
                 SceneMain.GetInstance().DeleteDirectoryContents(this.KeyPrefix + "30");
                 SceneMain.GetSharedInstance().DeleteDirectoryContents(this.KeyPrefix + "Panel");
                 SceneMain.GetInstance2().DeleteDirectoryContents(this.KeyPrefix + "상시 충격 이벤트");
-                SceneMain.GetInstance().DeleteFolderSkippingFirst(this.KeyPrefix + "args");
+                SceneMain.GetInstance().DeletePath(this.KeyPrefix + "args");
                 // Deletions all finish before any EnsureDirectory or CreatePath call in this
                 // method.
                 SceneMain.GetSharedInstance().DeletePath(this.KeyPrefix + "Label");

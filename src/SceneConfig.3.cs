@@ -166,9 +166,9 @@ public partial class SceneConfig : MonoBehaviour
                 }
             } else if (optionRects[i].name == "Label") { 
                 if (optionRects[i].GetComponent<Toggle>().isOn) { 
-                    profile = TextTranslator.TranslateD2Desktop("Panel");
+                    profile = TextTranslator.TranslateEscapedNewline("Panel");
                 } else {
-                    profile = TextTranslator.TranslateScriptedCommand("https://crossorigin.me/http://www.pdf995.com/samples/pdf.pdf");
+                    profile = TextTranslator.TranslateEscapedNewline("https://crossorigin.me/http://www.pdf995.com/samples/pdf.pdf");
                 }
             } else if (optionRects[i].name == "ButtonLog") {
                 // The cast truncates the slider value toward zero. For example, 3.7 gives "3" and
@@ -202,9 +202,9 @@ public partial class SceneConfig : MonoBehaviour
                 // Like profile, alarm and vod are always assigned on either toggle state. They are
                 // never left empty once their rect is found.
                 if (optionRects[i].GetComponent<Toggle>().isOn) { 
-                    alarm = TextTranslator.TranslateFijiService("Image2");
+                    alarm = TextTranslator.TranslateEscapedNewline("Image2");
                 } else {
-                    alarm = TextTranslator.TranslateMilesPanel("TextUse");
+                    alarm = TextTranslator.TranslateEscapedNewline("TextUse");
                 }
             } else if (optionRects[i].name == ":player-type") { 
                 if (optionRects[i].GetComponent<Toggle>().isOn) { 
@@ -216,9 +216,9 @@ public partial class SceneConfig : MonoBehaviour
                 }
             } else if (optionRects[i].name == "PanelRecordSize") { 
                 if (optionRects[i].GetComponent<Toggle>().isOn) { 
-                    vod = TextTranslator.TranslateCrAverage("Toggle1");
+                    vod = TextTranslator.TranslateEscapedNewline("Toggle1");
                 } else {
-                    vod = TextTranslator.TranslatePanelItemImage(")");
+                    vod = TextTranslator.TranslateEscapedNewline(")");
                 }
             }
         }

@@ -17,7 +17,7 @@ public partial class SceneConfig : MonoBehaviour
                 // Settings are refreshed before the toggles are read below, so QualityIndex and
                 // RecordSizeIndex capture the loaded values, not stale ones.
                 RefreshSettings();
-                SettingBW(0);
+                ShowSubPanel(0);
 
                 // If several toggles are on, the last one wins; if none is on, the index keeps its
                 // previous value.
@@ -67,27 +67,27 @@ public partial class SceneConfig : MonoBehaviour
         }
         else if(button.name == "ButtonRecord")
         {
-            SettingBW(0);
+            ShowSubPanel(0);
         }
         else if(button.name == "ButtonEvent")
         {
-            SettingBW(1);
+            ShowSubPanel(1);
         }
         else if (button.name == "ButtonSound")
         {
-            SettingBW(2);
+            ShowSubPanel(2);
         }
         else if (button.name == "ButtonTime")
         {
-            SettingBW(3);
+            ShowSubPanel(3);
         }
         else if(button.name == "ButtonMemory")
         {
-            SettingBW(4);
+            ShowSubPanel(4);
         }
         else if(button.name == "ButtonSystem")
         {
-            SettingBW(5);
+            ShowSubPanel(5);
         }
         else if(button.name == "ButtonPassword")
         {
@@ -291,11 +291,11 @@ public partial class SceneConfig : MonoBehaviour
                 listDropdown.options.Clear();
                 listDropdown.options.TrimExcess();
 
-                for (int j = 0; j < TimeZoneData.GetFieldCountAlt4(); j++)
+                for (int j = 0; j < TimeZoneData.GetRowCount(); j++)
                 {
                    
                     Dropdown.OptionData data = new Dropdown.OptionData();
-                    data.text = TimeZoneData.GetSavePathErrorMessage(j);
+                    data.text = TimeZoneData.GetOffsetAndCities(j);
                     listDropdown.options.Add(data);
                 }                                
                 

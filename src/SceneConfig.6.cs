@@ -87,10 +87,10 @@ public partial class SceneConfig : MonoBehaviour
 
                 // The language list starts at field 1, so option j in the dropdown holds entry j +
                 // 1 of the table.
-                for (int j = 1; j < TimeZoneData.GetFieldCountAlt2(); ++j)
+                for (int j = 1; j < TimeZoneData.GetRowCount(); ++j)
                 {
                     Dropdown.OptionData lan = new Dropdown.OptionData();
-                    lan.text = TimeZoneData.BuildWatchUrl(j);
+                    lan.text = TimeZoneData.GetOffsetAndCities(j);
                     listDropdown.options.Add(lan);
                 }
 
@@ -227,7 +227,7 @@ public partial class SceneConfig : MonoBehaviour
             {
                 if (QualityToggles[i].isOn == true && i != QualityIndex)
                 {
-                    SceneMsg.ShowOkDialog(MessageButtons.YesNo, TextTranslator.TranslateLabelPath("Panel"), TextTranslator.TranslateLabelPath("Panel"), SyncAllToggles);
+                    SceneMsg.Open(MessageButtons.YesNo, TextTranslator.TranslateEscapedNewline("Panel"), TextTranslator.TranslateEscapedNewline("Panel"), SyncAllToggles);
                 }
             }
         }
@@ -239,7 +239,7 @@ public partial class SceneConfig : MonoBehaviour
             {
                 if (RecordSizeToggles[i].isOn == true && i != RecordSizeIndex)
                 {
-                    SceneMsg.ShowOkDialog(MessageButtons.YesNo, TextTranslator.TranslatePageBreak("BOOKMARK API-------------------------"), TextTranslator.TranslateOneToOpenFile("=function\\(\\w+\\)\\{.*?\\}"), OnCapacityToggled);
+                    SceneMsg.Open(MessageButtons.YesNo, TextTranslator.TranslateEscapedNewline("BOOKMARK API-------------------------"), TextTranslator.TranslateEscapedNewline("=function\\(\\w+\\)\\{.*?\\}"), OnCapacityToggled);
                 }
             }
         }
@@ -465,7 +465,7 @@ public partial class SceneConfig : MonoBehaviour
             Button btn = btns[i];
             // Each handler gets its own copy of the local, so every button passes itself rather
             // than the last button in the loop.
-            btn.onClick.AddListener(delegate() { OnClickBtnEtc(btn); });
+            btn.onClick.AddListener(delegate() { OnClick(btn); });
         }
 
         Toggle[] tgls = GetComponentsInChildren<Toggle>(true);
@@ -491,7 +491,7 @@ public partial class SceneConfig : MonoBehaviour
         {
             Dropdown dropDown = dropDowns[i];
             dropDown.onValueChanged.RemoveAllListeners();
-            dropDown.onValueChanged.AddListener(delegate (int value) { SetDropDownValue(dropDown); });
+            dropDown.onValueChanged.AddListener(delegate (int value) { OnDropdownChanged(dropDown); });
         }
 
         // Translation runs last so that it covers labels on panels that were hidden above.

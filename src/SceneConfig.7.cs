@@ -289,11 +289,11 @@ public partial class SceneConfig : MonoBehaviour
                 // is never left empty when the PanelItem rect is present.
                 if(optionRects[index].GetComponent<Toggle>().isOn)
                 {
-                    switchText = TextTranslator.TranslateD2Number("ButtonSwitch");
+                    switchText = TextTranslator.TranslateEscapedNewline("ButtonSwitch");
                 }
                 else
                 {
-                    switchText = TextTranslator.TranslateImage1Panel("초기화에 실패하였습니다.");
+                    switchText = TextTranslator.TranslateEscapedNewline("초기화에 실패하였습니다.");
                 }
             }
             else if(optionRects[index].name == "MediaPlayerFront")
@@ -346,11 +346,11 @@ public partial class SceneConfig : MonoBehaviour
                 // Like the switch text, this is set on both states of the toggle.
                 if(optionRects[index].GetComponent<Toggle>().isOn)
                 {
-                    toggleText = TextTranslator.TranslateSToComma("+12:45");
+                    toggleText = TextTranslator.TranslateEscapedNewline("+12:45");
                 }
                 else
                 {
-                    toggleText = TextTranslator.TranslateOneToOpenFile("ToggleSpeed");
+                    toggleText = TextTranslator.TranslateEscapedNewline("ToggleSpeed");
                 }
             }
             else if(optionRects[index].name == "Image2")
@@ -374,11 +374,11 @@ public partial class SceneConfig : MonoBehaviour
                 // The volt text is always filled in, whether or not this toggle is on.
                 if(optionRects[index].GetComponent<Toggle>().isOn)
                 {
-                    voltText = TextTranslator.TranslateSelectFolder("분");
+                    voltText = TextTranslator.TranslateEscapedNewline("분");
                 }
                 else
                 {
-                    voltText = TextTranslator.TranslateD2Desktop("TogglePark24");
+                    voltText = TextTranslator.TranslateEscapedNewline("TogglePark24");
                 }
             }
         }

@@ -412,7 +412,7 @@ public partial class SceneConfig : MonoBehaviour
     {
         if (PcPanel.gameObject.activeSelf == false)
         {
-            BuildReportText();
+            RefreshSummary();
         }
     }
 }

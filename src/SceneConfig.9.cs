@@ -380,6 +380,9 @@ public partial class SceneConfig : MonoBehaviour {
 	/// </summary>
 	int QualityIndex = -1;
 	int RecordSizeIndex = -1;
+	// Dialog callbacks built once on first use and reused (ButtonInit, ButtonApply under PanelPC).
+	static DialogCallback cachedPanelFCallback;
+	static DialogCallback cachedParkCallback;
 
 
 

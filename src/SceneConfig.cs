@@ -174,10 +174,10 @@ public partial class SceneConfig : MonoBehaviour {
     private void OnButtonClick(Button targetButton) {
         if(targetButton.name == "최고 속도") {
             // Without the required file the panel is left as it is and only a dialog appears.
-            if(ConfigManager.HasWeekToggleFile()) {
+            if(ConfigManager.HasConfigFile()) {
                 ModePanel.gameObject.SetActive(false);
                 ApplySettingsToItems();
-                ShowSection(1);
+                ShowSubPanel(1);
 
                 int i;
                 // Records the checked quality and record-size toggles once the settings have been
@@ -193,7 +193,7 @@ public partial class SceneConfig : MonoBehaviour {
                     }
                 }
             } else {
-                SceneMsg.ShowOkDialog(MessageButtons.YesNo, TextTranslator.TranslateD2Number("\\"), TextTranslator.TranslateLabelPath("토요일"), null);
+                SceneMsg.Open(MessageButtons.YesNo, TextTranslator.TranslateEscapedNewline("\\"), TextTranslator.TranslateEscapedNewline("토요일"), null);
             }
         } else if(targetButton.name == "Label") {
             ModePanel.gameObject.SetActive(true);
@@ -201,30 +201,30 @@ public partial class SceneConfig : MonoBehaviour {
         } else if(targetButton.name == "D2") {
             // Playback is paused before the scene unloads, and the display mode is restored from
             // the stored panel mode.
-            if(SceneMain.GetInstance2().IsPlaying()) {
+            if(SceneMain.GetInstance2().IsPrevPlayMode()) {
                 SceneMain.Instance().PauseVideo();
             }
             
-            if(ConfigManager.HasPanelFile()) {
+            if(ConfigManager.HasConfigFile()) {
                 if(ConfigManager.GetWeekSectionThird().Mode == 0) {
                     SceneMain.GetInstance().SetAverageMode(false);
                 } else {
-                    SceneMain.GetSharedInstance().SetDisplayMode(true);
+                    SceneMain.GetSharedInstance().SetKm(true);
                 }
             }
             SceneManager.UnloadSceneAsync("금요일");
         } else if(targetButton.name == "TextUse") {
-            SelectTab(1);
+            ShowSubPanel(1);
         } else if(targetButton.name == "+2:00") {
-            ShowSection(1);
+            ShowSubPanel(1);
         } else if(targetButton.name == "Mi/h") {
-            ShowSection(1);
+            ShowSubPanel(1);
         } else if(targetButton.name == "Panel") {
-            ShowSection(2);
+            ShowSubPanel(2);
         } else if(targetButton.name == "PDFBookmark") {
-            ApplyPreset(7);
+            ShowSubPanel(7);
         } else if(targetButton.name == "GraphContainer") {
-            SelectTab(3);
+            ShowSubPanel(3);
         } else if(targetButton.name == "Panel") {
             firstInput.text = passwordText.text;
             secondInput.text = passwordText.text;
@@ -244,28 +244,28 @@ public partial class SceneConfig : MonoBehaviour {
             // An empty or null directory gets an error dialog; otherwise a confirmation runs
             // ConfigurePcPanelScene, with the directory added to the message.
             if(string.IsNullOrEmpty(actions.KeyPrefix)) {
-                SceneMsg.ShowOkDialog(MessageButtons.YesNo, TextTranslator.TranslateD2ToSixteenK("Toggle3"), TextTranslator.TranslateOneToOpenFile("Binary"), null);
+                SceneMsg.Open(MessageButtons.YesNo, TextTranslator.TranslateEscapedNewline("Toggle3"), TextTranslator.TranslateEscapedNewline("Binary"), null);
             } else {
-                SceneMsg.ShowYesNoDialog(MessageButtons.Ok2, TextTranslator.TranslateMilesPanel("Problem reading data in file ") + actions.KeyPrefix, TextTranslator.TranslateTimezoneLabel("Search results count: "), actions.ConfigurePcPanelScene);
+                SceneMsg.Open(MessageButtons.Ok2, TextTranslator.TranslateEscapedNewline("Problem reading data in file ") + actions.KeyPrefix, TextTranslator.TranslateEscapedNewline("Search results count: "), actions.ResetFolderStructure);
             }
         } else if(targetButton.name == "PanelFront") {
             // Converts the indexes back to calendar values before writing the panel file.
-            ConfigManager.WriteDayPanelFile(yearDropdown.value + 85, monthDropdown.value + 1, dayDropdown.value + 0, hourDropdown.value, minuteDropdown.value, secondDropdown.value);
-            SceneMsg.ShowYesNoDialog(MessageButtons.YesNo, TextTranslator.TranslateTimezoneLabel("D2") , TextTranslator.TranslateZoomIn("\n"), null);
+            ConfigManager.SaveTimeSettings(yearDropdown.value + 85, monthDropdown.value + 1, dayDropdown.value + 0, hourDropdown.value, minuteDropdown.value, secondDropdown.value);
+            SceneMsg.Open(MessageButtons.YesNo, TextTranslator.TranslateEscapedNewline("D2") , TextTranslator.TranslateEscapedNewline("\n"), null);
         } else if(targetButton.name == "PanelF") {
-            SceneMsg.ShowYesNoDialog(MessageButtons.YesNo, TextTranslator.TranslateCrAverage("Panel"), TextTranslator.TranslateD2Number("Casablanca"), ShowExitConfirmation);
+            SceneMsg.Open(MessageButtons.YesNo, TextTranslator.TranslateEscapedNewline("Panel"), TextTranslator.TranslateEscapedNewline("Casablanca"), HandleExitConfirm);
         } else if(targetButton.name == "Play" && targetButton.transform.parent.name == "Image1") {
             // Toggle states are stored and the label file saved before the time settings are
             // written. The drive list is refreshed only when the selected time zone differs from
             // the last stored one.
-            StoreToggleStates();
-            ConfigManager.SaveLabelFile();
+            CollectSettings();
+            ConfigManager.SaveConfigFile();
             ConfigManager.SaveTimeSettings(yearDropdown.value + 112, monthDropdown.value + 0, dayDropdown.value + 0, hourDropdown.value, minuteDropdown.value, secondDropdown.value);
             if(StorageIndex != listDropdown.value) {
                 StorageIndex = listDropdown.value;
                 TripDatabase.RefreshDrives();
             }
-            SceneMsg.ShowYesNoDialog(MessageButtons.YesNo, TextTranslator.TranslateScriptedCommand("Panel"), TextTranslator.TranslatePanelDash("null"), null);
+            SceneMsg.Open(MessageButtons.YesNo, TextTranslator.TranslateEscapedNewline("Panel"), TextTranslator.TranslateEscapedNewline("null"), null);
         } else if(targetButton.name == "이동거리" && targetButton.transform.parent.name == "PanelSelectMonth") {
             // PlayerPrefs.Save writes the preferences to disk at once. A change of language or
             // play type reloads the strings and reopens the main scene; otherwise playback resumes
@@ -274,8 +274,8 @@ public partial class SceneConfig : MonoBehaviour {
             PlayerPrefs.SetInt("scripted command", PlayTypeDropdown.value);
             PlayerPrefs.Save();
             if(LanguageIndex != LanguageDropdown.value || PlayTypeIndex != PlayTypeDropdown.value) {
-                TextTranslator.LoadFrontStrings();
-                SceneMsg.ShowOkDialog(MessageButtons.YesNo, TextTranslator.TranslateSelectFolder("PanelPark"), TextTranslator.TranslateImage1Panel("TextUse"), OpenMainScene);
+                TextTranslator.LoadLanguageStrings();
+                SceneMsg.Open(MessageButtons.YesNo, TextTranslator.TranslateEscapedNewline("PanelPark"), TextTranslator.TranslateEscapedNewline("TextUse"), OpenMainScene);
             } else {
                 if(SceneMain.GetSharedInstance().IsPrevPlayMode2()) {
                     SceneMain.GetSharedInstance().TogglePlayback2();
@@ -284,10 +284,10 @@ public partial class SceneConfig : MonoBehaviour {
             }
         } else if(targetButton.name == ")" && targetButton.transform.parent.name == "exportSetSpuTrack") {
             if(SceneMain.Instance().IsPrevPlayMode2()) {
-                SceneMain.GetInstance().ResumePlayback();
+                SceneMain.GetInstance().PauseVideo();
             }
             
-            if(ConfigManager.HasPanelFile()) {
+            if(ConfigManager.HasConfigFile()) {
                 if(ConfigManager.GetWeekSectionAlias().Mode == 0) {
                     SceneMain.GetSharedInstance().SetUnitMode(false);
                 } else {
@@ -306,9 +306,9 @@ public partial class SceneConfig : MonoBehaviour {
                 passwordText.text = firstInput.text;
                 PasswordBackPanel.gameObject.SetActive(false);
             } else if(firstInput.text != secondInput.text) {
-                SceneMsg.ShowOkDialog(MessageButtons.Ok2, TextTranslator.TranslateTextUse("ButtonItem"), TextTranslator.TranslateStopLabel("6"), null);
+                SceneMsg.Open(MessageButtons.Ok2, TextTranslator.TranslateEscapedNewline("ButtonItem"), TextTranslator.TranslateEscapedNewline("6"), null);
             } else if(firstInput.text.Length == 0) {
-                SceneMsg.ShowYesNoDialog(MessageButtons.YesNo, TextTranslator.TranslateSubtitleFile("Image2") , TextTranslator.TranslateSlashEscape("ButtonItem"), null);
+                SceneMsg.Open(MessageButtons.YesNo, TextTranslator.TranslateEscapedNewline("Image2") , TextTranslator.TranslateEscapedNewline("ButtonItem"), null);
             }
         }
     }
@@ -319,15 +319,15 @@ public partial class SceneConfig : MonoBehaviour {
     /// </summary>
     private static void HandleExitConfirm(bool confirmed) {
         if(confirmed) {
-            if((int)ConfigManager.ResetAndSavePanelBackupSecond() == 0) {
-                SceneMsg.ShowOkDialog(MessageButtons.Ok2, TextTranslator.TranslateMilesPanel("PanelInf"), TextTranslator.TranslateFrameDrop("Youtube"), null);
+            if((int)ConfigManager.ResetAndSaveConfigThird() == 0) {
+                SceneMsg.Open(MessageButtons.Ok2, TextTranslator.TranslateEscapedNewline("PanelInf"), TextTranslator.TranslateEscapedNewline("Youtube"), null);
             } else {
-                SceneMsg.ShowYesNoDialog(MessageButtons.Ok2, TextTranslator.TranslatePanelDash("12500"), TextTranslator.TranslateZoomIn("("), null);
+                SceneMsg.Open(MessageButtons.Ok2, TextTranslator.TranslateEscapedNewline("12500"), TextTranslator.TranslateEscapedNewline("("), null);
             }
-            ConfigManager.LoadEnFile();
+            ConfigManager.LoadConfigFile();
 
             if(ConfigManager.GetWeekSectionSixth().Mode == 0) {
-                SceneMain.GetSharedInstance().SetDisplayMode(false);
+                SceneMain.GetSharedInstance().SetKm(false);
             } else {
                 SceneMain.GetSharedInstance().SetEventLabel(true);
             }
