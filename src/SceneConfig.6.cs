@@ -475,7 +475,7 @@ public partial class SceneConfig : MonoBehaviour
             // Existing listeners are removed first so the handlers from the editor are replaced by
             // one handler per control and are not stacked.
             toggle.onValueChanged.RemoveAllListeners();
-            toggle.onValueChanged.AddListener(delegate (bool isOn) { OnToggleChanged(toggle); });
+            toggle.onValueChanged.AddListener(delegate (bool isOn) { HandleToggleChanged(toggle); });
         }
 
         Slider[] sliders = GetComponentsInChildren<Slider>(true);
