@@ -103,7 +103,7 @@ public partial class SceneConfig : MonoBehaviour
                 // The stored time zone is used directly as a dropdown index, so it must match the
                 // row-1 offset above; a value past the option count would select an out-of-range
                 // entry.
-                listDropdown.value = (int)ConfigManager.GetMemorySection().TimeZone;
+                listDropdown.value = (int)ConfigManager.GetMemorySection().SecondByte;
                 // StorageIndex keeps the starting selection so later code can compare against what
                 // was loaded.
                 StorageIndex = listDropdown.value;

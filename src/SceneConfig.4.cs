@@ -54,7 +54,7 @@ public partial class SceneConfig : MonoBehaviour
             // otherwise SetKm is not called at all.
             if (ConfigManager.HasConfigFile() == true)
             {
-                if (ConfigManager.GetWeekSectionAlias().CameraType == 0)
+                if (ConfigManager.GetWeekSectionAlias().Trailer == 0)
                     SceneMain.Instance().SetKm(true);
                 else
                     SceneMain.Instance().SetKm(false);
@@ -203,7 +203,7 @@ public partial class SceneConfig : MonoBehaviour
 
             if (ConfigManager.HasConfigFile() == true)
             {
-                if (ConfigManager.GetWeekSectionAlias().CameraType == 0)
+                if (ConfigManager.GetWeekSectionAlias().Trailer == 0)
                     SceneMain.Instance().SetKm(true);
                 else
                     SceneMain.Instance().SetKm(false);
@@ -301,7 +301,7 @@ public partial class SceneConfig : MonoBehaviour
                 
                 // The dropdown index is assumed to equal the stored storage type value, and
                 // StorageIndex records it for the change check on save.
-                listDropdown.value = (int)ConfigManager.GetMemorySection().StorageType;
+                listDropdown.value = (int)ConfigManager.GetMemorySection().SecondByte;
                 StorageIndex = listDropdown.value;
             }
             else if (optionRects[i].name == "PanelF")

@@ -96,7 +96,7 @@ public partial class SceneConfig : MonoBehaviour
 
                 // The dropdown value is read back into StorageIndex so the index always matches
                 // the value the dropdown actually shows.
-                listDropdown.value = (int)ConfigManager.GetMemorySectionAlias().BCLPHELGMAD;
+                listDropdown.value = (int)ConfigManager.GetMemorySectionAlias().SecondByte;
                 StorageIndex = listDropdown.value;
             }
             else if (optionRects[i].name == "ToggleWifi")
@@ -265,7 +265,7 @@ public partial class SceneConfig : MonoBehaviour
             // follows what is stored after the attempt.
             ConfigManager.LoadConfigFile();
             // A stored value of 0 selects km/h; any other value turns km/h off.
-            if (ConfigManager.GetWeekSectionAlias().DGGAOBOCHNA == 0) // Km/h
+            if (ConfigManager.GetWeekSectionAlias().Trailer == 0) // Km/h
             {
                 SceneMain.Instance().SetKm(true);
             }

@@ -88,7 +88,7 @@ public partial class SceneConfig : MonoBehaviour {
                 }
                 // The stored time zone is used directly as a dropdown index, and StorageIndex
                 // remembers it so a later save can tell whether the zone changed.
-                listDropdown.value = (int)ConfigManager.GetMemorySectionSecond().TimeZone;
+                listDropdown.value = (int)ConfigManager.GetMemorySectionSecond().SecondByte;
                 StorageIndex = listDropdown.value;
             } else if(optionRects[i].name == "ButtonItem") {
                 // Find returns null when the named child is missing, and the following
