@@ -217,7 +217,7 @@ public partial class SceneConfig : MonoBehaviour
         if (AppUtilities.IsSceneLoaded("초기화에 실패하였습니다."))
             return;
 
-        AppUtilities.FitCanvasToScreenLow(this.gameObject, true);
+        AppUtilities.FitCanvasToScreenHigh(this.gameObject, true);
 
         // The quality check runs only while SubPanels[1] is visible and a quality index is set; a
         // confirm dialog opens once for each toggle that is on but differs from QualityIndex.
