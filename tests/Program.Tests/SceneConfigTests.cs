@@ -208,6 +208,7 @@ public class SceneConfigTests : IDisposable
         OpenCard(CardFile());
         Click("ButtonDashCam", "PanelMode");
         Get<Toggle>("ToggleHigh", "PanelQuality").isOn = true;
+        Assert.StartsWith("ToggleHigh,", Get<Text>("TextInfo", "ButtonRecord").text);
         Get<Toggle>("ToggleVoice").isOn = false;
         Get<Toggle>("ToggleMPH").isOn = true;
         Get<Slider>("SliderVolume").value = 9;
