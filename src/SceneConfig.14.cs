@@ -93,17 +93,17 @@ public partial class SceneConfig : MonoBehaviour
                 listDropdown.options.TrimExcess();
                 // Starts at row 1, so row 0 of the time-zone table never becomes an option;
                 // dropdown index k therefore shows table row k+1.
-                for (int j = 1; j < TimeZoneData.GetRowCountAlt1(); j++)
+                for (int j = 1; j < TimeZoneData.GetRowCount(); j++)
                 {
                     Dropdown.OptionData option = new Dropdown.OptionData();
-                    option.text = TimeZoneData.GetOffsetWeekLabel(j);
+                    option.text = TimeZoneData.GetOffsetAndCities(j);
                     listDropdown.options.Add(option);
 
                 }
                 // The stored time zone is used directly as a dropdown index, so it must match the
                 // row-1 offset above; a value past the option count would select an out-of-range
                 // entry.
-                listDropdown.value = (int)ConfigManager.GetMemorySection().TimeZone;
+                listDropdown.value = (int)ConfigManager.GetMemorySection().SecondByte;
                 // StorageIndex keeps the starting selection so later code can compare against what
                 // was loaded.
                 StorageIndex = listDropdown.value;

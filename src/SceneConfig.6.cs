@@ -87,16 +87,16 @@ public partial class SceneConfig : MonoBehaviour
 
                 // The language list starts at field 1, so option j in the dropdown holds entry j +
                 // 1 of the table.
-                for (int j = 1; j < TimeZoneData.GetFieldCountAlt2(); ++j)
+                for (int j = 1; j < TimeZoneData.GetRowCount(); ++j)
                 {
                     Dropdown.OptionData lan = new Dropdown.OptionData();
-                    lan.text = TimeZoneData.BuildWatchUrl(j);
+                    lan.text = TimeZoneData.GetOffsetAndCities(j);
                     listDropdown.options.Add(lan);
                 }
 
                 // The dropdown value is read back into StorageIndex so the index always matches
                 // the value the dropdown actually shows.
-                listDropdown.value = (int)ConfigManager.GetMemorySectionAlias().BCLPHELGMAD;
+                listDropdown.value = (int)ConfigManager.GetMemorySectionAlias().SecondByte;
                 StorageIndex = listDropdown.value;
             }
             else if (optionRects[i].name == "ToggleWifi")
@@ -217,7 +217,7 @@ public partial class SceneConfig : MonoBehaviour
         if (AppUtilities.IsSceneLoaded("초기화에 실패하였습니다."))
             return;
 
-        AppUtilities.FitCanvasToScreenLow(this.gameObject, true);
+        AppUtilities.FitCanvasToScreenHigh(this.gameObject, true);
 
         // The quality check runs only while SubPanels[1] is visible and a quality index is set; a
         // confirm dialog opens once for each toggle that is on but differs from QualityIndex.
@@ -227,7 +227,7 @@ public partial class SceneConfig : MonoBehaviour
             {
                 if (QualityToggles[i].isOn == true && i != QualityIndex)
                 {
-                    SceneMsg.ShowOkDialog(MessageButtons.YesNo, TextTranslator.TranslateLabelPath("Panel"), TextTranslator.TranslateLabelPath("Panel"), SyncAllToggles);
+                    SceneMsg.Open(MessageButtons.YesNo, TextTranslator.TranslateEscapedNewline("Panel"), TextTranslator.TranslateEscapedNewline("Panel"), SyncAllToggles);
                 }
             }
         }
@@ -239,7 +239,7 @@ public partial class SceneConfig : MonoBehaviour
             {
                 if (RecordSizeToggles[i].isOn == true && i != RecordSizeIndex)
                 {
-                    SceneMsg.ShowOkDialog(MessageButtons.YesNo, TextTranslator.TranslatePageBreak("BOOKMARK API-------------------------"), TextTranslator.TranslateOneToOpenFile("=function\\(\\w+\\)\\{.*?\\}"), OnCapacityToggled);
+                    SceneMsg.Open(MessageButtons.YesNo, TextTranslator.TranslateEscapedNewline("BOOKMARK API-------------------------"), TextTranslator.TranslateEscapedNewline("=function\\(\\w+\\)\\{.*?\\}"), OnCapacityToggled);
                 }
             }
         }
@@ -265,7 +265,7 @@ public partial class SceneConfig : MonoBehaviour
             // follows what is stored after the attempt.
             ConfigManager.LoadConfigFile();
             // A stored value of 0 selects km/h; any other value turns km/h off.
-            if (ConfigManager.GetWeekSectionAlias().DGGAOBOCHNA == 0) // Km/h
+            if (ConfigManager.GetWeekSectionAlias().Trailer == 0) // Km/h
             {
                 SceneMain.Instance().SetKm(true);
             }
@@ -465,7 +465,7 @@ public partial class SceneConfig : MonoBehaviour
             Button btn = btns[i];
             // Each handler gets its own copy of the local, so every button passes itself rather
             // than the last button in the loop.
-            btn.onClick.AddListener(delegate() { OnClickBtnEtc(btn); });
+            btn.onClick.AddListener(delegate() { OnClick(btn); });
         }
 
         Toggle[] tgls = GetComponentsInChildren<Toggle>(true);
@@ -475,7 +475,7 @@ public partial class SceneConfig : MonoBehaviour
             // Existing listeners are removed first so the handlers from the editor are replaced by
             // one handler per control and are not stacked.
             toggle.onValueChanged.RemoveAllListeners();
-            toggle.onValueChanged.AddListener(delegate (bool isOn) { OnToggleChanged(toggle); });
+            toggle.onValueChanged.AddListener(delegate (bool isOn) { HandleToggleChanged(toggle); });
         }
 
         Slider[] sliders = GetComponentsInChildren<Slider>(true);
@@ -491,7 +491,7 @@ public partial class SceneConfig : MonoBehaviour
         {
             Dropdown dropDown = dropDowns[i];
             dropDown.onValueChanged.RemoveAllListeners();
-            dropDown.onValueChanged.AddListener(delegate (int value) { SetDropDownValue(dropDown); });
+            dropDown.onValueChanged.AddListener(delegate (int value) { OnDropdownChanged(dropDown); });
         }
 
         // Translation runs last so that it covers labels on panels that were hidden above.
