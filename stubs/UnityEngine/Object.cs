@@ -325,7 +325,16 @@ namespace UnityEngine
                 {
                     if (f.IsInitOnly && !typeof(Object).IsAssignableFrom(f.FieldType)) continue;
                     object v = f.GetValue(target);
-                    if (v != null && map.TryGetValue(v, out object mapped)) f.SetValue(target, mapped);
+                    if (v == null) continue;
+                    if (map.TryGetValue(v, out object mapped)) f.SetValue(target, mapped);
+                    else if (v is Events.UnityEventBase) f.SetValue(target, Activator.CreateInstance(v.GetType()));
+                    else if (v is IList list && !(v is Array) && v.GetType().IsGenericType)
+                    {
+                        // serialized lists are copied by value, their Object elements remapped
+                        var copy = (IList)Activator.CreateInstance(v.GetType());
+                        foreach (object item in list) copy.Add(item != null && map.TryGetValue(item, out object m) ? m : item);
+                        f.SetValue(target, copy);
+                    }
                 }
         }
     }
