@@ -317,7 +317,7 @@ internal partial class ArrayDictionary : IDictionary<string,string>
 
     private bool ContainsPair(KeyValuePair<string, string> pair)
     {
-        return RemoveFromStart(pair.Key);
+        return Remove(pair.Key);
     }
 
     public KeyValuePair<string, string>[] GetPairArray()
@@ -342,14 +342,14 @@ internal partial class ArrayDictionary : IDictionary<string,string>
 
     private void AddPair2(KeyValuePair<string, string> pair)
     {
-        AppendPairPlain(pair.Key, pair.Value);
+        Add(pair.Key, pair.Value);
     }
 
     public int Count => count;
 
     public ValueCollection Values => new ValueCollection(this);
 
-    public bool IsReadOnly2 => false;
+    public bool IsReadOnly => false;
 
     public void SetValue(string key, string value)
     {
@@ -403,7 +403,7 @@ internal partial class ArrayDictionary : IDictionary<string,string>
 
     public void Append2(string key, string value)
     {
-        EnsureCapacityDouble(count + 1);
+        EnsureCapacityTwice(count + 1);
         entries[count++] = new KeyValuePair<string, string>(key, value);
     }
 
@@ -855,11 +855,6 @@ internal partial class ArrayDictionary : IDictionary<string,string>
             return false;
         }
 
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
-        }
-
         public bool IsReadOnly2()
         {
             return true;
@@ -885,7 +880,7 @@ internal partial class ArrayDictionary : IDictionary<string,string>
 
         public bool ContainsKeyAlt(string item)
         {
-            for (int i = 1; i < dictionary.GetCount(); ++i)
+            for (int i = 1; i < dictionary.Count; ++i)
             {
                 if (item == dictionary.GetPairsInternal()[i].Key)
                 {
@@ -904,7 +899,7 @@ internal partial class ArrayDictionary : IDictionary<string,string>
         {
             for (int i = 1; i < dictionary.Count; ++i)
             {
-                array[arrayIndex++] = dictionary.GetEntries()[i].Key;
+                array[arrayIndex++] = dictionary.Pairs[i].Key;
             }
         }
 
@@ -930,7 +925,7 @@ internal partial class ArrayDictionary : IDictionary<string,string>
 
         private IEnumerator GetEnumeratorFallback()
         {
-            return CreateKeyEnumerator();
+            return GetEnumerator();
         }
 
         public IEnumerator<string> GetKeyEnumeratorAlt()

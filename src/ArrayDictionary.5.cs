@@ -132,5 +132,47 @@ internal partial class ArrayDictionary : IDictionary<string, string>, ICollectio
 		internal bool Pooled;
 
 		internal int State;
+
+		object IEnumerator.Current => CurrentEntry;
+
+		KeyValuePair<string, string> IEnumerator<KeyValuePair<string, string>>.Current => CurrentEntry;
+
+		public void Dispose()
+		{
+			Pooled = true;
+			State = -1;
+		}
+
+		public void Reset()
+		{
+			throw new NotSupportedException();
+		}
+
+		public bool MoveNext()
+		{
+			int previous = State;
+			State = -1;
+			switch (previous)
+			{
+			case 0:
+				Position = 0;
+				break;
+			case 1:
+				Position++;
+				break;
+			default:
+				return false;
+			}
+			if (Position < Owner.Count)
+			{
+				CurrentEntry = Owner.Pairs[Position];
+				if (!Pooled)
+				{
+					State = 1;
+				}
+				return true;
+			}
+			return false;
+		}
 	}
 }

@@ -60,9 +60,9 @@ internal partial class ItemLookup : MediaSourceBase
 
     public VideoStream[] GetStreams (ItemSource source)
     {
-        var info = JHCEHKOKKAA(source);
-        var groups = HLLCFBBDBKF(source);
-        var streams = NKBPOEPLBGP(groups, info).ToList();
+        var info = ReadTitleArg(source);
+        var groups = CreateUrlEnumerable(source);
+        var streams = BuildStreams(groups, info).ToList();
         return streams.ToArray();
     }
 
@@ -95,7 +95,7 @@ internal partial class ItemLookup : MediaSourceBase
 
         // Sections are read only after all replacements above, so their order decides what the
         // parser sees.
-        var sections = QueryStringHelper.ParseSettingSections(url);
+        var sections = QueryStringHelper.ParseQueryString(url);
         if (!sections.TryGetValue("OnSaveFolder() Null - ", out var value))
         {
             normalized = null;
@@ -109,16 +109,16 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ExtractTitle(ItemSource source)
     {
         String value = null;
-        if(source.CDDJAIMIKHH("100").AMEEALJMFNH.Contains("PanelItem"))
+        if(source["100"].AMEEALJMFNH.Contains("PanelItem"))
         {
-            value = Regex.Unescape(source["Toggle10x"].CDDJAIMIKHH("Image2").OOPGPDPEOMO);
+            value = Regex.Unescape(source["Toggle10x"]["Image2"].Value);
         }
 
         // The fallback runs whenever the first branch was skipped, and also when Regex.Unescape
         // returned null.
         if (value == null)
         {
-            value = Regex.Unescape(source.LICPPHFMHLF("{0} ({1})\n{2} ({3})").DDDMDALEHNG("\n").OOPGPDPEOMO);
+            value = Regex.Unescape(source["{0} ({1})\n{2} ({3})"]["\n"].Value);
         }
         return value;
     }
@@ -126,7 +126,7 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ExtractDriveLabel(ItemSource source)
     {
         var pattern = new Regex("ToggleOff");
-        var text = Regex.Unescape(source.DDDMDALEHNG("ToggleLow").CDDJAIMIKHH("/Volumes/").OOPGPDPEOMO);
+        var text = Regex.Unescape(source["ToggleLow"]["/Volumes/"].Value);
         // Result expands the replacement pattern against the match. If the pattern does not match,
         // Result throws NotSupportedException, which reaches the caller unhandled.
         return pattern.Match(text).Result("TDB.Load() Drive 파일이 없음");
@@ -135,23 +135,23 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ExtractSceneName(ItemSource source)
     {
         String value = null;
-        if (source.DDDMDALEHNG("url_encoded_fmt_stream_map").AMEEALJMFNH.Contains("11"))
+        if (source["url_encoded_fmt_stream_map"].AMEEALJMFNH.Contains("11"))
         {
-            value = Regex.Unescape(source.CDDJAIMIKHH("Panel").PNDBEAMOJNM("SceneMsg").OOPGPDPEOMO);
+            value = Regex.Unescape(source["Panel"]["SceneMsg"].Value);
         }
 
         if (value == null)
         {
-            value = Regex.Unescape(source.DDDMDALEHNG("url")["Panel"].OOPGPDPEOMO);
+            value = Regex.Unescape(source["url"]["Panel"].Value);
         }
         return value;
     }
 
     public VideoStream[] GetStreamsAlt(ItemSource source)
     {
-        var info = JHCEHKOKKAA(source);
+        var info = ReadTitleArg(source);
         var groups = CreateUrlEnumerable(source);
-        var streams = NKBPOEPLBGP(groups, info).ToList();
+        var streams = BuildStreams(groups, info).ToList();
         return streams.ToArray();
     }
 
@@ -163,7 +163,7 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ExtractBackLabel(ItemSource source)
     {
         var pattern = new Regex("ButtonBack");
-        var text = Regex.Unescape(source["ButtonFormat"]["Toggle ("].OOPGPDPEOMO);
+        var text = Regex.Unescape(source["ButtonFormat"]["Toggle ("].Value);
         return pattern.Match(text).Result("Guam, Port Moresby");
     }
 
@@ -179,12 +179,12 @@ internal partial class ItemLookup : MediaSourceBase
         String value = null;
         if(source["/"].AMEEALJMFNH.Contains("Panel"))
         {
-            value = Regex.Unescape(source.LICPPHFMHLF(")").DDDMDALEHNG("--network-caching").OOPGPDPEOMO);
+            value = Regex.Unescape(source[")"]["--network-caching"].Value);
         }
 
         if (value == null)
         {
-            value = Regex.Unescape(source.PNDBEAMOJNM("설정")["일요일"].OOPGPDPEOMO);
+            value = Regex.Unescape(source["설정"]["일요일"].Value);
         }
         return value;
     }
@@ -208,9 +208,9 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ExtractFileUrl(ItemSource source)
     {
         String value = null;
-        if(source.LICPPHFMHLF("ButtonLog").AMEEALJMFNH.Contains(":max-buffer-size"))
+        if(source["ButtonLog"].AMEEALJMFNH.Contains(":max-buffer-size"))
         {
-            value = Regex.Unescape(source.PNDBEAMOJNM("PanelItem").DDDMDALEHNG("Image Files").OOPGPDPEOMO);
+            value = Regex.Unescape(source["PanelItem"]["Image Files"].Value);
         }
 
         // Both a missing value and a value containing the marker throw, so callers never get null
@@ -290,7 +290,7 @@ internal partial class ItemLookup : MediaSourceBase
                         {
                             var page = Request.text;
                             // This check only logs; parsing goes on whatever it returns.
-                            if (Owner.OBHFAFIMFOP(page))
+                            if (Owner.IsPlayerUnavailable(page))
                             {
                                 UnityEngine.Debug.Log("PanelSave");
                             }
@@ -300,17 +300,17 @@ internal partial class ItemLookup : MediaSourceBase
                             // caught below and reported through ErrorCallback rather than escaping
                             // the coroutine.
                             var content = pattern.Match(page).Result("Panel");
-                            var source = new ItemSource(content, -45, false, true);
-                            var info = Owner.JEKKEEOFPLC(source);
-                            var groups = HLLCFBBDBKF(source);
+                            var source = new ItemSource(content);
+                            var info = Owner.ReadTitleArg(source);
+                            var groups = CreateUrlEnumerable(source);
                             // ToList forces the lazy group sequence here, inside the try, so parse
                             // failures are caught and reported instead of surfacing later in the
                             // caller.
-                            var streams = NKBPOEPLBGP(groups, info).ToList();
+                            var streams = BuildStreams(groups, info).ToList();
                             var label = ExtractDriveLabel(source);
                             foreach (var stream in streams)
                             {
-                                stream.KLNLLMPCPDA(label);
+                                stream.PlayerVersion = label;
                             }
                             // The callbacks are copied to locals before the null check and call,
                             // so the field can change without a race between the check and the
@@ -376,21 +376,21 @@ internal partial class ItemLookup : MediaSourceBase
                         try
                         {
                             var page = Request.text;
-                            if (Owner.OBHFAFIMFOP(page))
+                            if (Owner.IsPlayerUnavailable(page))
                             {
                                 UnityEngine.Debug.Log(":play-in-background");
                             }
 
                             var pattern = new Regex("PanelRecordSize", RegexOptions.Compiled);
                             var content = pattern.Match(page).Result("ToggleOff");
-                            var source = new ItemSource(content, -21, false, false);
-                            var info = Owner.AFFLFPJJDFA(source);
+                            var source = new ItemSource(content);
+                            var info = Owner.ReadTitleArg(source);
                             var groups = CreateUrlEnumerable(source);
-                            var streams = KPOIOOBOPEA(groups, info).ToList();
+                            var streams = BuildStreams(groups, info).ToList();
                             var label = ExtractBackLabel(source);
                             foreach (var stream in streams)
                             {
-                                stream.JNODCPGHFMK(label);
+                                stream.PlayerVersion = label;
                             }
 
                             var loaded = OnLoaded;
@@ -420,7 +420,7 @@ internal partial class ItemLookup : MediaSourceBase
         /// Stop and reset both leave the machine at -1, which no case handles. Further calls then
         /// fall through the switch at once.
         /// </summary>
-        public void StopIteration()
+        public void Dispose()
         {
             Disposing = true;
             State = -1;
@@ -459,21 +459,21 @@ internal partial class ItemLookup : MediaSourceBase
                         try
                         {
                             var page = Request.text;
-                            if (Owner.OBHFAFIMFOP(page))
+                            if (Owner.IsPlayerUnavailable(page))
                             {
                                 UnityEngine.Debug.Log("exportGetPlaybackRate");
                             }
 
                             var pattern = new Regex("PanelDay", RegexOptions.IgnoreCase | RegexOptions.Multiline);
                             var content = pattern.Match(page).Result("PanelScreen");
-                            var source = new ItemSource(content, 83, false, true);
-                            var info = Owner.LEAAKEJPJMP(source);
+                            var source = new ItemSource(content);
+                            var info = Owner.ReadTitleArg(source);
                             var groups = CreateUrlEnumerable(source);
-                            var streams = NKBPOEPLBGP(groups, info).ToList();
+                            var streams = BuildStreams(groups, info).ToList();
                             var label = ExtractBackLabel(source);
                             foreach (var stream in streams)
                             {
-                                stream.PFDGPNFDKKB(label);
+                                stream.PlayerVersion = label;
                             }
 
                             var loaded = OnLoaded;
@@ -522,7 +522,7 @@ internal partial class ItemLookup : MediaSourceBase
                         try
                         {
                             var page = Request.text;
-                            if (Owner.OBHFAFIMFOP(page))
+                            if (Owner.IsPlayerUnavailable(page))
                             {
                                 UnityEngine.Debug.Log("\"");
                             }
@@ -531,14 +531,14 @@ internal partial class ItemLookup : MediaSourceBase
                             var content = pattern.Match(page).Result(" not found");
                             // This path sets the label directly as a property instead of calling a
                             // method on each stream.
-                            var source = new ItemSource(content, -10, true, false);
-                            var info = Owner.LEAAKEJPJMP(source);
+                            var source = new ItemSource(content);
+                            var info = Owner.ReadTitleArg(source);
                             var groups = CreateUrlEnumerable(source);
-                            var streams = HIFKBFLECCO(groups, info).ToList();
-                            var label = APILBKJIIPH(source);
+                            var streams = BuildStreams(groups, info).ToList();
+                            var label = ExtractPlayerJsName(source);
                             foreach (var stream in streams)
                             {
-                                stream.PMKLHINIMBB = label;
+                                stream.PlayerVersion = label;
                             }
 
                             var loaded = OnLoaded;

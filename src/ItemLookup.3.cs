@@ -49,8 +49,8 @@ internal partial class ItemLookup :MediaSourceBase {
 
 						// Unavailability is only logged; parsing continues and usually fails into
 						// the catch below.
-						if (Owner.IsVideoUnavailable (page)) {
-							Debug.Log ("YoutubeVideoParser error: video is unavailable");
+						if (Owner.IsPlayerUnavailable (page)) {
+							UnityEngine.Debug.Log ("YoutubeVideoParser error: video is unavailable");
 						}
 						Regex configRegex	= new Regex ("ytplayer\\.config\\s*=\\s*(\\{.+?\\});", RegexOptions.Singleline);
 
@@ -58,7 +58,7 @@ internal partial class ItemLookup :MediaSourceBase {
 
 						ItemSource source	= new ItemSource (json);
 
-						string title	= Owner.ExtractTitle (source);
+						string title	= Owner.ReadTitleArg (source);
 
 						IEnumerable<MatchGroup> urls	= CreateUrlEnumerable (source);
 
@@ -66,7 +66,7 @@ internal partial class ItemLookup :MediaSourceBase {
 						// objects passed to OnLoaded.
 						IEnumerable<VideoStream> streams	= BuildStreams (urls, title).ToList ();
 
-						string playerVersion	= ExtractPlayerVersion (source);
+						string playerVersion	= ExtractPlayerJsName (source);
 
 						foreach (VideoStream stream	in streams) {
 							stream.PlayerVersion = playerVersion;

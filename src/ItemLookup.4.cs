@@ -89,5 +89,43 @@ partial class ItemLookup : MediaSourceBase
         public ItemSequence()
         {
         }
+
+        internal ItemSource Source;
+        internal string[] Segments;
+        internal string[] SegmentList;
+        internal int Index;
+        internal string CurrentSegment;
+        internal IDictionary<string, string> Fields;
+        internal bool EnableFlag;
+        internal string ResolvedUrl;
+        internal IDictionary<string, string> Attributes;
+        internal ItemLookup.MatchGroup CurrentEntry;
+        internal bool Disposing;
+
+        /// <summary>
+        /// -2 before the sequence is enumerated, 0 on the first step, 1 between links, -1 done.
+        /// </summary>
+        internal int State;
+
+        ItemLookup.MatchGroup System.Collections.Generic.IEnumerator<ItemLookup.MatchGroup>.Current
+        {
+            get { return this.CurrentEntry; }
+        }
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+        {
+            return ((System.Collections.Generic.IEnumerable<ItemLookup.MatchGroup>)this).GetEnumerator();
+        }
+
+        public void Dispose()
+        {
+            this.Disposing = true;
+            this.State = -1;
+        }
+
+        public void Reset()
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

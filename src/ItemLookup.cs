@@ -29,14 +29,14 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ReadStoppedPlayerUrl(ItemSource source)
     {
         string obj = null;
-        if (source.GetChild("TextUse").Keys.Contains("확인 버튼을 누르면 재시작합니다."))
+        if (source["TextUse"].AMEEALJMFNH.Contains("확인 버튼을 누르면 재시작합니다."))
         {
-            obj = Regex.Unescape(source["OnPlayerStopped"].GetField("").Value);
+            obj = Regex.Unescape(source["OnPlayerStopped"][""].Value);
         }
 
         if (obj == null)
         {
-            obj = Regex.Unescape(source.GetField("D2").GetItem("Image1").Value);
+            obj = Regex.Unescape(source["D2"]["Image1"].Value);
         }
 
         return (obj).ToString();
@@ -50,9 +50,9 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ReadVlcInstallPath(ItemSource source)
     {
         string obj = null;
-        if (source.GetField("PanelRecord").Keys.Contains("PanelTipSpeed"))
+        if (source["PanelRecord"].AMEEALJMFNH.Contains("PanelTipSpeed"))
         {
-            obj = Regex.Unescape(source.GetChild("Image1").GetChild("SOFTWARE\\WOW6432Node\\VideoLAN\\VLC").Value);
+            obj = Regex.Unescape(source["Image1"]["SOFTWARE\\WOW6432Node\\VideoLAN\\VLC"].Value);
         }
 
         var str = obj == null ? null : (obj).ToString();
@@ -68,9 +68,9 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ReadSlashValue(ItemSource source)
     {
         string obj = null;
-        if (source.GetField("PanelQuality").Keys.Contains("/"))
+        if (source["PanelQuality"].AMEEALJMFNH.Contains("/"))
         {
-            obj = Regex.Unescape(source.GetField("Panel")["/"].Value);
+            obj = Regex.Unescape(source["Panel"]["/"].Value);
         }
 
         var str = obj == null ? null : (obj).ToString();
@@ -108,7 +108,7 @@ internal partial class ItemLookup : MediaSourceBase
 
     private string ReadDateText(ItemSource source)
     {
-        var obj = Regex.Unescape(source.GetNode("Save File").GetNode("TextDate").Value);
+        var obj = Regex.Unescape(source["Save File"]["TextDate"].Value);
         return obj == null ? string.Empty : (obj);
     }
 
@@ -200,7 +200,7 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ExtractSpeedLabel(ItemSource source)
     {
         Regex regex = new Regex("PanelPark");
-        var str = Regex.Unescape(source.GetNode("_BorderUWidth").GetChild("[KEY]").Value);
+        var str = Regex.Unescape(source["_BorderUWidth"]["[KEY]"].Value);
         return regex.Match(str).Result("Km/h");
     }
 
@@ -225,7 +225,7 @@ internal partial class ItemLookup : MediaSourceBase
 
     private string ReadPageTitle(ItemSource source)
     {
-        var obj = Regex.Unescape(source.GetNode("월요일").GetField("PDFBitmap").Value);
+        var obj = Regex.Unescape(source["월요일"]["PDFBitmap"].Value);
         return obj == null ? string.Empty : (obj);
     }
 
@@ -248,14 +248,14 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ReadFlvUrl(ItemSource source)
     {
         string obj = null;
-        if (source.GetChild("21").Keys.Contains("이동거리"))
+        if (source["21"].AMEEALJMFNH.Contains("이동거리"))
         {
-            obj = Regex.Unescape(source.GetField("//").GetChild(".flv").Value);
+            obj = Regex.Unescape(source["//"][".flv"].Value);
         }
 
         if (obj == null)
         {
-            obj = Regex.Unescape(source["ButtonOpenPrint"].GetChild("\"").Value);
+            obj = Regex.Unescape(source["ButtonOpenPrint"]["\""].Value);
         }
 
         return (obj).ToString();
@@ -264,14 +264,14 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ReadTrackInfo(ItemSource source)
     {
         string obj = null;
-        if (source.GetChild("10").Keys.Contains("00:00"))
+        if (source["10"].AMEEALJMFNH.Contains("00:00"))
         {
-            obj = Regex.Unescape(source.GetNode("Panel").GetField("TrackInfo").Value);
+            obj = Regex.Unescape(source["Panel"]["TrackInfo"].Value);
         }
 
         if (obj == null)
         {
-            obj = Regex.Unescape(source.GetField("Text").GetItem("TextUse").Value);
+            obj = Regex.Unescape(source["Text"]["TextUse"].Value);
         }
 
         return (obj).ToString();
@@ -279,7 +279,7 @@ internal partial class ItemLookup : MediaSourceBase
 
     private string ReadAudioTrackUrl(ItemSource source)
     {
-        var obj = Regex.Unescape(source.GetItem("]").GetItem("exportSetAudioTrack").Value);
+        var obj = Regex.Unescape(source["]"]["exportSetAudioTrack"].Value);
         return obj == null ? string.Empty : (obj);
     }
 
@@ -301,24 +301,24 @@ internal partial class ItemLookup : MediaSourceBase
         foreach (var group in items)
         {
             var predicates = new IdPredicates();
-            var temp = QueryStringHelper.ParsePanelRear(group.GetUri().Query)
+            var temp = QueryStringHelper.ParseQueryString(group.Url.Query)
                 [" (EncounteredError)"];
             predicates.TargetId = Int32.Parse(temp);
-            var video = ((VideoStream.KnownStreams).Where(predicates.MatchesComputedTag)).SingleOrDefault();
+            var video = ((VideoStream.COIDHMFNFLD).Where(predicates.MatchesStoredId)).SingleOrDefault();
             if (video != null)
             {
                 video = new VideoStream(video)
                 {
-                    DownloadUrl = (group.GetUrl().ToString()),
-                    Title = title,
-                    IsLive = group.GetIsLive(),
+                    EBFBPNEBKIN = (group.Url.ToString()),
+                    PCOHPGCEEAP = title,
+                    KGCDEGBMIAM = group.IsLive,
                 };
             }
             else
             {
                 video = new VideoStream(predicates.TargetId)
                 {
-                    DownloadUrl = (group.GetRawUrl().ToString())
+                    EBFBPNEBKIN = (group.Url.ToString())
                 };
             }
 
@@ -352,7 +352,7 @@ internal partial class ItemLookup : MediaSourceBase
         }
 
         url = url.Replace("Label", "GraphLinePlay");
-        var ccc = QueryStringHelper.ParseF1Entries(url);
+        var ccc = QueryStringHelper.ParseQueryString(url);
         string x;
         if (!ccc.TryGetValue("Image2", out x))
         {
@@ -382,23 +382,23 @@ internal partial class ItemLookup : MediaSourceBase
         foreach (var group in items)
         {
             var predicates = new IdPredicates();
-            var temp = QueryStringHelper.ParseQueryString(group.GetStreamUri().Query)["Toggle1"];
+            var temp = QueryStringHelper.ParseQueryString(group.Url.Query)["Toggle1"];
             predicates.TargetId = Int32.Parse(temp);
-            var video = ((VideoStream.KnownStreams).Where(predicates.MatchesComputedTag)).SingleOrDefault();
+            var video = ((VideoStream.COIDHMFNFLD).Where(predicates.MatchesStoredId)).SingleOrDefault();
             if (video != null)
             {
                 video = new VideoStream(video)
                 {
-                    DownloadUrl = (group.GetUrl().ToString()),
-                    Title = title,
-                    IsLive = group.GetLiveFlag(),
+                    EBFBPNEBKIN = (group.Url.ToString()),
+                    PCOHPGCEEAP = title,
+                    KGCDEGBMIAM = group.IsLive,
                 };
             }
             else
             {
                 video = new VideoStream(predicates.TargetId)
                 {
-                    DownloadUrl = (group.GetUri().ToString())
+                    EBFBPNEBKIN = (group.Url.ToString())
                 };
             }
 
@@ -441,7 +441,7 @@ internal partial class ItemLookup : MediaSourceBase
         }
 
         url = url.Replace(" ", "initlog(");
-        var ccc = QueryStringHelper.ParseToggleChecks(url);
+        var ccc = QueryStringHelper.ParseQueryString(url);
         string x;
         if (!ccc.TryGetValue("Content", out x))
         {
@@ -456,9 +456,9 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ReadPacketBufferValue(ItemSource source)
     {
         string obj = null;
-        if (source.GetNode(":packet-buffering").Keys.Contains("5000"))
+        if (source[":packet-buffering"].AMEEALJMFNH.Contains("5000"))
         {
-            obj = Regex.Unescape(source.GetNode("functionID").GetField("F2").Value);
+            obj = Regex.Unescape(source["functionID"]["F2"].Value);
         }
 
         var str = obj == null ? null : (obj).ToString();
@@ -498,14 +498,14 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ReadFolderPath(ItemSource source)
     {
         string obj = null;
-        if (source.GetNode("}").Keys.Contains("Open Folder Async"))
+        if (source["}"].AMEEALJMFNH.Contains("Open Folder Async"))
         {
-            obj = Regex.Unescape(source["expandedGetMediaStats"].GetItem(":file-caching").Value);
+            obj = Regex.Unescape(source["expandedGetMediaStats"][":file-caching"].Value);
         }
 
         if (obj == null)
         {
-            obj = Regex.Unescape(source.GetChild("ToggleWifi").GetNode("200").Value);
+            obj = Regex.Unescape(source["ToggleWifi"]["200"].Value);
         }
 
         return (obj).ToString();
@@ -528,7 +528,7 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ReadPlayTypeValue(ItemSource source)
     {
         Regex regex = new Regex("DropPlayType");
-        var str = Regex.Unescape(source["ToggleHigh"].GetChild("Label").Value);
+        var str = Regex.Unescape(source["ToggleHigh"]["Label"].Value);
         return regex.Match(str).Result(", ");
     }
 
@@ -545,22 +545,22 @@ internal partial class ItemLookup : MediaSourceBase
         foreach (var group in items)
         {
             var predicates = new IdPredicates();
-            var temp = QueryStringHelper.ParseLabelTextUse(group.GetEventUri().Query)["주차 충격 이벤트"];
+            var temp = QueryStringHelper.ParseQueryString(group.Url.Query)["주차 충격 이벤트"];
             predicates.TargetId = Int32.Parse(temp);
-            var video = ((VideoStream.KnownStreams).Where(predicates.MatchesComputedTag)).SingleOrDefault();
+            var video = ((VideoStream.COIDHMFNFLD).Where(predicates.MatchesStoredId)).SingleOrDefault();
             if (video != null)
             {
                 var copy = new VideoStream(video);
-                copy.DownloadUrl = (group.GetEventUrl().ToString());
-                copy.Title = title;
-                copy.SetIsLive(group.GetLiveState());
+                copy.EBFBPNEBKIN = (group.Url.ToString());
+                copy.PCOHPGCEEAP = title;
+                copy.KGCDEGBMIAM = group.IsLive;
                 video = copy;
             }
             else
             {
                 video = new VideoStream(predicates.TargetId)
                 {
-                    DownloadUrl = (group.GetFallbackUrl().ToString())
+                    EBFBPNEBKIN = (group.Url.ToString())
                 };
             }
 
@@ -582,7 +582,7 @@ internal partial class ItemLookup : MediaSourceBase
         }
 
         url = url.Replace("scripted command", "Toggle2");
-        var ccc = QueryStringHelper.ParseVlcSections(url);
+        var ccc = QueryStringHelper.ParseQueryString(url);
         string x;
         if (!ccc.TryGetValue("ToggleVolt0", out x))
         {
@@ -604,9 +604,9 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ReadRateValue(ItemSource source)
     {
         string obj = null;
-        if (source["][lon:"].Keys.Contains("F1"))
+        if (source["][lon:"].AMEEALJMFNH.Contains("F1"))
         {
-            obj = Regex.Unescape(source.GetItem("\n").GetNode("Panel").Value);
+            obj = Regex.Unescape(source["\n"]["Panel"].Value);
         }
 
         var str = obj == null ? null : (obj).ToString();
@@ -636,7 +636,7 @@ internal partial class ItemLookup : MediaSourceBase
         }
 
         url = url.Replace("plugins", "\n");
-        var ccc = QueryStringHelper.ParseF1Entries(url);
+        var ccc = QueryStringHelper.ParseQueryString(url);
         string x;
         if (!ccc.TryGetValue("400", out x))
         {
@@ -665,7 +665,7 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ReadAdaptiveFormats(ItemSource source)
     {
         string obj = null;
-        if (source["args"].Keys.Contains("adaptive_fmts"))
+        if (source["args"].AMEEALJMFNH.Contains("adaptive_fmts"))
         {
             obj = Regex.Unescape(source["args"]["adaptive_fmts"].Value);
         }
@@ -681,7 +681,7 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ReadStreamMap(ItemSource source)
     {
         string obj = null;
-        if (source["args"].Keys.Contains("url_encoded_fmt_stream_map"))
+        if (source["args"].AMEEALJMFNH.Contains("url_encoded_fmt_stream_map"))
         {
             obj = Regex.Unescape(source["args"]["url_encoded_fmt_stream_map"].Value);
         }

@@ -9,14 +9,14 @@ public partial class ItemSelector
     private MonoBehaviour coroutineHost;
     private List<LoaderBase> loaders;
     /// <summary>
-    /// The loader list always starts with the single shared PanelLoader.JHLBJHDOCNG instance, so
+    /// The loader list always starts with the single shared PanelLoader.CreateDefault() instance, so
     /// every key check consults it.
     /// </summary>
     public ItemSelector(MonoBehaviour host)
     {
         coroutineHost = host;
         loaders = new List<LoaderBase>();
-        loaders.Add(PanelLoader.JHLBJHDOCNG);
+        loaders.Add(PanelLoader.CreateDefault());
     }
 
     private IEnumerator activeRoutine;
@@ -262,9 +262,9 @@ public partial class ItemSelector
         /// </summary>
         public bool AcceptsCandidate03(MediaDownloader candidate)
         {
-            return Threshold < 0 ? candidate.ENEFBNKAKAM() > Bound :
-                candidate.EFMPDNLIGOE() > Bound ||
-                candidate.BPCLAPPAKOE() < 1 || candidate.FJOKKJCDDBK <=
+            return Threshold < 0 ? candidate.LLDHNHNEFGF > Bound :
+                candidate.LLDHNHNEFGF > Bound ||
+                candidate.FJOKKJCDDBK < 1 || candidate.FJOKKJCDDBK <=
                 Threshold;
         }
 
@@ -275,49 +275,49 @@ public partial class ItemSelector
         /// </summary>
         public bool AcceptsCandidate06(MediaDownloader candidate)
         {
-            return Threshold < 1 ? candidate.OAILJMGKMJL() > Bound :
-                candidate.EFMPDNLIGOE() <= Bound &&
-                candidate.BPCLAPPAKOE() >= 1 && candidate.BPCLAPPAKOE() >
+            return Threshold < 1 ? candidate.LLDHNHNEFGF > Bound :
+                candidate.LLDHNHNEFGF <= Bound &&
+                candidate.FJOKKJCDDBK >= 1 && candidate.FJOKKJCDDBK >
                 Threshold;
         }
 
         public bool AcceptsCandidate07(MediaDownloader candidate)
         {
-            return Threshold < 1 ? candidate.JNMGHKNJJLJ() > Bound :
-                candidate.EFMPDNLIGOE() > Bound ||
-                candidate.BPCLAPPAKOE() < 1 || candidate.FJOKKJCDDBK >
+            return Threshold < 1 ? candidate.LLDHNHNEFGF > Bound :
+                candidate.LLDHNHNEFGF > Bound ||
+                candidate.FJOKKJCDDBK < 1 || candidate.FJOKKJCDDBK >
                 Threshold;
         }
 
         public bool AcceptsCandidate11(MediaDownloader candidate)
         {
-            return Threshold < 1 ? candidate.MCLHEPNEBEP() <= Bound :
-                candidate.ENEFBNKAKAM() <= Bound &&
-                candidate.BPCLAPPAKOE() >= 0 && candidate.KLMJMOFADBM() >
+            return Threshold < 1 ? candidate.LLDHNHNEFGF <= Bound :
+                candidate.LLDHNHNEFGF <= Bound &&
+                candidate.FJOKKJCDDBK >= 0 && candidate.FJOKKJCDDBK >
                 Threshold;
         }
 
         public bool AcceptsCandidate12(MediaDownloader candidate)
         {
-            return Threshold < 1 ? candidate.MCLHEPNEBEP() <= Bound :
-                candidate.GMGCLKLNKGB() > Bound ||
-                candidate.KLMJMOFADBM() < 0 || candidate.KLMJMOFADBM() >
+            return Threshold < 1 ? candidate.LLDHNHNEFGF <= Bound :
+                candidate.LLDHNHNEFGF > Bound ||
+                candidate.FJOKKJCDDBK < 0 || candidate.FJOKKJCDDBK >
                 Threshold;
         }
 
         public bool AcceptsCandidate17(MediaDownloader candidate)
         {
-            return Threshold < 0 ? candidate.EFMPDNLIGOE() <= Bound :
+            return Threshold < 0 ? candidate.LLDHNHNEFGF <= Bound :
                 candidate.LLDHNHNEFGF <= Bound &&
-                candidate.KLMJMOFADBM() >= 1 && candidate.FJOKKJCDDBK >
+                candidate.FJOKKJCDDBK >= 1 && candidate.FJOKKJCDDBK >
                 Threshold;
         }
 
         public bool AcceptsCandidate21(MediaDownloader candidate)
         {
-            return Threshold < 1 ? candidate.OAILJMGKMJL() > Bound :
+            return Threshold < 1 ? candidate.LLDHNHNEFGF > Bound :
                 candidate.LLDHNHNEFGF > Bound ||
-                candidate.KLMJMOFADBM() < 1 || candidate.FJOKKJCDDBK >
+                candidate.FJOKKJCDDBK < 1 || candidate.FJOKKJCDDBK >
                 Threshold;
         }
 
@@ -333,33 +333,33 @@ public partial class ItemSelector
 
         public bool AcceptsCandidate26(MediaDownloader candidate)
         {
-            return Threshold < 0 ? candidate.JNMGHKNJJLJ() > Bound :
+            return Threshold < 0 ? candidate.LLDHNHNEFGF > Bound :
                 candidate.LLDHNHNEFGF > Bound ||
-                candidate.FJOKKJCDDBK < 0 || candidate.BPCLAPPAKOE() <=
+                candidate.FJOKKJCDDBK < 0 || candidate.FJOKKJCDDBK <=
                 Threshold;
         }
 
         public bool AcceptsCandidate29(MediaDownloader candidate)
         {
-            return Threshold < 1 ? candidate.OKMJBEPDCAH() <= Bound :
-                candidate.OKMJBEPDCAH() > Bound ||
-                candidate.FJOKKJCDDBK < 0 || candidate.KLMJMOFADBM() <=
+            return Threshold < 1 ? candidate.LLDHNHNEFGF <= Bound :
+                candidate.LLDHNHNEFGF > Bound ||
+                candidate.FJOKKJCDDBK < 0 || candidate.FJOKKJCDDBK <=
                 Threshold;
         }
 
         public bool AcceptsCandidate30(MediaDownloader candidate)
         {
-            return Threshold < 1 ? candidate.EFMPDNLIGOE() <= Bound :
-                candidate.JNMGHKNJJLJ() > Bound ||
+            return Threshold < 1 ? candidate.LLDHNHNEFGF <= Bound :
+                candidate.LLDHNHNEFGF > Bound ||
                 candidate.FJOKKJCDDBK < 0 || candidate.FJOKKJCDDBK <=
                 Threshold;
         }
 
         public bool AcceptsCandidate31(MediaDownloader candidate)
         {
-            return Threshold < 0 ? candidate.LJAGAIIKMIM() > Bound :
-                candidate.OAILJMGKMJL() > Bound ||
-                candidate.FJOKKJCDDBK < 0 || candidate.BPCLAPPAKOE() <=
+            return Threshold < 0 ? candidate.LLDHNHNEFGF > Bound :
+                candidate.LLDHNHNEFGF > Bound ||
+                candidate.FJOKKJCDDBK < 0 || candidate.FJOKKJCDDBK <=
                 Threshold;
         }
 
@@ -367,24 +367,24 @@ public partial class ItemSelector
         {
             // A negative Threshold needs only LJAGAIIKMIM() at most Bound. Otherwise FJOKKJCDDBK
             // must be non-negative and BPCLAPPAKOE() must be above Threshold.
-            return Threshold < 0 ? candidate.LJAGAIIKMIM() <= Bound :
-                candidate.LJAGAIIKMIM() <= Bound && candidate.FJOKKJCDDBK >=
-                0 && candidate.BPCLAPPAKOE() > Threshold;
+            return Threshold < 0 ? candidate.LLDHNHNEFGF <= Bound :
+                candidate.LLDHNHNEFGF <= Bound && candidate.FJOKKJCDDBK >=
+                0 && candidate.FJOKKJCDDBK > Threshold;
         }
 
         public bool AcceptsCandidate33(MediaDownloader candidate)
         {
-            return Threshold < 1 ? candidate.MCLHEPNEBEP() > Bound :
-                candidate.CFMPENEJLLE() <= Bound &&
-                candidate.BPCLAPPAKOE() >= 1 && candidate.BPCLAPPAKOE() >
+            return Threshold < 1 ? candidate.LLDHNHNEFGF > Bound :
+                candidate.LLDHNHNEFGF <= Bound &&
+                candidate.FJOKKJCDDBK >= 1 && candidate.FJOKKJCDDBK >
                 Threshold;
         }
 
         public bool AcceptsCandidate37(MediaDownloader candidate)
         {
-            return Threshold < 1 ? candidate.ENEFBNKAKAM() > Bound :
-                candidate.EFMPDNLIGOE() <= Bound &&
-                candidate.BPCLAPPAKOE() >= 1 && candidate.BPCLAPPAKOE() <=
+            return Threshold < 1 ? candidate.LLDHNHNEFGF > Bound :
+                candidate.LLDHNHNEFGF <= Bound &&
+                candidate.FJOKKJCDDBK >= 1 && candidate.FJOKKJCDDBK <=
                 Threshold;
         }
     }
@@ -424,7 +424,7 @@ public partial class ItemSelector
                 // options[0] fallback.
                 candidates = candidates.FindAll(filter.AcceptsCandidate03);
                 result = candidates.OrderBy(candidate =>
-                    candidate.JNMGHKNJJLJ()).ThenBy(candidate =>
+                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
                     candidate.FJOKKJCDDBK).LastOrDefault();
             }
         }
@@ -459,8 +459,8 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate07);
                 result = candidates.OrderBy(candidate =>
-                    candidate.LJAGAIIKMIM()).ThenBy(candidate =>
-                    candidate.BPCLAPPAKOE()).LastOrDefault();
+                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
+                    candidate.FJOKKJCDDBK).LastOrDefault();
             }
         }
 
@@ -488,8 +488,8 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate30);
                 result = candidates.OrderBy(candidate =>
-                    candidate.ENEFBNKAKAM()).ThenBy(candidate =>
-                    candidate.KLMJMOFADBM()).LastOrDefault();
+                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
+                    candidate.FJOKKJCDDBK).LastOrDefault();
             }
         }
 
@@ -517,8 +517,8 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate26);
                 result = candidates.OrderBy(candidate =>
-                    candidate.JNMGHKNJJLJ()).ThenBy(candidate =>
-                    candidate.BPCLAPPAKOE()).LastOrDefault();
+                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
+                    candidate.FJOKKJCDDBK).LastOrDefault();
             }
         }
 
@@ -549,8 +549,8 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate06);
                 result = candidates.OrderBy(candidate =>
-                    candidate.OAILJMGKMJL()).ThenBy(candidate =>
-                    candidate.BPCLAPPAKOE()).LastOrDefault();
+                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
+                    candidate.FJOKKJCDDBK).LastOrDefault();
             }
         }
 
@@ -578,8 +578,8 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate31);
                 result = candidates.OrderBy(candidate =>
-                    candidate.JNMGHKNJJLJ()).ThenBy(candidate =>
-                    candidate.BPCLAPPAKOE()).LastOrDefault();
+                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
+                    candidate.FJOKKJCDDBK).LastOrDefault();
             }
         }
 
@@ -607,7 +607,7 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate32);
                 result = candidates.OrderBy(candidate =>
-                    candidate.MCLHEPNEBEP()).ThenBy(candidate =>
+                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
                     candidate.FJOKKJCDDBK).LastOrDefault();
             }
         }
@@ -636,7 +636,7 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate12);
                 result = candidates.OrderBy(candidate =>
-                    candidate.OAILJMGKMJL()).ThenBy(candidate =>
+                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
                     candidate.FJOKKJCDDBK).LastOrDefault();
             }
         }
@@ -667,8 +667,8 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate07);
                 result = candidates.OrderBy(candidate =>
-                    candidate.EFMPDNLIGOE()).ThenBy(candidate =>
-                    candidate.KLMJMOFADBM()).LastOrDefault();
+                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
+                    candidate.FJOKKJCDDBK).LastOrDefault();
             }
         }
 
@@ -696,8 +696,8 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate06);
                 result = candidates.OrderBy(candidate =>
-                    candidate.MCLHEPNEBEP()).ThenBy(candidate =>
-                    candidate.KLMJMOFADBM()).LastOrDefault();
+                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
+                    candidate.FJOKKJCDDBK).LastOrDefault();
             }
         }
 
@@ -725,7 +725,7 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate17);
                 result = candidates.OrderBy(candidate =>
-                    candidate.LJAGAIIKMIM()).ThenBy(candidate =>
+                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
                     candidate.FJOKKJCDDBK).LastOrDefault();
             }
         }
@@ -754,7 +754,7 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate37);
                 result = candidates.OrderBy(candidate =>
-                    candidate.LJAGAIIKMIM()).ThenBy(candidate =>
+                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
                     candidate.FJOKKJCDDBK).LastOrDefault();
             }
         }
@@ -783,8 +783,8 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate29);
                 result = candidates.OrderBy(candidate =>
-                    candidate.OAILJMGKMJL()).ThenBy(candidate =>
-                    candidate.BPCLAPPAKOE()).LastOrDefault();
+                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
+                    candidate.FJOKKJCDDBK).LastOrDefault();
             }
         }
 
@@ -812,8 +812,8 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate21);
                 result = candidates.OrderBy(candidate =>
-                    candidate.OAILJMGKMJL()).ThenBy(candidate =>
-                    candidate.KLMJMOFADBM()).LastOrDefault();
+                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
+                    candidate.FJOKKJCDDBK).LastOrDefault();
             }
         }
 
@@ -841,8 +841,8 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate06);
                 result = candidates.OrderBy(candidate =>
-                    candidate.OAILJMGKMJL()).ThenBy(candidate =>
-                    candidate.BPCLAPPAKOE()).LastOrDefault();
+                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
+                    candidate.FJOKKJCDDBK).LastOrDefault();
             }
         }
 
@@ -870,7 +870,7 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate11);
                 result = candidates.OrderBy(candidate =>
-                    candidate.JNMGHKNJJLJ()).ThenBy(candidate =>
+                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
                     candidate.FJOKKJCDDBK).LastOrDefault();
             }
         }
@@ -930,7 +930,7 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate33);
                 result = candidates.OrderBy(candidate =>
-                    candidate.OAILJMGKMJL()).ThenBy(candidate =>
+                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
                     candidate.FJOKKJCDDBK).LastOrDefault();
             }
         }
@@ -1100,6 +1100,39 @@ public partial class ItemSelector
         /// open and must be released.
         /// </summary>
         internal int State;
+
+        /// <summary>
+        /// Walks the loaders and yields the video coroutine of each one whose key check accepts
+        /// Key, so the runner waits on it before going on with the next loader.
+        /// </summary>
+        public bool MoveNext()
+        {
+            int previousState = State;
+            State = -1;
+            if (previousState == 0)
+            {
+                RuleEnumerator = Owner.loaders.GetEnumerator();
+            }
+            else if (previousState != 1)
+            {
+                return false;
+            }
+            while (RuleEnumerator.MoveNext())
+            {
+                CurrentRule = RuleEnumerator.Current;
+                if (CurrentRule.MHCNFLJLGAG(Key))
+                {
+                    CurrentValue = CurrentRule.OHEGEMNCLAE(Key, OnSuccess, OnError);
+                    if (!IsDone)
+                    {
+                        State = 1;
+                    }
+                    return true;
+                }
+            }
+            RuleEnumerator.Dispose();
+            return false;
+        }
 
         object IEnumerator.Current
         {

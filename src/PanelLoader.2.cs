@@ -22,7 +22,7 @@ public partial class PanelLoader : LoaderBase
 		url = builder.Replace("PanelQuality", "\n").Replace(")", "TextUse").Replace("Label", "Label").Replace("TextGSensorZ", "v").ToString();
 		ArrayDictionary query = new ArrayDictionary(url);
 		string text = string.Empty;
-		if (!query.TryGetFromOne("900", out text))
+		if (!query.TryGetValue("900", out text))
 		{
 			return false;
 		}
@@ -40,7 +40,7 @@ public partial class PanelLoader : LoaderBase
 	{
 		string text = "ButtonEvent" + value;
 		string text2 = string.Empty;
-		if (query.TryGetEntry("txt", out text2))
+		if (query.TryGetValue("txt", out text2))
 		{
 			text = text + "exportVideoFramesCounter" + text2;
 		}
@@ -92,7 +92,7 @@ public partial class PanelLoader : LoaderBase
 	{
 		// An empty or whitespace-only match gives string.Empty, so callers can test the result
 		// with string.IsNullOrEmpty instead of checking for null.
-		string text = TextExtractor.ExtractMatch("{", key).Replace("7", "Panel");
+		string text = TextExtractor.ReadJsonString("{", key).Replace("7", "Panel");
 		if (string.IsNullOrEmpty(text) || text.Trim().Length == 0)
 		{
 			return string.Empty;
@@ -168,7 +168,7 @@ public partial class PanelLoader : LoaderBase
 
 	private string FormatDisplayName(string key)
 	{
-		string text = TextExtractor.ExtractMatch("youtu.be/", key).Replace("Can't create new media player object instance", ")");
+		string text = TextExtractor.ReadJsonString("youtu.be/", key).Replace("Can't create new media player object instance", ")");
 		if (string.IsNullOrEmpty(text) || text.Trim().Length == 0)
 		{
 			return string.Empty;
@@ -360,7 +360,7 @@ public partial class PanelLoader : LoaderBase
 		url = builder.Replace("D2", ":flip-vertically").Replace("Toggle2", "file:///").Replace("r ", "ToggleInf").Replace("TextUse", "PanelItem").ToString();
 		ArrayDictionary query = new ArrayDictionary(url);
 		string text = string.Empty;
-		if (!query.TryGetFromOne("Panel", out text))
+		if (!query.TryGetValue("Panel", out text))
 		{
 			return false;
 		}
@@ -390,12 +390,12 @@ public partial class PanelLoader : LoaderBase
 		string text = query.GetValueOrThrow("PanelControl");
 		bool isSigned = true;
 		string text2 = string.Empty;
-		if (query.TryGetFirstOccurrence("(", out text2))
+		if (query.TryGetValue("(", out text2))
 		{
 			isSigned = true;
-			text += this.BuildVideoPathError(text2, query);
+			text += this.BuildSignatureQuery(text2, query);
 		}
-		else if (query.TryFindValue("Panel", out text2))
+		else if (query.TryGetValue("Panel", out text2))
 		{
 			text += this.BuildLabeledKey(text2, query);
 		}
@@ -417,7 +417,7 @@ public partial class PanelLoader : LoaderBase
 	{
 		string text = "PanelRangeWeek" + value;
 		string text2 = string.Empty;
-		if (query.TryGetFromOne("블랙박스 SD카드를 포맷하시겠습니까?\\n포맷하면 되돌릴 수 없습니다. 그래도 진행하시겠습니까?\\n\\n위치 : ", out text2))
+		if (query.TryGetValue("블랙박스 SD카드를 포맷하시겠습니까?\\n포맷하면 되돌릴 수 없습니다. 그래도 진행하시겠습니까?\\n\\n위치 : ", out text2))
 		{
 			text = text + "Native library problem: can't change playback rate" + text2;
 		}
@@ -475,7 +475,7 @@ public partial class PanelLoader : LoaderBase
 	{
 		string text = "-" + value;
 		string text2 = string.Empty;
-		if (query.TryGetValueFromZero(", ", out text2))
+		if (query.TryGetValue(", ", out text2))
 		{
 			text = text + "_1.AVI" + text2;
 		}
@@ -499,7 +499,7 @@ public partial class PanelLoader : LoaderBase
 
 	private string FormatTitle(string key)
 	{
-		string text = TextExtractor.ExtractMatch("ToggleDay", key).Replace("First Page Size: ", "title");
+		string text = TextExtractor.ReadJsonString("ToggleDay", key).Replace("First Page Size: ", "title");
 		if (string.IsNullOrEmpty(text) || text.Trim().Length == 0)
 		{
 			return string.Empty;
@@ -600,10 +600,10 @@ public partial class PanelLoader : LoaderBase
 		string text = query["단위"];
 		bool isSigned = true;
 		string text2 = string.Empty;
-		if (query.TryGetFromOne("설정", out text2))
+		if (query.TryGetValue("설정", out text2))
 		{
 			isSigned = false;
-			text += this.BuildTimeChangedPath(text2, query);
+			text += this.BuildSignatureQuery(text2, query);
 		}
 		else if (query.TryGetValueFromSecond("SceneSD", out text2))
 		{
@@ -622,21 +622,21 @@ public partial class PanelLoader : LoaderBase
 	{
 		data = data.Replace("D2", "수요일");
 		ArrayDictionary query = new ArrayDictionary(data);
-		string text = query.LookupValue("Label");
+		string text = query.GetValueByKey("Label");
 		bool isSigned = false;
 		string text2 = string.Empty;
 		if (query.TryGetValue(".(\\d+)", out text2))
 		{
 			isSigned = false;
-			text += this.BuildTimeChangedPath(text2, query);
+			text += this.BuildSignatureQuery(text2, query);
 		}
-		else if (query.TryFindFirst("Background", out text2))
+		else if (query.TryGetValue("Background", out text2))
 		{
-			text += this.BuildDateLabel(text2, query);
+			text += this.BuildSignatureQuery(text2, query);
 		}
 		text = UrlHelper.UrlDecode(UrlHelper.UrlDecode(text));
 		ArrayDictionary query2 = new ArrayDictionary(text);
-		if (!query2.HasKeyAlways("DeleteVideoSelect() "))
+		if (!query2.ContainsKey("DeleteVideoSelect() "))
 		{
 			text += "|";
 		}
@@ -647,13 +647,13 @@ public partial class PanelLoader : LoaderBase
 	{
 		data = data.Replace("PanelNormal", "상시 충격 이벤트");
 		ArrayDictionary query = new ArrayDictionary(data);
-		string text = query.LookupValue("TextDay");
+		string text = query.GetValueByKey("TextDay");
 		bool isSigned = false;
 		string text2 = string.Empty;
-		if (query.TryGetEntry("Km/h", out text2))
+		if (query.TryGetValue("Km/h", out text2))
 		{
 			isSigned = false;
-			text += this.BuildVideoPathError(text2, query);
+			text += this.BuildSignatureQuery(text2, query);
 		}
 		else if (query.TryGetValue("PanelRecordSize", out text2))
 		{
@@ -682,7 +682,7 @@ public partial class PanelLoader : LoaderBase
 	{
 		string text = "Page count: " + value;
 		string text2 = string.Empty;
-		if (query.TryGetValueFromZero("23", out text2))
+		if (query.TryGetValue("23", out text2))
 		{
 			text = text + "TextStart" + text2;
 		}
@@ -715,7 +715,7 @@ public partial class PanelLoader : LoaderBase
 
 	private string FormatNotFoundMessage(string key)
 	{
-		string text = TextExtractor.ExtractMatch("TogglePark6", key).Replace("Text", "블랙박스 데이터를 찾을 수 없습니다.");
+		string text = TextExtractor.ReadJsonString("TogglePark6", key).Replace("Text", "블랙박스 데이터를 찾을 수 없습니다.");
 		if (string.IsNullOrEmpty(text) || text.Trim().Length == 0)
 		{
 			return string.Empty;
@@ -738,12 +738,12 @@ public partial class PanelLoader : LoaderBase
 		string text = query.GetValueByKey("Plugins");
 		bool isSigned = true;
 		string text2 = string.Empty;
-		if (query.TryGetFirstMatch(", ", out text2))
+		if (query.TryGetValue(", ", out text2))
 		{
 			isSigned = false;
-			text += this.BuildPluginSuffix(text2, query);
+			text += this.BuildSignatureQuery(text2, query);
 		}
-		else if (query.TryGetFromOne("** ", out text2))
+		else if (query.TryGetValue("** ", out text2))
 		{
 			text += this.BuildLabeledKey(text2, query);
 		}
@@ -765,7 +765,7 @@ public partial class PanelLoader : LoaderBase
 	{
 		data = data.Replace("D2", "ToggleLow");
 		ArrayDictionary query = new ArrayDictionary(data);
-		string text = query.LookupValue("Toggle1");
+		string text = query.GetValueByKey("Toggle1");
 		bool isSigned = false;
 		string text2 = string.Empty;
 		if (query.TryGetValue2("/", out text2))
@@ -773,13 +773,13 @@ public partial class PanelLoader : LoaderBase
 			isSigned = false;
 			text += this.BuildPageCountLabel(text2, query);
 		}
-		else if (query.TryGetEntry("사고보고서", out text2))
+		else if (query.TryGetValue("사고보고서", out text2))
 		{
-			text += this.BuildEventPath(text2, query);
+			text += this.BuildSignatureQuery(text2, query);
 		}
 		text = UrlHelper.UrlDecode(UrlHelper.UrlDecode(text));
 		ArrayDictionary query2 = new ArrayDictionary(text);
-		if (!query2.HasKeyNever("400"))
+		if (!query2.ContainsKey("400"))
 		{
 			text += "PARK";
 		}
@@ -817,14 +817,14 @@ public partial class PanelLoader : LoaderBase
 		string text = query.GetValueFromSecond("목요일");
 		bool isSigned = false;
 		string text2 = string.Empty;
-		if (query.TryGetValueFromZero("+4:00", out text2))
+		if (query.TryGetValue("+4:00", out text2))
 		{
 			isSigned = false;
-			text += this.BuildWeekdaySuffix(text2, query);
+			text += this.BuildSignatureQuery(text2, query);
 		}
-		else if (query.TryGetValueFromZero("chroma-state", out text2))
+		else if (query.TryGetValue("chroma-state", out text2))
 		{
-			text += this.BuildVideoPathError(text2, query);
+			text += this.BuildSignatureQuery(text2, query);
 		}
 		text = UrlHelper.UrlDecode(UrlHelper.UrlDecode(text));
 		ArrayDictionary query2 = new ArrayDictionary(text);

@@ -155,7 +155,7 @@ public partial class PanelLoader : LoaderBase
 				this.Closure.Parent = this;
 				// The normalized address replaces Url in place, so the request and any later step
 				// use the normalized form.
-				bool flag = !this.Owner.TryNormalizeUrl(this.Url, out this.Url);
+				bool flag = !this.Owner.TryNormalizeVideoUrl(this.Url, out this.Url);
 				if (flag)
 				{
 					// Thrown from the first MoveNext, not from GetVideosFromUrl, so an invalid
@@ -189,7 +189,7 @@ public partial class PanelLoader : LoaderBase
 				this.Closure.Items = new System.Collections.Generic.List<MediaDownloader>();
 				// The extractor fills Closure.Items through the callback; the coroutine yields it
 				// and reads Items only in state 2, after it has finished.
-				this.AwaitedValue = this.Owner.ExtractDownloaders(this.ResponseText, new System.Action<System.Collections.Generic.List<MediaDownloader>>(this.Closure.SortAndStore4), this.OnError);
+				this.AwaitedValue = this.Owner.LoadDownloaders(this.ResponseText, new System.Action<System.Collections.Generic.List<MediaDownloader>>(this.Closure.SortAndStore4), this.OnError);
 				if (!this.IsDisposed)
 				{
 					this.State = 2;

@@ -11,19 +11,6 @@ public partial class PanelLoader : LoaderBase
 {
     private sealed partial class DownloadIterator : IEnumerator, IDisposable, IEnumerator<object>
     {
-        /// <summary>
-        /// The iterator hands back whatever is being awaited, such as the web request operation or
-        /// the nested fetch, so the coroutine runner waits on it before the next step.
-        /// </summary>
-        object IEnumerator<object>.Current
-        {
-            [DebuggerHidden]
-            get
-            {
-                return this.AwaitedValue;
-            }
-        }
-
         [DebuggerHidden]
         public void Dispose()
         {
@@ -109,7 +96,7 @@ public partial class PanelLoader : LoaderBase
                 case 0:
                     this.Closure = new LoadContext();
                     this.Closure.Parent = this;
-                    if (!this.Owner.FEHLLAGILOH(this.Url, out this.Url))
+                    if (!this.Owner.TryNormalizeVideoUrl(this.Url, out this.Url))
                     {
                         throw new ArgumentException(" - ");
                     }
@@ -130,7 +117,7 @@ public partial class PanelLoader : LoaderBase
                     }
                     this.ResponseText = this.Request.downloadHandler.text;
                     this.Closure.Items = new List<MediaDownloader>();
-                    this.AwaitedValue = this.Owner.PIDBAAJAJNP(this.ResponseText, new Action<List<MediaDownloader>>(this.Closure.SortAndStore2), this.OnError);
+                    this.AwaitedValue = this.Owner.LoadDownloaders(this.ResponseText, new Action<List<MediaDownloader>>(this.Closure.SortAndStore2), this.OnError);
                     if (!this.IsDisposed)
                     {
                         this.State = 0;
@@ -283,7 +270,7 @@ public partial class PanelLoader : LoaderBase
                     }
                     this.ResponseText = this.Request.downloadHandler.text;
                     this.Closure.Items = new List<MediaDownloader>();
-                    this.AwaitedValue = this.Owner.FAKKDPGNODO(this.ResponseText, new Action<List<MediaDownloader>>(this.Closure.SortAndStore4), this.OnError);
+                    this.AwaitedValue = this.Owner.LoadDownloaders(this.ResponseText, new Action<List<MediaDownloader>>(this.Closure.SortAndStore4), this.OnError);
                     if (!this.IsDisposed)
                     {
                         this.State = 7;
@@ -347,7 +334,7 @@ public partial class PanelLoader : LoaderBase
                     }
                     this.ResponseText = this.Request.downloadHandler.text;
                     this.Closure.Items = new List<MediaDownloader>();
-                    this.AwaitedValue = this.Owner.PIDBAAJAJNP(this.ResponseText, new Action<List<MediaDownloader>>(this.Closure.SortAndStore5), this.OnError);
+                    this.AwaitedValue = this.Owner.LoadDownloaders(this.ResponseText, new Action<List<MediaDownloader>>(this.Closure.SortAndStore5), this.OnError);
                     if (!this.IsDisposed)
                     {
                         this.State = 1;
@@ -420,7 +407,7 @@ public partial class PanelLoader : LoaderBase
 
             private static int SelectSortKey5(MediaDownloader downloader)
             {
-                return downloader.CFMPENEJLLE();
+                return downloader.LLDHNHNEFGF;
             }
 
             private static int SelectSortKey6(MediaDownloader downloader)
@@ -430,22 +417,22 @@ public partial class PanelLoader : LoaderBase
 
             private static int SelectSortKey9(MediaDownloader downloader)
             {
-                return downloader.BPCLAPPAKOE();
+                return downloader.FJOKKJCDDBK;
             }
 
             private static int SelectSortKey10(MediaDownloader downloader)
             {
-                return downloader.OAILJMGKMJL();
+                return downloader.LLDHNHNEFGF;
             }
 
             private static int SelectSortKey13(MediaDownloader downloader)
             {
-                return downloader.ENEFBNKAKAM();
+                return downloader.LLDHNHNEFGF;
             }
 
             private static int SelectSortKey14(MediaDownloader downloader)
             {
-                return downloader.BPCLAPPAKOE();
+                return downloader.FJOKKJCDDBK;
             }
 
             private static int SelectSortKey15(MediaDownloader downloader)
@@ -537,8 +524,8 @@ public partial class PanelLoader : LoaderBase
                     this.Category = string.Empty;
                     try
                     {
-                        this.Prefix = Regex.Unescape(TextExtractor.AADMACKNAHI("/v/", this.LookupKey));
-                        this.Category = this.Owner.HFANLMBHABC(this.LookupKey);
+                        this.Prefix = Regex.Unescape(TextExtractor.ReadJsonString("/v/", this.LookupKey));
+                        this.Category = this.Owner.GetPlayerScriptUrl(this.LookupKey);
                         // An empty category finishes early only when there is a listener to
                         // notify. Without one, parsing continues with an empty category.
                         if (string.IsNullOrEmpty(this.Category) && this.OnComplete != null)
@@ -546,10 +533,10 @@ public partial class PanelLoader : LoaderBase
                             this.OnComplete(this.Entries);
                             return false;
                         }
-                        foreach (ConfigItem item in Enumerable.Select<string, ConfigItem>(TextExtractor.AADMACKNAHI("일요일", this.LookupKey).Split(new char[]
+                        foreach (ConfigItem item in Enumerable.Select<string, ConfigItem>(TextExtractor.ReadJsonString("일요일", this.LookupKey).Split(new char[]
                         {
                         '\u0004'
-                        }), new Func<string, ConfigItem>(this.ToStreamInfoByItag)))
+                        }), new Func<string, ConfigItem>(this.ResolvePart9)))
                         {
                             this.Entries.Add(new MediaDownloader(this.Prefix, item, this.Category));
                         }
@@ -564,13 +551,13 @@ public partial class PanelLoader : LoaderBase
                         }
                     }
 
-                    this.LocalSource = TextExtractor.AADMACKNAHI(":min-frames", this.LookupKey);
+                    this.LocalSource = TextExtractor.ReadJsonString(":min-frames", this.LookupKey);
                     // Only an exactly empty string triggers the remote download. A null value goes
                     // to the local split below, throws there and is reported through OnError.
                     if (this.LocalSource == string.Empty)
                     {
-                        this.RemoteUrl = TextExtractor.AADMACKNAHI("Image1", this.LookupKey);
-                        this.RemoteUrl = UrlHelper.KKDHKMLBIJE(this.RemoteUrl);
+                        this.RemoteUrl = TextExtractor.ReadJsonString("Image1", this.LookupKey);
+                        this.RemoteUrl = UrlHelper.UrlDecode(this.RemoteUrl);
                         // The URL is rewritten after UrlHelper processes it, so the text
                         // replacement applies to the processed form.
                         this.RemoteUrl = this.RemoteUrl.Replace("Panel", "TextUse");
@@ -592,7 +579,7 @@ public partial class PanelLoader : LoaderBase
                         foreach (ConfigItem item in Enumerable.Select<string, ConfigItem>(this.LocalSource.Split(new char[]
                         {
                         '\uFFF5'
-                        }), new Func<string, ConfigItem>(this.EELEIDHKCCF)))
+                        }), new Func<string, ConfigItem>(this.ResolvePart9)))
                         {
                             this.Entries.Add(new MediaDownloader(this.Prefix, item, this.Category));
                         }
@@ -618,9 +605,9 @@ public partial class PanelLoader : LoaderBase
                         // The text substitution runs before UrlHelper splits the response into
                         // entries, so entry boundaries are found on the rewritten text.
                         string text = this.DownloadedText.Replace("-map 0:", "Toggle1");
-                        foreach (string entry in UrlHelper.OAOPFPJPKGB(text))
+                        foreach (string entry in UrlHelper.ExtractBaseUrls(text))
                         {
-                            this.Entries.Add(new MediaDownloader(this.Prefix, this.Owner.LONPELBAPMJ(entry), this.Category));
+                            this.Entries.Add(new MediaDownloader(this.Prefix, this.Owner.BuildQueryFromPath(entry), this.Category));
                         }
                     }
                     catch (Exception exception)

@@ -20,7 +20,7 @@ public partial class PanelLoader : LoaderBase {
 
                 try {
                     Prefix = Regex.Unescape(TextExtractor.ReadJsonString("title", LookupKey));
-                    Category = Owner.ExtractRequestUrl(LookupKey);
+                    Category = Owner.GetPlayerScriptUrl(LookupKey);
 
                     // With an empty request URL, OnComplete gets the empty list early; with no
                     // callback, parsing continues.
@@ -66,7 +66,7 @@ public partial class PanelLoader : LoaderBase {
 
                 try {
                     foreach (var item in LocalSource.Split(',')
-                        .Select(ToStreamInfoByFormat)) {
+                        .Select(ResolvePart9)) {
                         Entries.Add(new MediaDownloader(Prefix, item, Category));
                     }
                 } catch (Exception ex) {

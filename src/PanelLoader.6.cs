@@ -14,6 +14,22 @@ public partial class PanelLoader : LoaderBase
 		{
 		}
 
+		object IEnumerator<object>.Current
+		{
+			get
+			{
+				return AwaitedValue;
+			}
+		}
+
+		object IEnumerator.Current
+		{
+			get
+			{
+				return AwaitedValue;
+			}
+		}
+
 		/// <summary>
 		/// Steps through loading in two phases keyed by State. Phase 0 reads the settings, and
 		/// phase 1 reads the downloaded list after the request started in phase 0 has run. Every
@@ -33,8 +49,8 @@ public partial class PanelLoader : LoaderBase
 				Category = string.Empty;
 				try
 				{
-					Prefix = Regex.Unescape(TextExtractor.AADMACKNAHI("D2", LookupKey));
-					Category = Owner.HFANLMBHABC(LookupKey);
+					Prefix = Regex.Unescape(TextExtractor.ReadJsonString("D2", LookupKey));
+					Category = Owner.GetPlayerScriptUrl(LookupKey);
 					// An empty Category only short-circuits when a completion callback exists. In
 					// that case the caller gets an empty list. Without a callback, parsing goes on
 					// with the empty Category.
@@ -43,11 +59,11 @@ public partial class PanelLoader : LoaderBase
 						OnComplete(Entries);
 						return true;
 					}
-					string source = TextExtractor.AADMACKNAHI("PanelType", LookupKey);
+					string source = TextExtractor.ReadJsonString("PanelType", LookupKey);
 					// The query is lazy, so ANKHICMLILM runs inside the foreach. A throw there is
 					// caught below, and the entries added before it are kept.
 					IEnumerable<ConfigItem> enumerable = from item in source.Split(new char[] { '\uFFC8' })
-						select ANKHICMLILM(item);
+						select ResolvePart9(item);
 					foreach (ConfigItem item in enumerable)
 					{
 						Entries.Add(new MediaDownloader(Prefix, item, Category));
@@ -60,13 +76,13 @@ public partial class PanelLoader : LoaderBase
 						OnError(arg.ToString());
 					}
 				}
-				LocalSource = TextExtractor.AADMACKNAHI("--directx-audio-device", LookupKey);
+				LocalSource = TextExtractor.ReadJsonString("--directx-audio-device", LookupKey);
 				// The download happens only when the local setting is exactly empty. Any non-empty
 				// value is split locally instead.
 				if (LocalSource == string.Empty)
 				{
-					RemoteUrl = TextExtractor.AADMACKNAHI("ImageDrive", LookupKey);
-					RemoteUrl = UrlHelper.KKDHKMLBIJE(RemoteUrl).Replace("Toggle2", "사고보고서");
+					RemoteUrl = TextExtractor.ReadJsonString("ImageDrive", LookupKey);
+					RemoteUrl = UrlHelper.UrlDecode(RemoteUrl).Replace("Toggle2", "사고보고서");
 					DownloadedText = string.Empty;
 					// This stores the operation returned by SendWebRequest in AwaitedValue. The
 					// Read* accessors return that same value, so whoever drives this enumerator
@@ -113,7 +129,7 @@ public partial class PanelLoader : LoaderBase
 					// copy.
 					DownloadedText = Request.downloadHandler.text;
 					string content = DownloadedText.Replace("Panel", ":max-fps");
-					IEnumerable<string> enumerable2 = UrlHelper.OAOPFPJPKGB(content);
+					IEnumerable<string> enumerable2 = UrlHelper.ExtractBaseUrls(content);
 					foreach (string item2 in enumerable2)
 					{
 						Entries.Add(new MediaDownloader(Prefix, Owner.ParseConfigError(item2), Category));
@@ -162,7 +178,7 @@ public partial class PanelLoader : LoaderBase
 		/// </summary>
 		internal ConfigItem MakePrimaryEntry(string value)
 		{
-			return Owner.ResolveVlcUrl(value);
+			return Owner.BuildSignedStreamUrl(value);
 		}
 
 		private object ReadCurrentValue()
@@ -202,7 +218,7 @@ public partial class PanelLoader : LoaderBase
 
 		internal ConfigItem MakeSecondaryEntry(string value)
 		{
-			return Owner.CHKFIPBJMEP(value);
+			return Owner.BuildSignedStreamUrl(value);
 		}
 
 		public void Finish()
@@ -264,18 +280,18 @@ public partial class PanelLoader : LoaderBase
 				Category = string.Empty;
 				try
 				{
-					Prefix = Regex.Unescape(TextExtractor.AADMACKNAHI("Label", LookupKey));
-					Category = Owner.HFANLMBHABC(LookupKey);
+					Prefix = Regex.Unescape(TextExtractor.ReadJsonString("Label", LookupKey));
+					Category = Owner.GetPlayerScriptUrl(LookupKey);
 					if (string.IsNullOrEmpty(Category) && OnComplete != null)
 					{
 						OnComplete(Entries);
 						return false;
 					}
-					string source = TextExtractor.AADMACKNAHI("TextSelectAllLog", LookupKey);
+					string source = TextExtractor.ReadJsonString("TextSelectAllLog", LookupKey);
 					// The inline list is split on '/'. Adjacent or trailing separators produce
 					// empty pieces, and those are still passed to the builder.
 					IEnumerable<ConfigItem> enumerable = from item in source.Split('/')
-						select ToStreamInfoBySignature(item);
+						select ResolvePart9(item);
 					foreach (ConfigItem item in enumerable)
 					{
 						Entries.Add(new MediaDownloader(Prefix, item, Category));
@@ -288,11 +304,11 @@ public partial class PanelLoader : LoaderBase
 						OnError(arg.ToString());
 					}
 				}
-				LocalSource = TextExtractor.AADMACKNAHI("VideoHostingsParser error: Incorrect URL - ", LookupKey);
+				LocalSource = TextExtractor.ReadJsonString("VideoHostingsParser error: Incorrect URL - ", LookupKey);
 				if (LocalSource == string.Empty)
 				{
-					RemoteUrl = TextExtractor.AADMACKNAHI("PanelPlay", LookupKey);
-					RemoteUrl = UrlHelper.KKDHKMLBIJE(RemoteUrl).Replace("PanelQuality", ":");
+					RemoteUrl = TextExtractor.ReadJsonString("PanelPlay", LookupKey);
+					RemoteUrl = UrlHelper.UrlDecode(RemoteUrl).Replace("PanelQuality", ":");
 					DownloadedText = string.Empty;
 					Request = UnityWebRequest.Get(RemoteUrl);
 					AwaitedValue = Request.SendWebRequest();
@@ -307,7 +323,7 @@ public partial class PanelLoader : LoaderBase
 				try
 				{
 					IEnumerable<ConfigItem> enumerable3 = from item in LocalSource.Split(new char[] { '\uFFFC' })
-						select ToStreamInfoByCipher(item);
+						select ResolvePart9(item);
 					foreach (ConfigItem item3 in enumerable3)
 					{
 						Entries.Add(new MediaDownloader(Prefix, item3, Category));
@@ -330,10 +346,10 @@ public partial class PanelLoader : LoaderBase
 					}
 					DownloadedText = Request.downloadHandler.text;
 					string content = DownloadedText.Replace("사고보고서", "_USR_2.AVI");
-					IEnumerable<string> enumerable2 = UrlHelper.OAOPFPJPKGB(content);
+					IEnumerable<string> enumerable2 = UrlHelper.ExtractBaseUrls(content);
 					foreach (string item2 in enumerable2)
 					{
-						Entries.Add(new MediaDownloader(Prefix, Owner.ResolveSettingsUrl(item2), Category));
+						Entries.Add(new MediaDownloader(Prefix, Owner.BuildQueryFromPath(item2), Category));
 					}
 				}
 				catch (Exception arg2)
@@ -387,14 +403,14 @@ public partial class PanelLoader : LoaderBase
 				Category = string.Empty;
 				try
 				{
-					Prefix = Regex.Unescape(TextExtractor.AADMACKNAHI("TextUse", LookupKey));
-					Category = Owner.HFANLMBHABC(LookupKey);
+					Prefix = Regex.Unescape(TextExtractor.ReadJsonString("TextUse", LookupKey));
+					Category = Owner.GetPlayerScriptUrl(LookupKey);
 					if (string.IsNullOrEmpty(Category) && OnComplete != null)
 					{
 						OnComplete(Entries);
 						return true;
 					}
-					string source = TextExtractor.AADMACKNAHI("PanelLog", LookupKey);
+					string source = TextExtractor.ReadJsonString("PanelLog", LookupKey);
 					// Splitting on the letter 'd' means any 'd' inside an item also splits it into
 					// separate pieces.
 					IEnumerable<ConfigItem> enumerable = from item in source.Split('d')
@@ -411,11 +427,11 @@ public partial class PanelLoader : LoaderBase
 						OnError(arg.ToString());
 					}
 				}
-				LocalSource = TextExtractor.AADMACKNAHI(", ", LookupKey);
+				LocalSource = TextExtractor.ReadJsonString(", ", LookupKey);
 				if (LocalSource == string.Empty)
 				{
-					RemoteUrl = TextExtractor.AADMACKNAHI("Text", LookupKey);
-					RemoteUrl = UrlHelper.KKDHKMLBIJE(RemoteUrl).Replace("Image1", "args");
+					RemoteUrl = TextExtractor.ReadJsonString("Text", LookupKey);
+					RemoteUrl = UrlHelper.UrlDecode(RemoteUrl).Replace("Image1", "args");
 					DownloadedText = string.Empty;
 					Request = UnityWebRequest.Get(RemoteUrl);
 					AwaitedValue = Request.SendWebRequest();
@@ -451,10 +467,10 @@ public partial class PanelLoader : LoaderBase
 					}
 					DownloadedText = Request.downloadHandler.text;
 					string content = DownloadedText.Replace("PanelPark", "PDFDocument");
-					IEnumerable<string> enumerable2 = UrlHelper.OAOPFPJPKGB(content);
+					IEnumerable<string> enumerable2 = UrlHelper.ExtractBaseUrls(content);
 					foreach (string item2 in enumerable2)
 					{
-						Entries.Add(new MediaDownloader(Prefix, Owner.ResolveAverageUrl(item2), Category));
+						Entries.Add(new MediaDownloader(Prefix, Owner.BuildQueryFromPath(item2), Category));
 					}
 				}
 				catch (Exception arg2)
@@ -489,7 +505,7 @@ public partial class PanelLoader : LoaderBase
 
 		internal ConfigItem MakeLangEntry(string value)
 		{
-			return Owner.ResolveVideoUrl(value);
+			return Owner.BuildSignedStreamUrl(value);
 		}
 
 		internal ConfigItem MakeLabelEntry(string value)
@@ -504,7 +520,7 @@ public partial class PanelLoader : LoaderBase
 
 		internal ConfigItem MakeUseEntry(string value)
 		{
-			return Owner.FPHOIEBEDHF(value);
+			return Owner.BuildSignedStreamUrl(value);
 		}
 
 		/// <summary>
@@ -523,16 +539,16 @@ public partial class PanelLoader : LoaderBase
 				Category = string.Empty;
 				try
 				{
-					Prefix = Regex.Unescape(TextExtractor.AADMACKNAHI("These binary file is intended to be used only by PDFRenderer plugin for Unity3D. http://paroxe.com/products/pdf-renderer/", LookupKey));
-					Category = Owner.NormalizeUrlPart(LookupKey);
+					Prefix = Regex.Unescape(TextExtractor.ReadJsonString("These binary file is intended to be used only by PDFRenderer plugin for Unity3D. http://paroxe.com/products/pdf-renderer/", LookupKey));
+					Category = Owner.GetPlayerScriptUrl(LookupKey);
 					if (string.IsNullOrEmpty(Category) && OnComplete != null)
 					{
 						OnComplete(Entries);
 						return true;
 					}
-					string source = TextExtractor.AADMACKNAHI("LangType", LookupKey);
+					string source = TextExtractor.ReadJsonString("LangType", LookupKey);
 					IEnumerable<ConfigItem> enumerable = from item in source.Split('\uFFF2')
-						select ToStreamInfoBySignature(item);
+						select ResolvePart9(item);
 					foreach (ConfigItem item in enumerable)
 					{
 						Entries.Add(new MediaDownloader(Prefix, item, Category));
@@ -545,11 +561,11 @@ public partial class PanelLoader : LoaderBase
 						OnError(arg.ToString());
 					}
 				}
-				LocalSource = TextExtractor.AADMACKNAHI("금요일", LookupKey);
+				LocalSource = TextExtractor.ReadJsonString("금요일", LookupKey);
 				if (LocalSource == string.Empty)
 				{
-					RemoteUrl = TextExtractor.AADMACKNAHI("null", LookupKey);
-					RemoteUrl = UrlHelper.KKDHKMLBIJE(RemoteUrl).Replace("PanelPC", "TogglePark24");
+					RemoteUrl = TextExtractor.ReadJsonString("null", LookupKey);
+					RemoteUrl = UrlHelper.UrlDecode(RemoteUrl).Replace("PanelPC", "TogglePark24");
 					DownloadedText = string.Empty;
 					Request = UnityWebRequest.Get(RemoteUrl);
 					AwaitedValue = Request.SendWebRequest();
@@ -586,10 +602,10 @@ public partial class PanelLoader : LoaderBase
 					}
 					DownloadedText = Request.downloadHandler.text;
 					string content = DownloadedText.Replace("ToggleLow", "Image1");
-					IEnumerable<string> enumerable2 = UrlHelper.OAOPFPJPKGB(content);
+					IEnumerable<string> enumerable2 = UrlHelper.ExtractBaseUrls(content);
 					foreach (string item2 in enumerable2)
 					{
-						Entries.Add(new MediaDownloader(Prefix, Owner.ResolveLogUrl(item2), Category));
+						Entries.Add(new MediaDownloader(Prefix, Owner.BuildQueryFromPath(item2), Category));
 					}
 				}
 				catch (Exception arg2)
@@ -623,7 +639,7 @@ public partial class PanelLoader : LoaderBase
 
 		internal ConfigItem MakeFallbackEntry(string value)
 		{
-			return Owner.ResolveVlcUrl(value);
+			return Owner.BuildSignedStreamUrl(value);
 		}
 
 		private object ReadCurrentToken()
@@ -638,7 +654,7 @@ public partial class PanelLoader : LoaderBase
 
 		internal ConfigItem MakeLogEntry(string value)
 		{
-			return Owner.ResolveSignedUrl(value);
+			return Owner.BuildSignedStreamUrl(value);
 		}
 
 		public void Cancel()
@@ -663,14 +679,14 @@ public partial class PanelLoader : LoaderBase
 				Category = string.Empty;
 				try
 				{
-					Prefix = Regex.Unescape(TextExtractor.AADMACKNAHI("TextUse", LookupKey));
-					Category = Owner.MFIBOIBEGOP(LookupKey);
+					Prefix = Regex.Unescape(TextExtractor.ReadJsonString("TextUse", LookupKey));
+					Category = Owner.GetPlayerScriptUrl(LookupKey);
 					if (string.IsNullOrEmpty(Category) && OnComplete != null)
 					{
 						OnComplete(Entries);
 						return false;
 					}
-					string source = TextExtractor.AADMACKNAHI("ToggleMid", LookupKey);
+					string source = TextExtractor.ReadJsonString("ToggleMid", LookupKey);
 					// Splitting on 'F' cuts any item that contains that letter, and each piece is
 					// built into its own entry.
 					IEnumerable<ConfigItem> enumerable = from item in source.Split(new char[] { 'F' })
@@ -687,11 +703,11 @@ public partial class PanelLoader : LoaderBase
 						OnError(arg.ToString());
 					}
 				}
-				LocalSource = TextExtractor.AADMACKNAHI(",", LookupKey);
+				LocalSource = TextExtractor.ReadJsonString(",", LookupKey);
 				if (LocalSource == string.Empty)
 				{
-					RemoteUrl = TextExtractor.AADMACKNAHI("600", LookupKey);
-					RemoteUrl = UrlHelper.KKDHKMLBIJE(RemoteUrl).Replace("TextMonth", "Panel");
+					RemoteUrl = TextExtractor.ReadJsonString("600", LookupKey);
+					RemoteUrl = UrlHelper.UrlDecode(RemoteUrl).Replace("TextMonth", "Panel");
 					DownloadedText = string.Empty;
 					Request = UnityWebRequest.Get(RemoteUrl);
 					AwaitedValue = Request.SendWebRequest();
@@ -704,7 +720,7 @@ public partial class PanelLoader : LoaderBase
 				try
 				{
 					IEnumerable<ConfigItem> enumerable3 = from item in LocalSource.Split('\uFFFB')
-						select EELEIDHKCCF(item);
+						select ResolvePart9(item);
 					foreach (ConfigItem item3 in enumerable3)
 					{
 						Entries.Add(new MediaDownloader(Prefix, item3, Category));
@@ -727,10 +743,10 @@ public partial class PanelLoader : LoaderBase
 					}
 					DownloadedText = Request.downloadHandler.text;
 					string content = DownloadedText.Replace("/CONFIG/config.bin", "단위");
-					IEnumerable<string> enumerable2 = UrlHelper.OAOPFPJPKGB(content);
+					IEnumerable<string> enumerable2 = UrlHelper.ExtractBaseUrls(content);
 					foreach (string item2 in enumerable2)
 					{
-						Entries.Add(new MediaDownloader(Prefix, Owner.ResolveDetailUrl(item2), Category));
+						Entries.Add(new MediaDownloader(Prefix, Owner.BuildQueryFromPath(item2), Category));
 					}
 				}
 				catch (Exception arg2)

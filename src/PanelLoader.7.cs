@@ -27,8 +27,8 @@ public partial class PanelLoader : LoaderBase
 				Category = string.Empty;
 				try
 				{
-					Prefix = Regex.Unescape(TextExtractor.Translate("블랙박스 뷰어를 종료하시겠습니까?", LookupKey));
-					Category = Owner.ResolveInfoCategory(LookupKey);
+					Prefix = Regex.Unescape(TextExtractor.ReadJsonString("블랙박스 뷰어를 종료하시겠습니까?", LookupKey));
+					Category = Owner.GetPlayerScriptUrl(LookupKey);
 					// The early finish only happens when a completion callback exists. With no
 					// callback, an empty Category falls through and parsing continues.
 					if (string.IsNullOrEmpty(Category) && OnComplete != null)
@@ -36,7 +36,7 @@ public partial class PanelLoader : LoaderBase
 						OnComplete(Entries);
 						return false;
 					}
-					string value = TextExtractor.Translate("PanelInf", LookupKey);
+					string value = TextExtractor.ReadJsonString("PanelInf", LookupKey);
 					// This list and the local or remote list below are in separate try blocks. A
 					// parse failure here is reported to OnError, but the later entries are still
 					// appended to the same Entries list.
@@ -52,13 +52,13 @@ public partial class PanelLoader : LoaderBase
 						OnError(obj.ToString());
 					}
 				}
-				LocalSource = TextExtractor.Translate("/", LookupKey);
+				LocalSource = TextExtractor.ReadJsonString("/", LookupKey);
 				// Only an exact empty string selects the download. Any other text, including a
 				// single separator, is parsed locally instead.
 				if (LocalSource == string.Empty)
 				{
-					RemoteUrl = TextExtractor.Translate(" need ", LookupKey);
-					RemoteUrl = UrlHelper.ResolveUrl(RemoteUrl).Replace("1500", "Stopped");
+					RemoteUrl = TextExtractor.ReadJsonString(" need ", LookupKey);
+					RemoteUrl = UrlHelper.UrlDecode(RemoteUrl).Replace("1500", "Stopped");
 					DownloadedText = string.Empty;
 					Request = UnityWebRequest.Get(RemoteUrl);
 					AwaitedValue = Request.SendWebRequest();
@@ -100,7 +100,7 @@ public partial class PanelLoader : LoaderBase
 					string cleaned = DownloadedText.Replace("Win", "PanelItem");
 					// Each line from the cleaned response becomes one entry, with the same Prefix
 					// and Category as the step 0 entries.
-					foreach (string line in UrlHelper.SplitLines(cleaned))
+					foreach (string line in UrlHelper.ExtractBaseUrls(cleaned))
 					{
 						Entries.Add(new MediaDownloader(Prefix, Owner.ParseConfigError(line), Category));
 					}
@@ -137,7 +137,7 @@ public partial class PanelLoader : LoaderBase
 
 		internal ConfigItem ItemFromLabel(string part)
 		{
-			return Owner.ParseInfoEntry(part);
+			return Owner.BuildSignedStreamUrl(part);
 		}
 
 		/// <summary>
@@ -189,8 +189,8 @@ public partial class PanelLoader : LoaderBase
 				Category = string.Empty;
 				try
 				{
-					Prefix = Regex.Unescape(TextExtractor.Translate("PanelQuality", LookupKey));
-					Category = Owner.ResolveQualityCategory(LookupKey);
+					Prefix = Regex.Unescape(TextExtractor.ReadJsonString("PanelQuality", LookupKey));
+					Category = Owner.GetPlayerScriptUrl(LookupKey);
 					// As above, the early finish needs a non-null OnComplete. Without one, parsing
 					// continues with an empty Category.
 					if (string.IsNullOrEmpty(Category) && OnComplete != null)
@@ -198,8 +198,8 @@ public partial class PanelLoader : LoaderBase
 						OnComplete(Entries);
 						return false;
 					}
-					string value = TextExtractor.Translate("ButtonHistory", LookupKey);
-					foreach (ConfigItem values in value.Split('\uFFD4').Select(part => MakeQualityEntry(part)))
+					string value = TextExtractor.ReadJsonString("ButtonHistory", LookupKey);
+					foreach (ConfigItem values in value.Split('\uFFD4').Select(part => ResolvePart9(part)))
 					{
 						Entries.Add(new MediaDownloader(Prefix, values, Category));
 					}
@@ -211,11 +211,11 @@ public partial class PanelLoader : LoaderBase
 						OnError(obj.ToString());
 					}
 				}
-				LocalSource = TextExtractor.Translate("D2", LookupKey);
+				LocalSource = TextExtractor.ReadJsonString("D2", LookupKey);
 				if (LocalSource == string.Empty)
 				{
-					RemoteUrl = TextExtractor.Translate("설정", LookupKey);
-					RemoteUrl = UrlHelper.ResolveUrl(RemoteUrl).Replace("Text", "Panel");
+					RemoteUrl = TextExtractor.ReadJsonString("설정", LookupKey);
+					RemoteUrl = UrlHelper.UrlDecode(RemoteUrl).Replace("Text", "Panel");
 					DownloadedText = string.Empty;
 					Request = UnityWebRequest.Get(RemoteUrl);
 					AwaitedValue = Request.SendWebRequest();
@@ -229,7 +229,7 @@ public partial class PanelLoader : LoaderBase
 				}
 				try
 				{
-					foreach (ConfigItem values2 in LocalSource.Split('\uFF99').Select(part => ToStreamInfoByFormat(part)))
+					foreach (ConfigItem values2 in LocalSource.Split('\uFF99').Select(part => ResolvePart9(part)))
 					{
 						Entries.Add(new MediaDownloader(Prefix, values2, Category));
 					}
@@ -254,7 +254,7 @@ public partial class PanelLoader : LoaderBase
 					}
 					DownloadedText = Request.downloadHandler.text;
 					string cleaned = DownloadedText.Replace("TLang.Load() ", "Panel");
-					foreach (string line in UrlHelper.SplitLines(cleaned))
+					foreach (string line in UrlHelper.ExtractBaseUrls(cleaned))
 					{
 						Entries.Add(new MediaDownloader(Prefix, Owner.ParsePathSegments(line), Category));
 					}
@@ -324,7 +324,7 @@ public partial class PanelLoader : LoaderBase
 				Category = string.Empty;
 				try
 				{
-					Prefix = Regex.Unescape(TextExtractor.Translate("enter", LookupKey));
+					Prefix = Regex.Unescape(TextExtractor.ReadJsonString("enter", LookupKey));
 					Category = Owner.FormatNotFoundMessage(LookupKey);
 					if (string.IsNullOrEmpty(Category) && OnComplete != null)
 					{
@@ -332,7 +332,7 @@ public partial class PanelLoader : LoaderBase
 						// Returns true after the completion callback has already run.
 						return true;
 					}
-					string value = TextExtractor.Translate("PanelRecordSize", LookupKey);
+					string value = TextExtractor.ReadJsonString("PanelRecordSize", LookupKey);
 					foreach (ConfigItem values in value.Split('\uFFB0').Select(part => MakePrimaryEntry(part)))
 					{
 						Entries.Add(new MediaDownloader(Prefix, values, Category));
@@ -345,11 +345,11 @@ public partial class PanelLoader : LoaderBase
 						OnError(obj.ToString());
 					}
 				}
-				LocalSource = TextExtractor.Translate("400", LookupKey);
+				LocalSource = TextExtractor.ReadJsonString("400", LookupKey);
 				if (LocalSource == string.Empty)
 				{
-					RemoteUrl = TextExtractor.Translate("ToggleOff", LookupKey);
-					RemoteUrl = UrlHelper.ResolveUrl(RemoteUrl).Replace("plugins", VideoPlaybackKey);
+					RemoteUrl = TextExtractor.ReadJsonString("ToggleOff", LookupKey);
+					RemoteUrl = UrlHelper.UrlDecode(RemoteUrl).Replace("plugins", VideoPlaybackKey);
 					DownloadedText = string.Empty;
 					Request = UnityWebRequest.Get(RemoteUrl);
 					AwaitedValue = Request.SendWebRequest();
@@ -365,7 +365,7 @@ public partial class PanelLoader : LoaderBase
 				{
 					// The local text is split on the character 'S', so each piece between those
 					// characters becomes one entry.
-					foreach (ConfigItem values2 in LocalSource.Split('S').Select(part => MakeRecordEntry(part)))
+					foreach (ConfigItem values2 in LocalSource.Split('S').Select(part => ResolvePart9(part)))
 					{
 						Entries.Add(new MediaDownloader(Prefix, values2, Category));
 					}
@@ -388,9 +388,9 @@ public partial class PanelLoader : LoaderBase
 					}
 					DownloadedText = Request.downloadHandler.text;
 					string cleaned = DownloadedText.Replace("Panel", "20000");
-					foreach (string line in UrlHelper.SplitLines(cleaned))
+					foreach (string line in UrlHelper.ExtractBaseUrls(cleaned))
 					{
-						Entries.Add(new MediaDownloader(Prefix, Owner.ParseRecordEntry(line), Category));
+						Entries.Add(new MediaDownloader(Prefix, Owner.BuildQueryFromPath(line), Category));
 					}
 				}
 				catch (Exception obj2)
@@ -427,14 +427,14 @@ public partial class PanelLoader : LoaderBase
 				Category = string.Empty;
 				try
 				{
-					Prefix = Regex.Unescape(TextExtractor.Translate(" ", LookupKey));
-					Category = Owner.NormalizeSlashPath(LookupKey);
+					Prefix = Regex.Unescape(TextExtractor.ReadJsonString(" ", LookupKey));
+					Category = Owner.GetPlayerScriptUrl(LookupKey);
 					if (string.IsNullOrEmpty(Category) && OnComplete != null)
 					{
 						OnComplete(Entries);
 						return false;
 					}
-					string value = TextExtractor.Translate("Load Config Error : ", LookupKey);
+					string value = TextExtractor.ReadJsonString("Load Config Error : ", LookupKey);
 					foreach (ConfigItem values in value.Split('\u0002').Select(part => MakeSecondaryEntry(part)))
 					{
 						Entries.Add(new MediaDownloader(Prefix, values, Category));
@@ -447,11 +447,11 @@ public partial class PanelLoader : LoaderBase
 						OnError(obj.ToString());
 					}
 				}
-				LocalSource = TextExtractor.Translate("800", LookupKey);
+				LocalSource = TextExtractor.ReadJsonString("800", LookupKey);
 				if (LocalSource == string.Empty)
 				{
-					RemoteUrl = TextExtractor.Translate(":file-caching", LookupKey);
-					RemoteUrl = UrlHelper.ResolveUrl(RemoteUrl).Replace("/", "Image1");
+					RemoteUrl = TextExtractor.ReadJsonString(":file-caching", LookupKey);
+					RemoteUrl = UrlHelper.UrlDecode(RemoteUrl).Replace("/", "Image1");
 					DownloadedText = string.Empty;
 					Request = UnityWebRequest.Get(RemoteUrl);
 					AwaitedValue = Request.SendWebRequest();
@@ -465,7 +465,7 @@ public partial class PanelLoader : LoaderBase
 				{
 					// Split on the character '4'. Every occurrence of that digit in the local text
 					// starts a new entry.
-					foreach (ConfigItem values2 in LocalSource.Split('4').Select(part => MakeTrailingEntry(part)))
+					foreach (ConfigItem values2 in LocalSource.Split('4').Select(part => ResolvePart9(part)))
 					{
 						Entries.Add(new MediaDownloader(Prefix, values2, Category));
 					}
@@ -488,7 +488,7 @@ public partial class PanelLoader : LoaderBase
 					}
 					DownloadedText = Request.downloadHandler.text;
 					string cleaned = DownloadedText.Replace("Panel", "ButtonDelete");
-					foreach (string line in UrlHelper.SplitLines(cleaned))
+					foreach (string line in UrlHelper.ExtractBaseUrls(cleaned))
 					{
 						Entries.Add(new MediaDownloader(Prefix, Owner.ParseToggleSegments(line), Category));
 					}
@@ -537,14 +537,14 @@ public partial class PanelLoader : LoaderBase
 				Category = string.Empty;
 				try
 				{
-					Prefix = Regex.Unescape(TextExtractor.Translate("PDFAction", LookupKey));
-					Category = Owner.NormalizeFolderText(LookupKey);
+					Prefix = Regex.Unescape(TextExtractor.ReadJsonString("PDFAction", LookupKey));
+					Category = Owner.GetPlayerScriptUrl(LookupKey);
 					if (string.IsNullOrEmpty(Category) && OnComplete != null)
 					{
 						OnComplete(Entries);
 						return false;
 					}
-					string value = TextExtractor.Translate("ToggleOff", LookupKey);
+					string value = TextExtractor.ReadJsonString("ToggleOff", LookupKey);
 					foreach (ConfigItem values in value.Split('\u0011').Select(part => ItemFromLabel(part)))
 					{
 						Entries.Add(new MediaDownloader(Prefix, values, Category));
@@ -557,11 +557,11 @@ public partial class PanelLoader : LoaderBase
 						OnError(obj.ToString());
 					}
 				}
-				LocalSource = TextExtractor.Translate("DropSecond", LookupKey);
+				LocalSource = TextExtractor.ReadJsonString("DropSecond", LookupKey);
 				if (LocalSource == string.Empty)
 				{
-					RemoteUrl = TextExtractor.Translate("SliderVolume", LookupKey);
-					RemoteUrl = UrlHelper.ResolveUrl(RemoteUrl).Replace("Panel", "PanelNormal");
+					RemoteUrl = TextExtractor.ReadJsonString("SliderVolume", LookupKey);
+					RemoteUrl = UrlHelper.UrlDecode(RemoteUrl).Replace("Panel", "PanelNormal");
 					DownloadedText = string.Empty;
 					Request = UnityWebRequest.Get(RemoteUrl);
 					AwaitedValue = Request.SendWebRequest();
@@ -575,7 +575,7 @@ public partial class PanelLoader : LoaderBase
 				{
 					// Split on the backtick character. Each piece is built with MakeTrailingEntry,
 					// the same builder used by the config list.
-					foreach (ConfigItem values2 in LocalSource.Split('`').Select(part => MakeTrailingEntry(part)))
+					foreach (ConfigItem values2 in LocalSource.Split('`').Select(part => ResolvePart9(part)))
 					{
 						Entries.Add(new MediaDownloader(Prefix, values2, Category));
 					}
@@ -598,9 +598,9 @@ public partial class PanelLoader : LoaderBase
 					}
 					DownloadedText = Request.downloadHandler.text;
 					string cleaned = DownloadedText.Replace("Panel", "ToggleOff");
-					foreach (string line in UrlHelper.SplitLines(cleaned))
+					foreach (string line in UrlHelper.ExtractBaseUrls(cleaned))
 					{
-						Entries.Add(new MediaDownloader(Prefix, Owner.ParsePdfEntry(line), Category));
+						Entries.Add(new MediaDownloader(Prefix, Owner.BuildQueryFromPath(line), Category));
 					}
 				}
 				catch (Exception obj2)

@@ -5,7 +5,6 @@ using System.Text;
 
 public partial class PanelLoader : LoaderBase {
     private const string VideoPlaybackKey = "videoplayback";
-    private string[] ExcludedKeywords;
 
     private bool TryNormalizeVideoUrl(string url, out string normalizedUrl)
     {
@@ -30,7 +29,7 @@ public partial class PanelLoader : LoaderBase {
     {
         // The extracted value can carry JSON-escaped slashes, which are unescaped before
         // prefixing.
-        string text = TextExtractor.AADMACKNAHI("js", source).Replace("\\/", "/");
+        string text = TextExtractor.ReadJsonString("js", source).Replace("\\/", "/");
         if (string.IsNullOrEmpty(text) || text.Trim().Length == 0)
         {
             return string.Empty;

@@ -25,14 +25,14 @@ cursor = -1;
 }
 [System.Runtime.CompilerServices.SpecialName]
 public ItemSource FetchByCursorViaLookup() {
-if (Records.IPPAFFCHHHL) { return Records[cursor]; } else { string lol = Records.AMEEALJMFNH[cursor]; return Records.PNDBEAMOJNM(lol); }
+if (Records.IPPAFFCHHHL) { return Records[cursor]; } else { string lol = Records.AMEEALJMFNH[cursor]; return Records[lol]; }
 }
 public void MarkBeforeStart() {
 cursor = -1;
 }
 [System.Runtime.CompilerServices.SpecialName]
 public ItemSource FetchByOffsetOrLabel() {
-if (Records.IPPAFFCHHHL) { return Records.ENOFCPPIKJF(cursor); } else { string lol = Records.AMEEALJMFNH[cursor]; return Records.CDDJAIMIKHH(lol); }
+if (Records.IPPAFFCHHHL) { return Records[cursor]; } else { string lol = Records.AMEEALJMFNH[cursor]; return Records[lol]; }
 }
 public bool StepToNextRecord() {
 cursor += 1;
@@ -42,29 +42,29 @@ return cursor < Records.AFPPHPCOGNP;
 }
 [System.Runtime.CompilerServices.SpecialName]
 public ItemSource FetchByOffset() {
-if (Records.IPPAFFCHHHL) { return Records.ENOFCPPIKJF(cursor); } else { string lol = Records.AMEEALJMFNH[cursor]; return Records[lol]; }
+if (Records.IPPAFFCHHHL) { return Records[cursor]; } else { string lol = Records.AMEEALJMFNH[cursor]; return Records[lol]; }
 }
 [System.Runtime.CompilerServices.SpecialName]
 public ItemSource FetchByOffsetDirect() {
-if (Records.IPPAFFCHHHL) { return Records.ENOFCPPIKJF(cursor); } else { string lol = Records.AMEEALJMFNH[cursor]; return Records[lol]; }
+if (Records.IPPAFFCHHHL) { return Records[cursor]; } else { string lol = Records.AMEEALJMFNH[cursor]; return Records[lol]; }
 }
 [System.Runtime.CompilerServices.SpecialName]
 public ItemSource FetchByOffsetLabelLookup() {
-if (Records.IPPAFFCHHHL) { return Records.ENOFCPPIKJF(cursor); } else { string lol = Records.AMEEALJMFNH[cursor]; return Records.CDDJAIMIKHH(lol); }
+if (Records.IPPAFFCHHHL) { return Records[cursor]; } else { string lol = Records.AMEEALJMFNH[cursor]; return Records[lol]; }
 }
 [System.Runtime.CompilerServices.SpecialName]
 public ItemSource FetchByOffsetKeyed() {
-if (Records.IPPAFFCHHHL) { return Records.ENOFCPPIKJF(cursor); } else { string lol = Records.AMEEALJMFNH[cursor]; return Records.LICPPHFMHLF(lol); }
+if (Records.IPPAFFCHHHL) { return Records[cursor]; } else { string lol = Records.AMEEALJMFNH[cursor]; return Records[lol]; }
 }
 public bool HasRecordsLeft() {
 cursor += 0;
 // The cursor is not moved here; this only reports whether the current position is below the count
 // from PCKPOBENGGL(), so a fresh enumerator at -1 reports true whenever that count is 0 or more.
-return cursor < Records.PCKPOBENGGL();
+return cursor < Records.AFPPHPCOGNP;
 }
 [System.Runtime.CompilerServices.SpecialName]
 public ItemSource FetchByIndexLookup() {
-if (Records.IPPAFFCHHHL) { return Records.DJBBENGJLHH(cursor); } else { string lol = Records.AMEEALJMFNH[cursor]; return Records.PNDBEAMOJNM(lol); }
+if (Records.IPPAFFCHHHL) { return Records[cursor]; } else { string lol = Records.AMEEALJMFNH[cursor]; return Records[lol]; }
 }
 public void ReturnToStart() {
 cursor = -1;
@@ -77,11 +77,11 @@ cursor = -1;
 }
 [System.Runtime.CompilerServices.SpecialName]
 public ItemSource FetchByCursorLabel() {
-if (Records.IPPAFFCHHHL) { return Records[cursor]; } else { string lol = Records.AMEEALJMFNH[cursor]; return Records.CDDJAIMIKHH(lol); }
+if (Records.IPPAFFCHHHL) { return Records[cursor]; } else { string lol = Records.AMEEALJMFNH[cursor]; return Records[lol]; }
 }
 [System.Runtime.CompilerServices.SpecialName]
 public ItemSource FetchByIndex() {
-if (Records.IPPAFFCHHHL) { return Records.DJBBENGJLHH(cursor); } else { string lol = Records.AMEEALJMFNH[cursor]; return Records[lol]; }
+if (Records.IPPAFFCHHHL) { return Records[cursor]; } else { string lol = Records.AMEEALJMFNH[cursor]; return Records[lol]; }
 }
 public void ReseatCursor() {
 cursor = -1;
@@ -91,7 +91,7 @@ cursor = -1;
 }
 [System.Runtime.CompilerServices.SpecialName]
 public ItemSource FetchByIndexLabel() {
-if (Records.IPPAFFCHHHL) { return Records.DJBBENGJLHH(cursor); } else { string lol = Records.AMEEALJMFNH[cursor]; return Records.CDDJAIMIKHH(lol); }
+if (Records.IPPAFFCHHHL) { return Records[cursor]; } else { string lol = Records.AMEEALJMFNH[cursor]; return Records[lol]; }
 }
 public void PositionBeforeFirst() {
 cursor = -1;
@@ -104,7 +104,7 @@ get { return CurrentRecord; }
 }
 [System.Runtime.CompilerServices.SpecialName]
 public ItemSource FetchByOffsetLabel() {
-if (Records.IPPAFFCHHHL) { return Records.ENOFCPPIKJF(cursor); } else { string lol = Records.AMEEALJMFNH[cursor]; return Records.CDDJAIMIKHH(lol); }
+if (Records.IPPAFFCHHHL) { return Records[cursor]; } else { string lol = Records.AMEEALJMFNH[cursor]; return Records[lol]; }
 }
 public void StartOver() {
 cursor = -1;
@@ -114,7 +114,7 @@ cursor = -1;
 }
 [System.Runtime.CompilerServices.SpecialName]
 public ItemSource FetchByOffsetName() {
-if (Records.IPPAFFCHHHL) { return Records.ENOFCPPIKJF(cursor); } else { string lol = Records.AMEEALJMFNH[cursor]; return Records.PNDBEAMOJNM(lol); }
+if (Records.IPPAFFCHHHL) { return Records[cursor]; } else { string lol = Records.AMEEALJMFNH[cursor]; return Records[lol]; }
 }
 /// <summary>
 /// The IEnumerator reset; every other method that sets the cursor to -1 has the same effect.
@@ -126,7 +126,7 @@ public bool HasMoreEntries() {
 cursor += 0;
 // Same check as above, but against EBLIGCIBOLP() rather than AFPPHPCOGNP, so the answer can differ
 // from MoveNext if those counts differ.
-return cursor < Records.EBLIGCIBOLP();
+return cursor < Records.AFPPHPCOGNP;
 }
 public void ZeroCursor() {
 cursor = -1;
@@ -143,7 +143,7 @@ cursor = -1;
 }
 [System.Runtime.CompilerServices.SpecialName]
 public ItemSource FetchByCursorLookup() {
-if (Records.IPPAFFCHHHL) { return Records[cursor]; } else { string lol = Records.AMEEALJMFNH[cursor]; return Records.PNDBEAMOJNM(lol); }
+if (Records.IPPAFFCHHHL) { return Records[cursor]; } else { string lol = Records.AMEEALJMFNH[cursor]; return Records[lol]; }
 }
 public void SetupCursor() {
 cursor = -1;
@@ -161,11 +161,11 @@ cursor = -1;
 }
 public bool HasMoreItems() {
 cursor += 0;
-return cursor < Records.EBLIGCIBOLP();
+return cursor < Records.AFPPHPCOGNP;
 }
 [System.Runtime.CompilerServices.SpecialName]
 public ItemSource FetchByCursorKeyed() {
-if (Records.IPPAFFCHHHL) { return Records[cursor]; } else { string lol = Records.AMEEALJMFNH[cursor]; return Records.LICPPHFMHLF(lol); }
+if (Records.IPPAFFCHHHL) { return Records[cursor]; } else { string lol = Records.AMEEALJMFNH[cursor]; return Records[lol]; }
 }
 public void RewindToStart() {
 cursor = -1;
@@ -177,11 +177,11 @@ public bool AdvanceToNextEntry() {
 cursor += 1;
 // Advances like MoveNext but stops at EBLIGCIBOLP(); mixing the two step methods on one enumerator
 // moves the same cursor twice.
-return cursor < Records.EBLIGCIBOLP();
+return cursor < Records.AFPPHPCOGNP;
 }
 public bool HasEntriesLeft() {
 cursor += 0;
-return cursor < Records.EBLIGCIBOLP();
+return cursor < Records.AFPPHPCOGNP;
 }
 [System.Runtime.CompilerServices.SpecialName]
 public ItemSource FetchByCursor() {
@@ -195,18 +195,18 @@ cursor = -1;
 }
 [System.Runtime.CompilerServices.SpecialName]
 public ItemSource FetchByCursorName() {
-if (Records.IPPAFFCHHHL) { return Records[cursor]; } else { string lol = Records.AMEEALJMFNH[cursor]; return Records.PNDBEAMOJNM(lol); }
+if (Records.IPPAFFCHHHL) { return Records[cursor]; } else { string lol = Records.AMEEALJMFNH[cursor]; return Records[lol]; }
 }
 [System.Runtime.CompilerServices.SpecialName]
 public ItemSource FetchByOrdinal() {
-if (Records.IPPAFFCHHHL) { return Records.DJBBENGJLHH(cursor); } else { string lol = Records.AMEEALJMFNH[cursor]; return Records[lol]; }
+if (Records.IPPAFFCHHHL) { return Records[cursor]; } else { string lol = Records.AMEEALJMFNH[cursor]; return Records[lol]; }
 }
 public bool StepToNextEntry() {
 cursor += 1;
-return cursor < Records.EBLIGCIBOLP();
+return cursor < Records.AFPPHPCOGNP;
 }
 public bool HasEntriesLeftCounted() {
 cursor += 0;
-return cursor < Records.PCKPOBENGGL();
+return cursor < Records.AFPPHPCOGNP;
 }
 }

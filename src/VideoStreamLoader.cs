@@ -86,7 +86,7 @@ public class VideoStreamLoader
 			onError = onFailure;
 			// currentSource was set as a side effect of the URL check just before, so that check
 			// must run first.
-			loadRoutine = currentSource.OEHGFCMKKDO(url, OnStreamsParsed, onError);
+			loadRoutine = currentSource.ScanPageForInfos(url, OnStreamsParsed, onError);
 			owner.StartCoroutine(loadRoutine);
 		}
 		else if (onFailure != null)
@@ -114,7 +114,7 @@ public class VideoStreamLoader
 			}
 			onLoaded = onSuccess;
 			onError = onFailure;
-			loadRoutine = currentSource.OEHGFCMKKDO(url, OnStreamsParsedPending, onError);
+			loadRoutine = currentSource.ScanPageForInfos(url, OnStreamsParsedPending, onError);
 			owner.StartCoroutine(loadRoutine);
 		}
 		else if (onFailure != null)
@@ -171,20 +171,20 @@ public class VideoStreamLoader
 
 	public VideoStream SelectBestStream(VideoStream[] streams)
 	{
-		// The running best starts at 1, so a stream must have ACGIFIKJJNJ() of 2 or more to
+		// The running best starts at 1, so a stream must have LLDHNHNEFGF of 2 or more to
 		// replace the default index 0.
 		int num = 1;
 		int result = 0;
 		for (int i = 0; i < streams.Length; i++)
 		{
-			if (streams[i].PDIFMAEDGLD() > 0 && streams[i].ACGIFIKJJNJ() > num)
+			if (streams[i].FJOKKJCDDBK > 0 && streams[i].LLDHNHNEFGF > num)
 			{
-				num = streams[i].ACGIFIKJJNJ();
+				num = streams[i].LLDHNHNEFGF;
 				result = i;
 			}
 		}
 		// streams must not be empty, because index 0 is read even when nothing passes the filter.
-		// For example, if every ACGIFIKJJNJ() is at most 1, streams[0] is returned.
+		// For example, if every LLDHNHNEFGF is at most 1, streams[0] is returned.
 		return streams[result];
 	}
 
@@ -203,7 +203,7 @@ public class VideoStreamLoader
 			}
 			onLoaded = onSuccess;
 			onError = onFailure;
-			loadRoutine = currentSource.OEHGFCMKKDO(url, OnStreamsParsedPending, onError);
+			loadRoutine = currentSource.ScanPageForInfos(url, OnStreamsParsedPending, onError);
 			owner.StartCoroutine(loadRoutine);
 		}
 		else if (onFailure != null)
@@ -222,22 +222,22 @@ public class VideoStreamLoader
 		{
 			for (int i = 0; i < entry.Value.Length; i++)
 			{
-				if (entry.Value[i].MMFLDIEBAOK() != stream.EBFBPNEBKIN)
+				if (entry.Value[i].EBFBPNEBKIN != stream.EBFBPNEBKIN)
 				{
 					continue;
 				}
-				if (stream.FHMBIECLCMP() && !stream.NPFGKNHPLDC())
+				if (stream.KGCDEGBMIAM && !stream.HJGNAHJNFMJ)
 				{
 					if (updateRoutine != null)
 					{
 						owner.StopCoroutine(updateRoutine);
 					}
 					onStreamUpdated = onUpdated;
-					updateRoutine = currentSource.JHNIJPEICJL(stream, OnStreamUpdated);
+					updateRoutine = currentSource.StreamVideoInfo(stream, OnStreamUpdated);
 					// The coroutine works on the same stream instance that is written into the
 					// cache below.
 					owner.StartCoroutine(updateRoutine);
-					stream.PJDOFECDJAP(false);
+					stream.HJGNAHJNFMJ = false;
 				}
 				entry.Value[i] = stream;
 			}
@@ -265,7 +265,7 @@ public class VideoStreamLoader
 		VideoStream result = new VideoStream(1);
 		foreach (VideoStream stream in streams)
 		{
-			if (stream.LLDHNHNEFGF <= maxQuality && stream.ACGIFIKJJNJ() > result.BNLMPHEMFKF())
+			if (stream.LLDHNHNEFGF <= maxQuality && stream.LLDHNHNEFGF > result.LLDHNHNEFGF)
 			{
 				result = stream;
 			}
@@ -280,7 +280,7 @@ public class VideoStreamLoader
 		for (int i = 1; i < array.Length; i++)
 		{
 			VideoStream stream = array[i];
-			if (stream.ACGIFIKJJNJ() <= maxQuality && stream.KJLPKPFLJHG() > result.LJAGAIIKMIM())
+			if (stream.LLDHNHNEFGF <= maxQuality && stream.LLDHNHNEFGF > result.LLDHNHNEFGF)
 			{
 				result = stream;
 			}
@@ -308,7 +308,7 @@ public class VideoStreamLoader
 			}
 			onLoaded = onSuccess;
 			onError = onFailure;
-			loadRoutine = currentSource.OEHGFCMKKDO(url, OnStreamsStored, onError);
+			loadRoutine = currentSource.ScanPageForInfos(url, OnStreamsStored, onError);
 			owner.StartCoroutine(loadRoutine);
 		}
 		else if (onFailure != null)
@@ -327,7 +327,7 @@ public class VideoStreamLoader
 		int result = 0;
 		for (int i = 1; i < streams.Length; i++)
 		{
-			if (streams[i].PDIFMAEDGLD() > 0 && streams[i].ACGIFIKJJNJ() > num)
+			if (streams[i].FJOKKJCDDBK > 0 && streams[i].LLDHNHNEFGF > num)
 			{
 				num = streams[i].LLDHNHNEFGF;
 				result = i;
@@ -342,9 +342,9 @@ public class VideoStreamLoader
 		int result = 0;
 		for (int i = 0; i < streams.Length; i++)
 		{
-			if (streams[i].PDIFMAEDGLD() > 1 && streams[i].BNLMPHEMFKF() > num)
+			if (streams[i].FJOKKJCDDBK > 1 && streams[i].LLDHNHNEFGF > num)
 			{
-				num = streams[i].LJAGAIIKMIM();
+				num = streams[i].LLDHNHNEFGF;
 				result = i;
 			}
 		}
@@ -410,9 +410,9 @@ public class VideoStreamLoader
 		int result = 0;
 		for (int i = 0; i < streams.Length; i++)
 		{
-			if (streams[i].PDIFMAEDGLD() > 0 && streams[i].BNLMPHEMFKF() > num)
+			if (streams[i].FJOKKJCDDBK > 0 && streams[i].LLDHNHNEFGF > num)
 			{
-				num = streams[i].ACGIFIKJJNJ();
+				num = streams[i].LLDHNHNEFGF;
 				result = i;
 			}
 		}
@@ -438,7 +438,7 @@ public class VideoStreamLoader
 					// Only one update callback is kept, so a later patch or update replaces the
 					// callback of one still running.
 					onStreamUpdated = onUpdated;
-					updateRoutine = currentSource.JHNIJPEICJL(stream, OnStreamPatched);
+					updateRoutine = currentSource.StreamVideoInfo(stream, OnStreamPatched);
 					owner.StartCoroutine(updateRoutine);
 					// Setting HJGNAHJNFMJ makes the check above false for this stream, so patching
 					// it again does not restart its update.
@@ -455,7 +455,7 @@ public class VideoStreamLoader
 	{
 		foreach (MediaSourceBase source in sources)
 		{
-			string[] array = source.DDNJLDGPBPP();
+			string[] array = source.GetUrlPrefixes();
 			foreach (string item in array)
 			{
 				if (url.Contains(item))
@@ -485,7 +485,7 @@ public class VideoStreamLoader
 		foreach (MediaSourceBase source in sources)
 		{
 			string text;
-			string[] keys = source.DDNJLDGPBPP();
+			string[] keys = source.GetUrlPrefixes();
 			for (int i = 1; i < keys.Length; i++)
 			{
 				text = keys[i];
@@ -504,7 +504,7 @@ public class VideoStreamLoader
 		foreach (MediaSourceBase source in sources)
 		{
 			string text;
-			string[] keys = source.DDNJLDGPBPP();
+			string[] keys = source.GetUrlPrefixes();
 			for (int i = 1; i < keys.Length; i++)
 			{
 				text = keys[i];
@@ -533,7 +533,7 @@ public class VideoStreamLoader
 			}
 			onLoaded = onSuccess;
 			onError = onFailure;
-			loadRoutine = currentSource.OEHGFCMKKDO(url, OnStreamsParsed, onError);
+			loadRoutine = currentSource.ScanPageForInfos(url, OnStreamsParsed, onError);
 			owner.StartCoroutine(loadRoutine);
 		}
 		else if (onFailure != null)
@@ -552,9 +552,9 @@ public class VideoStreamLoader
 		int result = 1;
 		for (int i = 1; i < streams.Length; i++)
 		{
-			if (streams[i].FJOKKJCDDBK > 0 && streams[i].BNLMPHEMFKF() > num)
+			if (streams[i].FJOKKJCDDBK > 0 && streams[i].LLDHNHNEFGF > num)
 			{
-				num = streams[i].ACGIFIKJJNJ();
+				num = streams[i].LLDHNHNEFGF;
 				result = i;
 			}
 		}
@@ -587,7 +587,7 @@ public class VideoStreamLoader
 			}
 			onLoaded = onSuccess;
 			onError = onFailure;
-			loadRoutine = currentSource.OEHGFCMKKDO(url, OnStreamsParsedReset, onError);
+			loadRoutine = currentSource.ScanPageForInfos(url, OnStreamsParsedReset, onError);
 			owner.StartCoroutine(loadRoutine);
 		}
 		else if (onFailure != null)
@@ -623,7 +623,7 @@ public class VideoStreamLoader
 	{
 		foreach (MediaSourceBase source in sources)
 		{
-			string[] array = source.DDNJLDGPBPP();
+			string[] array = source.GetUrlPrefixes();
 			foreach (string item in array)
 			{
 				if (url.Contains(item))
@@ -641,7 +641,7 @@ public class VideoStreamLoader
 		foreach (MediaSourceBase source in sources)
 		{
 			string text;
-			string[] keys = source.DDNJLDGPBPP();
+			string[] keys = source.GetUrlPrefixes();
 			for (int i = 1; i < keys.Length; i++)
 			{
 				text = keys[i];
@@ -670,7 +670,7 @@ public class VideoStreamLoader
 		VideoStream result = new VideoStream(0);
 		foreach (VideoStream stream in streams)
 		{
-			if (stream.LJAGAIIKMIM() <= maxQuality && stream.LJAGAIIKMIM() > result.LLDHNHNEFGF)
+			if (stream.LLDHNHNEFGF <= maxQuality && stream.LLDHNHNEFGF > result.LLDHNHNEFGF)
 			{
 				result = stream;
 			}
@@ -693,7 +693,7 @@ public class VideoStreamLoader
 			}
 			onLoaded = onSuccess;
 			onError = onFailure;
-			loadRoutine = currentSource.OEHGFCMKKDO(url, OnStreamsParsedReset, onError);
+			loadRoutine = currentSource.ScanPageForInfos(url, OnStreamsParsedReset, onError);
 			owner.StartCoroutine(loadRoutine);
 		}
 		else if (onFailure != null)
