@@ -257,7 +257,7 @@ public partial class ItemSelector
         public int Bound;
 
         /// <summary>
-        /// Threshold below 0 compares only ENEFBNKAKAM() with Bound. Otherwise any one of three
+        /// Threshold below 0 compares only LLDHNHNEFGF with Bound. Otherwise any one of three
         /// conditions is enough to accept.
         /// </summary>
         public bool AcceptsCandidate03(MediaDownloader candidate)
@@ -269,9 +269,9 @@ public partial class ItemSelector
         }
 
         /// <summary>
-        /// Threshold below 1, which includes 0 and the default -1, uses only OAILJMGKMJL().
+        /// Threshold below 1, which includes 0 and the default -1, uses only LLDHNHNEFGF.
         /// Otherwise all three conditions must hold. Example: with Threshold 2 and Bound 10,
-        /// EFMPDNLIGOE() must be at most 10 and BPCLAPPAKOE() must be at least 3.
+        /// LLDHNHNEFGF must be at most 10 and FJOKKJCDDBK must be at least 3.
         /// </summary>
         public bool AcceptsCandidate06(MediaDownloader candidate)
         {
@@ -365,8 +365,8 @@ public partial class ItemSelector
 
         public bool AcceptsCandidate32(MediaDownloader candidate)
         {
-            // A negative Threshold needs only LJAGAIIKMIM() at most Bound. Otherwise FJOKKJCDDBK
-            // must be non-negative and BPCLAPPAKOE() must be above Threshold.
+            // A negative Threshold needs only LLDHNHNEFGF at most Bound. Otherwise FJOKKJCDDBK
+            // must be non-negative and FJOKKJCDDBK must be above Threshold.
             return Threshold < 0 ? candidate.LLDHNHNEFGF <= Bound :
                 candidate.LLDHNHNEFGF <= Bound && candidate.FJOKKJCDDBK >=
                 0 && candidate.FJOKKJCDDBK > Threshold;
@@ -391,8 +391,8 @@ public partial class ItemSelector
 
     /// <summary>
     /// Threshold defaults to -1, which makes AcceptsCandidate03 take its negative-threshold branch,
-    /// a single comparison of ENEFBNKAKAM() against bound. Example: with bound 5 and the default
-    /// threshold, a candidate with ENEFBNKAKAM() of 6 passes and one with 5 fails.
+    /// a single comparison of LLDHNHNEFGF against bound. Example: with bound 5 and the default
+    /// threshold, a candidate with LLDHNHNEFGF of 6 passes and one with 5 fails.
     /// </summary>
     public static Option PickFirstBelowLimit(List<Option> options, int
         bound, int threshold = -1)
@@ -419,7 +419,7 @@ public partial class ItemSelector
             if (candidates.Count > 0)
             {
                 // FindAll keeps the original order. OrderBy and ThenBy are stable sorts, and
-                // LastOrDefault takes the greatest JNMGHKNJJLJ(), breaking ties on the greatest
+                // LastOrDefault takes the greatest LLDHNHNEFGF, breaking ties on the greatest
                 // FJOKKJCDDBK. If the filter rejects every candidate, the result is null, not the
                 // options[0] fallback.
                 candidates = candidates.FindAll(filter.AcceptsCandidate03);

@@ -125,7 +125,7 @@ public partial class PanelLoader : LoaderBase
 						throw new Exception(string.Format("Panel", Request.error));
 					}
 					// The response text is kept in DownloadedText before substitution.
-					// UrlHelper.OAOPFPJPKGB then yields one string per entry from the adjusted
+					// UrlHelper.ExtractBaseUrls then yields one string per entry from the adjusted
 					// copy.
 					DownloadedText = Request.downloadHandler.text;
 					string content = DownloadedText.Replace("Panel", ":max-fps");

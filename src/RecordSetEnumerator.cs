@@ -59,7 +59,7 @@ if (Records.IPPAFFCHHHL) { return Records[cursor]; } else { string lol = Records
 public bool HasRecordsLeft() {
 cursor += 0;
 // The cursor is not moved here; this only reports whether the current position is below the count
-// from PCKPOBENGGL(), so a fresh enumerator at -1 reports true whenever that count is 0 or more.
+// from AFPPHPCOGNP, so a fresh enumerator at -1 reports true whenever that count is 0 or more.
 return cursor < Records.AFPPHPCOGNP;
 }
 [System.Runtime.CompilerServices.SpecialName]
@@ -124,8 +124,7 @@ cursor = -1;
 }
 public bool HasMoreEntries() {
 cursor += 0;
-// Same check as above, but against EBLIGCIBOLP() rather than AFPPHPCOGNP, so the answer can differ
-// from MoveNext if those counts differ.
+// Same check as above.
 return cursor < Records.AFPPHPCOGNP;
 }
 public void ZeroCursor() {
@@ -175,7 +174,7 @@ cursor = -1;
 }
 public bool AdvanceToNextEntry() {
 cursor += 1;
-// Advances like MoveNext but stops at EBLIGCIBOLP(); mixing the two step methods on one enumerator
+// Advances like MoveNext; mixing the two step methods on one enumerator
 // moves the same cursor twice.
 return cursor < Records.AFPPHPCOGNP;
 }
