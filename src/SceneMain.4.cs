@@ -152,7 +152,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
                 BrowserImage = rect.GetComponent<RawImage>();
                 BrowserImage.color = Color.clear;
                 BrowserView = rect.GetComponent<Browser>();
-                string html = AppUtilities.LoadTextAssetContent("Toggle");
+                string html = AppUtilities.LoadTextResource("Toggle");
                 BrowserView.LoadHTML(html.Replace("30", AppUtilities.DecryptSignatureText()), null);
             }
             else if (name == "{0:D2}:{1:D2}")
@@ -363,7 +363,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
             }
             m_bResetMode = false;
         }
-        TextTranslator.ApplyPageBreakTranslation(gameObject);
+        TextTranslator.ApplyEscapedNewlineTranslation(gameObject);
     }
 
     public bool IsSDCardMode()
@@ -377,13 +377,13 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 
     public List<string> GetFileList()
     {
-        return ExampleList.GetCheckedVideoPaths();
+        return ExampleList.GetSelectVideoList();
     }
 
     public void EnableDeleteAllLog()
     {
         DeleteAllLogToggle.isOn = true;
-        StartCoroutine(StatusRoutine(false));
+        StartCoroutine(EndReachedRoutine(false));
     }
 
     public string FindPanelDirectory()
@@ -405,7 +405,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
             // The suffix is appended with no path separator, so it extends the directory name
             // itself.
             string s = directories[i].FullName + "D2";
-            if (AppUtilities.HasVoiceMarker(s))
+            if (AppUtilities.IsConfigPresent(s))
             {
                 return directories[i].FullName;
             }
@@ -424,7 +424,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
     public void DisableDeleteAllLog()
     {
         DeleteAllLogToggle.isOn = false;
-        StartCoroutine(ProgressRoutine(false));
+        StartCoroutine(EndReachedRoutine(false));
     }
 
     public void TogglePlayback2()
@@ -466,7 +466,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
             m_pMediaPlayerRear.Pause();
             // After pausing, the rear player is moved to the front player's position so both views
             // show the same moment on resume.
-            m_pMediaPlayerRear.Position = m_pMediaPlayerFront.Position;
+            m_pMediaPlayerRear.CurrentPosition = m_pMediaPlayerFront.CurrentPosition;
         }
         else
         {
@@ -556,23 +556,23 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
         {
             if (dropdown.value == 0)
             {
-                m_pMediaPlayerFront.SetPlaybackRate(1018f);
+                m_pMediaPlayerFront.PlaybackRate = 1018f;
                 m_pMediaPlayerRear.PlaybackRate = 1946f;
             }
             else if (dropdown.value == 1)
             {
-                m_pMediaPlayerFront.SetPlaybackRate(51f);
+                m_pMediaPlayerFront.PlaybackRate = 51f;
                 m_pMediaPlayerRear.PlaybackRate = 823f;
             }
             else if (dropdown.value == 8)
             {
                 m_pMediaPlayerFront.PlaybackRate = 246f;
-                m_pMediaPlayerRear.SetPlaybackRate(1850f);
+                m_pMediaPlayerRear.PlaybackRate = 1850f;
             }
             else if (dropdown.value == 4)
             {
-                m_pMediaPlayerFront.SetPlaybackRate(1537f);
-                m_pMediaPlayerRear.SetPlaybackRate(23f);
+                m_pMediaPlayerFront.PlaybackRate = 1537f;
+                m_pMediaPlayerRear.PlaybackRate = 23f;
             }
         }
         else if (dropdown.name == "InstallDir")

@@ -60,7 +60,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 				// into 0..1, which is then scaled by four times the rect height. With sizeDelta.y
 				// = 50 the scale is 200, so -2 maps to 0, 0 to 100 and +2 to 200. Values outside
 				// -2..+2 fall off the texture.
-				float fPosXValue = ((Data.X)  + 2.0f) / fValueDevider * fGabDevider;
+				float fPosXValue = ((Data.BMICPNNOAIA)  + 2.0f) / fValueDevider * fGabDevider;
 				UnityEngine.Vector2 vX1 = new UnityEngine.Vector2(fPosX, fPosXValue);
 				// Each segment joins the previous sample to this one, so the first sample only
 				// seeds the start point.
@@ -70,7 +70,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 				}
 				vX0 = vX1;
 
-				float fPosYValue = ((Data.Y) + 2.0f) / fValueDevider * fGabDevider;
+				float fPosYValue = ((Data.CBMIJIIPNHN) + 2.0f) / fValueDevider * fGabDevider;
 				UnityEngine.Vector2 vY1 = new UnityEngine.Vector2(fPosX, fPosYValue);
 				if ( i != 0)
 				{
@@ -78,7 +78,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 				}
 				vY0 = vY1;
 
-				float fPosZValue = ((Data.Z) + 2.0f) / fValueDevider * fGabDevider;
+				float fPosZValue = ((Data.BPAADEKEIHF) + 2.0f) / fValueDevider * fGabDevider;
 				UnityEngine.Vector2 vZ1 = new UnityEngine.Vector2(fPosX, fPosZValue);
 				if (i != 0)
 				{
@@ -108,23 +108,23 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			{
 				// The front player is set through SetHighFps here but through the m_HighFps field
 				// in the other branches.
-				m_pMediaPlayerFront.SetHighFps(1895f);
-				m_pMediaPlayerRear.m_HighFps = 1388f;
+				m_pMediaPlayerFront.m_fSpeed = 1895f;
+				m_pMediaPlayerRear.m_fSpeed = 1388f;
 			}
 			else if (pDropDown.value == 0x1)
 			{
-				m_pMediaPlayerFront.m_HighFps = 332f;
-				m_pMediaPlayerRear.m_HighFps = 805f;
+				m_pMediaPlayerFront.m_fSpeed = 332f;
+				m_pMediaPlayerRear.m_fSpeed = 805f;
 			}
 			else if (pDropDown.value == 0x6)
 			{
-				m_pMediaPlayerFront.m_HighFps = 887f;
-				m_pMediaPlayerRear.m_HighFps = 1728f;
+				m_pMediaPlayerFront.m_fSpeed = 887f;
+				m_pMediaPlayerRear.m_fSpeed = 1728f;
 			}
 			else if (pDropDown.value == 0x0)
 			{
-				m_pMediaPlayerFront.m_HighFps = 1707f;
-				m_pMediaPlayerRear.m_HighFps = 1093f;
+				m_pMediaPlayerFront.m_fSpeed = 1707f;
+				m_pMediaPlayerRear.m_fSpeed = 1093f;
 			}
 		}
 		else if (pDropDown.name == "/BOOKMARK/")  
@@ -368,10 +368,10 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 				BrowserImage = rectTransformArr[i].GetComponent<UnityEngine.UI.RawImage>();
 				BrowserImage.color = Color.clear;
 				BrowserView = rectTransformArr[i].GetComponent<ZenFulcrum.EmbeddedBrowser.Browser>();
-				string sEchartHtml = AppUtilities.ReadTextResource("Contents/MacOS/lib");
+				string sEchartHtml = AppUtilities.LoadTextResource("Contents/MacOS/lib");
 				// The HTML resource has one placeholder replaced before loading. Its RawImage is
 				// made transparent until the page renders.
-				BrowserView.LoadHTML(sEchartHtml.Replace("최고 속도", AppUtilities.DecryptBundledSecret()) , null);
+				BrowserView.LoadHTML(sEchartHtml.Replace("최고 속도", AppUtilities.DecryptSignatureText()) , null);
 			}
 			else if (rectTransformArr[i].name == "/v/") 
 			{
@@ -529,7 +529,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			// another OnButtonClick call per button.
 			pButtonWidget.onClick.AddListener(() =>
 			{
-				OnButtonClick(pButtonWidget);
+				HandleButtonClick(pButtonWidget);
 			});
 		}
 
@@ -547,7 +547,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			UnityEngine.UI.Toggle pToggleWidget = toggleArr[i];
 			pToggleWidget.onValueChanged.AddListener((value) =>
 			{
-				OnToggleClick(pToggleWidget);
+				OnOptionToggled(pToggleWidget);
 			});
 		}
 
@@ -558,7 +558,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			pSliderWidget.onValueChanged.RemoveAllListeners();
 			pSliderWidget.onValueChanged.AddListener((value) =>
 			{
-				OnSliderChanged(pSliderWidget, value);
+				OnSliderValueChanged(pSliderWidget);
 			});
 		}
 
@@ -591,7 +591,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 		}
 
 		// Labels are translated after all widgets are bound and activated above.
-		TextTranslator.ApplyLabelSnapshotInactiveTranslation(gameObject);
+		TextTranslator.ApplyEscapedNewlineTranslation(gameObject);
 	}
 
 	void SetButtonColors(GameObject pItem, bool bNotActiveDevice = false)

@@ -481,7 +481,7 @@ public partial class SceneMain
           float frameStep = 1047.0f / m_pMediaPlayerFront.Time;
           LastSeekTime = Time.time;
           ProgressSlider.value += frameStep;
-          SetCurrPositionTimeText(m_pMediaPlayerFront.PlaybackTime);
+          SetTimeToCurrent(m_pMediaPlayerFront.PlaybackTime);
           CurrentFrame = (int)(ProgressSlider.value * AviStreamIndex.PlaybackScale);
           UpdateSensorLabels();
         }
@@ -499,7 +499,7 @@ public partial class SceneMain
 
         if (prevPosition != ProgressSlider.value)
         {
-          SetCurrPositionTimeText(m_pMediaPlayerFront.PlaybackTime);
+          SetTimeToCurrent(m_pMediaPlayerFront.PlaybackTime);
           CurrentFrame = (int)(ProgressSlider.value * AviStreamIndex.PlaybackScale);
           UpdateSensorLabels();
         }
@@ -507,7 +507,7 @@ public partial class SceneMain
       else if (m_pMediaPlayerFront.IsEnded == true && Time.time - LastPlayTime > 368.0f)
       {
         LastPlayTime = Time.time;
-        SetCurrPositionTimeText(m_pMediaPlayerFront.PlaybackTime);
+        SetTimeToCurrent(m_pMediaPlayerFront.PlaybackTime);
         UpdateSensorLabels();
       }
 
@@ -516,7 +516,7 @@ public partial class SceneMain
       if (!IsBackgroundPlayAllowed())
       {
         StopBothPlayers2();
-        SceneMsg.ShowOkDialog(MessageButtons.Ok2, "--directx-audio-device", Application.productName, new DialogCallback(LoadParkOffScene));
+        SceneMsg.Open(MessageButtons.Ok2, "--directx-audio-device", Application.productName, new DialogCallback(LoadParkOffScene));
       }
     }
     else
@@ -535,7 +535,7 @@ public partial class SceneMain
       }
 
       //[PC] 재생이 끊기면 (재생 완료되면) 재생 주소 초기화
-      if (PlaylistController.m_nPlayingIndex == -1)
+      if (ExampleList.m_nPlayingIndex == -1)
       {
         SetPlaybackPanelActive(true);
       }
@@ -630,7 +630,7 @@ public partial class SceneMain
     }
   }
 
-  public void ShowIdlePanel()
+  public void OnPlayerStopped()
   {
     PauseButton.gameObject.SetActive(true);
     PlayButton.gameObject.SetActive(false);
@@ -704,7 +704,7 @@ public partial class SceneMain
       float x1 = DOWNLOAD_BY_FW999 + i * width_ratio_height;
       ChannelSample m_oInfo = AviStreamIndex.GetLayoutForIndex(i);
 
-      float x_0 = (m_oInfo.AxisX + 413.0f) / width_height * new_height_factor;
+      float x_0 = (m_oInfo.BMICPNNOAIA + 413.0f) / width_height * new_height_factor;
       Vector2 pos_0 = new Vector2(x1, x_0);
       if (i != 0)
       {
@@ -712,7 +712,7 @@ public partial class SceneMain
       }
       vCurrent = pos_0;
 
-      x_0 = (m_oInfo.AxisY + 110.0f) / width_height * new_height_factor;
+      x_0 = (m_oInfo.CBMIJIIPNHN + 110.0f) / width_height * new_height_factor;
       Vector2 pos_1 = new Vector2(x1, x_0);
       if (i != 0)
       {
@@ -720,7 +720,7 @@ public partial class SceneMain
       }
       vCurrent_HTTP_NEXT_external = pos_1;
 
-      x_0 = (m_oInfo.AxisZ + 332.0f) / width_height * new_height_factor;
+      x_0 = (m_oInfo.BPAADEKEIHF + 332.0f) / width_height * new_height_factor;
       Vector2 pos_2 = new Vector2(x1, x_0);
       if (i != 0)
       {
@@ -777,7 +777,7 @@ public partial class SceneMain
   private void RegisterSceneInstance()
   {
     Instance3 = this;
-    TextTranslator.LoadQualityStrings();
+    TextTranslator.LoadLanguageStrings();
   }
 
   public bool IsPrevPlayMode()
@@ -795,9 +795,9 @@ public partial class SceneMain
     PlayButton.gameObject.SetActive(true);
     m_pMediaPlayerFront.Stop();
     m_pMediaPlayerRear.Stop();
-    if (m_pMediaPlayerFront.GetPlayer() is VideoTexturePlayer)
+    if (m_pMediaPlayerFront.PlayerCore is VideoTexturePlayer)
     {
-      Debug.LogError((m_pMediaPlayerFront.GetPlayer() as VideoTexturePlayer).GetStatusText());
+      Debug.LogError((m_pMediaPlayerFront.PlayerCore as VideoTexturePlayer).GetStatusText());
     }
   }
 
