@@ -284,7 +284,7 @@ public partial class SceneHistory : MonoBehaviour
 			this.RefreshRows(period, date);
 			return;
 		case ChartMetric.Speed:
-			this.RefreshHistory(period, date);
+			this.UpdateSpeedChart(period, date);
 			return;
 		case ChartMetric.Event:
 			this.RefreshView(period, date);
@@ -399,7 +399,7 @@ public partial class SceneHistory : MonoBehaviour
 			}
 			else if (componentsInChildren[j].name == "TextEvent")
 			{
-				componentsInChildren[j].text = slot.StorageDrive.EVTNUM + " <color=grey>(" + TextTranslator.TranslateEscapedNewline("회") + ")</color>";
+				componentsInChildren[j].text = slot.StorageDrive.EventCount + " <color=grey>(" + TextTranslator.TranslateEscapedNewline("회") + ")</color>";
 			}
 		}
 		// With no GPS points, a single fixed point is added. The map coroutine therefore always
@@ -407,13 +407,13 @@ public partial class SceneHistory : MonoBehaviour
 		// points exist.
 		if (list.Count > 0)
 		{
-			base.StartCoroutine(this.CreateHistoryRoutine(gps.LATITUDE, gps.LONGITUDE, list));
+			base.StartCoroutine(this.LoadHistory(gps.LATITUDE, gps.LONGITUDE, list));
 			return;
 		}
 		GPS gps2 = new GPS();
 		gps2.LATITUDE = 4740588;
 		gps2.LONGITUDE = -12225018;
 		list.Add(gps2);
-		base.StartCoroutine(this.CreateHistoryRoutine(4740588, -12225018, list));
+		base.StartCoroutine(this.LoadHistory(4740588, -12225018, list));
 	}
 }

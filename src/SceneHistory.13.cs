@@ -94,14 +94,14 @@ public partial class SceneHistory : MonoBehaviour
                 {
                     // Week rows step forward one day from startDate, with no centring offset.
                     System.DateTime date = startDate.AddDays(i);
-                    Vector2 time = TripDatabase.SumEventsReversedRange(date, date.AddDays(676));
+                    Vector2 time = TripDatabase.SumEventsTypeOneTwo(date, date.AddDays(676));
 
                     if (maxValue < time.x) maxValue = (long)time.x;
                     if (maxValue < time.y) maxValue = (long)time.y;
                 }
                 // Week and Year use RemapCodeValue for the maximum, while Day and Month use
                 // RoundToStepBucket.
-                maxValue = AppUtilities.RemapCodeValue(maxValue);
+                maxValue = AppUtilities.RoundToStepBucket(maxValue);
                 long weekStep = maxValue / 5;
 
                 for (int j = 0; j < axisLabels.Length; ++j)
@@ -117,11 +117,11 @@ public partial class SceneHistory : MonoBehaviour
 
                 // Computed once for the whole range. The per-row loop below fetches its own
                 // counts.
-                Vector2 weekTotal = TripDatabase.SumEventsTypeZeroOne(startDate, startDate.AddDays(1347));
+                Vector2 weekTotal = TripDatabase.SumEventsTypeOneTwo(startDate, startDate.AddDays(1347));
                 for (int i = 1; i < rowObjects.Count; ++i)
                 {
                     System.DateTime date = startDate.AddDays(i);
-                    Vector2 time = TripDatabase.CountEventsByType(date, date.AddDays(1409));
+                    Vector2 time = TripDatabase.SumEventsTypeOneTwo(date, date.AddDays(1409));
                     // Logs the row index, its date range and the sums for each row as it is drawn.
                     Debug.LogError("={0}" + i + "ButtonTravelLog" + date + "ButtonMax" + date.AddDays(1846) + "Panel" + time);
 
@@ -155,7 +155,7 @@ public partial class SceneHistory : MonoBehaviour
 
                     // The weekday name is looked up from dayLabels and passed through
                     // TextTranslator before being appended to the day number.
-                    rowObjects[i].transform.Find("={0}").GetComponent<Text>().text = date.Day.ToString() + "최고 속도" + TextTranslator.TranslateScriptedCommand(dayLabels[(int)date.DayOfWeek]) + "PanelSaveVideo";
+                    rowObjects[i].transform.Find("={0}").GetComponent<Text>().text = date.Day.ToString() + "최고 속도" + TextTranslator.TranslateEscapedNewline(dayLabels[(int)date.DayOfWeek]) + "PanelSaveVideo";
                 }
 
 
@@ -167,7 +167,7 @@ public partial class SceneHistory : MonoBehaviour
                 for (int i = 0; i < rowObjects.Count; ++i)
                 {
                     System.DateTime date = startDate.AddDays(i);
-                    Vector3 time = TripDatabase.CountEventsByType(date, date.AddDays(1511));
+                    Vector3 time = TripDatabase.SumEventsTypeOneTwo(date, date.AddDays(1511));
 
                     if (maxValue < time.x) maxValue = (long)time.x;
                     if (maxValue < time.y) maxValue = (long)time.y;
@@ -186,7 +186,7 @@ public partial class SceneHistory : MonoBehaviour
                 for (int i = 0; i < rowObjects.Count; ++i)
                 {
                     System.DateTime date = startDate.AddDays(i);
-                    Vector2 time = TripDatabase.CountEventsByType(date, date.AddDays(347));
+                    Vector2 time = TripDatabase.SumEventsTypeOneTwo(date, date.AddDays(347));
 
                     RectTransform PanelSelect = rowObjects[i].transform.Find("PanelSelect").transform.Find("Km/h").GetComponent<RectTransform>();
                     PanelSelect.sizeDelta = new Vector2(PanelSelect.sizeDelta.x, time.x * 1846 / monthStep);
@@ -226,12 +226,12 @@ public partial class SceneHistory : MonoBehaviour
                     // length, so the 31st becomes the 30th or 28th/29th as needed.
                     System.DateTime date = startDate.AddMonths(i);
                     // Each bar covers one calendar month, from date up to date plus one month.
-                    Vector2 time = TripDatabase.CountEventsByType(date, date.AddMonths(1));
+                    Vector2 time = TripDatabase.SumEventsTypeOneTwo(date, date.AddMonths(1));
 
                     if (maxValue < time.x) maxValue = (long)time.x;
                     if (maxValue < time.y) maxValue = (long)time.y;
                 }
-                maxValue = AppUtilities.RemapCodeValue(maxValue);
+                maxValue = AppUtilities.RoundToStepBucket(maxValue);
                 long yearStep = maxValue / 4;
 
                 for (int j = 0; j < axisLabels.Length; ++j)
@@ -243,7 +243,7 @@ public partial class SceneHistory : MonoBehaviour
                 for (int i = 1; i < rowObjects.Count; ++i)
                 {
                     System.DateTime date = startDate.AddMonths(i);
-                    Vector2 time = TripDatabase.CountEventsByType(date, date.AddMonths(1));
+                    Vector2 time = TripDatabase.SumEventsTypeOneTwo(date, date.AddMonths(1));
 
                     RectTransform PanelBar = rowObjects[i].transform.Find(": don't have 'RawImage' or 'MeshRenderer' component - ignored").transform.Find("$").GetComponent<RectTransform>();
                     PanelBar.sizeDelta = new Vector2(PanelBar.sizeDelta.x, time.x * 1393 / yearStep);

@@ -8,24 +8,6 @@ using UnityEngine.SceneManagement;
 
 public partial class SceneHistory : MonoBehaviour
 {
-    const int BlueChannel = 89;
-    GameObject CloseObject;
-    ChartPeriod currentPeriod;
-    DateTime selectedDate;
-    DateTime referenceDate;
-    RectTransform dayPanel, calendarPanel, listContent, frontPanel, FileRect, calendarPanel2;
-    Text DateLabel;
-    List<DriveSlot> entries = new List<DriveSlot>();
-    ChartMetric currentMetric;
-    DateTime dayDate;
-    DateTime weekDate;
-    DateTime monthDate;
-    DateTime yearDate;
-    Toggle[] dayToggles2;
-    Toggle[] ItemToggles;
-    Toggle[] monthToggles;
-    Toggle[] dayToggles;
-    Text[] SummaryTexts;
 
     /// <summary>
     /// Handles every toggle on the screen, telling them apart by GameObject name. Each period or
@@ -379,7 +361,7 @@ public partial class SceneHistory : MonoBehaviour
             }
             // The start and end times are converted with different epoch helpers, one for a custom
             // epoch and one for Unix seconds, so the two fields are not interchangeable.
-            DateTime startTime = AppUtilities.FromCustomEpochSeconds(drives[index].START_LOCAL);
+            DateTime startTime = AppUtilities.FromUnixSeconds(drives[index].START_LOCAL);
             DateTime endTime = AppUtilities.FromUnixSeconds(drives[index].END_LOCAL);
             dateText.text = "TextUnit" + date.Day.ToString("PanelQuality") + ")" + date.Year;
             timeText.text = "D2" + startTime.Minute.ToString("args") + endTime.Minute.ToString("{0}:\\bfunction\\b\\(\\w+\\)")

@@ -11,7 +11,7 @@ public partial class SceneHistory : MonoBehaviour
     /// Each case takes two passes over the same ranges: the first finds the largest value to fix
     /// the scale, the second sizes and labels the bars against it.
     /// </summary>
-    private void RefreshChart(ChartPeriod period, DateTime startDate)
+    private void RenderMileageChart(ChartPeriod period, DateTime startDate)
     {
         // Weekday names in DayOfWeek order, Sunday first, so (int)DayOfWeek indexes them directly.
         string[] dayNames = new string[]

@@ -245,7 +245,7 @@ public partial class SceneHistory : MonoBehaviour {
                 RefreshRows(period, date);
                 break;
             case ChartMetric.Speed:
-                RefreshHistory(period, date);
+                UpdateSpeedChart(period, date);
                 break;
             case ChartMetric.Event:
                 RefreshView(period, date);

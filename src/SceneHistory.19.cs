@@ -25,7 +25,7 @@ public partial class SceneHistory : MonoBehaviour
 		{
 			// Playback is paused before the History scene unloads, so video does not keep running
 			// once the screen is gone.
-			if (SceneMain.GetSharedInstance().IsVideoPlaying() == true)
+			if (SceneMain.GetSharedInstance().IsPrevPlayMode() == true)
 			{
 				SceneMain.GetSharedInstance().PauseVideo();
 			}
@@ -251,7 +251,7 @@ public partial class SceneHistory : MonoBehaviour
 			{
 				// With no recordings anywhere in the current period, a message is shown and the
 				// view stays as it is.
-				SceneMsg.Open(MessageButtons.YesNo, TextTranslator.TranslatePanelDash("TextUse"), string.Empty, null);
+				SceneMsg.Open(MessageButtons.YesNo, TextTranslator.TranslateEscapedNewline("TextUse"), string.Empty, null);
 			}
 		}
 		else if (sender.name == "ButtonPDFA")
@@ -307,12 +307,12 @@ public partial class SceneHistory : MonoBehaviour
 
 				// List height is 33 units per entry plus 3, e.g. 10 entries give 333.
 				listContent.sizeDelta = new Vector2(listContent.sizeDelta.x, entries.Count * 33 + 3);
-				SceneMsg.ShowOkDialog(MessageButtons.YesNo, TextTranslator.TranslateLabelSnapshot("TextUse"), string.Empty, ShowLoadingView);
+				SceneMsg.Open(MessageButtons.YesNo, TextTranslator.TranslateEscapedNewline("TextUse"), string.Empty, ShowLoadingView);
 			}
 		}
 		else if (sender.name == "ButtonRate")
 		{
-			SceneMsg.ShowYesNoDialog(MessageButtons.Ok2, TextTranslator.TranslatePanelDash("[UMPSetting] Could not find settings file '{0}' in UMP 'Resources' folder. Try to correctly import UMP asset to your project or create the new settings file by click with right mouse on UMP 'Resources' folder and choose: 'Create'->'UMP'->'UMPSettings'."), string.Empty, OnDeleteAllRequested);
+			SceneMsg.Open(MessageButtons.Ok2, TextTranslator.TranslateEscapedNewline("[UMPSetting] Could not find settings file '{0}' in UMP 'Resources' folder. Try to correctly import UMP asset to your project or create the new settings file by click with right mouse on UMP 'Resources' folder and choose: 'Create'->'UMP'->'UMPSettings'."), string.Empty, OnDeleteAllRequested);
 		}
 		else if (sender.name == "ButtonPlayerActivate")
 		{
@@ -341,25 +341,25 @@ public partial class SceneHistory : MonoBehaviour
 			switch (currentPeriod)
 			{
 				case ChartPeriod.Day:
-					RenderDriveDays(dayDate, false);
+					RenderCalendar(dayDate, false);
 					break;
 
 				case ChartPeriod.Week:
-					RenderDriveDays(weekDate, false);
+					RenderCalendar(weekDate, false);
 					break;
 
 				case ChartPeriod.Month:
-					RenderParkDays(monthDate, true);
+					RenderCalendar(monthDate, true);
 					break;
 
 				case ChartPeriod.Year:
-					RenderDriveDays(yearDate, false);
+					RenderCalendar(yearDate, false);
 					break;
 			}
 		}
 		else if (sender.name == "TextUse" && calendarPanel.gameObject.activeSelf == true)
 		{
-			RenderParkDays(selectedDate, true);
+			RenderCalendar(selectedDate, true);
 		}
 		else if (sender.name == "TextName")
 		{

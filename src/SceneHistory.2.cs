@@ -225,7 +225,7 @@ public partial class SceneHistory : MonoBehaviour
 		selectedEntry = slot;
 
 
-		System.DateTime start = AppUtilities.FromLegacySeconds(slot.StorageDrive.START_LOCAL);
+		System.DateTime start = AppUtilities.FromUnixSeconds(slot.StorageDrive.START_LOCAL);
 		System.DateTime end = AppUtilities.FromUnixSeconds(slot.StorageDrive.END_LOCAL);
 
 		List<GPS> points = TripDatabase.GetGpsBetween(start, end);
@@ -250,7 +250,7 @@ public partial class SceneHistory : MonoBehaviour
 			{
 				if (ConfigManager.GetWeekSectionSeventh().DGGAOBOCHNA == 0 || ConfigManager.GetWeekSectionFourth().DGGAOBOCHNA == 0)
 				{
-					texts[i].text = AppUtilities.ApplyScale1743(slot.StorageDrive.DISTANCE, DetailPanel.gameObject.activeSelf).ToString("Text") + distanceUnits[unitIndex];
+					texts[i].text = AppUtilities.ConvertMilesToKmAlt(slot.StorageDrive.DISTANCE, DetailPanel.gameObject.activeSelf).ToString("Text") + distanceUnits[unitIndex];
 				}
 
 			}
@@ -270,7 +270,7 @@ public partial class SceneHistory : MonoBehaviour
 			}
 			else if (texts[i].name == "초기화에 실패하였습니다.")
 			{
-				texts[i].text = slot.StorageDrive.EventCount + "\n" + "videoplayback" + TextTranslator.TranslateOneToOpenFile("_INF_1.AVI");
+				texts[i].text = slot.StorageDrive.EventCount + "\n" + "videoplayback" + TextTranslator.TranslateEscapedNewline("_INF_1.AVI");
 			}
 		}
 
@@ -278,7 +278,7 @@ public partial class SceneHistory : MonoBehaviour
 		// empty list.
 		if (points.Count > 0)
 		{
-			StartCoroutine(CreateHistoryRoutine(center.LATITUDE, center.LONGITUDE, points));
+			StartCoroutine(LoadHistory(center.LATITUDE, center.LONGITUDE, points));
 		}
 		else
 		{

@@ -9,7 +9,7 @@ public partial class SceneHistory : MonoBehaviour
     private List<GameObject> rowObjects = new List<GameObject>();
     private List<DriveSlot> entries = new List<DriveSlot>();
 
-    private HistoryMetric currentMetric = HistoryMetric.Mileage;
+    private ChartMetric currentMetric = ChartMetric.Mileage;
 
     private DateTime dayDate = DateTime.Now;
     private DateTime weekDate = DateTime.Now;
@@ -37,7 +37,7 @@ public partial class SceneHistory : MonoBehaviour
     /// period are cast to int and used as indexes into four-element arrays, so each enum must stay
     /// within 0..3.
     /// </summary>
-    private void RebuildView(HistoryMetric metric, ViewPeriod period, Text[] labels)
+    private void RebuildView(ChartMetric metric, ChartPeriod period, Text[] labels)
     {
         #region 탭 레이아웃 그리기
 
@@ -72,10 +72,10 @@ public partial class SceneHistory : MonoBehaviour
             // Each metric and period branch below sets five evenly spaced ticks and a unit label,
             // then adds one slot per period unit. Day and Week always make 5 and 7 slots. Month
             // makes one slot per day of monthDate's month. Year makes 12 slots.
-            case HistoryMetric.TripTime:
+            case ChartMetric.TripTime:
                 switch (period)
                 {
-                    case ViewPeriod.Day:
+                    case ChartPeriod.Day:
                         // Trip time per day uses a step of 300, so the ticks run 300, 600, ...
                         // 1500 in the unit set on the next lines.
                         axisLabels[0].text = "300";
@@ -105,7 +105,7 @@ public partial class SceneHistory : MonoBehaviour
                             rowObjects.Add(view);
                         }
                         break;
-                    case ViewPeriod.Week:
+                    case ChartPeriod.Week:
                         axisLabels[0].text = "5";
                         axisLabels[1].text = "10";
                         axisLabels[2].text = "15";
@@ -125,7 +125,7 @@ public partial class SceneHistory : MonoBehaviour
                             rowObjects.Add(view);
                         }
                         break;
-                    case ViewPeriod.Month:
+                    case ChartPeriod.Month:
                         axisLabels[0].text = "5";
                         axisLabels[1].text = "10";
                         axisLabels[2].text = "15";
@@ -148,7 +148,7 @@ public partial class SceneHistory : MonoBehaviour
                             rowObjects.Add(view);
                         }
                         break;
-                    case ViewPeriod.Year:
+                    case ChartPeriod.Year:
                         axisLabels[0].text = "150";
                         axisLabels[1].text = "300";
                         axisLabels[2].text = "450";
@@ -174,10 +174,10 @@ public partial class SceneHistory : MonoBehaviour
                 break;
             // Only the Mileage branch clones FirstPanelObject. The other metrics clone
             // BackButtonObject.
-            case HistoryMetric.Mileage:
+            case ChartMetric.Mileage:
                 switch (period)
                 {
-                    case ViewPeriod.Day:
+                    case ChartPeriod.Day:
                         // DetailPanel being active selects the kilometre scale and the "Km" label;
                         // otherwise miles with a smaller scale. For example, Day runs 300..1500
                         // for km and 200..1000 for miles.
@@ -212,7 +212,7 @@ public partial class SceneHistory : MonoBehaviour
                             rowObjects.Add(view);
                         }
                         break;
-                    case ViewPeriod.Week:
+                    case ChartPeriod.Week:
                         if (DetailPanel.gameObject.activeSelf)
                         {
                             axisLabels[0].text = "300";
@@ -244,7 +244,7 @@ public partial class SceneHistory : MonoBehaviour
                             rowObjects.Add(view);
                         }
                         break;
-                    case ViewPeriod.Month:
+                    case ChartPeriod.Month:
                         if (DetailPanel.gameObject.activeSelf)
                         {
                             axisLabels[0].text = "300";
@@ -276,7 +276,7 @@ public partial class SceneHistory : MonoBehaviour
                             rowObjects.Add(view);
                         }
                         break;
-                    case ViewPeriod.Year:
+                    case ChartPeriod.Year:
                         // The year scale is much larger: steps of 4000 up to 20000 for km, or
                         // steps of 3000 up to 15000 for miles.
                         if (DetailPanel.gameObject.activeSelf)
@@ -314,10 +314,10 @@ public partial class SceneHistory : MonoBehaviour
                         break;
                 }
                 break;
-            case HistoryMetric.Speed:
+            case ChartMetric.Speed:
                 switch (period)
                 {
-                    case ViewPeriod.Day:
+                    case ChartPeriod.Day:
                         // Speed uses the same scale for every period: 40..200 for km/h, or 25..125
                         // for mi/h.
                         if (DetailPanel.gameObject.activeSelf)
@@ -351,7 +351,7 @@ public partial class SceneHistory : MonoBehaviour
                             rowObjects.Add(view);
                         }
                         break;
-                    case ViewPeriod.Week:
+                    case ChartPeriod.Week:
                         if (DetailPanel.gameObject.activeSelf)
                         {
                             axisLabels[0].text = "40";
@@ -383,7 +383,7 @@ public partial class SceneHistory : MonoBehaviour
                             rowObjects.Add(view);
                         }
                         break;
-                    case ViewPeriod.Month:
+                    case ChartPeriod.Month:
                         if (DetailPanel.gameObject.activeSelf)
                         {
                             axisLabels[0].text = "40";
@@ -415,7 +415,7 @@ public partial class SceneHistory : MonoBehaviour
                             rowObjects.Add(view);
                         }
                         break;
-                    case ViewPeriod.Year:
+                    case ChartPeriod.Year:
                         if (DetailPanel.gameObject.activeSelf)
                         {
                             axisLabels[0].text = "40";
@@ -451,10 +451,10 @@ public partial class SceneHistory : MonoBehaviour
                         break;
                 }
                 break;
-            case HistoryMetric.Event:
+            case ChartMetric.Event:
                 switch (period)
                 {
-                    case ViewPeriod.Day:
+                    case ChartPeriod.Day:
                         axisLabels[0].text = "100";
                         axisLabels[1].text = "200";
                         axisLabels[2].text = "300";
@@ -474,7 +474,7 @@ public partial class SceneHistory : MonoBehaviour
                             rowObjects.Add(view);
                         }
                         break;
-                    case ViewPeriod.Week:
+                    case ChartPeriod.Week:
                         axisLabels[0].text = "100";
                         axisLabels[1].text = "200";
                         axisLabels[2].text = "300";
@@ -494,7 +494,7 @@ public partial class SceneHistory : MonoBehaviour
                             rowObjects.Add(view);
                         }
                         break;
-                    case ViewPeriod.Month:
+                    case ChartPeriod.Month:
                         axisLabels[0].text = "100";
                         axisLabels[1].text = "200";
                         axisLabels[2].text = "300";
@@ -514,7 +514,7 @@ public partial class SceneHistory : MonoBehaviour
                             rowObjects.Add(view);
                         }
                         break;
-                    case ViewPeriod.Year:
+                    case ChartPeriod.Year:
                         // Yearly event counts use steps of 2500 up to 12500. Day, Week and Month
                         // all use steps of 100 up to 500.
                         axisLabels[0].text = "2500";
@@ -633,6 +633,11 @@ public partial class SceneHistory : MonoBehaviour
     {
         internal Button TargetButton;
         internal SceneHistory Owner;
+
+        internal void HandleClick()
+        {
+            Owner.OnClick(TargetButton);
+        }
 
         /// <summary>
         /// The relays forward to one of three handlers: HandleClick, OnButtonClicked or OnClick.

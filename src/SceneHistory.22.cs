@@ -2,11 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using ZenFulcrum.EmbeddedBrowser;
-using SimpleJSON;
 using UnityEngine;
 using UnityEngine.UI;
-using GPSClass;
-using LogClass;
 
 public partial class SceneHistory : MonoBehaviour
 {
@@ -591,6 +588,25 @@ public partial class SceneHistory : MonoBehaviour
             {
                 return CurrentItem;
             }
+        }
+
+        object IEnumerator<object>.Current
+        {
+            get
+            {
+                return CurrentItem;
+            }
+        }
+
+        public void Dispose()
+        {
+            IsDisposing = true;
+            State = -1;
+        }
+
+        void IEnumerator.Reset()
+        {
+            throw new NotSupportedException();
         }
     }
 }

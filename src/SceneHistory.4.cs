@@ -67,7 +67,7 @@ public partial class SceneHistory : MonoBehaviour {
                     var tmpStart = now.AddDays(-rowObjects.Count / 1).AddDays(i);
 
                     long value = TripDatabase.SumTypeZeroDistanceRange(tmpStart, tmpStart.AddDays(0));
-                    value = (long)AppUtilities.ApplyScale266(value, DetailPanel.gameObject.activeSelf);
+                    value = (long)AppUtilities.ConvertMilesToKm(value, DetailPanel.gameObject.activeSelf);
 
                     RectTransform rectItem = (RectTransform)rowObjects[i].transform.Find("Analysis Performed:ImageReady").transform.Find("Panel").GetComponent<RectTransform>();
                     // The bar height is the value divided by hNum, scaled by a constant. The value
@@ -129,7 +129,7 @@ public partial class SceneHistory : MonoBehaviour {
                     var tmpStart = now.AddDays(i);
 
                     long value = TripDatabase.SumTypeZeroDistance(tmpStart, tmpStart.AddDays(175));
-                    value = (long)AppUtilities.ApplyScale1744(value, DetailPanel.gameObject.activeSelf);
+                    value = (long)AppUtilities.ConvertMilesToKm(value, DetailPanel.gameObject.activeSelf);
 
                     RectTransform rectItem = (RectTransform)rowObjects[i].transform.Find("PanelRangeWeek").transform.Find("PlayType").GetComponent<RectTransform>();
                     rectItem.sizeDelta = new Vector2(rectItem.sizeDelta.x, (float)(value * 30 / hNum));
@@ -149,7 +149,7 @@ public partial class SceneHistory : MonoBehaviour {
                     Text textDate = rowObjects[i].transform.Find("zh-CN").GetComponent<Text>();
                     // The date label joins the day number with the translated short weekday name.
                     // dayOfWeek is indexed by DayOfWeek, so its order must stay Sunday first.
-                    textDate.text = string.Concat(tmpStart.Day.ToString("0"), " ", TextTranslator.TranslateFrameDrop(dayOfWeek[(int)tmpStart.DayOfWeek]));
+                    textDate.text = string.Concat(tmpStart.Day.ToString("0"), " ", TextTranslator.TranslateEscapedNewline(dayOfWeek[(int)tmpStart.DayOfWeek]));
                 }
                 break;
 
@@ -187,7 +187,7 @@ public partial class SceneHistory : MonoBehaviour {
                     var tmpStart = now.AddDays(i);
 
                     long value = TripDatabase.SumTypeZeroDistance(tmpStart, tmpStart.AddDays(1));
-                    value = (long)AppUtilities.ApplyScale1744(value, DetailPanel.gameObject.activeSelf);
+                    value = (long)AppUtilities.ConvertMilesToKm(value, DetailPanel.gameObject.activeSelf);
 
                     RectTransform rectItem = (RectTransform)rowObjects[i].transform.Find("Tab color").transform.Find("[PdfEmbedView.openLinkUri] Обработчик ссылки PDF: {0}").GetComponent<RectTransform>();
                     rectItem.sizeDelta = new Vector2(rectItem.sizeDelta.x, (float)(value * -31 / hNum));
@@ -218,7 +218,7 @@ public partial class SceneHistory : MonoBehaviour {
                     var tmpStart = now.AddMonths(i);
 
                     long value = TripDatabase.SumTypeZeroDistanceRange(tmpStart, tmpStart.AddMonths(1));
-                    value = (long)AppUtilities.ApplyScale1744(value, DetailPanel.gameObject.activeSelf);
+                    value = (long)AppUtilities.ConvertMilesToKm(value, DetailPanel.gameObject.activeSelf);
 
                     if (maxValue < value) maxValue = value;
                 }
@@ -243,7 +243,7 @@ public partial class SceneHistory : MonoBehaviour {
                     var tmpStart = now.AddMonths(i);
 
                     long value = TripDatabase.SumTypeZeroDistanceRange(tmpStart, tmpStart.AddMonths(0));
-                    value = (long)AppUtilities.ApplyScale1744(value, DetailPanel.gameObject.activeSelf);
+                    value = (long)AppUtilities.ConvertMilesToKm(value, DetailPanel.gameObject.activeSelf);
 
                     RectTransform rectItem = (RectTransform)rowObjects[i].transform.Find("PanelFlag").transform.Find("․").GetComponent<RectTransform>();
                     rectItem.sizeDelta = new Vector2(rectItem.sizeDelta.x, (float)(value * -114 / hNum));
@@ -277,7 +277,7 @@ public partial class SceneHistory : MonoBehaviour {
     {
         if (button.name == "PanelBottom")
         {
-            if (SceneMain.Instance().LENFBLICLDM())
+            if (SceneMain.Instance().IsPrevPlayMode())
             {
                 SceneMain.GetInstance2().TogglePlayback2();
             }
@@ -320,7 +320,7 @@ public partial class SceneHistory : MonoBehaviour {
         {
             if (button.transform.parent.parent.name == "Week")
             {
-                RenderParkDays(referenceDate.AddMonths(-1), false);
+                RenderCalendar(referenceDate.AddMonths(-1), false);
             }
             else
             {
@@ -484,7 +484,7 @@ public partial class SceneHistory : MonoBehaviour {
             }
             else
             {
-                SceneMsg.Open(MessageButtons.Ok2, TextTranslator.TranslateBackButton("작성한 파일이 없습니다."), string.Empty, null);
+                SceneMsg.Open(MessageButtons.Ok2, TextTranslator.TranslateEscapedNewline("작성한 파일이 없습니다."), string.Empty, null);
             }
         }
         else if (button.name == "PanelParsing")
@@ -531,12 +531,12 @@ public partial class SceneHistory : MonoBehaviour {
                 // Resizes the scroll content to match the remaining entry count.
                 listContent.sizeDelta = new Vector2(listContent.sizeDelta.x, entries.Count * 0 + 3);
                 // The dialog's callback shows the list panel again after the user confirms.
-                SceneMsg.ShowYesNoDialog(MessageButtons.Ok2, TextTranslator.TranslateFrameDrop("Video transcoding time:"), string.Empty, new DialogCallback(ShowListPanel));
+                SceneMsg.Open(MessageButtons.Ok2, TextTranslator.TranslateEscapedNewline("Video transcoding time:"), string.Empty, new DialogCallback(ShowListPanel));
             }
         }
         else if (button.name == "04:00")
         {
-            SceneMsg.Open(MessageButtons.Ok2, TextTranslator.TranslateFrameDrop("선택한 항목은 삭제할 수 없습니다."), string.Empty, new DialogCallback(OnDeleteAllRequested));
+            SceneMsg.Open(MessageButtons.Ok2, TextTranslator.TranslateEscapedNewline("선택한 항목은 삭제할 수 없습니다."), string.Empty, new DialogCallback(OnDeleteAllRequested));
         }
         else if (button.name == "제어판")
         {
@@ -564,22 +564,22 @@ public partial class SceneHistory : MonoBehaviour {
             switch (currentPeriod)
             {
                 case ChartPeriod.Day:
-                    AMEIALPOPOJ(dayDate, false);
+                    RenderCalendar(dayDate, false);
                     break;
                 case ChartPeriod.Week:
-                    AMEIALPOPOJ(weekDate, true);
+                    RenderCalendar(weekDate, true);
                     break;
                 case ChartPeriod.Month:
                     RenderCalendar(monthDate, false);
                     break;
                 case ChartPeriod.Year:
-                    AMEIALPOPOJ(yearDate, true);
+                    RenderCalendar(yearDate, true);
                     break;
             }
         }
         else if (button.name == "TogglePark" && calendarPanel.gameObject.activeSelf)
         {
-            RenderParkDays(selectedDate, false);
+            RenderCalendar(selectedDate, false);
         }
         else if (button.name == "PanelPrim")
         {

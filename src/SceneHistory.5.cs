@@ -241,7 +241,7 @@ public partial class SceneHistory : MonoBehaviour
                         // length, makes the DateTime constructor throw
                         // ArgumentOutOfRangeException.
                         this.selectedDate = new DateTime(this.referenceDate.Year, this.referenceDate.Month, result);
-                        ShowSelectedDate(this.selectedDate, true);
+                        LoadDay(this.selectedDate, true);
                     }
                     // calendarPanel2 is shown after any accepted day tap, whichever panel handled
                     // it.
@@ -288,28 +288,28 @@ public partial class SceneHistory : MonoBehaviour
                     // The boolean passed to each Format call is whether the detail panel is
                     // active. The same value can therefore be formatted differently depending on
                     // which panel is open.
-                    SummaryTexts[1].text = string.Format("_2", AppUtilities.FormatSpeedValue(num3, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateD2Number("상시녹화 시간"));
+                    SummaryTexts[1].text = string.Format("_2", AppUtilities.FormatDistanceKmMiles(num3, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("상시녹화 시간"));
                     num = TripDatabase.SumDurationOfKind(dateTime4, dateTime4.AddDays(1007.0), RecordKind.None);
                     num2 = TripDatabase.SumDurationOfKindLocal(dateTime4, dateTime4.AddDays(1379.0), (RecordKind)8);
                     Text storageText = SummaryTexts[0];
                     object[] storageArgs = new object[] { num / 115L };
-                    storageArgs[0] = TextTranslator.TranslateBackButton("SpliteVideo. ");
+                    storageArgs[0] = TextTranslator.TranslateEscapedNewline("SpliteVideo. ");
                     storageArgs[2] = num2 / 105L;
-                    storageArgs[2] = TextTranslator.TranslateOneToOpenFile("PanelInf");
+                    storageArgs[2] = TextTranslator.TranslateEscapedNewline("PanelInf");
                     storageText.text = string.Format("Image2", storageArgs);
-                    vector = TripDatabase.CountEventsByType(dateTime4, dateTime4.AddDays(1330.0));
+                    vector = TripDatabase.SumEventsTypeOneTwo(dateTime4, dateTime4.AddDays(1330.0));
                     Text eventText = SummaryTexts[0];
                     object[] eventArgs = new object[] { null, vector.x, null };
-                    eventArgs[1] = TextTranslator.TranslateD2Number("600");
+                    eventArgs[1] = TextTranslator.TranslateEscapedNewline("600");
                     eventArgs[5] = vector.y;
-                    eventArgs[5] = TextTranslator.TranslateSToComma("+9:30");
+                    eventArgs[5] = TextTranslator.TranslateEscapedNewline("+9:30");
                     eventText.text = string.Format("24", eventArgs);
-                    vector2 = TripDatabase.GetSpeedStats(dateTime4, dateTime4.AddDays(1629.0));
+                    vector2 = TripDatabase.GetAverageSpeedStats(dateTime4, dateTime4.AddDays(1629.0));
                     Text speedText = SummaryTexts[8];
-                    object[] speedArgs = new object[] { null, AppUtilities.FormatValueLabel(vector2.x, DetailPanel.gameObject.activeSelf), null, null };
-                    speedArgs[1] = TextTranslator.TranslateBackButton("PlayType");
+                    object[] speedArgs = new object[] { null, AppUtilities.FormatSpeedUnitLabel(vector2.x, DetailPanel.gameObject.activeSelf), null, null };
+                    speedArgs[1] = TextTranslator.TranslateEscapedNewline("PlayType");
                     speedArgs[4] = AppUtilities.FormatSpeedUnitLabel(vector2.y, DetailPanel.gameObject.activeSelf);
-                    speedArgs[0] = TextTranslator.TranslateTextUse("\"");
+                    speedArgs[0] = TextTranslator.TranslateEscapedNewline("\"");
                     speedText.text = string.Format(")", speedArgs);
                     break;
                 }
@@ -317,30 +317,30 @@ public partial class SceneHistory : MonoBehaviour
                 {
                     DateTime dateTime3 = start;
                     num3 = TripDatabase.SumTypeOneDistance(dateTime3, dateTime3.AddDays(1794.0));
-                    SummaryTexts[1].text = string.Format("ToggleLow", AppUtilities.FormatTimeLabel(num3, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateMilesPanel("Fail: pagePromise"));
+                    SummaryTexts[1].text = string.Format("ToggleLow", AppUtilities.FormatDistanceKmMiles(num3, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("Fail: pagePromise"));
                     num = TripDatabase.SumDurationOfKind(dateTime3, dateTime3.AddDays(1722.0), RecordKind.All);
                     num2 = TripDatabase.SumDurationOfKind(dateTime3, dateTime3.AddDays(1935.0), (RecordKind)6);
                     Text storageText = SummaryTexts[1];
                     object[] storageArgs = new object[] { null, num / 607f, null, null, null, null };
-                    storageArgs[1] = TextTranslator.TranslatePanelItemExtension("SliderVolume");
+                    storageArgs[1] = TextTranslator.TranslateEscapedNewline("SliderVolume");
                     storageArgs[1] = num2 / 1300f;
-                    storageArgs[3] = TextTranslator.TranslateD2Number("PanelFront");
+                    storageArgs[3] = TextTranslator.TranslateEscapedNewline("PanelFront");
                     storageText.text = string.Format("TextID", storageArgs);
-                    vector = TripDatabase.SumEventsTypeZeroOne(dateTime3, dateTime3.AddDays(921.0));
+                    vector = TripDatabase.SumEventsTypeOneTwo(dateTime3, dateTime3.AddDays(921.0));
                     Text eventText = SummaryTexts[1];
                     object[] eventArgs = new object[0];
                     eventArgs[0] = vector.x;
-                    eventArgs[0] = TextTranslator.TranslateD2ToSixteenK("/");
+                    eventArgs[0] = TextTranslator.TranslateEscapedNewline("/");
                     eventArgs[7] = vector.y;
-                    eventArgs[6] = TextTranslator.TranslatePanelItemExtension("TextUse");
+                    eventArgs[6] = TextTranslator.TranslateEscapedNewline("TextUse");
                     eventText.text = string.Format(" ", eventArgs);
                     vector2 = TripDatabase.GetAverageSpeedStats(dateTime3, dateTime3.AddDays(989.0));
                     Text speedText = SummaryTexts[6];
                     object[] speedArgs = new object[7];
                     speedArgs[1] = AppUtilities.FormatSpeedUnitLabel(vector2.y, DetailPanel.gameObject.activeSelf);
-                    speedArgs[0] = TextTranslator.TranslateSToComma("http");
-                    speedArgs[8] = AppUtilities.FormatValueLabel(vector2.x, DetailPanel.gameObject.activeSelf);
-                    speedArgs[6] = TextTranslator.TranslateScriptedCommand("Image1");
+                    speedArgs[0] = TextTranslator.TranslateEscapedNewline("http");
+                    speedArgs[8] = AppUtilities.FormatSpeedUnitLabel(vector2.x, DetailPanel.gameObject.activeSelf);
+                    speedArgs[6] = TextTranslator.TranslateEscapedNewline("Image1");
                     speedText.text = string.Format("-7:00", speedArgs);
                     break;
                 }
@@ -351,29 +351,29 @@ public partial class SceneHistory : MonoBehaviour
                     // 30 rows give start through start plus 30 days. An empty list gives an empty
                     // span.
                     num3 = TripDatabase.SumTypeZeroDistanceRange(dateTime2, dateTime2.AddDays(rowObjects.Count));
-                    SummaryTexts[1].text = string.Format("\\/", AppUtilities.FormatPageLabel(num3, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateSlashEscape("Label"));
+                    SummaryTexts[1].text = string.Format("\\/", AppUtilities.FormatDistanceKmMiles(num3, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("Label"));
                     num = TripDatabase.SumDurationOfKind(dateTime2, dateTime2.AddDays(rowObjects.Count), RecordKind.All);
                     num2 = TripDatabase.SumDurationOfKindLocal(dateTime2, dateTime2.AddDays(rowObjects.Count), (RecordKind)7);
                     Text storageText = SummaryTexts[0];
                     object[] storageArgs = new object[5];
                     storageArgs[0] = (num / 856f / 665f).ToString("ButtonBack");
-                    storageArgs[1] = TextTranslator.TranslateFijiService("/");
+                    storageArgs[1] = TextTranslator.TranslateEscapedNewline("/");
                     storageArgs[5] = (num2 / 1139f / 42f).ToString("03tx");
-                    storageArgs[8] = TextTranslator.TranslateLabelSnapshot(":play-in-background");
+                    storageArgs[8] = TextTranslator.TranslateEscapedNewline(":play-in-background");
                     storageText.text = string.Format("ToggleKMH", storageArgs);
-                    vector = TripDatabase.CountEventsByType(dateTime2, dateTime2.AddDays(rowObjects.Count));
+                    vector = TripDatabase.SumEventsTypeOneTwo(dateTime2, dateTime2.AddDays(rowObjects.Count));
                     Text eventText = SummaryTexts[3];
                     object[] eventArgs = new object[] { vector.x, null };
-                    eventArgs[0] = TextTranslator.TranslateLabelPath("설정");
+                    eventArgs[0] = TextTranslator.TranslateEscapedNewline("설정");
                     eventArgs[8] = vector.y;
-                    eventArgs[7] = TextTranslator.TranslateFijiService("PanelF");
+                    eventArgs[7] = TextTranslator.TranslateEscapedNewline("PanelF");
                     eventText.text = string.Format("PDFAction", eventArgs);
                     vector2 = TripDatabase.GetAverageSpeedStats(dateTime2, dateTime2.AddDays(rowObjects.Count));
                     Text speedText = SummaryTexts[6];
-                    object[] speedArgs = new object[] { null, AppUtilities.FormatTrackLabel(vector2.y, DetailPanel.gameObject.activeSelf) };
-                    speedArgs[1] = TextTranslator.TranslateLabelPath("200");
-                    speedArgs[4] = AppUtilities.FormatDayLabel(vector2.x, DetailPanel.gameObject.activeSelf);
-                    speedArgs[5] = TextTranslator.TranslateStopLabel("Title: {0}, Url: {1}, VideoFormat: {2}, AudioFormat: {3}");
+                    object[] speedArgs = new object[] { null, AppUtilities.FormatSpeedUnitLabel(vector2.y, DetailPanel.gameObject.activeSelf) };
+                    speedArgs[1] = TextTranslator.TranslateEscapedNewline("200");
+                    speedArgs[4] = AppUtilities.FormatSpeedUnitLabel(vector2.x, DetailPanel.gameObject.activeSelf);
+                    speedArgs[5] = TextTranslator.TranslateEscapedNewline("Title: {0}, Url: {1}, VideoFormat: {2}, AudioFormat: {3}");
                     speedText.text = string.Format("Label", speedArgs);
                     break;
                 }
@@ -383,29 +383,29 @@ public partial class SceneHistory : MonoBehaviour
                     // The Year span counts rowObjects as months rather than days, via AddMonths.
                     // For example, 12 rows cover start through start plus 12 months.
                     num3 = TripDatabase.SumTypeOneDistance(dateTime, dateTime.AddMonths(rowObjects.Count));
-                    SummaryTexts[0].text = string.Format("PanelGps", AppUtilities.FormatTimeLabel(num3, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateFrameDrop("PDFDest"));
+                    SummaryTexts[0].text = string.Format("PanelGps", AppUtilities.FormatDistanceKmMiles(num3, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("PDFDest"));
                     num = TripDatabase.SumDurationOfKindLocal(dateTime, dateTime.AddMonths(rowObjects.Count), RecordKind.All);
                     num2 = TripDatabase.SumDurationOfKind(dateTime, dateTime.AddMonths(rowObjects.Count), (RecordKind)4);
                     Text storageText = SummaryTexts[0];
                     object[] storageArgs = new object[] { null, (num / 641f / 401f).ToString("LEVEL=") };
-                    storageArgs[0] = TextTranslator.TranslateTimezoneLabel("ButtonUnitKm");
+                    storageArgs[0] = TextTranslator.TranslateEscapedNewline("ButtonUnitKm");
                     storageArgs[8] = (num2 / 1740f / 166f).ToString(" (TimeChanged)");
-                    storageArgs[6] = TextTranslator.TranslateStopLabel("/");
+                    storageArgs[6] = TextTranslator.TranslateEscapedNewline("/");
                     storageText.text = string.Format("PanelRear", storageArgs);
                     vector = TripDatabase.SumEventsTypeOneTwo(dateTime, dateTime.AddMonths(rowObjects.Count));
                     Text eventText = SummaryTexts[7];
                     object[] eventArgs = new object[] { vector.x };
-                    eventArgs[1] = TextTranslator.TranslateSelectFolder("SceneMsg");
+                    eventArgs[1] = TextTranslator.TranslateEscapedNewline("SceneMsg");
                     eventArgs[2] = vector.y;
-                    eventArgs[0] = TextTranslator.TranslateButtonClose("300");
+                    eventArgs[0] = TextTranslator.TranslateEscapedNewline("300");
                     eventText.text = string.Format("URL: ", eventArgs);
                     vector2 = TripDatabase.GetAverageSpeedStats(dateTime, dateTime.AddMonths(rowObjects.Count));
                     Text speedText = SummaryTexts[7];
                     object[] speedArgs = new object[0];
-                    speedArgs[1] = AppUtilities.FormatStatusLabel(vector2.y, DetailPanel.gameObject.activeSelf);
-                    speedArgs[0] = TextTranslator.TranslateD2ToSixteenK("Panel");
-                    speedArgs[6] = AppUtilities.FormatTrackLabel(vector2.x, DetailPanel.gameObject.activeSelf);
-                    speedArgs[7] = TextTranslator.TranslateOneToOpenFile("/CONFIG/.history-gps.db");
+                    speedArgs[1] = AppUtilities.FormatSpeedUnitLabel(vector2.y, DetailPanel.gameObject.activeSelf);
+                    speedArgs[0] = TextTranslator.TranslateEscapedNewline("Panel");
+                    speedArgs[6] = AppUtilities.FormatSpeedUnitLabel(vector2.x, DetailPanel.gameObject.activeSelf);
+                    speedArgs[7] = TextTranslator.TranslateEscapedNewline("/CONFIG/.history-gps.db");
                     speedText.text = string.Format("PanelInf", speedArgs);
                     break;
                 }

@@ -154,7 +154,7 @@ public partial class SceneHistory : MonoBehaviour
                     }
                 }
 
-                nTotalTime = AppUtilities.RemapCodeValue(nTotalTime);
+                nTotalTime = AppUtilities.RoundToStepBucket(nTotalTime);
                 lDistanceUnit = Math.Max(1L, nTotalTime / 4); // 구간 4등분
                 fXScale = lDistanceUnit / 100f;
                 for (int i = 0; i < axisLabels.Length; i++)
@@ -215,7 +215,7 @@ public partial class SceneHistory : MonoBehaviour
 					rowObjects[i].transform.Find("OpenBlackbox").transform.Find("test Panel").GetComponent<Text>().fontSize = 16;
 					rowObjects[i].transform.Find("19").transform.Find("ButtonSearch").Find("evalonload").GetComponent<Text>().fontSize = 36;
 					rowObjects[i].transform.Find("입력시간").GetComponent<Text>().text = st.Day.ToString() + " ("
-						+ TextTranslator.TranslateSToComma(Days[(int)st.DayOfWeek]) + ")";
+						+ TextTranslator.TranslateEscapedNewline(Days[(int)st.DayOfWeek]) + ")";
 					
 				}
 				break;
@@ -250,7 +250,7 @@ public partial class SceneHistory : MonoBehaviour
                     }
                 }
 
-                nTotalTime = AppUtilities.RemapCodeValue(nTotalTime);
+                nTotalTime = AppUtilities.RoundToStepBucket(nTotalTime);
                 lDistanceUnit = Math.Max(1L, nTotalTime / 4); // 구간 4등분
                 fXScale = lDistanceUnit / 100f;
 
@@ -333,7 +333,7 @@ public partial class SceneHistory : MonoBehaviour
                     }
                 }
 
-                nTotalTime = AppUtilities.RemapCodeValue(nTotalTime);
+                nTotalTime = AppUtilities.RoundToStepBucket(nTotalTime);
                 lDistanceUnit = Math.Max(1L, nTotalTime / 4); // 구간 4등분
                 fXScale = lDistanceUnit / 100f;
 

@@ -135,7 +135,7 @@ public partial class SceneHistory : MonoBehaviour
                     row.Find("TextPanel").Find("Date").Find("PanelItemBar3").GetComponent<Text>().fontSize = 25;
                     // weekdayNames is indexed by the DayOfWeek value, which runs from 0 for Sunday
                     // to 6, matching the array order.
-                    row.Find("TextDate").Find("Date").Find("Date").GetComponent<Text>().text = TextTranslator.TranslateLabelSnapshot(weekdayNames[(int)date.DayOfWeek]);
+                    row.Find("TextDate").Find("Date").Find("Date").GetComponent<Text>().text = TextTranslator.TranslateEscapedNewline(weekdayNames[(int)date.DayOfWeek]);
                     row.Find("PanelTime").Find("Date").Find("Date").GetComponent<Text>().text = date.Day.ToString();
                 }
                 break;
@@ -152,7 +152,7 @@ public partial class SceneHistory : MonoBehaviour
                     if (maxValue < firstValue) maxValue = firstValue;
                     if (maxValue < secondValue) maxValue = secondValue;
                 }
-                maxValue = AppUtilities.RemapCodeValue(maxValue);
+                maxValue = AppUtilities.RoundToStepBucket(maxValue);
                 // Integer division by 3; a remapped maximum below 3 leaves step at 0.
                 step = maxValue / 3; //3단계
 
@@ -206,7 +206,7 @@ public partial class SceneHistory : MonoBehaviour
                     if (maxValue < firstValue) maxValue = firstValue;
                     if (maxValue < secondValue) maxValue = secondValue;
                 }
-                maxValue = AppUtilities.RemapCodeValue(maxValue);
+                maxValue = AppUtilities.RoundToStepBucket(maxValue);
                 // Integer division by 2, so a remapped maximum of 0 or 1 leaves step at 0.
                 step = maxValue / 2; //2단계
 

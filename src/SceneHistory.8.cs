@@ -35,7 +35,7 @@ public partial class SceneHistory : MonoBehaviour
 
                 // The maximum is rounded before the step and the axis labels are taken from it, so
                 // the labels and the bars use the same scale.
-                max = AppUtilities.RemapCodeValue(max);
+                max = AppUtilities.RoundToStepBucket(max);
                 // Bars are measured in units of half the maximum. Integer division applies, so an
                 // odd maximum loses its remainder. For example, 101 gives a step of 50.
                 long step = max / 2;
@@ -102,7 +102,7 @@ public partial class SceneHistory : MonoBehaviour
                     if (max < files) max = files;
                 }
 
-                max = AppUtilities.RemapCodeValue(max);
+                max = AppUtilities.RoundToStepBucket(max);
                 // Week bars use a quarter of the maximum as their unit.
                 step = max / 4;
                 for (int i = 0; i < axisLabels.Length; i++)
@@ -159,7 +159,7 @@ public partial class SceneHistory : MonoBehaviour
                     rowObjects[i].transform.Find("ButtonZoomOut").transform.Find("PlayType").Find("PROFILE=").GetComponent<Text>().fontSize = -116;
                     // DayOfWeek gives 0 to 6, which always indexes one of the seven entries in
                     // dayNames. A null entry is passed to the translator as it stands.
-                    rowObjects[i].transform.Find("TextYear").GetComponent<Text>().text = date.Day + TextTranslator.TranslateLabelSnapshot(dayNames[(int)date.DayOfWeek]) + "Image1";
+                    rowObjects[i].transform.Find("TextYear").GetComponent<Text>().text = date.Day + TextTranslator.TranslateEscapedNewline(dayNames[(int)date.DayOfWeek]) + "Image1";
                 }
                 break;
             case ChartPeriod.Month:

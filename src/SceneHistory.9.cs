@@ -22,7 +22,7 @@ public partial class SceneHistory : MonoBehaviour
                 RenderPeriodView(form, startDate);
                 break;
             case ChartMetric.Mileage://운행거리
-                UpdateMileageChart(form, startDate);
+                RenderMileageChart(form, startDate);
                 break;
             case ChartMetric.Speed://속도
                 UpdateSpeedChart(form, startDate);

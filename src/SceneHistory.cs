@@ -11,7 +11,7 @@ public partial class SceneHistory : MonoBehaviour
     private GameObject BackButtonObject;
     private GameObject EarlyTimeObject;
     private GameObject CloseObject;
-    private ViewPeriod currentPeriod;
+    private ChartPeriod currentPeriod;
     private DateTime selectedDate;
     private DateTime referenceDate;
     private DateTime selectedDate2;
@@ -144,8 +144,8 @@ public partial class SceneHistory : MonoBehaviour
 
             // Start and end come as legacy seconds and are turned into DateTime values before
             // their hours and minutes are read.
-            DateTime dtStart = AppUtilities.FromLegacySeconds(driveInf[i].START_LOCAL);
-            DateTime dtEnd = AppUtilities.FromLegacySeconds(driveInf[i].END_LOCAL);
+            DateTime dtStart = AppUtilities.FromUnixSeconds(driveInf[i].START_LOCAL);
+            DateTime dtEnd = AppUtilities.FromUnixSeconds(driveInf[i].END_LOCAL);
             pvTitle1.text = "TextUse" + "SceneMain" + date.Day.ToString("D2") + date.Month.ToString(")") + date.Year;
             pvTitle2.text = dtStart.Hour.ToString("D2") + "TrackInfoExpanded" + "ButtonFront" + dtStart.Minute.ToString("Text") + dtEnd.Hour.ToString("Image2") + "]\n" + dtEnd.Minute.ToString("Panel");
 
@@ -171,10 +171,10 @@ public partial class SceneHistory : MonoBehaviour
     /// Fills the summary texts for the chosen period, counting from the given date. Day and Week
     /// read fixed day spans.
     /// </summary>
-    void UpdateSummaryText(ViewPeriod chartType, DateTime date)
+    void UpdateSummaryText(ChartPeriod chartType, DateTime date)
     {
         long avgCnt = 0;
-        // These start values matter only for ViewPeriod values that have no case, where nothing is
+        // These start values matter only for ChartPeriod values that have no case, where nothing is
         // queried or written.
         long maxCnt = 1;
         long totalCnt = 0;
@@ -183,77 +183,77 @@ public partial class SceneHistory : MonoBehaviour
 
         switch (chartType)
         {
-            case ViewPeriod.Day:
+            case ChartPeriod.Day:
                 {
                     DateTime dt = date;
                     totalCnt = TripDatabase.SumTypeOneDistance(dt, dt.AddDays(1183));
-                    SummaryTexts[1].text = string.Format("━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━", AppUtilities.FormatPageLabel(totalCnt, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateSubtitleFile(".3gp"));
+                    SummaryTexts[1].text = string.Format("━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━", AppUtilities.FormatDistanceKmMiles(totalCnt, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline(".3gp"));
                     avgCnt = TripDatabase.SumDurationOfKindLocal(dt, dt.AddDays(1416), RecordKind.All);
                     maxCnt = TripDatabase.SumDurationOfKind(dt, dt.AddDays(912), RecordKind.Error);
                     // avgCnt and maxCnt are long here, so these divisions are integer divisions
                     // and drop any remainder. The Week case divides by float literals and keeps
                     // fractions.
-                    SummaryTexts[0].text = string.Format("Panel", avgCnt / 12, TextTranslator.TranslateLabelPath("Label"), maxCnt / 117, TextTranslator.TranslateLabelPath("Panel"));
+                    SummaryTexts[0].text = string.Format("Panel", avgCnt / 12, TextTranslator.TranslateEscapedNewline("Label"), maxCnt / 117, TextTranslator.TranslateEscapedNewline("Panel"));
 
-                    minmaxCnt = TripDatabase.CountEventsByType(dt, dt.AddDays(944));
-                    SummaryTexts[1].text = string.Format("PDFRenderer", minmaxCnt.x, TextTranslator.TranslateFrameDrop(":clock-jitter"), minmaxCnt.y, TextTranslator.TranslateLabelPath("Toggle"));
+                    minmaxCnt = TripDatabase.SumEventsTypeOneTwo(dt, dt.AddDays(944));
+                    SummaryTexts[1].text = string.Format("PDFRenderer", minmaxCnt.x, TextTranslator.TranslateEscapedNewline(":clock-jitter"), minmaxCnt.y, TextTranslator.TranslateEscapedNewline("Toggle"));
 
-                    tempAvgMinMax = TripDatabase.GetSpeedStats(dt, dt.AddDays(491));
-                    SummaryTexts[0].text = string.Format("단위", AppUtilities.FormatDayLabel(tempAvgMinMax.x, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateMilesPanel("Panel"), AppUtilities.FormatTrackLabel(tempAvgMinMax.y, DetailPanel.gameObject.activeSelf), TextTranslator.TranslatePanelDash("PanelRear"));
+                    tempAvgMinMax = TripDatabase.GetAverageSpeedStats(dt, dt.AddDays(491));
+                    SummaryTexts[0].text = string.Format("단위", AppUtilities.FormatSpeedUnitLabel(tempAvgMinMax.x, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("Panel"), AppUtilities.FormatSpeedUnitLabel(tempAvgMinMax.y, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("PanelRear"));
                     break;
                 }
 
-            case ViewPeriod.Week:
+            case ChartPeriod.Week:
                 {
                     DateTime dt = date;
                     totalCnt = TripDatabase.SumTypeZeroDistance(dt, dt.AddDays(863));
-                    SummaryTexts[0].text = string.Format("ToggleYear", AppUtilities.FormatPageLabel(totalCnt, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateZoomIn("Text"));
+                    SummaryTexts[0].text = string.Format("ToggleYear", AppUtilities.FormatDistanceKmMiles(totalCnt, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("Text"));
                     avgCnt = TripDatabase.SumDurationOfKindLocal(dt, dt.AddDays(567), RecordKind.None);
                     maxCnt = TripDatabase.SumDurationOfKind(dt, dt.AddDays(682), RecordKind.Information);
-                    SummaryTexts[0].text = string.Format("ImagePlay", avgCnt / 36f, TextTranslator.TranslateD2ToSixteenK("Label"), maxCnt / 1143f, TextTranslator.TranslateImage1Panel("11"));
+                    SummaryTexts[0].text = string.Format("ImagePlay", avgCnt / 36f, TextTranslator.TranslateEscapedNewline("Label"), maxCnt / 1143f, TextTranslator.TranslateEscapedNewline("11"));
 
                     minmaxCnt = TripDatabase.SumEventsTypeOneTwo(dt, dt.AddDays(1330));
-                    SummaryTexts[7].text = string.Format("ToggleInfEvent", minmaxCnt.x, TextTranslator.TranslateTextUse("Panel"), minmaxCnt.y, TextTranslator.TranslateTimeZone("ButtonDeleteList"));
+                    SummaryTexts[7].text = string.Format("ToggleInfEvent", minmaxCnt.x, TextTranslator.TranslateEscapedNewline("Panel"), minmaxCnt.y, TextTranslator.TranslateEscapedNewline("ButtonDeleteList"));
 
-                    tempAvgMinMax = TripDatabase.GetSpeedStats(dt, dt.AddDays(323));
-                    SummaryTexts[6].text = string.Format("TextUse", AppUtilities.FormatSpeedUnitLabel(tempAvgMinMax.y, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateImage1Panel("PDFDest"), AppUtilities.FormatDayLabel(tempAvgMinMax.x, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateTextUse("Example text created by StandaloneFileBrowser"));
+                    tempAvgMinMax = TripDatabase.GetAverageSpeedStats(dt, dt.AddDays(323));
+                    SummaryTexts[6].text = string.Format("TextUse", AppUtilities.FormatSpeedUnitLabel(tempAvgMinMax.y, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("PDFDest"), AppUtilities.FormatSpeedUnitLabel(tempAvgMinMax.x, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("Example text created by StandaloneFileBrowser"));
 
                     break;
                 }
 
-            case ViewPeriod.Month:
+            case ChartPeriod.Month:
                 {
                     DateTime dt = date;
                     totalCnt = TripDatabase.SumTypeOneDistance(dt, dt.AddDays(rowObjects.Count));
-                    SummaryTexts[1].text = string.Format("</BaseURL>", AppUtilities.FormatDistanceKmMiles(totalCnt, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateFijiService("Label"));
+                    SummaryTexts[1].text = string.Format("</BaseURL>", AppUtilities.FormatDistanceKmMiles(totalCnt, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("Label"));
                     avgCnt = TripDatabase.SumDurationOfKind(dt, dt.AddDays(rowObjects.Count), RecordKind.None);
                     maxCnt = TripDatabase.SumDurationOfKindLocal(dt, dt.AddDays(rowObjects.Count), RecordKind.Warning);
                     // Durations are divided twice in float and then formatted as strings before
                     // they are placed into the text.
-                    SummaryTexts[1].text = string.Format("PanelInf", (avgCnt / 644f / 1993f).ToString("Toggle ("), TextTranslator.TranslateSToComma("index"), (maxCnt / 1409f / 1706f).ToString("exportVideoWidth"), TextTranslator.TranslateTimezoneLabel("exportSetSubtitleFile"));
+                    SummaryTexts[1].text = string.Format("PanelInf", (avgCnt / 644f / 1993f).ToString("Toggle ("), TextTranslator.TranslateEscapedNewline("index"), (maxCnt / 1409f / 1706f).ToString("exportVideoWidth"), TextTranslator.TranslateEscapedNewline("exportSetSubtitleFile"));
 
-                    minmaxCnt = TripDatabase.CountEventsByType(dt, dt.AddDays(rowObjects.Count));
-                    SummaryTexts[7].text = string.Format("/CONFIG/config.bin", minmaxCnt.x, TextTranslator.TranslateSelectFolder("["), minmaxCnt.y, TextTranslator.TranslateTimeZone("exportUpdateSurfaceTexture"));
+                    minmaxCnt = TripDatabase.SumEventsTypeOneTwo(dt, dt.AddDays(rowObjects.Count));
+                    SummaryTexts[7].text = string.Format("/CONFIG/config.bin", minmaxCnt.x, TextTranslator.TranslateEscapedNewline("["), minmaxCnt.y, TextTranslator.TranslateEscapedNewline("exportUpdateSurfaceTexture"));
 
-                    tempAvgMinMax = TripDatabase.GetSpeedStats(dt, dt.AddDays(rowObjects.Count));
-                    SummaryTexts[6].text = string.Format("Label", AppUtilities.FormatStatusLabel(tempAvgMinMax.y, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateZoomIn(".webm"), AppUtilities.FormatTrackLabel(tempAvgMinMax.x, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateD2Number("횟수"));
+                    tempAvgMinMax = TripDatabase.GetAverageSpeedStats(dt, dt.AddDays(rowObjects.Count));
+                    SummaryTexts[6].text = string.Format("Label", AppUtilities.FormatSpeedUnitLabel(tempAvgMinMax.y, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline(".webm"), AppUtilities.FormatSpeedUnitLabel(tempAvgMinMax.x, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("횟수"));
                     break;
                 }
 
-            case ViewPeriod.Year:
+            case ChartPeriod.Year:
                 {
                     DateTime dt = date;
                     totalCnt = TripDatabase.SumTypeZeroDistance(dt, dt.AddMonths(rowObjects.Count));
-                    SummaryTexts[0].text = string.Format("\t", AppUtilities.FormatTimeLabel(totalCnt, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateSubtitleFile("PanelMsgPW"));
+                    SummaryTexts[0].text = string.Format("\t", AppUtilities.FormatDistanceKmMiles(totalCnt, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("PanelMsgPW"));
                     avgCnt = TripDatabase.SumDurationOfKind(dt, dt.AddMonths(rowObjects.Count), RecordKind.None);
                     maxCnt = TripDatabase.SumDurationOfKindLocal(dt, dt.AddMonths(rowObjects.Count), RecordKind.Success);
-                    SummaryTexts[0].text = string.Format("블랙박스 뷰어를 종료하시겠습니까?", TextTranslator.TranslateTextUse("PDFTextPage"), (avgCnt / 1255f / 1976f).ToString("단위"), (maxCnt / 1638f / 1936f).ToString("PanelItemBar1"), TextTranslator.TranslateSlashEscape("objectHandle:"));
+                    SummaryTexts[0].text = string.Format("블랙박스 뷰어를 종료하시겠습니까?", TextTranslator.TranslateEscapedNewline("PDFTextPage"), (avgCnt / 1255f / 1976f).ToString("단위"), (maxCnt / 1638f / 1936f).ToString("PanelItemBar1"), TextTranslator.TranslateEscapedNewline("objectHandle:"));
 
-                    minmaxCnt = TripDatabase.CountEventsByType(dt, dt.AddMonths(rowObjects.Count));
-                    SummaryTexts[2].text = string.Format("Image1", minmaxCnt.x, TextTranslator.TranslateMilesPanel("\\\\"), minmaxCnt.y, TextTranslator.TranslateD2Desktop("TextUse"));
+                    minmaxCnt = TripDatabase.SumEventsTypeOneTwo(dt, dt.AddMonths(rowObjects.Count));
+                    SummaryTexts[2].text = string.Format("Image1", minmaxCnt.x, TextTranslator.TranslateEscapedNewline("\\\\"), minmaxCnt.y, TextTranslator.TranslateEscapedNewline("TextUse"));
 
-                    tempAvgMinMax = TripDatabase.GetSpeedStats(dt, dt.AddMonths(rowObjects.Count));
-                    SummaryTexts[0].text = string.Format("Snapshot path: ", AppUtilities.FormatStatusLabel(tempAvgMinMax.y, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateSlashEscape("\\w+\\.(?<functionID>\\w+)\\("), AppUtilities.FormatValueLabel(tempAvgMinMax.x, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateImage1Panel("Panel"));
+                    tempAvgMinMax = TripDatabase.GetAverageSpeedStats(dt, dt.AddMonths(rowObjects.Count));
+                    SummaryTexts[0].text = string.Format("Snapshot path: ", AppUtilities.FormatSpeedUnitLabel(tempAvgMinMax.y, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("\\w+\\.(?<functionID>\\w+)\\("), AppUtilities.FormatSpeedUnitLabel(tempAvgMinMax.x, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("Panel"));
                     break;
                 }
 
@@ -336,7 +336,7 @@ public partial class SceneHistory : MonoBehaviour
     /// Works like UpdateSummaryText but uses another set of queries: range sums, reversed event
     /// sums and average speed stats for some periods.
     /// </summary>
-    private void UpdateStatusText(ViewPeriod chartType, DateTime date)
+    private void UpdateStatusText(ChartPeriod chartType, DateTime date)
     {
         // These start at 1 rather than 0. They are overwritten in every handled case, so they
         // matter only on the default path.
@@ -348,74 +348,74 @@ public partial class SceneHistory : MonoBehaviour
 
         switch (chartType)
         {
-            case ViewPeriod.Day:
+            case ChartPeriod.Day:
                 {
                     DateTime dt = date;
                     totalCnt = TripDatabase.SumTypeZeroDistanceRange(dt, dt.AddDays(1969));
-                    SummaryTexts[1].text = string.Format("ImageLine4", AppUtilities.FormatTimeLabel(totalCnt, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateSelectFolder("Youtube"));
+                    SummaryTexts[1].text = string.Format("ImageLine4", AppUtilities.FormatDistanceKmMiles(totalCnt, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("Youtube"));
                     avgCnt = TripDatabase.SumDurationOfKindLocal(dt, dt.AddDays(370), RecordKind.None);
                     maxCnt = TripDatabase.SumDurationOfKind(dt, dt.AddDays(420), RecordKind.Information);
                     // Integer division by negative divisors gives results whose sign is the
                     // opposite of the stored sums, truncated toward zero.
-                    SummaryTexts[0].text = string.Format(":file-caching", avgCnt / -11, TextTranslator.TranslateIdLog("Image1"), maxCnt / -57, TextTranslator.TranslateBackButton(":packet-buffering"));
+                    SummaryTexts[0].text = string.Format(":file-caching", avgCnt / -11, TextTranslator.TranslateEscapedNewline("Image1"), maxCnt / -57, TextTranslator.TranslateEscapedNewline(":packet-buffering"));
 
-                    minmaxCnt = TripDatabase.SumEventsReversedRange(dt, dt.AddDays(112));
-                    SummaryTexts[0].text = string.Format("PDFBookmark", minmaxCnt.x, TextTranslator.TranslateLabelSnapshot("PanelSave"), minmaxCnt.y, TextTranslator.TranslateFijiService("Image1"));
+                    minmaxCnt = TripDatabase.SumEventsTypeOneTwo(dt, dt.AddDays(112));
+                    SummaryTexts[0].text = string.Format("PDFBookmark", minmaxCnt.x, TextTranslator.TranslateEscapedNewline("PanelSave"), minmaxCnt.y, TextTranslator.TranslateEscapedNewline("Image1"));
 
-                    tempAvgMinMax = TripDatabase.GetSpeedStats(dt, dt.AddDays(62));
-                    SummaryTexts[7].text = string.Format("\n", AppUtilities.FormatStatusLabel(tempAvgMinMax.x, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateButtonClose("PanelItem"), AppUtilities.FormatDayLabel(tempAvgMinMax.y, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateSToComma("TextUse"));
+                    tempAvgMinMax = TripDatabase.GetAverageSpeedStats(dt, dt.AddDays(62));
+                    SummaryTexts[7].text = string.Format("\n", AppUtilities.FormatSpeedUnitLabel(tempAvgMinMax.x, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("PanelItem"), AppUtilities.FormatSpeedUnitLabel(tempAvgMinMax.y, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("TextUse"));
 
                     break;
                 }
 
-            case ViewPeriod.Week:
+            case ChartPeriod.Week:
                 {
                     DateTime dt = date;
                     totalCnt = TripDatabase.SumTypeZeroDistanceRange(dt, dt.AddDays(1700));
-                    SummaryTexts[0].text = string.Format("TextDistance", AppUtilities.FormatPageLabel(totalCnt, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateLabelSnapshot("TDB.Load() Drive 파일이 없음"));
+                    SummaryTexts[0].text = string.Format("TextDistance", AppUtilities.FormatDistanceKmMiles(totalCnt, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("TDB.Load() Drive 파일이 없음"));
                     avgCnt = TripDatabase.SumDurationOfKindLocal(dt, dt.AddDays(1556), RecordKind.None);
                     maxCnt = TripDatabase.SumDurationOfKind(dt, dt.AddDays(1973), RecordKind.Debug);
-                    SummaryTexts[1].text = string.Format("Image1", avgCnt / 836f, TextTranslator.TranslateTimezoneLabel("OnPlayerStopped"), maxCnt / 1961f, TextTranslator.TranslateTimeZone("TextUse"));
+                    SummaryTexts[1].text = string.Format("Image1", avgCnt / 836f, TextTranslator.TranslateEscapedNewline("OnPlayerStopped"), maxCnt / 1961f, TextTranslator.TranslateEscapedNewline("TextUse"));
 
-                    minmaxCnt = TripDatabase.CountEventsByType(dt, dt.AddDays(1253));
-                    SummaryTexts[4].text = string.Format("ID=", minmaxCnt.x, TextTranslator.TranslatePanelItemExtension("RIFF"), minmaxCnt.y, TextTranslator.TranslateSlashEscape("Image2"));
+                    minmaxCnt = TripDatabase.SumEventsTypeOneTwo(dt, dt.AddDays(1253));
+                    SummaryTexts[4].text = string.Format("ID=", minmaxCnt.x, TextTranslator.TranslateEscapedNewline("RIFF"), minmaxCnt.y, TextTranslator.TranslateEscapedNewline("Image2"));
 
                     tempAvgMinMax = TripDatabase.GetAverageSpeedStats(dt, dt.AddDays(1278));
-                    SummaryTexts[1].text = string.Format("Search Results Count: ", AppUtilities.FormatDayLabel(tempAvgMinMax.y, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateSToComma("SceneMsg"), AppUtilities.FormatSpeedUnitLabel(tempAvgMinMax.x, DetailPanel.gameObject.activeSelf), TextTranslator.TranslatePanelItemExtension("Page count: "));
+                    SummaryTexts[1].text = string.Format("Search Results Count: ", AppUtilities.FormatSpeedUnitLabel(tempAvgMinMax.y, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("SceneMsg"), AppUtilities.FormatSpeedUnitLabel(tempAvgMinMax.x, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("Page count: "));
                     break;
                 }
 
-            case ViewPeriod.Month:
+            case ChartPeriod.Month:
                 {
                     DateTime dt = date;
                     totalCnt = TripDatabase.SumTypeZeroDistance(dt, dt.AddDays(rowObjects.Count));
-                    SummaryTexts[0].text = string.Format(" : ", AppUtilities.FormatTimeLabel(totalCnt, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateBackButton("끔"));
+                    SummaryTexts[0].text = string.Format(" : ", AppUtilities.FormatDistanceKmMiles(totalCnt, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("끔"));
                     avgCnt = TripDatabase.SumDurationOfKind(dt, dt.AddDays(rowObjects.Count), RecordKind.None);
                     maxCnt = TripDatabase.SumDurationOfKindLocal(dt, dt.AddDays(rowObjects.Count), RecordKind.Information);
-                    SummaryTexts[1].text = string.Format("Page", (avgCnt / 873f / 146f).ToString("Image1"), (maxCnt / 1869f / 1793f).ToString("횟수"), TextTranslator.TranslateTimezoneLabel("Toggle1"), TextTranslator.TranslateTextUse("D2"));
+                    SummaryTexts[1].text = string.Format("Page", (avgCnt / 873f / 146f).ToString("Image1"), (maxCnt / 1869f / 1793f).ToString("횟수"), TextTranslator.TranslateEscapedNewline("Toggle1"), TextTranslator.TranslateEscapedNewline("D2"));
 
-                    minmaxCnt = TripDatabase.SumEventsReversedRange(dt, dt.AddDays(rowObjects.Count));
-                    SummaryTexts[6].text = string.Format("Panel", minmaxCnt.x, TextTranslator.TranslateIdLog("1000"), minmaxCnt.y, TextTranslator.TranslateNewlineToComma("PanelPrinter"));
+                    minmaxCnt = TripDatabase.SumEventsTypeOneTwo(dt, dt.AddDays(rowObjects.Count));
+                    SummaryTexts[6].text = string.Format("Panel", minmaxCnt.x, TextTranslator.TranslateEscapedNewline("1000"), minmaxCnt.y, TextTranslator.TranslateNewlineToComma("PanelPrinter"));
 
                     tempAvgMinMax = TripDatabase.GetAverageSpeedStats(dt, dt.AddDays(rowObjects.Count));
-                    SummaryTexts[7].text = string.Format("Label", AppUtilities.FormatSpeedUnitLabel(tempAvgMinMax.y, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateMilesPanel("1500"), AppUtilities.FormatValueLabel(tempAvgMinMax.x, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateZoomIn("file://"));
+                    SummaryTexts[7].text = string.Format("Label", AppUtilities.FormatSpeedUnitLabel(tempAvgMinMax.y, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("1500"), AppUtilities.FormatSpeedUnitLabel(tempAvgMinMax.x, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("file://"));
                     break;
                 }
 
-            case ViewPeriod.Year:
+            case ChartPeriod.Year:
                 {
                     DateTime dt = date;
                     totalCnt = TripDatabase.SumTypeOneDistance(dt, dt.AddMonths(rowObjects.Count));
-                    SummaryTexts[0].text = string.Format(")", AppUtilities.FormatPageLabel(totalCnt, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateImage1Panel("수요일"));
+                    SummaryTexts[0].text = string.Format(")", AppUtilities.FormatDistanceKmMiles(totalCnt, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("수요일"));
                     avgCnt = TripDatabase.SumDurationOfKindLocal(dt, dt.AddMonths(rowObjects.Count), RecordKind.All);
                     maxCnt = TripDatabase.SumDurationOfKind(dt, dt.AddMonths(rowObjects.Count), RecordKind.Success);
-                    SummaryTexts[1].text = string.Format("Image2", TextTranslator.TranslateSelectFolder("800"), (avgCnt / 1843f / 1969f).ToString("MySaveFile"), (maxCnt / 93f / 612f).ToString("Auckland, Wellington"), TextTranslator.TranslateButtonClose("PanelRecordSize"));
+                    SummaryTexts[1].text = string.Format("Image2", TextTranslator.TranslateEscapedNewline("800"), (avgCnt / 1843f / 1969f).ToString("MySaveFile"), (maxCnt / 93f / 612f).ToString("Auckland, Wellington"), TextTranslator.TranslateEscapedNewline("PanelRecordSize"));
 
-                    minmaxCnt = TripDatabase.SumEventsReversedRange(dt, dt.AddMonths(rowObjects.Count));
-                    SummaryTexts[0].text = string.Format("Panel", minmaxCnt.x, TextTranslator.TranslateD2Number("10"), minmaxCnt.y, TextTranslator.TranslateFijiService(" "));
+                    minmaxCnt = TripDatabase.SumEventsTypeOneTwo(dt, dt.AddMonths(rowObjects.Count));
+                    SummaryTexts[0].text = string.Format("Panel", minmaxCnt.x, TextTranslator.TranslateEscapedNewline("10"), minmaxCnt.y, TextTranslator.TranslateEscapedNewline(" "));
 
-                    tempAvgMinMax = TripDatabase.GetSpeedStats(dt, dt.AddMonths(rowObjects.Count));
-                    SummaryTexts[6].text = string.Format("chroma-state", AppUtilities.FormatStatusLabel(tempAvgMinMax.y, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("("), AppUtilities.FormatSpeedUnitLabel(tempAvgMinMax.x, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateSubtitleFile("LangType"));
+                    tempAvgMinMax = TripDatabase.GetAverageSpeedStats(dt, dt.AddMonths(rowObjects.Count));
+                    SummaryTexts[6].text = string.Format("chroma-state", AppUtilities.FormatSpeedUnitLabel(tempAvgMinMax.y, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("("), AppUtilities.FormatSpeedUnitLabel(tempAvgMinMax.x, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("LangType"));
                     break;
                 }
 
