@@ -57,8 +57,8 @@ public partial class SceneHistory : MonoBehaviour {
 
                     speed = TripDatabase.GetAverageSpeedStats(startDate, startDate.AddDays(7));
                     SummaryTexts[3].text = string.Format("{0} ({1})\n{2} ({3})",
-                            AppUtilities.FormatSpeedUnitLabel(speed.y, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("최고 속도"),
-                            AppUtilities.FormatSpeedUnitLabel(speed.x, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("평균 속도"));
+                            AppUtilities.FormatSpeedUnitLabel(speed.x, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("최고 속도"),
+                            AppUtilities.FormatSpeedUnitLabel(speed.y, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("평균 속도"));
                     break;
                 }
 
@@ -80,8 +80,8 @@ public partial class SceneHistory : MonoBehaviour {
                     SummaryTexts[2].text = string.Format("{0} ({1})\n{2} ({3})", eventCount.x, TextTranslator.TranslateEscapedNewline("상시 충격 이벤트"), eventCount.y, TextTranslator.TranslateEscapedNewline("주차 충격 이벤트"));
 
                     speed = TripDatabase.GetAverageSpeedStats(startDate, startDate.AddDays(rowObjects.Count));
-                    SummaryTexts[3].text = string.Format("{0} ({1})\n{2} ({3})", AppUtilities.FormatSpeedUnitLabel(speed.y, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("최고 속도"), 
-                            AppUtilities.FormatSpeedUnitLabel(speed.x, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("평균 속도"));
+                    SummaryTexts[3].text = string.Format("{0} ({1})\n{2} ({3})", AppUtilities.FormatSpeedUnitLabel(speed.x, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("최고 속도"), 
+                            AppUtilities.FormatSpeedUnitLabel(speed.y, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("평균 속도"));
                     break;
                 }
 
@@ -100,8 +100,8 @@ public partial class SceneHistory : MonoBehaviour {
                     SummaryTexts[2].text = string.Format("{0} ({1})\n{2} ({3})", eventCount.x, TextTranslator.TranslateEscapedNewline("상시 충격 이벤트"), eventCount.y, TextTranslator.TranslateEscapedNewline("주차 충격 이벤트"));
 
                     speed = TripDatabase.GetAverageSpeedStats(startDate, startDate.AddMonths(rowObjects.Count));
-                    SummaryTexts[3].text = string.Format("{0} ({1})\n{2} ({3})", AppUtilities.FormatSpeedUnitLabel(speed.y, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("최고 속도"),
-                            AppUtilities.FormatSpeedUnitLabel(speed.x, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("평균 속도"));
+                    SummaryTexts[3].text = string.Format("{0} ({1})\n{2} ({3})", AppUtilities.FormatSpeedUnitLabel(speed.x, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("최고 속도"),
+                            AppUtilities.FormatSpeedUnitLabel(speed.y, DetailPanel.gameObject.activeSelf), TextTranslator.TranslateEscapedNewline("평균 속도"));
                     break;
                 }
         }

@@ -415,5 +415,6 @@ public partial class SceneHistory : MonoBehaviour
                 RefreshChart(period, date);
                 break;
         }
+        RefreshSummary2(period, date);
     }
 }
