@@ -268,11 +268,12 @@ namespace UnityEngine
         internal override void DestroyNow()
         {
             if (m_Destroyed) return;
-            foreach (Transform child in transform.m_Children.ToArray()) child.gameObject.DestroyNow();
+            Transform own = transform;
+            foreach (Transform child in own.m_Children.ToArray()) child.gameObject.DestroyNow();
             foreach (Component c in m_Components.ToArray().Reverse()) c.DestroyComponent();
             m_Destroyed = true;
-            Transform parent = transform.m_Parent;
-            if (parent != null) parent.m_Children.Remove(transform);
+            Transform parent = own.m_Parent;
+            if (parent != null) parent.m_Children.Remove(own);
             s_Roots.Remove(this);
         }
 
@@ -354,7 +355,15 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
         public void BroadcastMessage(string methodName, object parameter = null) { gameObject.BroadcastMessage(methodName, parameter); }
 
-        internal virtual Component CloneComponent() { return (Component)MemberwiseClone(); }
+        // Listeners added by script are not copied by Instantiate: the copy gets empty events.
+        internal virtual Component CloneComponent()
+        {
+            var copy = (Component)MemberwiseClone();
+            for (Type t = GetType(); t != typeof(Component); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (f.GetValue(this) is UnityEngine.Events.UnityEventBase e) f.SetValue(copy, Activator.CreateInstance(e.GetType()));
+            return copy;
+        }
 
         internal override void DestroyNow()
         {
