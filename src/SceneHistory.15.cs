@@ -251,7 +251,7 @@ public partial class SceneHistory : MonoBehaviour
 				DetailPanel = listRt[n];
 				// Exactly one of the km and mile buttons is active: km when the configured Unit is
 				// 0, mile for any other value.
-				if (ConfigManager.GetWeekSectionAlias().Unit == 0)
+				if (ConfigManager.GetWeekSectionAlias().Trailer == 0)
 				{
 					DetailPanel.gameObject.SetActive(true);
 				}
@@ -263,7 +263,7 @@ public partial class SceneHistory : MonoBehaviour
 			else if (listRt[n].name == "ButtonUnitMile")
 			{
 				AudioOutputRect = listRt[n];
-				if (ConfigManager.GetWeekSectionAlias().Unit == 0)
+				if (ConfigManager.GetWeekSectionAlias().Trailer == 0)
 				{
 					AudioOutputRect.gameObject.SetActive(false);
 				}

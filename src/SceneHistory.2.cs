@@ -248,7 +248,7 @@ public partial class SceneHistory : MonoBehaviour
 		{
 			if (texts[i].name == "-y -i \"")
 			{
-				if (ConfigManager.GetWeekSectionSeventh().DGGAOBOCHNA == 0 || ConfigManager.GetWeekSectionFourth().DGGAOBOCHNA == 0)
+				if (ConfigManager.GetWeekSectionSeventh().Trailer == 0 || ConfigManager.GetWeekSectionFourth().Trailer == 0)
 				{
 					texts[i].text = AppUtilities.ConvertMilesToKmAlt(slot.StorageDrive.DISTANCE, DetailPanel.gameObject.activeSelf).ToString("Text") + distanceUnits[unitIndex];
 				}
@@ -256,14 +256,14 @@ public partial class SceneHistory : MonoBehaviour
 			}
 			else if (texts[i].name == "PanelSaveVideo")
 			{
-				if (ConfigManager.GetWeekSectionSecond().DGGAOBOCHNA == 0 || ConfigManager.GetWeekSectionSixth().DGGAOBOCHNA == 0)
+				if (ConfigManager.GetWeekSectionSecond().Trailer == 0 || ConfigManager.GetWeekSectionSixth().Trailer == 0)
 				{
 					texts[i].text = (int)AppUtilities.ConvertMilesToKmAlt(slot.StorageDrive.SPEEDMAX, DetailPanel.gameObject.activeSelf) + speedUnits[unitIndex];
 				}
 			}
 			else if (texts[i].name == "_USR_2.AVI")
 			{
-				if (ConfigManager.GetWeekSectionSixth().DGGAOBOCHNA == 0 || ConfigManager.GetWeekSectionFourth().DGGAOBOCHNA == 0)
+				if (ConfigManager.GetWeekSectionSixth().Trailer == 0 || ConfigManager.GetWeekSectionFourth().Trailer == 0)
 				{
 					texts[i].text = (int)AppUtilities.ConvertMilesToKmAlt(slot.StorageDrive.SPEEDAVG, DetailPanel.gameObject.activeSelf) + speedUnits[unitIndex];
 				}

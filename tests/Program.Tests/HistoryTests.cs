@@ -49,6 +49,7 @@ public class HistoryTests : IDisposable
             db.Execute("INSERT INTO GPS VALUES (?, 3600000, 12600000)", Stored(Wed.AddHours(11)));
         }
         Assert.True(TripDatabase.LoadDatabases(DrivePath, Path.Combine(dir, "CONFIG", ".history-gps.db")));
+        ConfigManager.EnsureDataLoaded();
         BuildScene();
     }
 
@@ -184,7 +185,7 @@ public class HistoryTests : IDisposable
         Assert.Matches(@"^100 Km/h .*\n41 Km/h", Summary("TextSpeed"));
 
         // Miles: the same sums converted.
-        Named<Button>("ButtonUnitMile").onClick.Invoke();
+        Named<Button>("ButtonUnitKm").onClick.Invoke();
         Assert.StartsWith("61.5 Miles", Summary("TextMileage"));
     }
 
