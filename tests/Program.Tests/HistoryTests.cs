@@ -26,6 +26,7 @@ public class HistoryTests : IDisposable
 
     void LoadCard(bool withDrives = true)
     {
+        ConfigManager.EnsureDataLoaded();
         Directory.CreateDirectory(Path.Combine(dir, "CONFIG"));
         using (var db = new SQLiteConnection(DrivePath))
         {
@@ -49,7 +50,6 @@ public class HistoryTests : IDisposable
             db.Execute("INSERT INTO GPS VALUES (?, 3600000, 12600000)", Stored(Wed.AddHours(11)));
         }
         Assert.True(TripDatabase.LoadDatabases(DrivePath, Path.Combine(dir, "CONFIG", ".history-gps.db")));
-        ConfigManager.EnsureDataLoaded();
         BuildScene();
     }
 
