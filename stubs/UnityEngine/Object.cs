@@ -268,12 +268,12 @@ namespace UnityEngine
         internal override void DestroyNow()
         {
             if (m_Destroyed) return;
-            Transform own = transform;
-            foreach (Transform child in own.m_Children.ToArray()) child.gameObject.DestroyNow();
+            foreach (Transform child in transform.m_Children.ToArray()) child.gameObject.DestroyNow();
+            Transform self = transform;
             foreach (Component c in m_Components.ToArray().Reverse()) c.DestroyComponent();
             m_Destroyed = true;
-            Transform parent = own.m_Parent;
-            if (parent != null) parent.m_Children.Remove(own);
+            Transform parent = self.m_Parent;
+            if (parent != null) parent.m_Children.Remove(self);
             s_Roots.Remove(this);
         }
 
