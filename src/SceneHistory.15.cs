@@ -209,7 +209,7 @@ public partial class SceneHistory : MonoBehaviour
 				// The loaded page text has its "[KEY]" placeholder replaced before the browser
 				// receives it, so the placeholder must appear in the resource exactly as written.
 				string htmlWebContent = AppUtilities.LoadTextResource("path");
-				EmbeddedBrowser.LoadHTML(htmlWebContent.Replace("[KEY]", AppUtilities.DecryptBundledSecret()));
+				EmbeddedBrowser.LoadHTML(htmlWebContent.Replace("[KEY]", AppUtilities.DecryptSignatureText()));
 				EmbeddedBrowser.gameObject.SetActive(true);
 			}
 			else if (listRt[n].name.IndexOf("Toggle (") >= 0 && listRt[n].parent.name == "PanelDay")
