@@ -80,7 +80,7 @@ public class MainSceneTests : IDisposable
         Add(root, "TextDeleteAllLog", typeof(Toggle));
         Add(root, "PanelDay", typeof(RawImage), typeof(UniversalMediaPlayer));
         Add(root, "TextTotalTime", typeof(RawImage), typeof(UniversalMediaPlayer));
-        foreach (string b in new[] { "ButtonFile", "ButtonSD", "ButtonInfo", "ButtonDeleteList", "ButtonSaveList", "ButtonSnapshot", "ButtonExit" })
+        foreach (string b in new[] { "ButtonFile", "ButtonSD", "ButtonInfo", "ButtonDeleteList", "ButtonSaveList", "ButtonSnapshot", "ButtonExit", "ButtonHistory" })
             Add(root, b, typeof(Image), typeof(Button));
         PlayerLoop.RunFrame();
         return SceneMain.Instance();
@@ -275,6 +275,9 @@ public class MainSceneTests : IDisposable
         Assert.True(ConfigManager.HasConfigFile());
         Assert.Single(TripDatabase.Drives);
         Assert.Equal(4, List.android_dataList.Count);
+
+        Click(root, "ButtonHistory");
+        Assert.NotNull(SceneRoot("SceneHistory"));
     }
 
     [Fact]
