@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.Networking and the legacy WWW): requests run with
-// System.Net.Http on a worker thread; the operation is done when the response has arrived.
+// System.Net.Http on a worker thread (file: URLs read the local file); the operation is done when the
+// response has arrived.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -59,6 +60,13 @@ namespace UnityEngine.Networking
             {
                 try
                 {
+                    if (url.StartsWith("file:"))
+                    {
+                        downloadHandler.m_Data = System.IO.File.ReadAllBytes(new Uri(url).LocalPath);
+                        responseCode = 200;
+                        downloadHandler.isDone = true;
+                        return;
+                    }
                     var msg = new HttpRequestMessage(new HttpMethod(method), url);
                     if (m_Body != null) msg.Content = new ByteArrayContent(m_Body);
                     foreach (var h in m_Headers) msg.Headers.TryAddWithoutValidation(h.Key, h.Value);

@@ -1,19 +1,53 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
-// The two YouTube-link resolvers of the media-player library, on page text given by the test
-// (no request is sent).
-public class LoadersTests
+// The two YouTube-link resolvers of the media-player library, on page text given by the test (pages
+// and manifests are local files; no host is contacted), and the file-dialog samples.
+public class LoadersTests : IDisposable
 {
     const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
+    // The old resolver takes only links carrying a site signature such as "www.youtube".
+    readonly string dir = Path.Combine(Path.GetTempPath(), "loaders-" + Guid.NewGuid().ToString("N"), "www.youtube");
+
+    public LoadersTests()
+    {
+        Directory.CreateDirectory(dir);
+    }
+
+    public void Dispose()
+    {
+        Console.SetIn(new StringReader(""));
+        Directory.Delete(Path.GetDirectoryName(dir), true);
+    }
+
+    class Host : MonoBehaviour { }
+
+    string FileUrl(string name, string text)
+    {
+        File.WriteAllText(Path.Combine(dir, name), text);
+        return new Uri(Path.Combine(dir, name)).AbsoluteUri;
+    }
+
     static void Run(IEnumerator routine)
     {
-        while (routine.MoveNext()) { }
+        while (routine.MoveNext())
+        {
+            if (routine.Current is AsyncOperation request) SpinWait.SpinUntil(() => request.isDone, 10000);
+        }
+    }
+
+    static void RunFramesUntil(Func<bool> done)
+    {
+        for (var until = DateTime.Now.AddSeconds(10); !done() && DateTime.Now < until;) PlayerLoop.RunFrame();
     }
 
     [Fact]
@@ -60,23 +94,83 @@ public class LoadersTests
     }
 
     [Fact]
-    public void PlayerConfigStreamsGetSignatureRateBypassAndFormatQuality()
+    public void StreamLoaderReadsTheWatchPagesPlayerConfigIntoStreamsAndAPageWithoutOneFails()
     {
-        string json = "{\"args\":{\"title\":\"Clip\"," +
+        string page = FileUrl("watch.html", "<script>ytplayer.config = {\"args\":{\"title\":\"Clip\"," +
             "\"url_encoded_fmt_stream_map\":\"itag=22&s=ABC&url=https%3A%2F%2Fr.example%2Fvideoplayback%3Fitag%3D22\"," +
-            "\"adaptive_fmts\":\"itag=999&url=https%3A%2F%2Fr.example%2Fvideoplayback%3Fitag%3D999%26ratebypass%3Dyes\"}}";
-        Type lookup = typeof(VideoStreamLoader).Assembly.GetType("ItemLookup");
-        object groups = lookup.GetMethod("CreateUrlEnumerable", Private).Invoke(null, new object[] { new ItemSource(json) });
-        var streams = ((IEnumerable<VideoStream>)lookup.GetMethod("BuildStreams", Private).Invoke(null, new[] { groups, "Clip" })).ToList();
+            "\"adaptive_fmts\":\"itag=999&url=https%3A%2F%2Fr.example%2Fvideoplayback%3Fitag%3D999%26ratebypass%3Dyes\"}," +
+            "\"assets\":{\"js\":\"\\/yts\\/jsbin\\/player-en_US-vfl3.js\"}};</script>");
+        var loader = new VideoStreamLoader(new GameObject("Host").AddComponent<Host>());
+        VideoStream[] streams = null;
+        string error = null;
+        loader.RequestStreamsWithFlag(page, found => streams = found, e => error = e);
+        RunFramesUntil(() => streams != null || error != null);
 
-        Assert.Equal(2, streams.Count);
+        Assert.Null(error);
+        Assert.Equal(2, streams.Length);
         Assert.Equal("https://r.example/videoplayback?itag=22&signature=ABC&ratebypass=yes", streams[0].EBFBPNEBKIN);
         Assert.True(streams[0].KGCDEGBMIAM);
         Assert.Equal(720, streams[0].LLDHNHNEFGF);
         Assert.Equal("Clip", streams[0].PCOHPGCEEAP);
+        Assert.Equal("-en_US-vfl3", streams[0].PlayerVersion);
         // An unknown format code keeps only its code and link.
         Assert.Equal(999, streams[1].FormatCode);
         Assert.Equal("https://r.example/videoplayback?itag=999&ratebypass=yes", streams[1].EBFBPNEBKIN);
         Assert.Null(streams[1].PCOHPGCEEAP);
+
+        loader.RequestStreamsWithFlag(FileUrl("gone.html", "<div id=\"watch-player-unavailable\"></div>"), found => streams = null, e => error = e);
+        RunFramesUntil(() => error != null);
+        Assert.StartsWith("YoutubeVideoParser error: maybe your youtube link is incorrect or not supported", error);
+    }
+
+    [Fact]
+    public void PageWithoutStreamMapsFallsBackToItsDashManifestAndWithoutOneEndsInTheRequestError()
+    {
+        string manifest = FileUrl("dash.mpd", "<MPD><BaseURL>https://r.example/videoplayback/itag/137/id/7/</BaseURL></MPD>");
+        var loader = PanelLoader.CreateDefault();
+        var load = typeof(PanelLoader).GetMethod("LoadDownloaders", Private);
+        List<MediaDownloader> found = null;
+        var errors = new List<string>();
+        Run((IEnumerator)load.Invoke(loader, new object[]
+        {
+            "{\"title\":\"Clip\",\"js\":\"//s.example/player.js\",\"dashmpd\":\"" + manifest + "\"}",
+            (Action<List<MediaDownloader>>)(list => found = list), (Action<string>)errors.Add
+        }));
+        Assert.Equal(new[] { 1080 }, found.Select(d => d.LLDHNHNEFGF));
+
+        Run((IEnumerator)load.Invoke(loader, new object[]
+        {
+            "{\"title\":\"Clip\",\"js\":\"//s.example/player.js\"}",
+            (Action<List<MediaDownloader>>)(list => found = list), (Action<string>)errors.Add
+        }));
+        Assert.Empty(found);
+        Assert.Contains("[YouTubeService.ParseVideos] dashmpd request is failed: ", errors.Last());
+    }
+
+    [Fact]
+    public void FileDialogSamplesShowTheChosenFilesTextAndSaveTheirImageAsPng()
+    {
+        var open = new GameObject("Open").AddComponent<CanvasSampleOpenFileText>();
+        open.output = new GameObject("Output").AddComponent<Text>();
+        string text = Path.Combine(dir, "note.txt");
+        File.WriteAllText(text, "dash-cam note");
+        var save = new GameObject("Save").AddComponent<CanvasSampleSaveFileImage>();
+        string png = Path.Combine(dir, "red.png");
+        PlayerLoop.RunFrame();
+
+        Console.SetIn(new StringReader(text + "\n" + png + "\n"));
+        open.GetComponent<Button>().onClick.Invoke();
+        save.GetComponent<Button>().onClick.Invoke();
+        RunFramesUntil(() => open.output.text == "dash-cam note");
+        Assert.Equal("dash-cam note", open.output.text);
+        byte[] bytes = File.ReadAllBytes(png);
+        Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, bytes.Take(4));
+        Assert.Equal(new byte[] { 0, 0, 0, 100, 0, 0, 0, 100 }, bytes.Skip(16).Take(8));
+
+        // A cancelled save panel writes nothing.
+        File.Delete(png);
+        Console.SetIn(new StringReader("\n"));
+        save.GetComponent<Button>().onClick.Invoke();
+        Assert.False(File.Exists(png));
     }
 }
