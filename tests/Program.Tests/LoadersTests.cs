@@ -23,13 +23,22 @@ public class LoadersTests : IDisposable
         Directory.CreateDirectory(dir);
     }
 
+    readonly List<GameObject> made = new List<GameObject>();
+
     public void Dispose()
     {
+        made.ForEach(UnityEngine.Object.DestroyImmediate);
         Console.SetIn(new StringReader(""));
         Directory.Delete(Path.GetDirectoryName(dir), true);
     }
 
     class Host : MonoBehaviour { }
+
+    T Make<T>(string name) where T : Component
+    {
+        made.Add(new GameObject(name));
+        return made.Last().AddComponent<T>();
+    }
 
     string FileUrl(string name, string text)
     {
@@ -100,7 +109,7 @@ public class LoadersTests : IDisposable
             "\"url_encoded_fmt_stream_map\":\"itag=22&s=ABC&url=https%3A%2F%2Fr.example%2Fvideoplayback%3Fitag%3D22\"," +
             "\"adaptive_fmts\":\"itag=999&url=https%3A%2F%2Fr.example%2Fvideoplayback%3Fitag%3D999%26ratebypass%3Dyes\"}," +
             "\"assets\":{\"js\":\"\\/yts\\/jsbin\\/player-en_US-vfl3.js\"}};</script>");
-        var loader = new VideoStreamLoader(new GameObject("Host").AddComponent<Host>());
+        var loader = new VideoStreamLoader(Make<Host>("Host"));
         VideoStream[] streams = null;
         string error = null;
         loader.RequestStreamsWithFlag(page, found => streams = found, e => error = e);
@@ -150,11 +159,11 @@ public class LoadersTests : IDisposable
     [Fact]
     public void FileDialogSamplesShowTheChosenFilesTextAndSaveTheirImageAsPng()
     {
-        var open = new GameObject("Open").AddComponent<CanvasSampleOpenFileText>();
-        open.output = new GameObject("Output").AddComponent<Text>();
+        var open = Make<CanvasSampleOpenFileText>("Open");
+        open.output = Make<Text>("Output");
         string text = Path.Combine(dir, "note.txt");
         File.WriteAllText(text, "dash-cam note");
-        var save = new GameObject("Save").AddComponent<CanvasSampleSaveFileImage>();
+        var save = Make<CanvasSampleSaveFileImage>("Save");
         string png = Path.Combine(dir, "red.png");
         PlayerLoop.RunFrame();
 
