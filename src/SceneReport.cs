@@ -82,6 +82,7 @@ public class SceneReport : MonoBehaviour {
 		}
 
 		TextTranslator.ApplyEscapedNewlineTranslation(gameObject);
+		pdfViewer.LoadDocument(0);
 	}
 
 	void OnClick(Button button)
