@@ -430,7 +430,7 @@ public partial class SceneMain : MonoBehaviour
         }
     }
 
-    private static void QuitIfConfirmed(bool bOk)
+    private static void OnExitConfirm(bool bOk)
     {
         if (bOk == true)
         {
@@ -454,7 +454,7 @@ public partial class SceneMain : MonoBehaviour
             return true;
         }
 
-        if (AppUtilities.IsRejectedFile(SdCardRoot + ":play-in-background"))
+        if (AppUtilities.IsConfigPresent(SdCardRoot + ":play-in-background"))
         {
             return false;
         }
@@ -522,7 +522,7 @@ public partial class SceneMain : MonoBehaviour
     }
     public void OnPlaybackStarted()
     {
-        if (m_pMediaPlayerFront.TryPlay() == true)
+        if (m_pMediaPlayerFront.Play() == true)
             SetPanelPlay(false);
     }
     public void ShowPlayControls()
@@ -558,7 +558,7 @@ public partial class SceneMain : MonoBehaviour
                 continue;
             }
             string tempPath = childDirInfo[i].FullName + "videoplayback";
-            if (AppUtilities.IsAcceptedFile(tempPath))
+            if (AppUtilities.IsConfigPresent(tempPath))
             {
                 return childDirInfo[i].FullName;
             }
@@ -596,9 +596,9 @@ public partial class SceneMain : MonoBehaviour
         m_pMediaPlayerFront.Stop();
         m_pMediaPlayerRear.Stop();
 
-        if (m_pMediaPlayerFront.ActivePlayer is VideoTexturePlayer)
+        if (m_pMediaPlayerFront.PlayerCore is VideoTexturePlayer)
         {
-            Debug.LogError((m_pMediaPlayerFront.GetActivePlayer() as VideoTexturePlayer).GetStatusText());
+            Debug.LogError((m_pMediaPlayerFront.PlayerCore as VideoTexturePlayer).GetStatusText());
         }
 
     }
@@ -621,7 +621,7 @@ public partial class SceneMain : MonoBehaviour
         }
         if (Image2Toggle.isOn == true)
         {
-            listChild.Add(MediaCategory.ALL);
+            listChild.Add(MediaCategory.PARK);
         }
         if (Image1Toggle.isOn == true)
         {
@@ -654,10 +654,10 @@ public partial class SceneMain : MonoBehaviour
 
     private void SubscribePlayerEvents2()
     {
-        m_pMediaPlayerFront.PlayerEvents.LengthChanged += OnDurationReported;
-        m_pMediaPlayerFront.PlayerEvents.AddPositionChangedListener(new Action<float>(OnSeekSliderChanged));
-        m_pMediaPlayerFront.PlayerEvents.EndReached += OnPlayerEndReached;
-        m_pMediaPlayerFront.PlayerEvents.Prepared += OnPlayerPrepared;
+        m_pMediaPlayerFront.Events.TimeChanged += OnDurationReported;
+        m_pMediaPlayerFront.Events.AddPositionChanged(new Action<float>(OnSeekSliderChanged));
+        m_pMediaPlayerFront.Events.EndReached += OnPlayerEndReached;
+        m_pMediaPlayerFront.Events.Prepared += OnPlayerPrepared;
     }
 
     public void SetUnitMode(bool isOn)
@@ -746,21 +746,21 @@ public partial class SceneMain : MonoBehaviour
         if (rootPath.Exists == false)
         {
             Debug.LogError("31");
-            SceneMsg.Open(MessageButtons.Ok2, TextTranslator.TranslateTextUse("PDFBitmap"), string.Empty, null);
+            SceneMsg.Open(MessageButtons.Ok2, TextTranslator.TranslateEscapedNewline("PDFBitmap"), string.Empty, null);
             return;
         }
 
-        DownloadState getData = ConfigManager.LoadTextUseFile();
-        if (getData == DownloadState.Done)
+        DownloadState getData = ConfigManager.LoadConfigFile();
+        if (getData == DownloadState.None)
         {
-            TripDatabase.OpenDatabasesWithFlags(SdCardRoot + "file://", SdCardRoot + "PDFAction");
+            TripDatabase.LoadDatabases(SdCardRoot + "file://", SdCardRoot + "PDFAction");
         }
         else
         {
             ConfigManager.EnsureDataLoadedSecond();
         }
 
-        if (ConfigManager.GetWeekSection().Value == 0)
+        if (ConfigManager.GetWeekSection().Trailer == 0)
         {
             GetSharedInstance().SetEventLabel(true);
         }
@@ -774,11 +774,11 @@ public partial class SceneMain : MonoBehaviour
         PlayerPrefs.Save();
 
 
-        ExampleList.ScanFolderWithSubfolders(targetPath, false);
+        ExampleList.Open(targetPath, false);
         // Clearing SdCardRequired makes IsBackgroundPlayAllowed return true.
         SdCardRequired = false;
 
-        if (ExampleList.HasSingleVideo() == true)
+        if (ExampleList.IsEmpty() == true)
         {
             AverageRect.gameObject.SetActive(false);
         }
@@ -793,7 +793,7 @@ public partial class SceneMain : MonoBehaviour
         }
         if (ExampleList.IsEmpty() == false)
         {
-            ExampleList.PlayItemAndScroll(1);
+            ExampleList.OnPlay(1);
         }
     }
 
@@ -822,6 +822,6 @@ public partial class SceneMain : MonoBehaviour
 
     public void RegisterPlaylistCallback()
     {
-        ExampleList.DeleteUncheckedFilesLoud(ReloadIfRequested);
+        ExampleList.DeleteSelectedFile(ReloadIfRequested);
     }
 }
