@@ -225,7 +225,7 @@ public partial class SceneHistory : MonoBehaviour
 		selectedEntry = slot;
 
 
-		System.DateTime start = AppUtilities.FromLegacySeconds(slot.StorageDrive.START_LOCAL);
+		System.DateTime start = AppUtilities.FromUnixSeconds(slot.StorageDrive.START_LOCAL);
 		System.DateTime end = AppUtilities.FromUnixSeconds(slot.StorageDrive.END_LOCAL);
 
 		List<GPS> points = TripDatabase.GetGpsBetween(start, end);
@@ -248,29 +248,29 @@ public partial class SceneHistory : MonoBehaviour
 		{
 			if (texts[i].name == "-y -i \"")
 			{
-				if (ConfigManager.GetWeekSectionSeventh().DGGAOBOCHNA == 0 || ConfigManager.GetWeekSectionFourth().DGGAOBOCHNA == 0)
+				if (ConfigManager.GetWeekSectionSeventh().Trailer == 0 || ConfigManager.GetWeekSectionFourth().Trailer == 0)
 				{
-					texts[i].text = AppUtilities.ApplyScale1743(slot.StorageDrive.DISTANCE, DetailPanel.gameObject.activeSelf).ToString("Text") + distanceUnits[unitIndex];
+					texts[i].text = AppUtilities.ConvertMilesToKmAlt(slot.StorageDrive.DISTANCE, DetailPanel.gameObject.activeSelf).ToString("Text") + distanceUnits[unitIndex];
 				}
 
 			}
 			else if (texts[i].name == "PanelSaveVideo")
 			{
-				if (ConfigManager.GetWeekSectionSecond().DGGAOBOCHNA == 0 || ConfigManager.GetWeekSectionSixth().DGGAOBOCHNA == 0)
+				if (ConfigManager.GetWeekSectionSecond().Trailer == 0 || ConfigManager.GetWeekSectionSixth().Trailer == 0)
 				{
 					texts[i].text = (int)AppUtilities.ConvertMilesToKmAlt(slot.StorageDrive.SPEEDMAX, DetailPanel.gameObject.activeSelf) + speedUnits[unitIndex];
 				}
 			}
 			else if (texts[i].name == "_USR_2.AVI")
 			{
-				if (ConfigManager.GetWeekSectionSixth().DGGAOBOCHNA == 0 || ConfigManager.GetWeekSectionFourth().DGGAOBOCHNA == 0)
+				if (ConfigManager.GetWeekSectionSixth().Trailer == 0 || ConfigManager.GetWeekSectionFourth().Trailer == 0)
 				{
 					texts[i].text = (int)AppUtilities.ConvertMilesToKmAlt(slot.StorageDrive.SPEEDAVG, DetailPanel.gameObject.activeSelf) + speedUnits[unitIndex];
 				}
 			}
 			else if (texts[i].name == "초기화에 실패하였습니다.")
 			{
-				texts[i].text = slot.StorageDrive.EventCount + "\n" + "videoplayback" + TextTranslator.TranslateOneToOpenFile("_INF_1.AVI");
+				texts[i].text = slot.StorageDrive.EventCount + "\n" + "videoplayback" + TextTranslator.TranslateEscapedNewline("_INF_1.AVI");
 			}
 		}
 
@@ -278,7 +278,7 @@ public partial class SceneHistory : MonoBehaviour
 		// empty list.
 		if (points.Count > 0)
 		{
-			StartCoroutine(CreateHistoryRoutine(center.LATITUDE, center.LONGITUDE, points));
+			StartCoroutine(LoadHistory(center.LATITUDE, center.LONGITUDE, points));
 		}
 		else
 		{
