@@ -1,0 +1,305 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using ReuseScroller;
+using UMP;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using ZenFulcrum.EmbeddedBrowser;
+
+// Playing a clip in the main window through SceneMain's own handlers. The test makes the controls
+// InitializeScene and the handlers look up, under their names, before the scene's Start runs.
+public class PlaybackTests : IDisposable
+{
+    readonly string dir = Path.Combine(Path.GetTempPath(), "playback-" + Guid.NewGuid().ToString("N"));
+    readonly List<string> volumes = new List<string>();
+    GameObject root;
+    SceneMain main;
+
+    public PlaybackTests()
+    {
+        Directory.CreateDirectory(dir);
+        PlayerPrefs.DeleteAll();
+        SceneMain.m_bResetMode = false;
+    }
+
+    public void Dispose()
+    {
+        if (main != null)
+        {
+            main.m_pMediaPlayerFront.Stop();
+            main.m_pMediaPlayerRear.Stop();
+        }
+        Console.SetIn(new StringReader(""));
+        Directory.Delete(dir, true);
+        foreach (string v in volumes) Directory.Delete(v, true);
+    }
+
+    // ---- clips
+
+    /// <summary>
+    /// A two-track clip as the camera writes it: MJPEG 160x120 at 10 fps, track 1 a test pattern,
+    /// track 2 solid red, and a '03tx' chunk a frame in the movi list holding that frame's record.
+    /// </summary>
+    static void MakeClip(string file, double seconds, Func<int, string> record)
+    {
+        Directory.CreateDirectory(Path.GetDirectoryName(file));
+        string tmp = file + ".tmp.avi";
+        string args = string.Format(CultureInfo.InvariantCulture,
+            "-v error -y -f lavfi -i testsrc=size=160x120:rate=10:duration={0} -f lavfi -i color=c=red:size=160x120:rate=10:duration={0} " +
+            "-map 0:v -map 1:v -c:v mjpeg -q:v 3 \"{1}\"", seconds, tmp);
+        using (Process p = Process.Start(new ProcessStartInfo("ffmpeg", args) { RedirectStandardError = true }))
+        {
+            string err = p.StandardError.ReadToEnd();
+            p.WaitForExit();
+            Assert.True(p.ExitCode == 0, err);
+        }
+        byte[] avi = File.ReadAllBytes(tmp);
+        File.Delete(tmp);
+        // The records go at the end of the movi list, so the index offsets stay valid.
+        var text = new MemoryStream();
+        var w = new BinaryWriter(text);
+        for (int i = 0; i < (int)(seconds * 10); i++)
+        {
+            byte[] r = Encoding.ASCII.GetBytes(record(i) + "\0");
+            w.Write(Encoding.ASCII.GetBytes("03tx"));
+            w.Write(r.Length);
+            w.Write(r);
+            if ((r.Length & 1) == 1) w.Write((byte)0);
+        }
+        int pos = 12;
+        while (!(Encoding.ASCII.GetString(avi, pos, 4) == "LIST" && Encoding.ASCII.GetString(avi, pos + 8, 4) == "movi"))
+        {
+            int size = BitConverter.ToInt32(avi, pos + 4);
+            pos += 8 + size + (size & 1);
+        }
+        int movi = BitConverter.ToInt32(avi, pos + 4);
+        byte[] chunks = text.ToArray();
+        var result = new List<byte>(avi);
+        result.InsertRange(pos + 8 + movi, chunks);
+        byte[] outBytes = result.ToArray();
+        BitConverter.GetBytes(movi + chunks.Length).CopyTo(outBytes, pos + 4);
+        BitConverter.GetBytes(BitConverter.ToInt32(avi, 4) + chunks.Length).CopyTo(outBytes, 4);
+        File.WriteAllBytes(file, outBytes);
+    }
+
+    /// <summary>Frame i: latitude 37°45.1000'+i/100' N, longitude 127°01.5000' E, speed i km/h, G x = i/1000, y = -i/1000, z = 1.</summary>
+    static string Fix(int i)
+    {
+        return string.Format(CultureInfo.InvariantCulture, "{0:0000.0000},N,12701.5000,E,{1},{2:0.000},{3:0.000},1.000", 3745.1 + i / 100.0, i, i / 1000.0, -i / 1000.0);
+    }
+
+    static string NoFix(int i) { return ",,,,0,0.000,0.000,1.000"; }
+
+    const string First = "20240501_100000_INF_2.AVI";
+    const string Second = "20240501_100100_INF_2.AVI";
+
+    /// <summary>A folder with two clips in INF: the first with a GPS fix, the second without.</summary>
+    string MakeFolder(string folder, double seconds)
+    {
+        MakeClip(Path.Combine(folder, "INF", First), seconds, Fix);
+        MakeClip(Path.Combine(folder, "INF", Second), 3, NoFix);
+        return folder;
+    }
+
+    // ---- scene
+
+    static GameObject Add(GameObject parent, string name, params Type[] components)
+    {
+        var go = new GameObject(name, components);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    static GameObject Find(GameObject parent, string name)
+    {
+        return parent.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
+    }
+
+    T Control<T>(string name) { return Find(root, name).GetComponent<T>(); }
+
+    void Click(string name) { Control<Button>(name).onClick.Invoke(); }
+
+    static GameObject SceneRoot(string scene)
+    {
+        Scene s = SceneManager.GetSceneByName(scene);
+        return s.isLoaded ? s.GetRootGameObjects()[0] : null;
+    }
+
+    /// <summary>
+    /// Fields whose look-up name InitializeScene repeats ("Panel", "TextUse", ", ", "Image2") never
+    /// bind there; the test sets them as the scene's references.
+    /// </summary>
+    void Bind(string field, Component c)
+    {
+        typeof(SceneMain).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(main, c);
+    }
+
+    void LoadMain()
+    {
+        SceneManager.LoadScene("SceneMain");
+        main = SceneMain.Instance();
+        root = main.gameObject;
+        GameObject list = Add(root, "Panel", typeof(ScrollRect), typeof(ExampleController));
+        list.GetComponent<ScrollRect>().content = Add(list, "Content").GetComponent<RectTransform>();
+        var cell = new GameObject("Cell", typeof(VideoCell)).GetComponent<VideoCell>();
+        cell.textTime = Add(cell.gameObject, "TextTime", typeof(Text)).GetComponent<Text>();
+        cell.textName = Add(cell.gameObject, "TextName", typeof(Text)).GetComponent<Text>();
+        cell.textType = Add(cell.gameObject, "TextType", typeof(Text)).GetComponent<Text>();
+        cell.imageType = Add(cell.gameObject, "ImageType", typeof(Image)).GetComponent<Image>();
+        cell.toggleCheck = Add(cell.gameObject, "ToggleCheck", typeof(Toggle)).GetComponent<Toggle>();
+        cell.button = Add(cell.gameObject, "ButtonCell", typeof(Button)).GetComponent<Button>();
+        cell.gameObject.SetActive(false);
+        list.GetComponent<ExampleController>().cellPrefab = cell;
+
+        // Players, video panels and the play bar.
+        Add(root, "PanelDay", typeof(RawImage), typeof(UniversalMediaPlayer));
+        Add(root, "TextTotalTime", typeof(RawImage), typeof(UniversalMediaPlayer));
+        Add(Add(Add(Add(root, "PDFBitmap"), "A"), "B"), "ImageTip", typeof(RawImage));
+        Add(Add(root, "D2"), "삭제", typeof(RawImage));
+        Add(Add(root, "+12:45"), "Label", typeof(RawImage));
+        Add(root, "ButtonLog").GetComponent<RectTransform>().sizeDelta = new Vector2(640, 360);
+        Add(root, "Track 2").GetComponent<RectTransform>().sizeDelta = new Vector2(640, 321);
+        Add(root, "LangType", typeof(ScrollRect));
+        Add(root, "Open File Filter");
+        Add(root, "ratebypass");
+        Add(root, " ~ ");
+        Add(root, "PlayType");
+        Add(root, "/");
+        Add(root, "progress:", typeof(RawImage)).GetComponent<RectTransform>().sizeDelta = new Vector2(400, 50);
+        Add(root, ":cr-average");
+        Add(root, ", ", typeof(RawImage), typeof(Browser));
+        Add(root, "TextMonth", typeof(Button));
+        Add(root, "exportSetSpuTrack", typeof(Button));
+        Add(root, "비밀번호가 일치하지 않습니다.", typeof(Slider));
+        Add(root, "InputPath", typeof(Slider)).GetComponent<Slider>().maxValue = 100;
+        foreach (string t in new[] { "SaveShotPath", "ButtonCurrentTime", "PanelRear", "/usr/lib", "exportSetVolume", "Can't create new media player object instance" })
+            Add(root, t, typeof(Text));
+        foreach (string t in new[] { "400", "PDFSearchHandle", "TextDeleteAllLog", "ToggleEvent", "최고 속도" })
+            Add(root, t, typeof(Toggle));
+        Add(root, "TextUse", typeof(Dropdown));
+        Add(root, "https://youtube.com/watch?v=", typeof(Dropdown));
+        foreach (string b in new[] { "Label", "PanelCal", "PanelQuality", "sig", "Text", "signature" })
+            Add(root, b, typeof(Image), typeof(Button));
+
+        // The controls the handlers dispatch on by name.
+        foreach (string b in new[] { "ButtonFile", "ButtonSD", "ButtonPlay", "ButtonStop", "ButtonBack", "ButtonFront", "ButtonPrev", "ButtonNext", "ButtonZoomIn", "ButtonZoomOut", "ButtonSnapshot" })
+            Add(root, b, typeof(Image), typeof(Button));
+        foreach (string t in new[] { "Toggle05x", "Toggle15x", "ToggleMute", "ToggleHorz", "ToggleVert", "ToggleSlowMotion", "ToggleSwitchScreen" })
+            Add(root, t, typeof(Toggle));
+        Add(Find(root, "ToggleMute"), "Background");
+        Add(root, "SliderPlay", typeof(Slider));
+        Add(root, "SliderVolume", typeof(Slider)).GetComponent<Slider>().maxValue = 100;
+        foreach (string d in new[] { "DropSpeed", "DropKm" })
+            Add(root, d, typeof(Dropdown)).GetComponent<Dropdown>().AddOptions(new List<string> { "a", "b", "c", "d" });
+        Find(root, "TextUse").GetComponent<Dropdown>().AddOptions(new List<string> { "km/h", "mi/h" });
+
+        Bind("m_pTextPlayFileName", Add(root, "TextFileName", typeof(Text)).GetComponent<Text>());
+        Bind("m_pTextGSensorZ", Add(root, "TextZ", typeof(Text)).GetComponent<Text>());
+        Bind("ErrorPanel", Add(root, "PanelNoFix").GetComponent<RectTransform>());
+        Bind("MiniMapRect", Add(root, "PanelMiniMap").GetComponent<RectTransform>());
+        Bind("FrameCountText", Add(root, "TextSpeed", typeof(Text)).GetComponent<Text>());
+        Bind("Image2Button", Add(root, "ButtonZoomOutImage", typeof(Image), typeof(Button)).GetComponent<Button>());
+        PlayerLoop.RunFrame();
+    }
+
+    static void RunUntil(Func<bool> done, double seconds = 15)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!done() && watch.Elapsed.TotalSeconds < seconds)
+        {
+            PlayerLoop.RunFrame();
+            Thread.Sleep(10);
+        }
+        Assert.True(done(), "timed out");
+    }
+
+    static void RunFor(double seconds)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (watch.Elapsed.TotalSeconds < seconds)
+        {
+            PlayerLoop.RunFrame();
+            Thread.Sleep(10);
+        }
+    }
+
+    void OpenFolder(string path)
+    {
+        Console.SetIn(new StringReader(path + "\n"));
+        Click("ButtonFile");
+    }
+
+    UniversalMediaPlayer Front { get { return main.m_pMediaPlayerFront; } }
+    UniversalMediaPlayer Rear { get { return main.m_pMediaPlayerRear; } }
+    ExampleController List { get { return Control<ExampleController>("Panel"); } }
+    List<string> Scripts { get { return Control<Browser>(", ").Scripts; } }
+
+    /// <summary>Whether the centre of the player's frame buffer (RV32: B, G, R, X) is red, the rear track.</summary>
+    static bool IsRed(UniversalMediaPlayer player)
+    {
+        byte[] b = player.ImageBuf;
+        int i = (60 * 160 + 80) * 4;
+        return b != null && b.Length > i && b[i + 2] > 200 && b[i + 1] < 60 && b[i] < 60;
+    }
+
+    /// <summary>The frame a "X:+0.123" text shows (x = frame / 1000).</summary>
+    int ShownFrame() { return (int)Math.Round(float.Parse(main.m_pTextGSensorX.text.Substring(2), CultureInfo.InvariantCulture) * 1000); }
+
+    // ---- 1. a clip chosen in the list plays with its overlay
+
+    [Fact]
+    public void ListClip_PlaysBothTracks_OverlayFollowsTheFrame_MapGetsTheFix()
+    {
+        LoadMain();
+        OpenFolder(MakeFolder(dir, 6));
+
+        // The list shows each clip's length from its AVI header.
+        PlayerLoop.RunFrame();
+        Transform content = Find(List.gameObject, "Content").transform;
+        Assert.EndsWith("| 00:06", content.GetChild(0).GetComponent<VideoCell>().textTime.text);
+
+        // OnLoadFolder played the first clip: both players run, the rear track on the main view
+        // while RearToggle is on (its default).
+        RunUntil(() => Front.IsPlaying && Rear.IsPlaying);
+        Assert.Equal(0, List.m_nPlayingIndex);
+        Assert.Equal(First, main.m_pTextPlayFileName.text);
+        Assert.Equal("후방", main.m_pTextPlayFrontRear.text);
+        Assert.Equal(60, AviStreamIndex.GetEntryCount());
+        RunUntil(() => !IsRed(Rear) && IsRed(Front));
+
+        // The first fix went to initmap, later ones to movemap.
+        Assert.Equal("initmap(37.75166, 127.025);", Scripts[0]);
+        Assert.False(Find(root, "PanelNoFix").activeSelf);
+        RunUntil(() => Scripts.Count > 1, 6);
+        Assert.StartsWith("movemap(37.75", Scripts[1]);
+
+        // G-sensor and speed texts show the playing frame's record.
+        RunUntil(() => ShownFrame() > 5);
+        int frame = ShownFrame();
+        Assert.Equal(string.Format(CultureInfo.InvariantCulture, "Y:-{0:0.000}", frame / 1000.0), main.m_pTextGSensorY.text);
+        Assert.Equal("Z:+1.000", main.m_pTextGSensorZ.text);
+        // The speed is read every frame, the G-sensor texts every 0.1 s.
+        Assert.InRange(int.Parse(Control<Text>("TextSpeed").text), frame, frame + 10);
+        Assert.Equal("00:06", main.m_pTextTotalTime.text);
+
+        // In mi/h the speed is converted.
+        Control<Dropdown>("TextUse").value = 1;
+        RunUntil(() => ShownFrame() > 30);
+        Assert.InRange(int.Parse(Control<Text>("TextSpeed").text), (int)(ShownFrame() * 0.621371f), (int)((ShownFrame() + 10) * 0.621371f));
+
+        // The G-sensor graph was drawn into the progress image.
+        Texture2D graph = (Texture2D)Control<RawImage>("progress:").texture;
+        Assert.NotNull(graph);
+        Assert.Equal(1600, graph.width);
+        Assert.Contains(graph.GetPixels32(), c => c.a > 0);
+    }
+}
