@@ -171,6 +171,7 @@ public class PlaybackTests : IDisposable
         Add(root, "LangType", typeof(ScrollRect));
         Add(root, "Open File Filter");
         Add(root, "ratebypass");
+        Add(root, "Toggle1");
         Add(root, " ~ ");
         Add(root, "PlayType");
         Add(root, "/");
@@ -301,5 +302,100 @@ public class PlaybackTests : IDisposable
         Assert.NotNull(graph);
         Assert.Equal(1600, graph.width);
         Assert.Contains(graph.GetPixels32(), c => c.a > 0);
+    }
+
+    // ---- 2. the controls act on both players
+
+    [Fact]
+    public void Controls_PauseSeekSpeedVolumeMuteMirrorZoomSwap()
+    {
+        LoadMain();
+        OpenFolder(MakeFolder(dir, 30));
+        RunUntil(() => Front.IsPlaying && Rear.IsPlaying && Front.PlaybackTime > 0);
+        RunUntil(() => main.m_pTextTotalTime.text == "00:30");
+
+        // ButtonStop pauses both, ButtonPlay resumes both.
+        Click("ButtonStop");
+        RunUntil(() => !Front.IsPlaying && !Rear.IsPlaying);
+        RunFor(0.2);
+        long held = Front.PlaybackTime;
+        RunFor(0.5);
+        Assert.Equal(held, Front.PlaybackTime);
+        Click("ButtonPlay");
+        RunUntil(() => Front.IsPlaying && Rear.IsPlaying);
+
+        // The play slider seeks both; the current time follows.
+        Control<Slider>("SliderPlay").value = 0.5f;
+        RunUntil(() => Front.PlaybackTime >= 15000 && Rear.PlaybackTime >= 15000);
+        RunUntil(() => main.m_pTextCurrTime.text == "00:15" || main.m_pTextCurrTime.text == "00:16");
+
+        // ±10 s move the play bar by 10 s of the clip.
+        Slider bar = Control<Slider>("비밀번호가 일치하지 않습니다.");
+        RunUntil(() => bar.value >= 0.5f);
+        float at = bar.value;
+        Click("ButtonFront");
+        Assert.Equal(at + 10000f / Front.Time, bar.value, 4);
+        Click("ButtonBack");
+        Assert.Equal(at, bar.value, 4);
+
+        // Speed: the dropdown and the rate toggles set both players.
+        Control<Dropdown>("DropSpeed").value = 2;
+        Assert.Equal(1.5f, Front.m_fSpeed);
+        Assert.Equal(1.5f, Rear.m_fSpeed);
+        Control<Toggle>("Toggle05x").isOn = true;
+        Assert.Equal(0.5f, Front.PlaybackRate);
+        Assert.Equal(0.5f, Rear.PlaybackRate);
+
+        // Unit label.
+        Control<Dropdown>("DropKm").value = 1;
+        Assert.Equal("Mi/h", Control<Text>("Can't create new media player object instance").text);
+        Control<Dropdown>("DropKm").value = 0;
+        Assert.Equal("Km/h", Control<Text>("Can't create new media player object instance").text);
+
+        // Volume: front only; the rear stays silent. Mute: front follows, rear always muted.
+        Control<Slider>("SliderVolume").value = 40;
+        Assert.Equal(40, Front.audioVolume);
+        Assert.Equal(0, Rear.audioVolume);
+        Control<Toggle>("ToggleMute").isOn = true;
+        Assert.True(Front.Muted);
+        Assert.True(Rear.Muted);
+        Assert.Equal(Vector2.zero, Find(root, "Background").GetComponent<RectTransform>().sizeDelta);
+        Control<Toggle>("ToggleMute").isOn = false;
+        Assert.False(Front.Muted);
+        Assert.True(Rear.Muted);
+
+        // Mirror and flip turn the front image.
+        Transform image = Find(root, "ImageTip").transform;
+        Control<Toggle>("ToggleHorz").isOn = true;
+        Assert.Equal(-1f, (image.localRotation * Vector3.right).x, 3);
+        Control<Toggle>("ToggleHorz").isOn = false;
+        Assert.Equal(1f, (image.localRotation * Vector3.right).x, 3);
+        Control<Toggle>("ToggleVert").isOn = true;
+        Assert.Equal(-1f, (image.localRotation * Vector3.up).y, 3);
+
+        // Zoom doubles the fitted front image (160x120 in a 640x360 panel) and shows the mini-map.
+        RunUntil(() => image.GetComponent<RectTransform>().sizeDelta == new Vector2(480, 360));
+        Click("ButtonZoomIn");
+        Assert.True(Find(root, "PanelMiniMap").activeSelf);
+        RunUntil(() => image.GetComponent<RectTransform>().sizeDelta == new Vector2(960, 720));
+        Click("ButtonZoomOut");
+        Assert.False(Find(root, "PanelMiniMap").activeSelf);
+        RunUntil(() => image.GetComponent<RectTransform>().sizeDelta == new Vector2(480, 360));
+
+        // Slow motion holds the players on the play bar, stepping it once a second.
+        Control<Toggle>("ToggleSlowMotion").isOn = true;
+        RunFor(0.3);
+        long slow = Front.PlaybackTime;
+        RunFor(1.5);
+        Assert.InRange(Front.PlaybackTime - slow, -300, 600);
+        Control<Toggle>("ToggleSlowMotion").isOn = false;
+        slow = Front.PlaybackTime;
+        RunUntil(() => Front.PlaybackTime - slow > 600);
+        // Swap: with RearToggle off the main view takes track 1 and the rear view track 2.
+        RunUntil(() => IsRed(Front) && !IsRed(Rear));
+        Control<Toggle>("PDFSearchHandle").isOn = false;
+        Control<Toggle>("ToggleSwitchScreen").isOn = true;
+        Assert.Equal("전방", main.m_pTextPlayFrontRear.text);
+        RunUntil(() => IsRed(Rear));
     }
 }
