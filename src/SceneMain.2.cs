@@ -143,7 +143,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 	{
 		m_pMediaPlayerFront.Events.TimeChanged += OnPlayerTimeChanged;
 		m_pMediaPlayerFront.Events.PositionChanged += OnPlayerPositionChanged;
-		m_pMediaPlayerFront.Events.Stopped += OnPlayerEndReached;
+		m_pMediaPlayerFront.Events.EndReached += OnPlayerEndReached;
 		m_pMediaPlayerFront.Events.Prepared += OnPlayerPrepared;
 	}
 

@@ -398,4 +398,68 @@ public class PlaybackTests : IDisposable
         Assert.Equal("전방", main.m_pTextPlayFrontRear.text);
         RunUntil(() => IsRed(Rear));
     }
+
+    // ---- 3. previous, next and the end of a clip
+
+    [Fact]
+    public void NextPrevAndEndOfClip_WalkTheList_NoFixShowsPanel()
+    {
+        LoadMain();
+        OpenFolder(MakeFolder(dir, 3));
+        RunUntil(() => Front.IsPlaying && Scripts.Count == 1);
+
+        Click("ButtonNext");
+        RunUntil(() => main.m_pTextPlayFileName.text == Second && Front.IsPlaying);
+        Assert.Equal(1, List.m_nPlayingIndex);
+        RunFor(0.3);
+        Assert.True(Find(root, "PanelNoFix").activeSelf);
+        Assert.Single(Scripts);
+
+        Click("ButtonPrev");
+        Assert.Equal(First, main.m_pTextPlayFileName.text);
+        RunUntil(() => Front.IsPlaying && Front.PlaybackTime > 0);
+        Assert.Equal(First, main.m_pTextPlayFileName.text);
+
+        RunUntil(() => !Find(root, "PanelNoFix").activeSelf);
+        Assert.StartsWith("movemap(37.75166, 127.025, ", Scripts[1]);
+
+        // At the end of the first clip the next one starts; after the last the players stop.
+        RunUntil(() => main.m_pTextPlayFileName.text == Second && Front.IsPlaying, 20);
+        RunUntil(() => !Front.IsPlaying && !Rear.IsPlaying, 20);
+        RunFor(1);
+        Assert.False(Front.IsPlaying);
+        Assert.Equal(Second, main.m_pTextPlayFileName.text);
+    }
+
+    // ---- 4. files that can't play
+
+    [Fact]
+    public void InvalidOrMissingFile_ShowsMessageAndErrorPanel()
+    {
+        LoadMain();
+        string text = Path.Combine(dir, "notes.txt");
+        File.WriteAllText(text, "not a clip");
+
+        Assert.False(main.PlayVideo(text));
+        GameObject msg = SceneRoot("SceneMsg");
+        foreach (string p in new[] { "PanelNormal", "PanelNormalTitle", "PanelYesNo", "PanelYesNoTitle" })
+        {
+            GameObject panel = Add(msg, p);
+            Add(panel, "Text", typeof(Text));
+            Add(panel, "TextTitle", typeof(Text));
+        }
+        Add(Add(Add(msg, "PanelSaveVideo"), "PanelSelect"), "InputPath", typeof(InputField));
+        PlayerLoop.RunFrame();
+        Assert.True(Find(msg, "PanelNormalTitle").activeSelf);
+        Assert.Equal("유효한 형식의 파일이 아닙니다.", Find(Find(msg, "PanelNormalTitle"), "Text").GetComponent<Text>().text);
+        Assert.True(Find(root, "PanelNoFix").activeSelf);
+        SceneManager.UnloadSceneAsync("SceneMsg");
+        PlayerLoop.RunFrame();
+
+        Find(root, "PanelNoFix").SetActive(false);
+        Assert.False(main.PlayVideo(Path.Combine(dir, "gone_2.AVI")));
+        Assert.Null(SceneRoot("SceneMsg"));
+        Assert.True(Find(root, "PanelNoFix").activeSelf);
+        Assert.False(Front.IsPlaying);
+    }
 }
