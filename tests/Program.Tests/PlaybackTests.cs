@@ -462,4 +462,36 @@ public class PlaybackTests : IDisposable
         Assert.True(Find(root, "PanelNoFix").activeSelf);
         Assert.False(Front.IsPlaying);
     }
+
+    // ---- 5. snapshot of the playing frame
+
+    [Fact]
+    public void Snapshot_WritesTheCurrentFrameAsImage()
+    {
+        LoadMain();
+        OpenFolder(MakeFolder(dir, 6));
+        RunUntil(() => Front.IsPlaying && Front.PlaybackTime > 500);
+
+        Click("ButtonSnapshot");
+        GameObject msg = SceneRoot("SceneMsg");
+        GameObject select = Add(Add(msg, "PanelSaveShot"), "PanelSelect");
+        Add(select, "Text", typeof(Text));
+        Add(select, "TextFileName", typeof(Text));
+        Add(select, "InputPath", typeof(InputField));
+        foreach (string p in new[] { "PanelNormal", "PanelNormalTitle", "PanelYesNo", "PanelYesNoTitle" })
+            Add(Add(msg, p), "Text", typeof(Text));
+        Add(msg, "ButtonYes", typeof(Button));
+        PlayerLoop.RunFrame();
+        Assert.Equal("20240501_100000_INF_2.jpg", Find(select, "TextFileName").GetComponent<Text>().text);
+        string target = Path.Combine(dir, "shots");
+        Find(select, "InputPath").GetComponent<InputField>().text = target;
+        Find(msg, "ButtonYes").GetComponent<Button>().onClick.Invoke();
+
+        string shot = Path.Combine(target, "20240501_100000_INF_2.jpg");
+        RunUntil(() => File.Exists(shot) && new FileInfo(shot).Length > 0);
+        // libVLC writes its default snapshot format, PNG, whatever the name: a 160-wide frame.
+        byte[] image = File.ReadAllBytes(shot);
+        Assert.Equal("PNG", Encoding.ASCII.GetString(image, 1, 3));
+        Assert.Equal(160, (image[18] << 8) | image[19]);
+    }
 }
