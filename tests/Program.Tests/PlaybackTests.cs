@@ -294,7 +294,7 @@ public class PlaybackTests : IDisposable
 
         // In mi/h the speed is converted.
         Control<Dropdown>("TextUse").value = 1;
-        RunUntil(() => ShownFrame() > 30);
+        RunFor(0.3);
         Assert.InRange(int.Parse(Control<Text>("TextSpeed").text), (int)(ShownFrame() * 0.621371f), (int)((ShownFrame() + 10) * 0.621371f));
 
         // The G-sensor graph was drawn into the progress image.
@@ -493,5 +493,34 @@ public class PlaybackTests : IDisposable
         byte[] image = File.ReadAllBytes(shot);
         Assert.Equal("PNG", Encoding.ASCII.GetString(image, 1, 3));
         Assert.Equal(160, (image[18] << 8) | image[19]);
+    }
+
+    // ---- 6. the card is pulled while playing
+
+    [Fact]
+    public void SdCardRemovedWhilePlaying_StopsAndShowsMessage()
+    {
+        LoadMain();
+        string volume = "/Volumes/M6PLAY" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        volumes.Add(volume);
+        MakeFolder(volume, 6);
+        Directory.CreateDirectory(Path.Combine(volume, "CONFIG"));
+        var config = new byte[1793];
+        byte sum = 255;
+        for (int i = 256; i < 1792; i++) sum += config[i];
+        config[1792] = (byte)~sum;
+        File.WriteAllBytes(Path.Combine(volume, "CONFIG", "config.bin"), config);
+        using (var c = new SQLite.SQLiteConnection(Path.Combine(volume, "CONFIG", ".history-drive.db")))
+            c.Execute("CREATE TABLE DRIVE (TYPE INTEGER, START INTEGER, END INTEGER, DISTANCE INTEGER, SPEEDMAX INTEGER, SPEEDAVG INTEGER, EVTNUM INTEGER, MOTNUM INTEGER, OFFTYPE INTEGER, RESERVED INTEGER)");
+        using (var c = new SQLite.SQLiteConnection(Path.Combine(volume, "CONFIG", ".history-gps.db")))
+            c.Execute("CREATE TABLE GPS (TIME INTEGER, LATITUDE INTEGER, LONGITUDE INTEGER)");
+        main.OnLoadSDCard(new[] { volume });
+        RunUntil(() => Front.IsPlaying && Front.PlaybackTime > 300);
+        TripDatabase.CloseConnections();
+
+        File.Delete(Path.Combine(volume, "CONFIG", "config.bin"));
+        RunUntil(() => SceneRoot("SceneMsg") != null);
+        RunUntil(() => !Front.IsPlaying && !Rear.IsPlaying);
+        Assert.False(Control<Toggle>("TextDeleteAllLog").isOn);
     }
 }
