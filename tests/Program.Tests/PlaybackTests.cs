@@ -288,14 +288,14 @@ public class PlaybackTests : IDisposable
         int frame = ShownFrame();
         Assert.Equal(string.Format(CultureInfo.InvariantCulture, "Y:-{0:0.000}", frame / 1000.0), main.m_pTextGSensorY.text);
         Assert.Equal("Z:+1.000", main.m_pTextGSensorZ.text);
-        // The speed is read every frame, the G-sensor texts every 0.1 s.
-        Assert.InRange(int.Parse(Control<Text>("TextSpeed").text), frame, frame + 10);
+        // The speed is read every frame, the G-sensor texts every 0.1 s: they meet on a frame.
+        RunUntil(() => Math.Abs(int.Parse(Control<Text>("TextSpeed").text) - ShownFrame()) <= 1, 5);
         Assert.Equal("00:06", main.m_pTextTotalTime.text);
 
         // In mi/h the speed is converted.
         Control<Dropdown>("TextUse").value = 1;
         RunFor(0.3);
-        Assert.InRange(int.Parse(Control<Text>("TextSpeed").text), (int)(ShownFrame() * 0.621371f), (int)((ShownFrame() + 10) * 0.621371f));
+        RunUntil(() => Math.Abs(int.Parse(Control<Text>("TextSpeed").text) - (int)(ShownFrame() * 0.621371f)) <= 1 && ShownFrame() > 10, 5);
 
         // The G-sensor graph was drawn into the progress image.
         Texture2D graph = (Texture2D)Control<RawImage>("progress:").texture;
