@@ -198,7 +198,10 @@ void UMPNativeSetPixelsBuffer(int id, unsigned char *buffer, int width, int heig
     pthread_mutex_unlock(&p->mutex);
 }
 
-void UMPNativePixelsBufferRelease(int id) { UMPNativeSetPixelsBuffer(id, NULL, 0, 0); }
+/* The program releases before every resize and binds a new buffer only when the size changed, and
+ * keeps its buffer across a stop; so the bound buffer stays until SetPixelsBuffer replaces it (no
+ * picture is displayed between a stop or a format change and the next binding). */
+void UMPNativePixelsBufferRelease(int id) { (void)id; }
 void *UMPNativeGetPixelsBuffer(int id) { player_t *p = get(id); return p ? p->pixels : NULL; }
 void *UMPNativeGetPixeslBuffer(int id) { return UMPNativeGetPixelsBuffer(id); }
 int UMPNativeGetFramesCounter(int id) { player_t *p = get(id); return p ? p->frames : 0; }

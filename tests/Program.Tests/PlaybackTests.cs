@@ -396,7 +396,7 @@ public class PlaybackTests : IDisposable
         Control<Toggle>("PDFSearchHandle").isOn = false;
         Control<Toggle>("ToggleSwitchScreen").isOn = true;
         Assert.Equal("전방", main.m_pTextPlayFrontRear.text);
-        RunUntil(() => IsRed(Rear));
+        RunUntil(() => IsRed(Rear) && !IsRed(Front));
     }
 
     // ---- 3. previous, next and the end of a clip
