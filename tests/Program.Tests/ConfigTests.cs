@@ -25,7 +25,7 @@ public class ConfigTests : IDisposable
 
     public void Dispose() => Directory.Delete(root, true);
 
-    static byte Checksum(byte[] file)
+    internal static byte Checksum(byte[] file)
     {
         byte b = 255;
         for (int i = 256; i < Status; i++) b += file[i];

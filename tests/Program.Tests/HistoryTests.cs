@@ -6,6 +6,7 @@ using SQLite;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestScene;
 
 /// <summary>
 /// Driving history: the card's CONFIG/.history-drive.db and .history-gps.db written through
@@ -53,12 +54,6 @@ public class HistoryTests : IDisposable
         BuildScene();
     }
 
-    static GameObject Add(GameObject parent, string name, params Type[] components)
-    {
-        var go = new GameObject(name, components);
-        go.transform.SetParent(parent.transform);
-        return go;
-    }
 
     static void AddToggle(GameObject parent, string name)
     {

@@ -10,6 +10,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static TestScene;
 
 // The main window through SceneMain's own handlers. Scenes are engine files and are not written, so
 // each test makes the controls a handler looks up, under the names InitializeScene and the handlers
@@ -37,43 +38,16 @@ public class MainSceneTests : IDisposable
 
     // ---- scene and data helpers
 
-    static GameObject Add(GameObject parent, string name, params Type[] components)
-    {
-        var go = new GameObject(name, components);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
 
-    static GameObject Find(GameObject parent, string name)
-    {
-        return parent.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
-    }
 
-    static void Click(GameObject parent, string name) { Find(parent, name).GetComponent<Button>().onClick.Invoke(); }
 
-    static GameObject SceneRoot(string scene)
-    {
-        Scene s = SceneManager.GetSceneByName(scene);
-        return s.isLoaded ? s.GetRootGameObjects()[0] : null;
-    }
 
     /// <summary>SceneMain with its list, notices, players and buttons, after its first frame.</summary>
     SceneMain LoadMain()
     {
         SceneManager.LoadScene("SceneMain");
         root = SceneMain.Instance().gameObject;
-        GameObject list = Add(root, "Panel", typeof(ScrollRect), typeof(ExampleController));
-        list.GetComponent<ScrollRect>().content = Add(list, "Content").GetComponent<RectTransform>();
-        // The row prefab, kept outside the scene.
-        var cell = new GameObject("Cell", typeof(VideoCell)).GetComponent<VideoCell>();
-        cell.textTime = Add(cell.gameObject, "TextTime", typeof(Text)).GetComponent<Text>();
-        cell.textName = Add(cell.gameObject, "TextName", typeof(Text)).GetComponent<Text>();
-        cell.textType = Add(cell.gameObject, "TextType", typeof(Text)).GetComponent<Text>();
-        cell.imageType = Add(cell.gameObject, "ImageType", typeof(Image)).GetComponent<Image>();
-        cell.toggleCheck = Add(cell.gameObject, "ToggleCheck", typeof(Toggle)).GetComponent<Toggle>();
-        cell.button = Add(cell.gameObject, "ButtonCell", typeof(Button)).GetComponent<Button>();
-        cell.gameObject.SetActive(false);
-        list.GetComponent<ExampleController>().cellPrefab = cell;
+        GameObject list = AddClipList(root);
         Add(root, ":cr-average");
         Add(root, "TextUse", typeof(Dropdown));
         Add(root, "Can't create new media player object instance", typeof(Text));

@@ -9,6 +9,7 @@ using UMP;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestScene;
 
 public class MediaTests : IDisposable
 {
@@ -60,26 +61,7 @@ public class MediaTests : IDisposable
         return player;
     }
 
-    static void RunUntil(Func<bool> done, double seconds = 10)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!done() && watch.Elapsed.TotalSeconds < seconds)
-        {
-            PlayerLoop.RunFrame();
-            Thread.Sleep(10);
-        }
-        Assert.True(done(), "timed out");
-    }
 
-    static void RunFor(double seconds)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (watch.Elapsed.TotalSeconds < seconds)
-        {
-            PlayerLoop.RunFrame();
-            Thread.Sleep(10);
-        }
-    }
 
     static Color32 Center(Texture2D texture)
     {

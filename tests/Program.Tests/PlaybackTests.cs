@@ -13,6 +13,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static TestScene;
 using ZenFulcrum.EmbeddedBrowser;
 
 // Playing a clip in the main window through SceneMain's own handlers. The test makes the controls
@@ -112,27 +113,12 @@ public class PlaybackTests : IDisposable
 
     // ---- scene
 
-    static GameObject Add(GameObject parent, string name, params Type[] components)
-    {
-        var go = new GameObject(name, components);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
 
-    static GameObject Find(GameObject parent, string name)
-    {
-        return parent.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
-    }
 
     T Control<T>(string name) { return Find(root, name).GetComponent<T>(); }
 
     void Click(string name) { Control<Button>(name).onClick.Invoke(); }
 
-    static GameObject SceneRoot(string scene)
-    {
-        Scene s = SceneManager.GetSceneByName(scene);
-        return s.isLoaded ? s.GetRootGameObjects()[0] : null;
-    }
 
     /// <summary>
     /// Fields whose look-up name InitializeScene repeats ("Panel", "TextUse", ", ", "Image2") never
@@ -148,17 +134,7 @@ public class PlaybackTests : IDisposable
         SceneManager.LoadScene("SceneMain");
         main = SceneMain.Instance();
         root = main.gameObject;
-        GameObject list = Add(root, "Panel", typeof(ScrollRect), typeof(ExampleController));
-        list.GetComponent<ScrollRect>().content = Add(list, "Content").GetComponent<RectTransform>();
-        var cell = new GameObject("Cell", typeof(VideoCell)).GetComponent<VideoCell>();
-        cell.textTime = Add(cell.gameObject, "TextTime", typeof(Text)).GetComponent<Text>();
-        cell.textName = Add(cell.gameObject, "TextName", typeof(Text)).GetComponent<Text>();
-        cell.textType = Add(cell.gameObject, "TextType", typeof(Text)).GetComponent<Text>();
-        cell.imageType = Add(cell.gameObject, "ImageType", typeof(Image)).GetComponent<Image>();
-        cell.toggleCheck = Add(cell.gameObject, "ToggleCheck", typeof(Toggle)).GetComponent<Toggle>();
-        cell.button = Add(cell.gameObject, "ButtonCell", typeof(Button)).GetComponent<Button>();
-        cell.gameObject.SetActive(false);
-        list.GetComponent<ExampleController>().cellPrefab = cell;
+        GameObject list = AddClipList(root);
 
         // Players, video panels and the play bar.
         Add(root, "PanelDay", typeof(RawImage), typeof(UniversalMediaPlayer));
@@ -212,26 +188,7 @@ public class PlaybackTests : IDisposable
         PlayerLoop.RunFrame();
     }
 
-    static void RunUntil(Func<bool> done, double seconds = 15)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!done() && watch.Elapsed.TotalSeconds < seconds)
-        {
-            PlayerLoop.RunFrame();
-            Thread.Sleep(10);
-        }
-        Assert.True(done(), "timed out");
-    }
 
-    static void RunFor(double seconds)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (watch.Elapsed.TotalSeconds < seconds)
-        {
-            PlayerLoop.RunFrame();
-            Thread.Sleep(10);
-        }
-    }
 
     void OpenFolder(string path)
     {

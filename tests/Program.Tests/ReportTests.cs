@@ -14,6 +14,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static TestScene;
 
 // The accident report: ButtonPrint in SceneMain writes report.pdf and opens SceneReport, whose
 // buttons rewrite, reload and print it.
@@ -70,36 +71,10 @@ public class ReportTests : IDisposable
         return path;
     }
 
-    static GameObject Add(GameObject parent, string name, params Type[] components)
-    {
-        var go = new GameObject(name, components);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
 
-    static GameObject Find(GameObject parent, string name)
-    {
-        return parent.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
-    }
 
-    static void Click(GameObject parent, string name) { Find(parent, name).GetComponent<Button>().onClick.Invoke(); }
 
-    static GameObject SceneRoot(string scene)
-    {
-        Scene s = SceneManager.GetSceneByName(scene);
-        return s.isLoaded ? s.GetRootGameObjects()[0] : null;
-    }
 
-    static void RunUntil(Func<bool> done)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!done() && watch.Elapsed.TotalSeconds < 10)
-        {
-            PlayerLoop.RunFrame();
-            Thread.Sleep(10);
-        }
-        Assert.True(done(), "timed out");
-    }
 
     /// <summary>SceneMain with the players and the controls PlayVideo and ButtonPrint use, under the names InitializeScene binds.</summary>
     static SceneMain LoadMain()

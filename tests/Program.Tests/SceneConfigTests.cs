@@ -35,12 +35,6 @@ public class SceneConfigTests : IDisposable
         Directory.Delete(card, true);
     }
 
-    static byte Checksum(byte[] file)
-    {
-        byte b = 255;
-        for (int i = 256; i < Status; i++) b += file[i];
-        return (byte)~b;
-    }
 
     static byte[] CardFile()
     {
@@ -53,7 +47,7 @@ public class SceneConfigTests : IDisposable
         f[Results + 3] = 2;                                                            // record size 2
         f[Logger] = 1; f[Logger + 2] = 7;                                              // voice on, volume 7
         f[Parser + 1] = 24;                                                            // time zone row 24
-        f[Status] = Checksum(f);
+        f[Status] = ConfigTests.Checksum(f);
         return f;
     }
 
@@ -217,7 +211,7 @@ public class SceneConfigTests : IDisposable
         Click("ButtonApply", "PanelMain");
 
         byte[] f = File.ReadAllBytes(ConfigPath);
-        Assert.Equal(Checksum(f), f[Status]);
+        Assert.Equal(ConfigTests.Checksum(f), f[Status]);
         Assert.Equal(2, f[Scanner]);
         Assert.Equal(3, f[Scanner + 1]);
         Assert.Equal(0, f[Logger]);
@@ -247,7 +241,7 @@ public class SceneConfigTests : IDisposable
         byte[] f = File.ReadAllBytes(ConfigPath);
         Assert.Equal(defaults.Skip(Scanner).Take(128), f.Skip(Scanner).Take(128));
         Assert.Equal(defaults.Skip(Logger).Take(128), f.Skip(Logger).Take(128));
-        Assert.Equal(Checksum(f), f[Status]);
+        Assert.Equal(ConfigTests.Checksum(f), f[Status]);
         Assert.False(SceneManager.GetSceneByName("SceneConfig").isLoaded);
     }
 
@@ -320,7 +314,7 @@ public class SceneConfigTests : IDisposable
     {
         byte[] f = CardFile();
         f[Router + 3] = 1;
-        f[Status] = Checksum(f);
+        f[Status] = ConfigTests.Checksum(f);
         OpenCard(f);
         Click("ButtonClose", "PanelMain");
         Assert.False(SceneManager.GetSceneByName("SceneConfig").isLoaded);
