@@ -5,12 +5,14 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// The program's own helpers: clip names and files, resources, the canvas fit and file copies.
+/// The program's own helpers: clip names and files, resources, the canvas fit and file copies, the
+/// settings-file checks, card time and the history screen's units and chart scale.
 /// </summary>
-public static partial class AppUtilities
+public static class AppUtilities
 {
     /// <summary>
     /// Clips are AVI files; any other extension is not a clip of the camera.
@@ -196,5 +198,115 @@ public static partial class AppUtilities
         input.Dispose();
         output.Dispose();
         progress(100, 1);
+    }
+
+    /// <summary>
+    /// True when the settings file (a card's CONFIG/config.bin) is there.
+    /// </summary>
+    public static bool IsConfigPresent(string path)
+    {
+        return File.Exists(path);
+    }
+
+    /// <summary>
+    /// Reads the firmware text at the start of config.bin: Signed when the camera wrote one,
+    /// None when it is blank.
+    /// </summary>
+    public static CardFileInfo CheckRoguardSignature(string path)
+    {
+        using (FileStream fs = File.OpenRead(path))
+        {
+            return fs.ReadByte() > 0 ? CardFileInfo.Signed : CardFileInfo.None;
+        }
+    }
+
+    static readonly DateTime UnixEpoch = new DateTime(1970, 1, 1);
+
+    /// <summary>
+    /// Seconds from 1970-01-01 of the date as its clock reads (its Kind is not looked at), the
+    /// unit of DRIVE.START/END and GPS.TIME.
+    /// </summary>
+    public static long ToUnixSeconds(DateTime time)
+    {
+        return (long)(time - UnixEpoch).TotalSeconds;
+    }
+
+    public static DateTime FromUnixSeconds(long seconds)
+    {
+        return UnixEpoch.AddSeconds(seconds);
+    }
+
+    /// <summary>
+    /// Stored card time (UTC) to the local time the history screen shows.
+    /// </summary>
+    public static long AddZeroCount(long stored)
+    {
+        return stored + TimeZoneOffsetSeconds();
+    }
+
+    /// <summary>
+    /// Local time (query bounds) back to stored card time.
+    /// </summary>
+    public static long AddZeroOffset(long local)
+    {
+        return local - TimeZoneOffsetSeconds();
+    }
+
+    /// <summary>
+    /// UTC offset of the time zone set in the card's config.bin (none while no settings are loaded).
+    /// </summary>
+    static long TimeZoneOffsetSeconds()
+    {
+        if (ConfigManager.GetCurrentData() == null) return 0;
+        return TimeZoneData.GetUtcOffsetSeconds(ConfigManager.GetMemorySection().SecondByte);
+    }
+
+    // The card stores distances in km and speeds in km/h; the flag passed with each value below is
+    // true while the history screen shows km.
+    const double KmPerMile = 1.609344;
+
+    /// <summary>
+    /// A stored km value in the unit shown: unchanged for km, converted for miles.
+    /// </summary>
+    public static double ConvertMilesToKm(long value, bool isKm)
+    {
+        return isKm ? value : value / KmPerMile;
+    }
+
+    public static float ConvertMilesToKmAlt(float value, bool isKm)
+    {
+        return isKm ? value : (float)(value / KmPerMile);
+    }
+
+    public static string FormatDistanceKmMiles(long distance, bool isKm)
+    {
+        return ConvertMilesToKm(distance, isKm).ToString("F1") + (isKm ? " Km" : " Miles");
+    }
+
+    public static string FormatSpeedUnitLabel(float speed, bool isKm)
+    {
+        return ((int)ConvertMilesToKmAlt(speed, isKm)).ToString() + (isKm ? " Km/h" : " Mi/h");
+    }
+
+    /// <summary>
+    /// Rounds a chart maximum up to the axis top: a multiple of 5, 50, 500, ... with at least 5, so
+    /// a fifth of it (one axis step) is a whole number above zero even when every value is 0.
+    /// </summary>
+    public static long RoundToStepBucket(long value)
+    {
+        long bucket = 5;
+        while (bucket * 10 < value)
+        {
+            bucket *= 10;
+        }
+        return Math.Max(bucket, (value + bucket - 1) / bucket * bucket);
+    }
+
+    /// <summary>
+    /// True while the scene of that name is loaded, e.g. "SceneMsg" while a dialog is open.
+    /// </summary>
+    public static bool IsSceneLoaded(string sceneName)
+    {
+        return SceneManager.GetSceneByName(sceneName).isLoaded;
     }
 }
