@@ -61,10 +61,14 @@ namespace UnityEngine
         public static Resolution[] resolutions { get { return new[] { currentResolution }; } }
         public static int sleepTimeout { get; set; }
         public static void SetResolution(int w, int h, bool full) { SetResolution(w, h, full, 0); }
+        /// <summary>A size the window can't take (zero or negative) leaves the resolution as it is.</summary>
         public static void SetResolution(int w, int h, bool full, int preferredRefreshRate)
         {
-            width = w;
-            height = h;
+            if (w > 0 && h > 0)
+            {
+                width = w;
+                height = h;
+            }
             fullScreen = full;
         }
     }
