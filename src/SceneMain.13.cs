@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -83,7 +82,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
     }
 
     /// <summary>
-    /// Next clip: with bReplay the list starts again from the top after the last clip.
+    /// Next clip (ButtonNext): bInstant starts it at once.
     /// </summary>
     IEnumerator OnPlayNext(bool bInstant)
     {
