@@ -26,22 +26,6 @@ public class MediaTests : IDisposable
         Directory.Delete(dir, true);
     }
 
-    /// <summary>A dash-cam style AVI: video stream 1 a test pattern, stream 2 solid red (MJPEG 160x120, 10 fps).</summary>
-    string MakeClip(double seconds)
-    {
-        string file = Path.Combine(dir, "clip.avi");
-        string args = string.Format(System.Globalization.CultureInfo.InvariantCulture,
-            "-v error -y -f lavfi -i testsrc=size=160x120:rate=10:duration={0} -f lavfi -i color=c=red:size=160x120:rate=10:duration={0} " +
-            "-map 0:v -map 1:v -c:v mjpeg -q:v 3 \"{1}\"", seconds, file);
-        using (Process p = Process.Start(new ProcessStartInfo("ffmpeg", args) { RedirectStandardError = true }))
-        {
-            string err = p.StandardError.ReadToEnd();
-            p.WaitForExit();
-            Assert.True(p.ExitCode == 0, err);
-        }
-        return file;
-    }
-
     UniversalMediaPlayer MakePlayer(List<string> events)
     {
         GameObject go = new GameObject("FrontImage");
@@ -71,7 +55,7 @@ public class MediaTests : IDisposable
     [Fact]
     public void PlaysClipIntoTexture_PausesSeeksSwitchesTrackAndReachesEnd()
     {
-        string clip = MakeClip(4);
+        string clip = TestClips.MakeClip(Path.Combine(dir, "clip.avi"), 4);
         List<string> events = new List<string>();
         UniversalMediaPlayer player = MakePlayer(events);
 

@@ -14,6 +14,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using static TestScene;
+using static TestClips;
 using ZenFulcrum.EmbeddedBrowser;
 
 // Playing a clip in the main window through SceneMain's own handlers. The test makes the controls
@@ -45,52 +46,6 @@ public class PlaybackTests : IDisposable
     }
 
     // ---- clips
-
-    /// <summary>
-    /// A two-track clip as the camera writes it: MJPEG 160x120 at 10 fps, track 1 a test pattern,
-    /// track 2 solid red, and a '03tx' chunk a frame in the movi list holding that frame's record.
-    /// </summary>
-    static void MakeClip(string file, double seconds, Func<int, string> record)
-    {
-        Directory.CreateDirectory(Path.GetDirectoryName(file));
-        string tmp = file + ".tmp.avi";
-        string args = string.Format(CultureInfo.InvariantCulture,
-            "-v error -y -f lavfi -i testsrc=size=160x120:rate=10:duration={0} -f lavfi -i color=c=red:size=160x120:rate=10:duration={0} " +
-            "-map 0:v -map 1:v -c:v mjpeg -q:v 3 \"{1}\"", seconds, tmp);
-        using (Process p = Process.Start(new ProcessStartInfo("ffmpeg", args) { RedirectStandardError = true }))
-        {
-            string err = p.StandardError.ReadToEnd();
-            p.WaitForExit();
-            Assert.True(p.ExitCode == 0, err);
-        }
-        byte[] avi = File.ReadAllBytes(tmp);
-        File.Delete(tmp);
-        // The records go at the end of the movi list, so the index offsets stay valid.
-        var text = new MemoryStream();
-        var w = new BinaryWriter(text);
-        for (int i = 0; i < (int)(seconds * 10); i++)
-        {
-            byte[] r = Encoding.ASCII.GetBytes(record(i) + "\0");
-            w.Write(Encoding.ASCII.GetBytes("03tx"));
-            w.Write(r.Length);
-            w.Write(r);
-            if ((r.Length & 1) == 1) w.Write((byte)0);
-        }
-        int pos = 12;
-        while (!(Encoding.ASCII.GetString(avi, pos, 4) == "LIST" && Encoding.ASCII.GetString(avi, pos + 8, 4) == "movi"))
-        {
-            int size = BitConverter.ToInt32(avi, pos + 4);
-            pos += 8 + size + (size & 1);
-        }
-        int movi = BitConverter.ToInt32(avi, pos + 4);
-        byte[] chunks = text.ToArray();
-        var result = new List<byte>(avi);
-        result.InsertRange(pos + 8 + movi, chunks);
-        byte[] outBytes = result.ToArray();
-        BitConverter.GetBytes(movi + chunks.Length).CopyTo(outBytes, pos + 4);
-        BitConverter.GetBytes(BitConverter.ToInt32(avi, 4) + chunks.Length).CopyTo(outBytes, 4);
-        File.WriteAllBytes(file, outBytes);
-    }
 
     /// <summary>Frame i: latitude 37°45.1000'+i/100' N, longitude 127°01.5000' E, speed i km/h, G x = i/1000, y = -i/1000, z = 1.</summary>
     static string Fix(int i)

@@ -34,48 +34,6 @@ public class ReportTests : IDisposable
         return string.Format(CultureInfo.InvariantCulture, "{0}00.0000,N,12715.0000,E,{1}.0,0.10,-0.20,0.98", 30 + i, 40 + i);
     }
 
-    /// <summary>
-    /// A two-track clip (front test pattern, rear red; MJPEG 160x120, 10 fps, 2 s) named as the camera
-    /// names them, with a '03tx' sensor chunk per frame appended to its movi list.
-    /// </summary>
-    string MakeClip()
-    {
-        string path = Path.Combine(dir, "20240501_103000_EVT_2.AVI");
-        string args = "-v error -y -f lavfi -i testsrc=size=160x120:rate=10:duration=2 -f lavfi -i color=c=red:size=160x120:rate=10:duration=2 " +
-            "-map 0:v -map 1:v -c:v mjpeg -q:v 3 \"" + path + "\"";
-        using (Process p = Process.Start(new ProcessStartInfo("ffmpeg", args) { RedirectStandardError = true }))
-        {
-            string err = p.StandardError.ReadToEnd();
-            p.WaitForExit();
-            Assert.True(p.ExitCode == 0, err);
-        }
-        byte[] avi = File.ReadAllBytes(path);
-        int movi = 12;
-        while (Encoding.ASCII.GetString(avi, movi, 4) != "LIST" || Encoding.ASCII.GetString(avi, movi + 8, 4) != "movi")
-            movi += 8 + ((BitConverter.ToInt32(avi, movi + 4) + 1) & ~1);
-        int end = movi + 8 + BitConverter.ToInt32(avi, movi + 4);
-        var chunks = new MemoryStream();
-        var w = new BinaryWriter(chunks);
-        for (int i = 0; i < Frames; i++)
-        {
-            byte[] data = Encoding.ASCII.GetBytes(Record(i) + "\0");
-            w.Write(Encoding.ASCII.GetBytes("03tx"));
-            w.Write(data.Length);
-            w.Write(data);
-            if ((data.Length & 1) == 1) w.Write((byte)0);
-        }
-        byte[] added = chunks.ToArray();
-        BitConverter.GetBytes(BitConverter.ToInt32(avi, 4) + added.Length).CopyTo(avi, 4);
-        BitConverter.GetBytes(BitConverter.ToInt32(avi, movi + 4) + added.Length).CopyTo(avi, movi + 4);
-        File.WriteAllBytes(path, avi.Take(end).Concat(added).Concat(avi.Skip(end)).ToArray());
-        return path;
-    }
-
-
-
-
-
-
     /// <summary>SceneMain with the players and the controls PlayVideo and ButtonPrint use, under the names InitializeScene binds.</summary>
     static SceneMain LoadMain()
     {
@@ -139,7 +97,7 @@ public class ReportTests : IDisposable
     [Fact]
     public void Print_WritesTheFramesReport_SceneReportShowsItAddsTheMemoAndReportsNoPrinter()
     {
-        string clip = MakeClip();
+        string clip = TestClips.MakeClip(Path.Combine(dir, "20240501_103000_EVT_2.AVI"), Frames / 10.0, Record);
         SceneMain main = LoadMain();
         Assert.True(main.PlayVideo(clip));
         RunUntil(() => main.m_pMediaPlayerFront.IsManipulable && main.m_pMediaPlayerFront.CurrentFrameMark > 5);
