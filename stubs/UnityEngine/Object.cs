@@ -141,7 +141,12 @@ namespace UnityEngine
             bool wasActive = activeInHierarchy;
             m_ActiveSelf = value;
             bool isActive = activeInHierarchy;
-            if (wasActive == isActive) return;
+            if (wasActive != isActive) NotifyActive(isActive);
+        }
+
+        /// <summary>Tells the behaviours of this active part of the hierarchy that it became active or inactive.</summary>
+        internal void NotifyActive(bool isActive)
+        {
             foreach (Behaviour b in CollectBehaviours())
             {
                 if (isActive) b.OnBecameActive();
@@ -149,7 +154,7 @@ namespace UnityEngine
             }
         }
 
-        internal List<Behaviour> CollectBehaviours()
+        List<Behaviour> CollectBehaviours()
         {
             var list = new List<Behaviour>();
             foreach (Component c in m_Components.ToArray()) if (c is Behaviour b) list.Add(b);
@@ -284,8 +289,7 @@ namespace UnityEngine
             foreach (var pair in map) RemapFields(pair.Value, map);
             copy.name = original.name + "(Clone)";
             if (parent != null) copy.transform.SetParent(parent, false);
-            if (copy.activeInHierarchy)
-                foreach (Behaviour b in copy.CollectBehaviours()) b.OnBecameActive();
+            if (copy.activeInHierarchy) copy.NotifyActive(true);
             return copy;
         }
 

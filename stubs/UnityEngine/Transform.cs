@@ -50,11 +50,7 @@ namespace UnityEngine
             else GameObject.s_Roots.Add(gameObject);
             if (worldPositionStays) position = pos;
             bool isActive = gameObject.activeInHierarchy;
-            if (wasActive != isActive)
-                foreach (Behaviour b in gameObject.CollectBehaviours())
-                {
-                    if (isActive) b.OnBecameActive(); else b.OnBecameInactive();
-                }
+            if (wasActive != isActive) gameObject.NotifyActive(isActive);
         }
 
         public Transform GetChild(int index) { return m_Children[index]; }
