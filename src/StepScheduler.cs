@@ -23,11 +23,11 @@ public class StepScheduler
 
     /// <summary>
     /// The firmware text is the first section of the file, the same bytes the settings screen
-    /// shows as system info.
+    /// shows as system info, up to its first zero byte (all of them when there is none).
     /// </summary>
     public byte[] szFirmware
     {
-        get { return Flags; }
+        get { int end = System.Array.IndexOf(Flags, (byte)0); return end < 0 ? Flags : Flags[..end]; }
     }
 
     /// <summary>

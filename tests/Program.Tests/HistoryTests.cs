@@ -200,6 +200,14 @@ public class HistoryTests : IDisposable
         Pick("ToggleEvent");
         Assert.Equal(("2", "3", "1"), (Bar(2, "Image1"), Bar(2, "Image2"), Bar(3, "Image1")));
 
+        // Week view: a column a day from Sunday, labelled with the day and its translated name.
+        PlayerPrefs.SetInt("LangType", (int)Language.English);
+        TextTranslator.LoadLanguageStrings();
+        ShowPeriod("Week", Wed);
+        Assert.Equal("10 (Sunday)", Named<Transform>("Bars").Cast<Transform>().First(t => t.gameObject.activeSelf).Find("TextDate").GetComponent<Text>().text);
+        PlayerPrefs.SetInt("LangType", (int)Language.Korean);
+        TextTranslator.LoadLanguageStrings();
+
         // Year view: one column a month.
         Pick("ToggleMileage");
         ShowPeriod("Year", Wed);

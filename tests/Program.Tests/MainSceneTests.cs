@@ -278,9 +278,14 @@ public class MainSceneTests : IDisposable
         Click(root, "ButtonInfo");
         GameObject msg = DialogScene();
         Assert.Equal("버전", Find(Find(msg, "PanelNormalTitle"), "TextTitle").GetComponent<Text>().text);
-        Assert.StartsWith("PC Viewer : " + BuildInfo.Version + "\nFirmware : FW 1.02", PanelText(msg, "PanelNormalTitle"));
+        Assert.Equal("PC Viewer : " + BuildInfo.Version + "\nFirmware : FW 1.02", PanelText(msg, "PanelNormalTitle"));
         Click(msg, "ButtonOk");
         Assert.Null(SceneRoot("SceneMsg"));
+
+        // A blank firmware field gives the version alone.
+        Array.Clear(ConfigManager.GetCurrentDataEighth().Flags);
+        Click(root, "ButtonInfo");
+        Assert.Equal("PC Viewer : " + BuildInfo.Version, PanelText(DialogScene(), "PanelNormalTitle"));
     }
 
     [Fact]
@@ -413,6 +418,9 @@ public class MainSceneTests : IDisposable
         GameObject msg = DialogScene();
         Assert.Equal("Please insert the SD card.", PanelText(msg, "PanelNormalTitle"));
         Assert.Equal("Delete", Find(msg, "Label").GetComponent<Text>().text);
+        Click(msg, "ButtonOk");
+        Click(root, "ButtonDeleteList");
+        Assert.Equal("No video is selected.", PanelText(DialogScene(), "PanelNormalTitle"));
         // Cells hold a written \n, shown as a line break.
         Assert.Contains("?\nFormatting", TextTranslator.TranslateEscapedNewline("블랙박스 SD카드를 포맷하시겠습니까?\\n포맷하면 되돌릴 수 없습니다. 그래도 진행하시겠습니까?\\n\\n위치 : "));
         Assert.Equal("No such key", TextTranslator.TranslateEscapedNewline("No such key"));

@@ -118,6 +118,16 @@ public class ReportTests : IDisposable
         PDFViewer viewer = Find(scene, "PDFViewer").GetComponent<PDFViewer>();
         Assert.True(viewer.PMOJGEMHFDG);
         Assert.Equal(1, viewer.Document.FetchPageCount());
+        // Each reload lays out its own page at the PDF's size, as the first load does.
+        Transform pages = viewer.m_Internal.m_PageContainer;
+        Vector2 pageSize = ((RectTransform)pages.GetChild(0)).sizeDelta;
+        Assert.NotEqual(new Vector2(100, 100), pageSize);
+        void PageLaidOut()
+        {
+            PlayerLoop.RunFrame();
+            Assert.Equal(1, pages.childCount);
+            Assert.Equal(pageSize, ((RectTransform)pages.GetChild(0)).sizeDelta);
+        }
 
         Find(scene, "InputMemo").GetComponent<InputField>().text = "  Hit from behind at the lights ";
         PlayerLoop.RunFrame();
@@ -126,12 +136,14 @@ public class ReportTests : IDisposable
         Assert.Contains("Hit from behind at the lights", PdfText(report));
         Assert.NotSame(before, viewer.Document);
         Assert.True(viewer.PMOJGEMHFDG);
+        PageLaidOut();
 
         // The other form (rear image first) keeps the memo.
         before = viewer.Document;
         Click(scene, "ButtonSwitch");
         Assert.Contains("Hit from behind at the lights", PdfText(report));
         Assert.NotSame(before, viewer.Document);
+        PageLaidOut();
 
         GameObject printers = Find(scene, "PanelPrinter");
         printers.SetActive(true);

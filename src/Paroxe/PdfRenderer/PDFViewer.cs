@@ -279,7 +279,7 @@ namespace Paroxe.PdfRenderer
 			float width = 0f;
 			for (int i = 0; i < m_PageSizes.Length; i++)
 			{
-				RectTransform rt = (RectTransform)m_Internal.m_PageContainer.GetChild(i);
+				RectTransform rt = (RectTransform)m_Pages[i].targetObject.transform;
 				rt.anchorMin = new Vector2(0.5f, 1f);
 				rt.anchorMax = new Vector2(0.5f, 1f);
 				rt.pivot = new Vector2(0.5f, 1f);
