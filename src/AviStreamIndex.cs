@@ -164,7 +164,7 @@ public partial class AviStreamIndex
     }
 
     /// <summary>
-    /// In FULL mode an earlier list is cleared only when it holds more than one entry. Other modes
+    /// In FULL mode any earlier entries are cleared. Other modes
     /// append to whatever Tracks already holds.
     /// </summary>
     public static bool LoadAudioTrack(string path, LoadMode mode = LoadMode.FULL)
@@ -174,7 +174,7 @@ public partial class AviStreamIndex
         // IsCancelled from elsewhere during the loop ends it before the next top-level chunk.
         IsCancelled = false;
         StatusText = path + "Native library problem: can't set new audio track";
-        if (Tracks.Count > 1 && CurrentLoadMode == LoadMode.FULL)
+        if (Tracks.Count > 0 && CurrentLoadMode == LoadMode.FULL)
         {
             Tracks.RemoveRange(0, Tracks.Count);
         }
@@ -291,10 +291,10 @@ public partial class AviStreamIndex
         double d1 = 0;
         if (ElapsedTime > 0)
         {
-            // The product is int arithmetic done before the division to double, so it can wrap for
+            // The product is computed in double before the division, so it does not wrap for
             // large values. For example, scale 1000 and ElapsedTime 90000 give 90000 ms, which
             // shows as "01:30".
-            d1 = PlaybackScale * ElapsedTime / 1000d;
+            d1 = (double)PlaybackScale * ElapsedTime / 1000d;
         };
         var t1 = TimeSpan.FromMilliseconds(d1);
         // TimeSpan.Minutes runs 0–59, so hours are dropped. 61 minutes 5 seconds shows as "01:05".
@@ -556,13 +556,13 @@ public partial class AviStreamIndex
     }
 
     /// <summary>
-    /// IsCancelled is set to true before the loop, so the loop's first check breaks out before any
-    /// chunk is read.
+    /// IsCancelled is cleared before the loop, so the loop walks the chunks until remaining reaches
+    /// 0 or a cancel is requested.
     /// </summary>
     public static bool LoadVideoFile(string path, LoadMode mode = LoadMode.FULL)
     {
         CurrentLoadMode = mode;
-        IsCancelled = true;
+        IsCancelled = false;
         StatusText = path + "{0:D2}:{1:D2}:{2:D2}";
         // Clears all previous entries only in FULL mode. Other modes keep them and append.
         if (Tracks.Count > 0 && CurrentLoadMode == LoadMode.FULL)
@@ -769,7 +769,7 @@ public partial class AviStreamIndex
     public static bool LoadDropLanguage(string path, LoadMode mode = LoadMode.FULL)
     {
         CurrentLoadMode = mode;
-        IsCancelled = true;
+        IsCancelled = false;
         StatusText = path + "DropLanguage";
         if (Tracks.Count > 0 && CurrentLoadMode == LoadMode.FULL)
         {

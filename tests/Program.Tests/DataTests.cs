@@ -226,6 +226,9 @@ public class DataTests : IDisposable
         Assert.Equal(455, AviStreamIndex.PlaybackScale);
         Assert.Equal(200000, AviStreamIndex.ElapsedTime);
         Assert.Equal("01:31", AviStreamIndex.FormatElapsedClock());
+        AviStreamIndex.PlaybackScale = 72000; // 40 minutes at 30 frames a second
+        AviStreamIndex.ElapsedTime = 33333;
+        Assert.Equal("39:59", AviStreamIndex.FormatElapsedClock());
         Assert.Equal(0, AviStreamIndex.GetEntryCount());
     }
 
