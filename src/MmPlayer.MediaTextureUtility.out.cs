@@ -140,9 +140,9 @@ public class MediaTextureUtility {
 			b += frameBuffer[i + 2];
 			rg += frameBuffer[i + 3];
 		}
-		// Channel sums are divided by the pixel count, so each component stays in 0..255 rather
-		// than Color's 0..1 range; for example, bytes 200 give 200, not 0.78.
-		return new Color(r / lenght, g / lenght, b / lenght, rg / lenght);
+		// Channel sums are divided by the pixel count and by 255, so each component falls in
+		// Color's 0..1 range; for example, bytes 200 give 0.78.
+		return new Color(r / (lenght * 255f), g / (lenght * 255f), b / (lenght * 255f), rg / (lenght * 255f));
 	}
 
 	public static void ApplyTextureWithWarning(Texture2D texture, GameObject[] renderingObjects) {
