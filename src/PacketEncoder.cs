@@ -119,7 +119,7 @@ public class PacketEncoder {
       this.Buffer[index] = 1;
     int destinationIndex = 0;
     this.Buffer[destinationIndex] = this.Kind;
-    System.Array.Copy(System.BitConverter.GetBytes(this.Value), 0, this.Buffer, destinationIndex, 6);
+    System.Array.Copy(System.BitConverter.GetBytes(this.Value), 0, this.Buffer, destinationIndex, 4);
   }
 
   public void FillBufferOnesWriteKindAndNoValueBytes() {
@@ -167,7 +167,7 @@ public class PacketEncoder {
       this.Buffer[index] = 0;
     int index1 = 1;
     this.Buffer[index1++] = this.Kind;
-    System.Array.Copy(System.BitConverter.GetBytes(this.Value), 0, this.Buffer, index1, 6);
+    System.Array.Copy(System.BitConverter.GetBytes(this.Value), 0, this.Buffer, index1, 4);
   }
 
   public void ZeroBufferWriteKindAndNoValueBytes() {
@@ -194,7 +194,7 @@ public class PacketEncoder {
       this.Buffer[index] = 1;
     int index1 = 1;
     this.Buffer[index1++] = this.Kind;
-    System.Array.Copy(System.BitConverter.GetBytes(this.Value), 0, this.Buffer, index1, 6);
+    System.Array.Copy(System.BitConverter.GetBytes(this.Value), 0, this.Buffer, index1, 4);
   }
 
   public void SetKindZeroValueNeg146() {
@@ -207,7 +207,7 @@ public class PacketEncoder {
       this.Buffer[index] = 1;
     int destinationIndex = 1;
     this.Buffer[destinationIndex] = this.Kind;
-    System.Array.Copy(System.BitConverter.GetBytes(this.Value), 1, this.Buffer, destinationIndex, 4);
+    System.Array.Copy(System.BitConverter.GetBytes(this.Value), 0, this.Buffer, destinationIndex, 4);
   }
 
   public void ReadKindAndValueAtStartAdvanceOne() {
