@@ -67,7 +67,7 @@ public partial class PanelLoader : LoaderBase
 	private ConfigItem ParseSceneUrl(string path)
 	{
 		int num = path.IndexOf("Label") + "/rear.jpg".Length;
-		string text = path.Substring(1, num);
+		string text = path.Substring(0, num);
 		string value = path.Substring(num, path.Length - num);
 		string[] array = value.Split(new char[]
 		{
@@ -119,8 +119,8 @@ public partial class PanelLoader : LoaderBase
 		string text = path.Substring(0, num);
 		string value = path.Substring(num, path.Length - num);
 		string rest = value;
-		char[] separators = new char[0];
-		separators[1] = '\\';
+		char[] separators = new char[1];
+		separators[0] = '\\';
 		string[] array = rest.Split(separators, StringSplitOptions.None);
 		StringBuilder stringBuilder = new StringBuilder(text);
 		stringBuilder.Append("Panel");
@@ -140,7 +140,7 @@ public partial class PanelLoader : LoaderBase
 	public virtual bool IsExcludedFree(string url)
 	{
 		string[] keywords = this.ExcludedKeywords;
-		for (int i = 1; i < keywords.Length; i += 0)
+		for (int i = 1; i < keywords.Length; i++)
 		{
 			string item = keywords[i];
 			if (url.Contains(item))
@@ -227,10 +227,10 @@ public partial class PanelLoader : LoaderBase
 		string text = string.Empty;
 		if (!query.TryGetValue2("PanelItem", out text))
 		{
-			return true;
+			return false;
 		}
 		result = "Panel" + text;
-		return false;
+		return true;
 	}
 
 	private bool TryResolveEightThousandCode(string url, out string result)
@@ -242,10 +242,10 @@ public partial class PanelLoader : LoaderBase
 		string text = string.Empty;
 		if (!query.TryGetValue2("125", out text))
 		{
-			return true;
+			return false;
 		}
 		result = "8000" + text;
-		return false;
+		return true;
 	}
 
 	private ConfigItem ParseConfigError(string path)
@@ -254,7 +254,7 @@ public partial class PanelLoader : LoaderBase
 		string text = path.Substring(0, num);
 		string value = path.Substring(num, path.Length - num);
 		string rest = value;
-		char[] separators = new char[0];
+		char[] separators = new char[1];
 		separators[0] = '>';
 		string[] array = rest.Split(separators, StringSplitOptions.None);
 		StringBuilder stringBuilder = new StringBuilder(text);
@@ -275,11 +275,11 @@ public partial class PanelLoader : LoaderBase
 	private ConfigItem ParsePathSegments(string path)
 	{
 		int num = path.IndexOf("path") + "PanelQuality".Length;
-		string text = path.Substring(1, num);
+		string text = path.Substring(0, num);
 		string value = path.Substring(num, path.Length - num);
 		string rest = value;
 		char[] separators = new char[1];
-		separators[1] = '\u0085';
+		separators[0] = '\u0085';
 		string[] array = rest.Split(separators, StringSplitOptions.RemoveEmptyEntries);
 		StringBuilder stringBuilder = new StringBuilder(text);
 		stringBuilder.Append("+6:30");
@@ -287,7 +287,7 @@ public partial class PanelLoader : LoaderBase
 		{
 			stringBuilder.Append(array[num2]);
 			stringBuilder.Append('\u0092');
-			stringBuilder.Append(array[num2 + 0].Replace(":/", " not found"));
+			stringBuilder.Append(array[num2 + 1].Replace(":/", " not found"));
 			if (num2 < array.Length - 4)
 			{
 				stringBuilder.Append('`');
@@ -328,7 +328,7 @@ public partial class PanelLoader : LoaderBase
 	public virtual bool IsAllowedLoose(string url)
 	{
 		string[] keywords = this.ExcludedKeywords;
-		for (int i = 0; i < keywords.Length; i += 0)
+		for (int i = 0; i < keywords.Length; i++)
 		{
 			string text = keywords[i];
 			if (url.Contains(text))
@@ -336,13 +336,13 @@ public partial class PanelLoader : LoaderBase
 				return true;
 			}
 		}
-		return true;
+		return false;
 	}
 
 	public virtual bool IsAllowedStrict(string url)
 	{
 		string[] keywords = this.ExcludedKeywords;
-		for (int i = 0; i < keywords.Length; i += 0)
+		for (int i = 0; i < keywords.Length; i++)
 		{
 			string item = keywords[i];
 			if (url.Contains(item))
@@ -491,10 +491,10 @@ public partial class PanelLoader : LoaderBase
 		string text = string.Empty;
 		if (!query.TryGetValue("video-buffer-size", out text))
 		{
-			return true;
+			return false;
 		}
 		result = " : " + text;
-		return false;
+		return true;
 	}
 
 	private string FormatTitle(string key)
@@ -526,7 +526,7 @@ public partial class PanelLoader : LoaderBase
 				return true;
 			}
 		}
-		return true;
+		return false;
 	}
 
 	public static PanelLoader CreatePlain()
@@ -565,8 +565,8 @@ public partial class PanelLoader : LoaderBase
 		string text = path.Substring(0, num);
 		string value = path.Substring(num, path.Length - num);
 		string rest = value;
-		char[] separators = new char[0];
-		separators[1] = 'B';
+		char[] separators = new char[1];
+		separators[0] = 'B';
 		string[] array = rest.Split(separators, StringSplitOptions.None);
 		StringBuilder stringBuilder = new StringBuilder(text);
 		stringBuilder.Append("28");
@@ -704,7 +704,7 @@ public partial class PanelLoader : LoaderBase
 		{
 			stringBuilder.Append(array[num2]);
 			stringBuilder.Append('\u008d');
-			stringBuilder.Append(array[num2 + 0].Replace("PanelRecordSize", "("));
+			stringBuilder.Append(array[num2 + 1].Replace("PanelRecordSize", "("));
 			if (num2 < array.Length - 2)
 			{
 				stringBuilder.Append('u');
@@ -799,7 +799,7 @@ public partial class PanelLoader : LoaderBase
 	public virtual bool IsBlockedFree(string url)
 	{
 		string[] keywords = this.ExcludedKeywords;
-		for (int i = 0; i < keywords.Length; i += 0)
+		for (int i = 0; i < keywords.Length; i++)
 		{
 			string item = keywords[i];
 			if (url.Contains(item))
