@@ -66,9 +66,9 @@ public partial class PanelLoader : LoaderBase
 					// enumerator ends at the final else branch instead of reading the request.
 					if (!IsDisposed)
 					{
-						State = 0;
+						State = 1;
 					}
-					return false;
+					return true;
 				}
 				try
 				{
@@ -175,8 +175,8 @@ public partial class PanelLoader : LoaderBase
 		}
 
 		/// <summary>
-		/// Same two-step flow as MoveNext2 for the quality list, but here the download path stores
-		/// step 1 and returns true. The response is handled on the following call.
+		/// Same two-step flow as MoveNext2 for the quality list. The response is handled on the
+		/// following call.
 		/// </summary>
 		public bool LoadQualityPanels()
 		{
@@ -310,8 +310,7 @@ public partial class PanelLoader : LoaderBase
 		}
 
 		/// <summary>
-		/// Same flow for the record list. Its return values differ from the others: the
-		/// empty-category exit, the end of the sequence and the final branch all return true.
+		/// Same flow for the record list.
 		/// </summary>
 		public bool LoadRecordPanels()
 		{
@@ -329,8 +328,7 @@ public partial class PanelLoader : LoaderBase
 					if (string.IsNullOrEmpty(Category) && OnComplete != null)
 					{
 						OnComplete(Entries);
-						// Returns true after the completion callback has already run.
-						return true;
+						return false;
 					}
 					string value = TextExtractor.ReadJsonString("PanelRecordSize", LookupKey);
 					foreach (ConfigItem values in value.Split('\uFFB0').Select(part => MakePrimaryEntry(part)))
@@ -355,11 +353,10 @@ public partial class PanelLoader : LoaderBase
 					AwaitedValue = Request.SendWebRequest();
 					if (!IsDisposed)
 					{
-						// The resume State stored here is 0, not 1, so a further call re-runs the
-						// step 0 branch.
-						State = 0;
+						// The resume State is stored only while not disposed.
+						State = 1;
 					}
-					return false;
+					return true;
 				}
 				try
 				{
@@ -403,18 +400,18 @@ public partial class PanelLoader : LoaderBase
 			}
 			else
 			{
-				return true;
+				return false;
 			}
 			if (OnComplete != null)
 			{
 				OnComplete(Entries);
 			}
 			State = -1;
-			return true;
+			return false;
 		}
 
 		/// <summary>
-		/// Same flow for the config list. The download path stores step 1 but returns false.
+		/// Same flow for the config list. The download path stores step 1 and returns true.
 		/// </summary>
 		public bool LoadConfigPanels()
 		{
@@ -459,7 +456,7 @@ public partial class PanelLoader : LoaderBase
 					{
 						State = 1;
 					}
-					return false;
+					return true;
 				}
 				try
 				{
