@@ -52,7 +52,7 @@ namespace Paroxe.PdfRenderer.Internal.Viewer
                     {
                         Rect uRect = new Rect();
                         Vector2 localPoint = eventData.pressPosition;
-                        RectTransformUtility.ScreenPointToLocalPointInRectangle(transform as RectTransform, localPoint, GetComponent<Camera>(), out localPoint);
+                        RectTransformUtility.ScreenPointToLocalPointInRectangle(transform as RectTransform, localPoint, eventData.pressEventCamera, out localPoint);
 
 
                         RectTransform rt = transform as RectTransform;
