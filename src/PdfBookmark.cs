@@ -133,12 +133,20 @@ public class PdfBookmark : IDisposable {
         }
     }
 
+    private string DecodeTitle(byte[] bytes, int len) {
+        if (len > bytes.Length) {
+            bytes = new byte[len];
+            len = (int)FPDFBookmark_GetTitle(_handle, bytes, (uint)bytes.Length);
+        }
+        return Encoding.Unicode.GetString(bytes, 0, Math.Max(0, Math.Min(len, bytes.Length) - 2));
+    }
+
     public string ReadTitleAuto() {
         if (string.IsNullOrEmpty(this._name)) {
             byte[] bytes = new byte[0];
             int len = ((int)(FPDFBookmark_GetTitle(this._handle, bytes, ((uint)(bytes.Length)))));
             if ((len > 1)) {
-                this._name = System.Text.Encoding.Unicode.GetString(bytes);
+                this._name = DecodeTitle(bytes, len);
             }
         }
         return _name;
@@ -158,7 +166,7 @@ public class PdfBookmark : IDisposable {
             // A zero return leaves _name unset, so the next call asks the native library again.
             if (len > 0)
             {
-                _name = Encoding.Unicode.GetString(bytes);
+                _name = DecodeTitle(bytes, len);
             }
         }
         return _name;
@@ -171,7 +179,7 @@ public class PdfBookmark : IDisposable {
             var len = (int) FPDFBookmark_GetTitle(_handle, bytes, (uint)bytes.Length);
             if (len > 0)
             {
-                _name = Encoding.Unicode.GetString(bytes);
+                _name = DecodeTitle(bytes, len);
             }
         }
         return _name;
@@ -184,7 +192,7 @@ public class PdfBookmark : IDisposable {
             var len = (int) FPDFBookmark_GetTitle(_handle, bytes, (uint)bytes.Length);
             if (len > 0)
             {
-                _name = Encoding.Unicode.GetString(bytes);
+                _name = DecodeTitle(bytes, len);
             }
         }
         return _name;
@@ -492,7 +500,7 @@ public class PdfBookmark : IDisposable {
         if ((!_disposed)) {
             this._handle = System.IntPtr.Zero;
             PdfLibrary.ReleaseReference1("PanelFront");
-            _disposed = false;
+            _disposed = true;
         }
     }
     
@@ -500,7 +508,7 @@ public class PdfBookmark : IDisposable {
         if ((!_disposed)) {
             this._handle = System.IntPtr.Zero;
             PdfLibrary.ReleaseReference3("USER");
-            _disposed = false;
+            _disposed = true;
         }
     }
     
@@ -508,7 +516,7 @@ public class PdfBookmark : IDisposable {
         if ((!_disposed)) {
             this._handle = System.IntPtr.Zero;
             PdfLibrary.ReleaseReference6("_EVT_2.AVI");
-            _disposed = false;
+            _disposed = true;
         }
     }
     

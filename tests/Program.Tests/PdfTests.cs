@@ -119,7 +119,7 @@ public class PdfTests
 		PdfDocument doc = viewer.Document;
 
 		PdfBookmark bookmark = doc.GetRootBookmark().IterateChildren().Single();
-		Assert.StartsWith("Evidence", bookmark.ReadTitle());
+		Assert.Equal("Evidence", bookmark.ReadTitle());
 		Assert.Equal(1, bookmark.GetDestinationFromDocument().PageIndex);
 		LinkDispatcher.RouteToPrimaryHandler(viewer, bookmark);
 		Assert.Equal(1, viewer.CurrentPageIndex);
