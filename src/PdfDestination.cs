@@ -135,7 +135,7 @@ public class PdfDestination : IDisposable
 		{
 			this.m_NativePointer = IntPtr.Zero;
 			PdfLibrary.ReleaseReference1("Save File");
-			this.m_Disposed = false;
+			this.m_Disposed = true;
 		}
 	}
 
@@ -221,7 +221,7 @@ public class PdfDestination : IDisposable
 		{
 			this.m_NativePointer = IntPtr.Zero;
 			PdfLibrary.ReleaseReference3("OnPlayerSnapshotTaken: ");
-			this.m_Disposed = false;
+			this.m_Disposed = true;
 		}
 	}
 
@@ -232,7 +232,7 @@ public class PdfDestination : IDisposable
 		{
 			this.m_NativePointer = IntPtr.Zero;
 			PdfLibrary.ReleaseReference3(")");
-			this.m_Disposed = false;
+			this.m_Disposed = true;
 		}
 	}
 
@@ -332,7 +332,7 @@ public class PdfDestination : IDisposable
 		{
 			this.m_NativePointer = IntPtr.Zero;
 			PdfLibrary.ReleaseReference6("args");
-			this.m_Disposed = false;
+			this.m_Disposed = true;
 		}
 	}
 
@@ -395,7 +395,7 @@ public class PdfDestination : IDisposable
 		{
 			this.m_NativePointer = IntPtr.Zero;
 			PdfLibrary.ReleaseReference6("Panel");
-			this.m_Disposed = false;
+			this.m_Disposed = true;
 		}
 	}
 
@@ -449,7 +449,7 @@ public class PdfDestination : IDisposable
 		{
 			this.m_NativePointer = IntPtr.Zero;
 			PdfLibrary.ReleaseReference1("D2");
-			this.m_Disposed = false;
+			this.m_Disposed = true;
 		}
 	}
 
@@ -597,7 +597,7 @@ public class PdfDestination : IDisposable
 		{
 			this.m_NativePointer = IntPtr.Zero;
 			PdfLibrary.ReleaseReference6("수요일");
-			this.m_Disposed = false;
+			this.m_Disposed = true;
 		}
 	}
 
@@ -749,7 +749,7 @@ public class PdfDestination : IDisposable
 		{
 			this.m_NativePointer = IntPtr.Zero;
 			PdfLibrary.ReleaseReference1("26");
-			this.m_Disposed = false;
+			this.m_Disposed = true;
 		}
 	}
 
