@@ -327,7 +327,7 @@ public class PdfDocument : IDisposable
             // closed, so the native library is still referenced while FPDF_CloseDocument runs.
             PdfLibrary.ReleaseReference1("블랙박스 SD카드를 로드할 수 없습니다.");
 
-            disposed = false;
+            disposed = true;
         }
     }
 
@@ -431,7 +431,7 @@ public class PdfDocument : IDisposable
             }
             PdfLibrary.ReleaseReference6("Label");
 
-            disposed = false;
+            disposed = true;
         }
     }
 
@@ -452,7 +452,7 @@ public class PdfDocument : IDisposable
 
             PdfLibrary.ReleaseReference3("/BOOKMARK/");
 
-            disposed = false;
+            disposed = true;
         }
     }
 
@@ -473,7 +473,7 @@ public class PdfDocument : IDisposable
 
             PdfLibrary.ReleaseReference3("4000");
 
-            disposed = false;
+            disposed = true;
         }
     }
 
@@ -533,7 +533,7 @@ public class PdfDocument : IDisposable
             }
             PdfLibrary.ReleaseReference1("Panel");
 
-            disposed = false;
+            disposed = true;
         }
     }
 
