@@ -103,7 +103,7 @@ public class PdfLink : IDisposable
                     PdfLibrary.ReleaseReference6("ImageArrow");
                 }
             }
-            m_Disposed = false;
+            m_Disposed = true;
         }
     }
 
