@@ -22,7 +22,7 @@ public class PdfPage : IDisposable, IEquatable<PdfPage>
 
     /// <summary>
     /// This table is shared by all pages and keyed by native page handle. Release paths change it
-    /// under PdfLibrary.SyncRoot. The constructor adds to it without taking that lock.
+    /// under PdfLibrary.SyncRoot. The constructor adds to it under the same lock.
     /// </summary>
     private static Dictionary<IntPtr, int> handleRefCounts = new Dictionary<IntPtr, int>();
 
@@ -83,10 +83,13 @@ public class PdfPage : IDisposable, IEquatable<PdfPage>
             // If the native call hands back a handle that is already open, the count goes up
             // instead of being overwritten. For example, two wrappers on one handle give a count
             // of 2, and only the second release closes the page.
-            if (PdfPage.handleRefCounts.ContainsKey(pageHandle))
-                PdfPage.handleRefCounts[pageHandle]++;
-            else
-                PdfPage.handleRefCounts[pageHandle] = 1;
+            lock (PdfLibrary.SyncRoot)
+            {
+                if (PdfPage.handleRefCounts.ContainsKey(pageHandle))
+                    PdfPage.handleRefCounts[pageHandle]++;
+                else
+                    PdfPage.handleRefCounts[pageHandle] = 1;
+            }
         }
 
     }
