@@ -9,6 +9,7 @@ public class PdfRenderer2 : IDisposable {
     const int ReverseByteOrderFlag = 0x00000010;
     const int PrintingFlag = 0x00000800;
     const int NoSmoothTextFlag = 0x00001000;
+    const int NoSmoothPathFlag = 0x00004000;
 
     [Serializable]
     public class RenderSettings {
@@ -44,7 +45,7 @@ public class PdfRenderer2 : IDisposable {
                 flags |= NoSmoothTextFlag;
             }
             if (disableSmoothPath) {
-                flags |= NoSmoothTextFlag;
+                flags |= NoSmoothPathFlag;
             }
             return flags;
         }
