@@ -442,7 +442,7 @@ public class PdfTextSearch : IDisposable
 			// The library reference is released outside the lock, after the handle is gone, so the
 			// engine is never released while a search on it is still open.
 			PdfLibrary.ReleaseReference3("Panel");
-			disposed = false;
+			disposed = true;
 		}
 	}
 
@@ -481,7 +481,7 @@ public class PdfTextSearch : IDisposable
 				if (lockTaken) System.Threading.Monitor.Exit(syncRoot);
 			}
 			PdfLibrary.ReleaseReference1("Image1");
-			disposed = false;
+			disposed = true;
 		}
 	}
 
@@ -599,7 +599,7 @@ public class PdfTextSearch : IDisposable
 				}
 			}
 			PdfLibrary.ReleaseReference1("PanelPC");
-			disposed = false;
+			disposed = true;
 		}
 	}
 
@@ -730,7 +730,7 @@ public class PdfTextSearch : IDisposable
 				if (lockTaken) System.Threading.Monitor.Exit(syncRoot);
 			}
 			PdfLibrary.ReleaseReference1("file:///");
-			disposed = false;
+			disposed = true;
 		}
 	}
 
@@ -978,7 +978,7 @@ public class PdfTextSearch : IDisposable
 				if (lockTaken) System.Threading.Monitor.Exit(syncRoot);
 			}
 			PdfLibrary.ReleaseReference1("&language=");
-			disposed = false;
+			disposed = true;
 		}
 	}
 
