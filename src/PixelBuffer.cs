@@ -194,7 +194,7 @@ internal class PixelBuffer
 		// If the handle already exists, it is returned as is, whatever type it was allocated with.
 		if (!this.samplesHandle.IsAllocated)
 		{
-			this.samplesHandle = GCHandle.Alloc(this.samples, GCHandleType.Normal);
+			this.samplesHandle = GCHandle.Alloc(this.samples, GCHandleType.Pinned);
 		}
 		return this.samplesHandle.AddrOfPinnedObject();
 	}
@@ -204,7 +204,7 @@ internal class PixelBuffer
 		// If the handle already exists, it is returned as is, whatever type it was allocated with.
 		if (!this.samplesHandle.IsAllocated)
 		{
-			this.samplesHandle = GCHandle.Alloc(this.samples, GCHandleType.Weak);
+			this.samplesHandle = GCHandle.Alloc(this.samples, GCHandleType.Pinned);
 		}
 		return this.samplesHandle.AddrOfPinnedObject();
 	}
@@ -214,7 +214,7 @@ internal class PixelBuffer
 		// If the handle already exists, it is returned as is, whatever type it was allocated with.
 		if (!this.samplesHandle.IsAllocated)
 		{
-			this.samplesHandle = GCHandle.Alloc(this.samples, GCHandleType.Normal);
+			this.samplesHandle = GCHandle.Alloc(this.samples, GCHandleType.Pinned);
 		}
 		return this.samplesHandle.AddrOfPinnedObject();
 	}
