@@ -454,7 +454,7 @@ internal class PixelBuffer2
     {
         if (!pinHandle.IsAllocated)
         {
-            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,System.Runtime.InteropServices.GCHandleType.Normal);
+            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,System.Runtime.InteropServices.GCHandleType.Pinned);
         }
         return pinHandle.AddrOfPinnedObject();
     }
@@ -486,7 +486,7 @@ internal class PixelBuffer2
     {
         if (!pinHandle.IsAllocated)
         {
-            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,(System.Runtime.InteropServices.GCHandleType)4);
+            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,System.Runtime.InteropServices.GCHandleType.Pinned);
         }
         return pinHandle.AddrOfPinnedObject();
     }
@@ -501,7 +501,7 @@ internal class PixelBuffer2
     {
         if (!pinHandle.IsAllocated)
         {
-            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,(System.Runtime.InteropServices.GCHandleType)4);
+            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,System.Runtime.InteropServices.GCHandleType.Pinned);
         }
         return pinHandle.AddrOfPinnedObject();
     }
@@ -509,7 +509,7 @@ internal class PixelBuffer2
     {
         if (!pinHandle.IsAllocated)
         {
-            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,(System.Runtime.InteropServices.GCHandleType)5);
+            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,System.Runtime.InteropServices.GCHandleType.Pinned);
         }
         return pinHandle.AddrOfPinnedObject();
     }
@@ -529,7 +529,7 @@ internal class PixelBuffer2
     {
         if (!pinHandle.IsAllocated)
         {
-            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,(System.Runtime.InteropServices.GCHandleType)4);
+            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,System.Runtime.InteropServices.GCHandleType.Pinned);
         }
         return pinHandle.AddrOfPinnedObject();
     }
@@ -537,7 +537,7 @@ internal class PixelBuffer2
     {
         if (!pinHandle.IsAllocated)
         {
-            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,(System.Runtime.InteropServices.GCHandleType)8);
+            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,System.Runtime.InteropServices.GCHandleType.Pinned);
         }
         return pinHandle.AddrOfPinnedObject();
     }
@@ -545,7 +545,7 @@ internal class PixelBuffer2
     {
         if (!pinHandle.IsAllocated)
         {
-            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,(System.Runtime.InteropServices.GCHandleType)6);
+            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,System.Runtime.InteropServices.GCHandleType.Pinned);
         }
         return pinHandle.AddrOfPinnedObject();
     }
@@ -553,7 +553,7 @@ internal class PixelBuffer2
     {
         if (!pinHandle.IsAllocated)
         {
-            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,(System.Runtime.InteropServices.GCHandleType)5);
+            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,System.Runtime.InteropServices.GCHandleType.Pinned);
         }
         return pinHandle.AddrOfPinnedObject();
     }
@@ -565,7 +565,7 @@ internal class PixelBuffer2
     {
         if (!pinHandle.IsAllocated)
         {
-            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,(System.Runtime.InteropServices.GCHandleType)6);
+            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,System.Runtime.InteropServices.GCHandleType.Pinned);
         }
         return pinHandle.AddrOfPinnedObject();
     }
@@ -573,7 +573,7 @@ internal class PixelBuffer2
     {
         if (!pinHandle.IsAllocated)
         {
-            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,System.Runtime.InteropServices.GCHandleType.WeakTrackResurrection);
+            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,System.Runtime.InteropServices.GCHandleType.Pinned);
         }
         return pinHandle.AddrOfPinnedObject();
     }
@@ -588,7 +588,7 @@ internal class PixelBuffer2
     {
         if (!pinHandle.IsAllocated)
         {
-            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,System.Runtime.InteropServices.GCHandleType.WeakTrackResurrection);
+            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,System.Runtime.InteropServices.GCHandleType.Pinned);
         }
         return pinHandle.AddrOfPinnedObject();
     }
@@ -830,7 +830,7 @@ internal class PixelBuffer2
     {
         if (!pinHandle.IsAllocated)
         {
-            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,System.Runtime.InteropServices.GCHandleType.WeakTrackResurrection);
+            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,System.Runtime.InteropServices.GCHandleType.Pinned);
         }
         return pinHandle.AddrOfPinnedObject();
     }
@@ -860,7 +860,7 @@ internal class PixelBuffer2
     {
         if (!pinHandle.IsAllocated)
         {
-            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,(System.Runtime.InteropServices.GCHandleType)7);
+            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,System.Runtime.InteropServices.GCHandleType.Pinned);
         }
         return pinHandle.AddrOfPinnedObject();
     }
@@ -919,7 +919,7 @@ internal class PixelBuffer2
     {
         if (!pinHandle.IsAllocated)
         {
-            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,System.Runtime.InteropServices.GCHandleType.Weak);
+            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,System.Runtime.InteropServices.GCHandleType.Pinned);
         }
         return pinHandle.AddrOfPinnedObject();
     }
