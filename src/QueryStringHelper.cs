@@ -38,7 +38,7 @@ internal class QueryStringHelper
 
     public static string BuildQueryStringUrl(string url, string key, string value)
     {
-        System.Collections.Generic.IDictionary<string, string> parameters = QueryStringHelper.ParseQueryString(url);
+        System.Collections.Generic.IDictionary<string, string> parameters = url.Contains("?") ? QueryStringHelper.ParseQueryString(url) : new Dictionary<string, string>();
         // The indexer replaces an existing value for the key, or appends the key after the parsed
         // pairs.
         parameters[key] = value;
@@ -52,7 +52,7 @@ internal class QueryStringHelper
             }
             queryBuilder.Append(parameter.Key);
             queryBuilder.Append("=");
-            queryBuilder.Append(parameter.Value);
+            queryBuilder.Append(parameter.Key == key ? parameter.Value : Uri.EscapeDataString(parameter.Value));
             isFirst = false;
         }
         UriBuilder uriBuilder = new UriBuilder(url);
