@@ -294,14 +294,17 @@ namespace ReuseScroller
         {
             if (m_nPlayingIndex == -1)
                 return false;
-            // When already at or past the last position and bReplay is true, the first item is
-            // played and execution continues to the lookup below.
-            if (m_nPlayingIndex + 1 >= android_dataList.Count)
+            var indexNext = android_dataList.FindIndex(x => x.index == m_nPlayingIndex);
+            // When the last visible item is playing and bReplay is true, the first item is
+            // played and nothing else.
+            if (indexNext != -1 && indexNext + 1 >= android_dataList.Count)
                 if (bReplay)
+                {
                     OnPlay(0);
+                    return true;
+                }
                 else
                     return false;
-            var indexNext = android_dataList.FindIndex(x => x.index == m_nPlayingIndex);
 
             if (indexNext != -1)
             {
@@ -311,7 +314,7 @@ namespace ReuseScroller
             else
             {
                 // Same fallback forwards: the nearest later video in AllVideos that passes the
-                // filter is played.
+                // filter is played; when there is none and bReplay is true, the first item.
                 for (var index = m_nPlayingIndex + 1; index < AllVideos.Count; index++)
                 {
                     var findIndex = android_dataList.FindIndex(x => x.index == AllVideos[index].index);
@@ -322,7 +325,9 @@ namespace ReuseScroller
                     }
                 }
 
-                return false;
+                if (!bReplay || IsEmpty())
+                    return false;
+                OnPlay(0);
             }
 
             return true;

@@ -341,6 +341,11 @@ public class PlaybackTests : IDisposable
         RunFor(1);
         Assert.False(Front.IsPlaying);
         Assert.Equal(Second, main.m_pTextPlayFileName.text);
+
+        // Next on the last clip starts the first one again.
+        Click("ButtonNext");
+        RunUntil(() => Front.IsPlaying);
+        Assert.Equal(First, main.m_pTextPlayFileName.text);
     }
 
     // ---- 4. files that can't play
