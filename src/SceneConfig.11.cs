@@ -219,7 +219,7 @@ public partial class SceneConfig : MonoBehaviour {
 			{
 				if (presetPacket.Channel == 0)
 				{
-					item.GetComponent<Toggle>().isOn = true;
+					item.GetComponent<Toggle>().isOn = false;
 				}
 				else
 				{
@@ -287,7 +287,7 @@ public partial class SceneConfig : MonoBehaviour {
 			{
 				if (byteRecord.Slot27 == 0)
 				{
-					item.GetComponent<Toggle>().isOn = true;
+					item.GetComponent<Toggle>().isOn = false;
 				}
 				else
 				{
