@@ -613,8 +613,8 @@ public partial class SceneConfig : MonoBehaviour {
                     wifiinfmemory.Values[i] = 0;
                 }
                 // Bytes are copied as UTF-8, so non-ASCII characters take more than one slot each.
-                // For example, "é" uses 2 bytes.
-                for (int i = 0; i < encodedpswset.Length; i++)
+                // For example, "é" uses 2 bytes. Bytes past the field are cut off.
+                for (int i = 0; i < encodedpswset.Length && i < wifiinfmemory.Values.Length; i++)
                 {
                     wifiinfmemory.Values[i] = encodedpswset[i];
                 }

@@ -260,7 +260,7 @@ public class SceneConfigTests : IDisposable
     }
 
     [Fact]
-    public void PasswordLongerThanItsFieldIsNotSaved()
+    public void PasswordLongerThanItsFieldIsCutToIt()
     {
         OpenCard(CardFile());
         Click("ButtonDashCam", "PanelMode");
@@ -272,7 +272,9 @@ public class SceneConfigTests : IDisposable
         Assert.False(Get<RectTransform>("PanelBackPW").gameObject.activeSelf);
 
         Click("ButtonApply", "PanelMain");
-        Assert.Equal(before, File.ReadAllBytes(ConfigPath));
+        byte[] after = File.ReadAllBytes(ConfigPath);
+        Assert.NotEqual(before, after);
+        Assert.Equal(new string('7', 128), Encoding.UTF8.GetString(after, Values, 128));
     }
 
     [Fact]
