@@ -374,10 +374,10 @@ public partial class SceneConfig : MonoBehaviour
                 {
                     scheduler.Values[clearIndex] = 0;
                 }
-                // Copying starts at index 1, so Values[0] keeps the zero written above and
-                // textBytes[0] is never copied. For "AB" (bytes 0x41, 0x42), Values becomes {0,
+                // Copying starts at index 0 and stops at the end of Values, so bytes past its
+                // length are dropped. For "AB" (bytes 0x41, 0x42), Values becomes {0x41,
                 // 0x42, 0, ...}.
-                for (int copyIndex = 1; copyIndex < textBytes.Length; copyIndex++)
+                for (int copyIndex = 0; copyIndex < textBytes.Length && copyIndex < scheduler.Values.Length; copyIndex++)
                 {
                     scheduler.Values[copyIndex] = textBytes[copyIndex];
                 }
