@@ -228,7 +228,7 @@ public partial class SceneConfig : MonoBehaviour
             // Each summary is a plain concatenation of the group values with fixed separator
             // strings. An empty group leaves two separators next to each other rather than
             // dropping them.
-            labelTexts[1].text = pathVideos + "exportIsReady" + pathSave + "Image1" + pathExport;
+            labelTexts[0].text = pathVideos + "exportIsReady" + pathSave + "Image1" + pathExport;
             labelTexts[1].text = pathRear + "ToggleCheck" + speed + "ButtonZoomOut" + pathInstall
                 + "ButtonLog" + addrSD;
             // The profile text and the truncated slider number share one label.
