@@ -393,8 +393,8 @@ public partial class SceneConfig : MonoBehaviour
   
         // Pickers are then set from the values last held by ConfigManager.
         yearDropdown.value = (int)(ConfigManager.Year - 126);
-        monthDropdown.value = (int)(ConfigManager.Month);
-        dayDropdown.value = (int)(ConfigManager.Day);
+        monthDropdown.value = (int)(ConfigManager.Month) - 1;
+        dayDropdown.value = (int)(ConfigManager.Day) - 1;
         hourDropdown.value = (int)(ConfigManager.Hour);
         minuteDropdown.value = (int)(ConfigManager.Minute);
         secondDropdown.value = (int)(ConfigManager.Second);
