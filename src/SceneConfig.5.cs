@@ -449,11 +449,10 @@ public partial class SceneConfig : MonoBehaviour
 
         if (use == true)
         {
-            // The scan starts at 1, so the toggle at position 0 is never written into
-            // RecordSizeIndex. If none of the toggles from 1 upward is on, RecordSizeIndex keeps
-            // its previous value. If several are on, the highest index wins because later matches
-            // overwrite earlier ones.
-            for (int index1 = 1; index1 < RecordSizeToggles.Length; index1++)
+            // The scan covers every toggle from position 0 upward. If none of the toggles is on,
+            // RecordSizeIndex keeps its previous value. If several are on, the highest index wins
+            // because later matches overwrite earlier ones.
+            for (int index1 = 0; index1 < RecordSizeToggles.Length; index1++)
             {
                 if (RecordSizeToggles[index1].isOn == true)
                 {
