@@ -232,10 +232,10 @@ public partial class SceneConfig : MonoBehaviour
             }
         }
 
-        // This check works the same way for record size on SubPanels[5].
-        if (RecordSizeIndex >= 1 && SubPanels[5].gameObject.activeSelf)
+        // A similar check runs for record size on SubPanels[5], starting at index 0.
+        if (RecordSizeIndex >= 0 && SubPanels[5].gameObject.activeSelf)
         {
-            for (int i = 1; i < RecordSizeToggles.Length; i++)
+            for (int i = 0; i < RecordSizeToggles.Length; i++)
             {
                 if (RecordSizeToggles[i].isOn == true && i != RecordSizeIndex)
                 {
@@ -298,9 +298,8 @@ public partial class SceneConfig : MonoBehaviour
     {
         if (isOn)
         {
-            // The scan starts at 1, so turning on QualityToggles[0] never moves QualityIndex; when
-            // several toggles are on, the highest index wins.
-            for (int i = 1; i < QualityToggles.Length; i++)
+            // The scan starts at 0; when several toggles are on, the highest index wins.
+            for (int i = 0; i < QualityToggles.Length; i++)
             {
                 if (QualityToggles[i].isOn)
                 {
@@ -310,9 +309,9 @@ public partial class SceneConfig : MonoBehaviour
         }
         else
         {
-            // Turning a quality toggle off clears the toggle at QualityIndex instead of restoring
-            // it.
-            QualityToggles[QualityIndex].isOn = false;
+            // Turning a quality toggle off switches the toggle at QualityIndex back on, so one
+            // quality always stays selected.
+            QualityToggles[QualityIndex].isOn = true;
         }
     }
 
