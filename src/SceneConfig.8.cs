@@ -282,7 +282,7 @@ public partial class SceneConfig : MonoBehaviour
                 {
                     if (sp.Channel == 0)
                     {
-                        optionRects[index].GetComponent<Toggle>().isOn = true;
+                        optionRects[index].GetComponent<Toggle>().isOn = false;
                     }
                     else
                     {
