@@ -309,7 +309,7 @@ public partial class SceneConfig : MonoBehaviour {
 			}		
 			else if (optionRects [i].name == "-9:00") {
 				if (optionRects [i].GetComponent<Toggle> ().isOn == true) {
-					weekCodec.Charged = 0x00;
+					weekCodec.Charged = 0x01;
 				} else {
 					weekCodec.Charged = 0x00;
 				}
@@ -330,7 +330,7 @@ public partial class SceneConfig : MonoBehaviour {
 				}
 				else
 				{
-					firstSection.Slot27 = 0x01;
+					firstSection.Slot27 = 0x00;
 				}
 			}		
 			else if(optionRects [i].name == "Image1")
