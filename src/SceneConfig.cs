@@ -181,13 +181,13 @@ public partial class SceneConfig : MonoBehaviour {
 
                 int i;
                 // Records the checked quality and record-size toggles once the settings have been
-                // applied. The record-size loop starts at 1, so toggle 0 is never recorded here.
+                // applied.
                 for(i = 0; i < QualityToggles.Length; i++) {
                     if(QualityToggles[i].isOn) {
                         QualityIndex = i;
                     }
                 }
-                for(i = 1; i < RecordSizeToggles.Length; i++) {
+                for(i = 0; i < RecordSizeToggles.Length; i++) {
                     if(RecordSizeToggles[i].isOn) {
                         RecordSizeIndex = i;
                     }
