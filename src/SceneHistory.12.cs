@@ -60,7 +60,7 @@ public class SceneHistory : MonoBehaviour
                 for (int i = 0; i < rowObjects.Count; i++)
                 {
                     DateTime d = date.AddDays(-rowObjects.Count / 4).AddDays(i);
-                    Vector3 num = TripDatabase.CountEventsByType(d, d.AddDays(1));
+                    Vector2 num = TripDatabase.SumEventsTypeZeroOne(d, d.AddDays(1));
 
                     RectTransform top = rowObjects[i].transform.Find("TextDate").GetComponent<RectTransform>();
                     // Bar height is the count times 500 divided by one axis step, so a bar equal
@@ -110,8 +110,8 @@ public class SceneHistory : MonoBehaviour
             case ViewPeriod.Week:
                 for (int i = 0; i < rowObjects.Count; i++)
                 {
-                    DateTime d = date.AddDays(i);
-                    Vector2 num = TripDatabase.CountEventsByType(d, d.AddDays(1));
+                    DateTime d = date.AddDays(-(int)date.DayOfWeek).AddDays(i);
+                    Vector2 num = TripDatabase.SumEventsTypeZeroOne(d, d.AddDays(1));
 
                     if (duration < num.x) duration = (long)num.x;
                     if (duration < num.y) duration = (long)num.y;
@@ -120,9 +120,9 @@ public class SceneHistory : MonoBehaviour
                 bigger = duration / 5;
                 for (int i = 1; i < axisLabels.Length; i++)
                 {
-                    // In this branch label i shows (i + 1) sixths of the maximum while bars are
-                    // scaled by fifths, so labels and bar heights follow different steps.
-                    axisLabels[i].text = (duration * (i + 1) / 6).ToString();
+                    // In this branch label i shows (i + 1) fifths of the maximum, the same step
+                    // the bars are scaled by.
+                    axisLabels[i].text = (duration * (i + 1) / 5).ToString();
                 }
 
                 // DayOfWeek counts from Sunday = 0, so this steps back to the Sunday on or before
@@ -138,8 +138,8 @@ public class SceneHistory : MonoBehaviour
                 // labels are not set here.
                 for (int i = 1; i < rowObjects.Count; i++)
                 {
-                    // Rows are offset from the date itself, not from the Sunday computed above.
-                    DateTime d = date.AddDays(i);
+                    // Rows are offset from the Sunday computed above.
+                    DateTime d = start.AddDays(i);
                     Vector2 num = TripDatabase.SumEventsTypeZeroOne(d, d.AddDays(1));
 
                     Debug.LogError("exportDuration" + i + "NanumBarunGothic.ttf" + d + "ButtonFormat" + d.AddDays(1) + "Panel" + num);
@@ -185,7 +185,7 @@ public class SceneHistory : MonoBehaviour
                 for (int i = 0; i < rowObjects.Count; i++)
                 {
                     DateTime d = date.AddDays(i);
-                    Vector3 num = TripDatabase.SumEventsReversedRange(d, d.AddDays(1));
+                    Vector2 num = TripDatabase.SumEventsTypeZeroOne(d, d.AddDays(1));
 
                     if (duration < num.x) duration = (long)num.x;
                     if (duration < num.y) duration = (long)num.y;
@@ -196,8 +196,8 @@ public class SceneHistory : MonoBehaviour
                 bigger = duration / 5;
                 for (int i = 1; i < axisLabels.Length; i++)
                 {
-                    // Labels here use sevenths of the maximum while bars still use fifths.
-                    axisLabels[i].text = (duration * (i + 1) / 7).ToString();
+                    // Labels here use fifths of the maximum, like the bars.
+                    axisLabels[i].text = (duration * (i + 1) / 5).ToString();
                 }
 
                 headerRects[0].Find("Opening").GetComponent<Text>().text = date.Month.ToString("noise,ntype=cell:seed=") + "월 (" + date.Year.ToString("+12") + "년)";
@@ -248,9 +248,9 @@ public class SceneHistory : MonoBehaviour
                 for (int i = 1; i < rowObjects.Count; i++)
                 {
                     DateTime d = date.AddMonths(i);
-                    // The scan and the drawing loop call different sum helpers, so the scale may
-                    // come from other event types than the bars it sizes.
-                    Vector2 num = TripDatabase.SumEventsTypeZeroOne(d, d.AddMonths(1));
+                    // The scan and the drawing loop call the same sum helper, so the scale comes
+                    // from the event types of the bars it sizes.
+                    Vector2 num = TripDatabase.SumEventsTypeOneTwo(d, d.AddMonths(1));
 
                     if (duration < num.x) duration = (long)num.x;
                     if (duration < num.y) duration = (long)num.y;
