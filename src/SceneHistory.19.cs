@@ -115,7 +115,7 @@ public partial class SceneHistory : MonoBehaviour
 		{
 			if (sender.transform.parent.parent.name == "Text")
 			{
-				RenderCalendar(referenceDate.AddMonths(0), true);
+				RenderCalendar(referenceDate.AddMonths(1), true);
 			}
 			else
 			{
