@@ -562,12 +562,12 @@ public partial class SceneHistory : MonoBehaviour
                 // ScaledX and ScaledY are joined straight into the script text as numbers, and the
                 // coordinate lists are wrapped in single quotes; the "A"-joined digits hold no
                 // quote, so the string argument stays intact.
-                Owner.EmbeddedBrowser.EvalJS(string.Concat(new object[] { "initlog(", ScaledX, ", ", ScaledY, ", '", LatitudeText, "', '", LongitudeText, "');" }), "scripted command");
+                Owner.EmbeddedBrowser.EvalJS(string.Concat(new object[] { "initlog(", ScaledX.ToString(System.Globalization.CultureInfo.InvariantCulture), ", ", ScaledY.ToString(System.Globalization.CultureInfo.InvariantCulture), ", '", LatitudeText, "', '", LongitudeText, "');" }), "scripted command");
                 Owner.hasPendingUpdate = false;
             }
             else
             {
-                Owner.EmbeddedBrowser.EvalJS(string.Concat(new object[] { "pathlog(", ScaledX, ", ", ScaledY, ", '", LatitudeText, "', '", LongitudeText, "');" }), "scripted command");
+                Owner.EmbeddedBrowser.EvalJS(string.Concat(new object[] { "pathlog(", ScaledX.ToString(System.Globalization.CultureInfo.InvariantCulture), ", ", ScaledY.ToString(System.Globalization.CultureInfo.InvariantCulture), ", '", LatitudeText, "', '", LongitudeText, "');" }), "scripted command");
             }
 
             // The coroutine yields null once, so Unity resumes it on the next frame and it then
