@@ -99,7 +99,7 @@ public partial class SceneHistory : MonoBehaviour
                 DateTime saturday = sunday.AddDays(6);
                 for (int i = 0; i < rowObjects.Count; i++)
                 {
-                    DateTime day1 = dt.AddDays(i);
+                    DateTime day1 = sunday.AddDays(i);
                     // Week scaling works in the raw sum divided by 60, matching the unit the bars
                     // are drawn in below.
                     long Data = TripDatabase.SumDurationOfKindLocal(day1, day1.AddDays(1), RecordKind.All) / 60;
@@ -124,7 +124,7 @@ public partial class SceneHistory : MonoBehaviour
                     + saturday.Day.ToString("D2") + "/" + saturday.Month.ToString("D2") + "/" + saturday.Year;
                 for (int i = 0; i < rowObjects.Count; i++)
                 {
-                    DateTime day1 = dt.AddDays(i);
+                    DateTime day1 = sunday.AddDays(i);
                     // The second pass keeps the raw sum and divides by 60.0f in float, so bars and
                     // labels keep one decimal. For a raw value of 90 the label reads 1.5.
                     long Data = TripDatabase.SumDurationOfKindLocal(day1, day1.AddDays(1), RecordKind.All);
