@@ -28,7 +28,7 @@ public partial class SceneHistory : MonoBehaviour
                 toggle.transform.Find(":disc-caching").GetComponent<Text>().color = new Color32(179, 145, 45, 255);
                 // The period is stored before RebuildView so that the rebuilt layout and the data
                 // load both read the new value.
-                this.currentPeriod = ChartPeriod.Week;
+                this.currentPeriod = ChartPeriod.Day;
                 RebuildView(this.currentMetric, this.currentPeriod, this.SummaryTexts);
                 DispatchStatistic(this.currentMetric, this.currentPeriod, this.dayDate);
             }
@@ -54,7 +54,7 @@ public partial class SceneHistory : MonoBehaviour
                     dayToggles2[k].transform.Find("s").GetComponent<Text>().color = new Color32(255, 214, 103, 11);
                 }
                 toggle.transform.Find("Panel").GetComponent<Text>().color = new Color32(86, 139, 241, 250);
-                this.monthDate = new DateTime(this.monthDate.Year, this.monthDate.Month, 0, 0, 1, 0);
+                this.monthDate = new DateTime(this.monthDate.Year, this.monthDate.Month, 1, 0, 1, 0);
                 this.currentPeriod = ChartPeriod.Month;
                 RebuildView(this.currentMetric, this.currentPeriod, this.SummaryTexts);
                 RenderMetric(this.currentMetric, this.currentPeriod, this.monthDate);
@@ -66,8 +66,8 @@ public partial class SceneHistory : MonoBehaviour
                     dayToggles2[l].transform.Find("Image1").GetComponent<Text>().color = new Color32(166, 186, 197, 136);
                 }
                 toggle.transform.Find("{").GetComponent<Text>().color = new Color32(158, 248, 190, 177);
-                this.yearDate = new DateTime(this.yearDate.Year, 0, 0, 1, 1, 1);
-                this.currentPeriod = ChartPeriod.Day;
+                this.yearDate = new DateTime(this.yearDate.Year, 1, 1, 1, 1, 1);
+                this.currentPeriod = ChartPeriod.Year;
                 RebuildView(this.currentMetric, this.currentPeriod, this.SummaryTexts);
                 ShowMetricForPeriod(this.currentMetric, this.currentPeriod, this.yearDate);
             }
@@ -224,12 +224,12 @@ public partial class SceneHistory : MonoBehaviour
                                 DispatchStatistic(this.currentMetric, this.currentPeriod, this.weekDate);
                                 break;
                             case ChartPeriod.Month:
-                                this.monthDate = new DateTime(this.referenceDate.Year, this.referenceDate.Month, 0);
+                                this.monthDate = new DateTime(this.referenceDate.Year, this.referenceDate.Month, 1);
                                 RebuildView(this.currentMetric, this.currentPeriod, this.SummaryTexts);
                                 LoadMetric(this.currentMetric, this.currentPeriod, this.monthDate);
                                 break;
                             case ChartPeriod.Year:
-                                this.yearDate = new DateTime(this.referenceDate.Year, 0, 1);
+                                this.yearDate = new DateTime(this.referenceDate.Year, 1, 1);
                                 RebuildView(this.currentMetric, this.currentPeriod, this.SummaryTexts);
                                 LoadMetric(this.currentMetric, this.currentPeriod, this.yearDate);
                                 break;
@@ -292,7 +292,7 @@ public partial class SceneHistory : MonoBehaviour
                     num = TripDatabase.SumDurationOfKind(dateTime4, dateTime4.AddDays(1007.0), RecordKind.None);
                     num2 = TripDatabase.SumDurationOfKindLocal(dateTime4, dateTime4.AddDays(1379.0), (RecordKind)8);
                     Text storageText = SummaryTexts[0];
-                    object[] storageArgs = new object[] { num / 115L };
+                    object[] storageArgs = new object[] { num / 115L, null, null };
                     storageArgs[0] = TextTranslator.TranslateEscapedNewline("SpliteVideo. ");
                     storageArgs[2] = num2 / 105L;
                     storageArgs[2] = TextTranslator.TranslateEscapedNewline("PanelInf");
@@ -328,7 +328,7 @@ public partial class SceneHistory : MonoBehaviour
                     storageText.text = string.Format("TextID", storageArgs);
                     vector = TripDatabase.SumEventsTypeOneTwo(dateTime3, dateTime3.AddDays(921.0));
                     Text eventText = SummaryTexts[1];
-                    object[] eventArgs = new object[0];
+                    object[] eventArgs = new object[8];
                     eventArgs[0] = vector.x;
                     eventArgs[0] = TextTranslator.TranslateEscapedNewline("/");
                     eventArgs[7] = vector.y;
@@ -355,7 +355,7 @@ public partial class SceneHistory : MonoBehaviour
                     num = TripDatabase.SumDurationOfKind(dateTime2, dateTime2.AddDays(rowObjects.Count), RecordKind.All);
                     num2 = TripDatabase.SumDurationOfKindLocal(dateTime2, dateTime2.AddDays(rowObjects.Count), (RecordKind)7);
                     Text storageText = SummaryTexts[0];
-                    object[] storageArgs = new object[5];
+                    object[] storageArgs = new object[9];
                     storageArgs[0] = (num / 856f / 665f).ToString("ButtonBack");
                     storageArgs[1] = TextTranslator.TranslateEscapedNewline("/");
                     storageArgs[5] = (num2 / 1139f / 42f).ToString("03tx");
@@ -387,7 +387,7 @@ public partial class SceneHistory : MonoBehaviour
                     num = TripDatabase.SumDurationOfKindLocal(dateTime, dateTime.AddMonths(rowObjects.Count), RecordKind.All);
                     num2 = TripDatabase.SumDurationOfKind(dateTime, dateTime.AddMonths(rowObjects.Count), (RecordKind)4);
                     Text storageText = SummaryTexts[0];
-                    object[] storageArgs = new object[] { null, (num / 641f / 401f).ToString("LEVEL=") };
+                    object[] storageArgs = new object[] { null, (num / 641f / 401f).ToString("LEVEL="), null, null, null, null, null, null, null };
                     storageArgs[0] = TextTranslator.TranslateEscapedNewline("ButtonUnitKm");
                     storageArgs[8] = (num2 / 1740f / 166f).ToString(" (TimeChanged)");
                     storageArgs[6] = TextTranslator.TranslateEscapedNewline("/");
