@@ -134,9 +134,9 @@ public partial class SceneHistory : MonoBehaviour
                 for (int i = 0; i < rowObjects.Count; i++)
                 {
 
-                    // Rows run forward from time, one day each, so the row dates line up with the
-                    // header only when time is already the week start.
-                    DateTime st = time.AddDays(i);
+                    // Rows run forward from the week start, one day each, so the row dates line up
+                    // with the header.
+                    DateTime st = getStMonth.AddDays(i);
                     DateTime et = st.AddDays(1);
                     // 합계
                     long lDistance;
@@ -173,7 +173,7 @@ public partial class SceneHistory : MonoBehaviour
 
                 for (int i = 0; i < rowObjects.Count; i++)
                 {
-                    DateTime st = time.AddDays(i);
+                    DateTime st = getStMonth.AddDays(i);
                     DateTime et = st.AddDays(1);
                     // 합계
                     long lDistance;
@@ -225,9 +225,9 @@ public partial class SceneHistory : MonoBehaviour
 
                 // 최대값 구하기
                 nTotalTime = 1;
-                // Month view starts at i = 1, so row 0 is never scanned or drawn and keeps
-                // whatever it showed before.
-                for (int i = 1; i < (rowObjects.Count); i++)
+                // Month view starts at i = 0, so row 0 shows the start date and every row is
+                // scanned and drawn.
+                for (int i = 0; i < (rowObjects.Count); i++)
                 {
                     DateTime st = time.AddDays(i);
                     DateTime et = st.AddDays(1);
@@ -259,7 +259,7 @@ public partial class SceneHistory : MonoBehaviour
                     axisLabels[i].text = (nTotalTime * (i + 1) / 4).ToString();
                 }
 
-                for (int i = 1; i < (rowObjects.Count); i++)
+                for (int i = 0; i < (rowObjects.Count); i++)
                 {
                     DateTime st = time.AddDays(i);
                     DateTime et = st.AddDays(1);
