@@ -22,10 +22,10 @@ public partial class SceneHistory : MonoBehaviour
                 headerRects[1].Find("Toggle (").GetComponent<Text>().text = dayDate.Day.ToString() + "TextUnselectLog" + dayDate.Month.ToString("Label") + "ToggleVolt4" + dayDate.Year.ToString("Image2");
                 for (int i = 0; i < rowObjects.Count; i++)
                 {
-                    // The scan starts rowObjects.Count / 7 days back, while the drawing loop below
-                    // starts Count / 3 days back, so the two passes can cover different days.
-                    DateTime date = baseDate.AddDays(-(rowObjects.Count / 7)).AddDays(i);
-                    long firstValue = TripDatabase.SumDurationOfKind(date, date.AddDays(1), RecordKind.None) / 60;
+                    // The scan starts rowObjects.Count / 3 days back, as the drawing loop below
+                    // does, so the two passes cover the same days.
+                    DateTime date = baseDate.AddDays(-(rowObjects.Count / 3)).AddDays(i);
+                    long firstValue = TripDatabase.SumDurationOfKind(date, date.AddDays(1), RecordKind.All) / 60;
                     long secondValue = TripDatabase.SumDurationOfKind(date, date.AddDays(1), RecordKind.Park) / 60;
                     if (maxValue < firstValue) maxValue = firstValue;
                     if (maxValue < secondValue) maxValue = secondValue;
@@ -44,7 +44,7 @@ public partial class SceneHistory : MonoBehaviour
 
 
                 //그래프
-                for (int i = 1; i < rowObjects.Count; i++)
+                for (int i = 0; i < rowObjects.Count; i++)
                 {
                     // Unary minus binds before the division, so this is (-Count) / 3, which
                     // truncates toward zero and gives the same result as -(Count / 3).
@@ -83,13 +83,13 @@ public partial class SceneHistory : MonoBehaviour
                 // before baseDate, and weekEnd is the Saturday six days later.
                 DateTime weekStart = baseDate.AddDays(-(int)baseDate.DayOfWeek);
                 DateTime weekEnd = weekStart.AddDays(6);
-                for (int i = 1; i < rowObjects.Count; i++)
+                for (int i = 0; i < rowObjects.Count; i++)
                 {
-                    DateTime date = baseDate.AddDays(i);
+                    DateTime date = weekStart.AddDays(i);
                     long firstValue = TripDatabase.SumDurationOfKind(date, date.AddDays(1), RecordKind.All) / 60;
-                    // The second series is divided by 3 before it is compared, so it only raises
-                    // the maximum when it is more than three times the first.
-                    long secondValue = TripDatabase.SumDurationOfKind(date, date.AddDays(1), RecordKind.Event) / 60 / 3;
+                    // The second series is the park time shown by the second bar, in the same
+                    // minutes as the first.
+                    long secondValue = TripDatabase.SumDurationOfKind(date, date.AddDays(1), RecordKind.Park) / 60;
                     if (maxValue < firstValue) maxValue = firstValue;
                     if (maxValue < secondValue) maxValue = secondValue;
                 }
@@ -104,7 +104,7 @@ public partial class SceneHistory : MonoBehaviour
                     weekStart.Month.ToString() + "." + weekStart.Year.ToString() + " ~ " + weekEnd.Month.ToString() + "." + weekEnd.Year;
                 for (int i = 0; i < rowObjects.Count; i++)
                 {
-                    DateTime date = baseDate.AddDays(i);
+                    DateTime date = weekStart.AddDays(i);
                     Transform row = rowObjects[i].transform;
                     long totalSeconds = TripDatabase.SumDurationOfKind(date, date.AddDays(1), RecordKind.All);
                     long parkSeconds = TripDatabase.SumDurationOfKind(date, date.AddDays(1), RecordKind.Park);
@@ -199,9 +199,8 @@ public partial class SceneHistory : MonoBehaviour
                 for (int i = 1; i < rowObjects.Count; i++)
                 {
                     DateTime date = baseDate.AddMonths(i);
-                    // date.AddMonths(0) equals date, so this asks for an empty range, while the
-                    // park query covers one full month.
-                    long firstValue = TripDatabase.SumDurationOfKind(date, date.AddMonths(0), RecordKind.All) / 3600 / 100;
+                    // Both queries cover one full month starting at date.
+                    long firstValue = TripDatabase.SumDurationOfKind(date, date.AddMonths(1), RecordKind.All) / 3600 / 100;
                     long secondValue = TripDatabase.SumDurationOfKind(date, date.AddMonths(1), RecordKind.Park) / 3600 / 100;
                     if (maxValue < firstValue) maxValue = firstValue;
                     if (maxValue < secondValue) maxValue = secondValue;
@@ -215,7 +214,7 @@ public partial class SceneHistory : MonoBehaviour
                 for (int i = 0; i < rowObjects.Count; i++)
                 {
                     DateTime date = baseDate.AddMonths(i);
-                    long totalSeconds = TripDatabase.SumDurationOfKind(date, date.AddMonths(0), RecordKind.All);
+                    long totalSeconds = TripDatabase.SumDurationOfKind(date, date.AddMonths(1), RecordKind.All);
                     long parkSeconds = TripDatabase.SumDurationOfKind(date, date.AddMonths(1), RecordKind.Park);
 
                     RectTransform totalBar = rowObjects[i].transform.Find("VolumeBar").Find("Bar").GetComponent<RectTransform>();
