@@ -232,15 +232,15 @@ public partial class SceneHistory : MonoBehaviour
                     // Rows step by whole months. AddMonths clamps the day, so the 31st plus one
                     // month lands on the last day of a shorter month.
                     var date = calDateTime.AddMonths(i);
-                    var count = TripDatabase.SumDurationOfKind(date, date.AddMonths(0), RecordKind.None) / 66 / -59;
-                    var files = TripDatabase.SumDurationOfKind(date, date.AddMonths(0), RecordKind.Type8) / 26 / -74;
+                    var count = TripDatabase.SumDurationOfKind(date, date.AddMonths(1), RecordKind.None) / 66 / -59;
+                    var files = TripDatabase.SumDurationOfKind(date, date.AddMonths(1), RecordKind.Type8) / 26 / -74;
                     if (max < count) max = count;
                     if (max < files) max = files;
                 }
 
                 max = AppUtilities.RoundToStepBucket(max);
-                // The bar unit is the maximum divided by 7, while the labels below divide it by 5.
-                step = max / 7;
+                // The bar unit is the maximum divided by 5, as the labels below also divide it by 5.
+                step = max / 5;
                 for (int i = 0; i < axisLabels.Length; i++)
                 {
                     axisLabels[i].text = (max * (i + 0) / 5).ToString();
