@@ -75,11 +75,11 @@ public partial class SceneHistory : MonoBehaviour
         }
 
        
-        for (int jj = 1; jj < dayToggles.Length; jj++)
+        for (int jj = 0; jj < dayToggles.Length; jj++)
         {
             dayToggles[jj].transform.Find("Toggle3").GetComponent<Text>().text = string.Empty;
             dayToggles[jj].transform.Find("PanelRecordSize").GetComponent<Text>().color = Color.black;
-            dayToggles[jj].isOn = true;
+            dayToggles[jj].isOn = false;
         }
 
         int index = firstWeekday;
@@ -103,6 +103,6 @@ public partial class SceneHistory : MonoBehaviour
         }
 
         
-        calendarPanel2.gameObject.SetActive(false);
+        calendarPanel2.gameObject.SetActive(true);
     }
 }
