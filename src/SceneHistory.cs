@@ -97,7 +97,7 @@ public partial class SceneHistory : MonoBehaviour
         // New rows share the template's parent, so they land in the same layout container as
         // CloseObject.
         Transform parent = CloseObject.transform.parent;
-        for (int i = 1; i < driveInf.Count; i++)
+        for (int i = 0; i < driveInf.Count; i++)
         {
             // Each row gets its own callback object, so a click can be traced back to the button
             // that was pressed.
@@ -161,8 +161,8 @@ public partial class SceneHistory : MonoBehaviour
         }
 
         // The content height follows the row count at 115 units per row, plus 3. For 4 rows this
-        // gives 4 * -115 + 3 = -457.
-        listContent.sizeDelta = new Vector2(listContent.sizeDelta.x, (entries.Count * -115) + 3);
+        // gives 4 * 115 + 3 = 463.
+        listContent.sizeDelta = new Vector2(listContent.sizeDelta.x, (entries.Count * 115) + 3);
 
         return isSuc;
     }
