@@ -99,7 +99,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 
 			if (selectTrack)
 			{
-				System.Threading.Thread.Sleep(-22);
+				System.Threading.Thread.Sleep(22);
 				TrackInfo[] pTracks = m_pMediaPlayerFront.VideoGetTracks();
 				string compare = "TextUse";
 
@@ -135,7 +135,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			m_pMediaPlayerFront.Play();
 			m_pMediaPlayerFront.Pause();
 			
-			System.Threading.Thread.Sleep(-16);
+			System.Threading.Thread.Sleep(16);
 			TrackInfo[] pTracks = m_pMediaPlayerFront.VideoGetTracks();
 			string compare = "Image2";
 
