@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using ZenFulcrum.EmbeddedBrowser;
@@ -45,7 +46,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
                                 Owner.ErrorPanel.gameObject.SetActive(false);
                             }
                             Owner.IsAutoAdvance = false;
-                            Owner.BrowserView.EvalJS(string.Concat(new object[] { "initmap(", NormalizedX, ", ", NormalizedY, ");" }), "scripted command");
+                            Owner.BrowserView.EvalJS(string.Concat(new object[] { "initmap(", NormalizedX.ToString(CultureInfo.InvariantCulture), ", ", NormalizedY.ToString(CultureInfo.InvariantCulture), ");" }), "scripted command");
                         }
                     }
                     else if (NormalizedX == 0f || NormalizedY == 0f)
@@ -61,7 +62,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
                         {
                             Owner.ErrorPanel.gameObject.SetActive(false);
                         }
-                        Owner.BrowserView.EvalJS(string.Concat(new object[] { "movemap(", NormalizedX, ", ", NormalizedY, ", ", Owner.PlaySpeedIndex, ", ", Owner.CurrentTrackIndex, ");" }), "scripted command");
+                        Owner.BrowserView.EvalJS(string.Concat(new object[] { "movemap(", NormalizedX.ToString(CultureInfo.InvariantCulture), ", ", NormalizedY.ToString(CultureInfo.InvariantCulture), ", ", Owner.PlaySpeedIndex, ", ", Owner.CurrentTrackIndex, ");" }), "scripted command");
                         // Speed and track indexes are sent only once per move and then reset to
                         // zero.
                         Owner.PlaySpeedIndex = 0;

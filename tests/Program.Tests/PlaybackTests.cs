@@ -23,6 +23,7 @@ public class PlaybackTests : IDisposable
 {
     readonly string dir = Path.Combine(Path.GetTempPath(), "playback-" + Guid.NewGuid().ToString("N"));
     readonly List<string> volumes = new List<string>();
+    readonly CultureInfo culture = CultureInfo.CurrentCulture;
     GameObject root;
     SceneMain main;
 
@@ -35,6 +36,7 @@ public class PlaybackTests : IDisposable
 
     public void Dispose()
     {
+        CultureInfo.CurrentCulture = culture;
         if (main != null)
         {
             main.m_pMediaPlayerFront.Stop();
@@ -173,6 +175,8 @@ public class PlaybackTests : IDisposable
     public void ListClip_PlaysBothTracks_OverlayFollowsTheFrame_MapGetsTheFix()
     {
         LoadMain();
+        // The map takes dot decimals whatever the machine's culture.
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         OpenFolder(MakeFolder(dir, 6));
 
         // The list shows each clip's length from its AVI header.
@@ -191,6 +195,7 @@ public class PlaybackTests : IDisposable
 
         // The first fix went to initmap, later ones to movemap.
         Assert.Equal("initmap(37.75166, 127.025);", Scripts[0]);
+        CultureInfo.CurrentCulture = culture;
         Assert.False(Find(root, "PanelNoFix").activeSelf);
         RunUntil(() => Scripts.Count > 1, 6);
         Assert.StartsWith("movemap(37.75", Scripts[1]);
