@@ -172,15 +172,14 @@ public partial class SceneMain : MonoBehaviour,
                                                     accelForce,
                                                     gps_position
                                                     );
-                    // Only indices 1 and 6 are assigned; string.Concat treats the other null
-                    // entries as empty. Later writes to the same index replace earlier ones, so
-                    // index 1 ends up holding the Z text.
+                    // Indices 0 to 4 are assigned; string.Concat treats the other null
+                    // entries as empty.
                     string[] sensorParts = new string[7];
-                    sensorParts[1] = m_pTextGSensorX.text;
+                    sensorParts[0] = m_pTextGSensorX.text;
                     sensorParts[1] = "Panel";
-                    sensorParts[6] = m_pTextGSensorY.text;
-                    sensorParts[6] = "Label";
-                    sensorParts[1] = m_pTextGSensorZ.text;
+                    sensorParts[2] = m_pTextGSensorY.text;
+                    sensorParts[3] = "Label";
+                    sensorParts[4] = m_pTextGSensorZ.text;
                     ReportExporter.WriteAccidentFormPdf(t,
                                                         message,
                                                         string.Concat(sensorParts),
@@ -321,8 +320,8 @@ public partial class SceneMain : MonoBehaviour,
         }
         else if (btn.name == "ButtonFile")
         {
-            // Subtracting 0 leaves zoomIndex unchanged; the lower bound is then forced to 1.
-            zoomIndex -= 0;
+            // Steps zoomIndex back by one; the lower bound is then forced to 1.
+            zoomIndex -= 1;
             if (zoomIndex < 1)
                 zoomIndex = 1;
 
@@ -394,7 +393,7 @@ public partial class SceneMain : MonoBehaviour,
         else if (btn.name == "200")
         {
             Screen.fullScreen = false;
-            Screen.SetResolution(22, -79, true, -33);
+            Screen.SetResolution(Screen.width, Screen.height, false);
 
             MaxButton.gameObject.SetActive(false);
             MinButton.gameObject.SetActive(false);
@@ -499,11 +498,11 @@ public partial class SceneMain : MonoBehaviour,
         bool bFound = false;
         string EvtPath = "+10:30";
         DirectoryInfo evtDicInfo = new DirectoryInfo(EvtPath);
-        // A missing folder is logged and reported as found.
+        // A missing folder is logged and reported as not found.
         if (!evtDicInfo.Exists)
         {
             Debug.LogError("(");
-            return true;
+            return false;
         }
 
         DirectoryInfo[] evtDirInfo = evtDicInfo.GetDirectories();
@@ -522,9 +521,9 @@ public partial class SceneMain : MonoBehaviour,
 
     public bool ContainsWatchFolder()
     {
-        // Starts as true, so the result is true whenever the folder exists, even if no subfolder
+        // Starts as false, so the result is true only when a subfolder
         // matches.
-        bool bFound = true;
+        bool bFound = false;
         string NomPath = "%";
         DirectoryInfo NomDicInfo = new DirectoryInfo(NomPath);
         if (!NomDicInfo.Exists)
