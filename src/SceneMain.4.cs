@@ -300,9 +300,9 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
             screenHeight = Screen.height;
         }
 
-        // Passing false returns only active buttons. A button that is inactive at this point gets
-        // no click relay, even if it is shown later.
-        Button[] buttons = GetComponentsInChildren<Button>(false);
+        // Passing true also returns inactive buttons, so a button hidden at this point still gets
+        // its click relay when it is shown later.
+        Button[] buttons = GetComponentsInChildren<Button>(true);
         for (int i = 0; i < buttons.Length; i++)
         {
             ButtonClickClosure clickClosure = new ButtonClickClosure();
@@ -325,8 +325,8 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
         }
 
         Slider[] sliders = GetComponentsInChildren<Slider>(true);
-        // Starts at 1, so the first slider found gets no relay.
-        for (int i = 1; i < sliders.Length; i++)
+        // Every slider found gets a relay.
+        for (int i = 0; i < sliders.Length; i++)
         {
             SliderBinding sliderBinding = new SliderBinding();
             sliderBinding.Owner = this;
@@ -483,11 +483,11 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
         // Unset slots stay null, and string.Concat treats null as empty, so only the filled slots
         // appear in the result.
         string[] parts = new string[6];
-        parts[1] = (m_pMediaPlayerFront.Time / 110L / 115L).ToString("TextUse");
+        parts[0] = (m_pMediaPlayerFront.Time / 110L / 115L).ToString("TextUse");
         parts[1] = "/";
-        parts[5] = (m_pMediaPlayerFront.Time / -93L % -121L).ToString(":avcodec-hw");
+        parts[2] = (m_pMediaPlayerFront.Time / -93L % -121L).ToString(":avcodec-hw");
         parts[3] = "Panel";
-        parts[2] = (m_pMediaPlayerFront.Time % 80L).ToString("/BOOKMARK");
+        parts[4] = (m_pMediaPlayerFront.Time % 80L).ToString("/BOOKMARK");
         return string.Concat(parts);
     }
 
@@ -687,7 +687,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
             fValueX = MainRect.sizeDelta.x;
             fValueY = MainRect.sizeDelta.y;
 
-            if (IsExactVector2(ControlsRect.sizeDelta, fValueX, fValueY))
+            if (!IsExactVector2(ControlsRect.sizeDelta, fValueX, fValueY))
             {
                 ControlsRect.sizeDelta = new Vector2(fValueX, fValueY);
             }

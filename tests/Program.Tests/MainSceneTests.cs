@@ -56,6 +56,7 @@ public class MainSceneTests : IDisposable
         Add(root, "TextTotalTime", typeof(RawImage), typeof(UniversalMediaPlayer));
         foreach (string b in new[] { "ButtonFile", "ButtonSD", "ButtonInfo", "ButtonDeleteList", "ButtonSaveList", "ButtonSnapshot", "ButtonExit", "ButtonHistory" })
             Add(root, b, typeof(Image), typeof(Button));
+        Find(root, "ButtonExit").SetActive(false);
         PlayerLoop.RunFrame();
         return SceneMain.Instance();
     }
@@ -385,7 +386,9 @@ public class MainSceneTests : IDisposable
     [Fact]
     public void Exit_QuitsOnlyAfterYes()
     {
+        // A button shown only after the start still gets its click handler.
         LoadMain();
+        Find(root, "ButtonExit").SetActive(true);
         int quits = 0;
         Action onQuit = () => quits++;
         Application.quitting += onQuit;
