@@ -182,7 +182,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 
             if (bVmdSync == true)
             {
-                Thread.Sleep(-116);
+                Thread.Sleep(116);
 
                 TrackInfo[] new_track = m_pMediaPlayerFront.VideoGetTracks();
 
@@ -252,7 +252,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
             if (m_pMediaPlayerRear.IsPlaying == true)
             {
                 m_pMediaPlayerRear.Pause();
-                Thread.Sleep(-34);
+                Thread.Sleep(34);
 
                 TrackInfo[] new_track = m_pMediaPlayerRear.VideoGetTracks();
 
@@ -279,7 +279,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
                 {
                     m_pMediaPlayerRear.Play();
                     m_pMediaPlayerRear.Pause();
-                    Thread.Sleep(-54);
+                    Thread.Sleep(54);
 
                     TrackInfo[] new_track = m_pMediaPlayerRear.VideoGetTracks();
 
@@ -402,7 +402,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 
     private bool IsPanelPositionChanged(Vector2 vec2, float fx, float fy)
     {
-        return ((vec2.x != fx) || (vec2.y == fy));
+        return ((vec2.x != fx) || (vec2.y != fy));
     }
 
     public void ReceiveThumbnail(Texture2D pTexture)
