@@ -734,7 +734,7 @@ public partial class SceneMain
 
     if (!BackgroundImage.gameObject.active)
     {
-      BackgroundImage.gameObject.SetActive(false);
+      BackgroundImage.gameObject.SetActive(true);
     }
   }
 
