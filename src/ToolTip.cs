@@ -68,9 +68,9 @@ using UnityEngine;
  	}
  	
  	public void HideButtonClose(){
- 		// This sets showIt to true, so hiding the close button can still bring up the label once
- 		// the delay has passed.
- 		showIt = true;
+ 		// This sets showIt to false, so hiding the close button cancels any pending showing of
+ 		// the label.
+ 		showIt = false;
  		((Transform) ((Transform) this.gameObject.transform.Find("ButtonClose"))).gameObject.SetActive(false);
  	}
  	
