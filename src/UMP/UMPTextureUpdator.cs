@@ -65,6 +65,7 @@ namespace UMP
 
         private void OnDestroy()
         {
+            _player.RemoveImageReadyEvent(HandleNewTexture);
             _player.RemoveStoppedEvent(DestroyOldTexture);
         }
     }

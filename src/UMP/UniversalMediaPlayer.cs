@@ -120,7 +120,9 @@ namespace UMP
         /// <summary>Pixels of the last frame (BGRA, the size of the ImageReady texture).</summary>
         public byte[] ImageBuf { get { return _mediaPlayer.Buffer; } }
 
-        public void AddImageReadyEvent(Action<Texture> action) { Events.ImageReady += new Action<Texture2D>(action); }
+        public void AddImageReadyEvent(Action<Texture2D> action) { Events.ImageReady += action; }
+
+        public void RemoveImageReadyEvent(Action<Texture2D> action) { Events.ImageReady -= action; }
 
         public void AddStoppedEvent(Action action) { Events.Stopped += action; }
 

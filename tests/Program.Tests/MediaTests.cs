@@ -106,6 +106,15 @@ public class MediaTests : IDisposable
         RunUntil(() => { Color32 c = Center((Texture2D)image.texture); return c.r > 200 && c.g < 60 && c.b < 60; });
 
         RunUntil(() => events.Contains("EndReached"));
+
+        // A destroyed updator no longer takes the player's new frames.
+        UnityEngine.Object.DestroyImmediate(updator);
+        image.texture = null;
+        int ready = events.Count(x => x == "ImageReady");
+        player.Stop();
+        player.Play();
+        RunUntil(() => events.Count(x => x == "ImageReady") > ready);
+        Assert.Null(image.texture);
     }
 
     [Fact]
