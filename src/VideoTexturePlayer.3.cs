@@ -47,7 +47,10 @@ public partial class VideoTexturePlayer : BasePlayer, IMediaPlayer, IAudioTrackS
 					if (array.Length >= 1)
 					{
 						int.TryParse(array[0], out this.FirstValue);
-						int.TryParse(array[1], out this.SecondValue);
+						if (array.Length >= 2)
+						{
+							int.TryParse(array[1], out this.SecondValue);
+						}
 						// Stops once either value is positive. Zeros, negatives or unparsable text
 						// keep polling.
 						if (this.FirstValue > 0 || this.SecondValue > 0)
