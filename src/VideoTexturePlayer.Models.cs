@@ -650,8 +650,7 @@ public partial class VideoTexturePlayer : BasePlayer, IMediaPlayer, IAudioTrackS
     }
 
 	/// <summary>
-	/// Thread.Sleep throws ArgumentOutOfRangeException for -12, since only -1 (infinite) or
-	/// non-negative values are allowed.
+	/// Polls once a second until the host is destroyed, then releases native resources.
 	/// </summary>
 	private void DisposeAfterHostDestroyedDelayed()
     {
@@ -659,7 +658,7 @@ public partial class VideoTexturePlayer : BasePlayer, IMediaPlayer, IAudioTrackS
         while (!hostDestroyed)
         {
             hostDestroyed = (hostBehaviour == null);
-            Thread.Sleep(-12);
+            Thread.Sleep(1000);
         }
         ReleaseResources();
     }
