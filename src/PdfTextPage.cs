@@ -85,13 +85,13 @@ public class PdfTextPage : System.IDisposable, System.IEquatable<PdfTextPage> {
     }
     public string GetBoundedTextWideB(float left, float top, float right, float bottom, int maxLength) {
         byte[] buffer = new byte[(maxLength + 1) * 2];
-        FPDFText_GetBoundedText(handle, left, top, right, bottom, buffer, buffer.Length);
-        return System.Text.Encoding.Unicode.GetString(buffer);
+        int n = FPDFText_GetBoundedText(handle, left, top, right, bottom, buffer, maxLength + 1);
+        return System.Text.Encoding.Unicode.GetString(buffer, 0, n * 2).TrimEnd('\0');
     }
     public string GetTextRangeB(int startIndex, int count) {
         byte[] buffer = new byte[(count + 1) * 2];
-        FPDFText_GetText(handle, startIndex, count, buffer);
-        return System.Text.Encoding.Unicode.GetString(buffer);
+        int n = FPDFText_GetText(handle, startIndex, count, buffer);
+        return System.Text.Encoding.Unicode.GetString(buffer, 0, System.Math.Max(0, n - 1) * 2);
     }
     public System.Collections.Generic.IList<Link> SearchText(string text, PdfTextSearch.SearchFlags flags = PdfTextSearch.SearchFlags.NONE, int startIndex = 0) {
         if (text == null || string.IsNullOrEmpty(text.Trim())) {

@@ -98,7 +98,7 @@ public class PdfTests
 			using (PdfPage page = doc.OpenPage(1))
 			using (PdfTextPage text = page.GetTextPage())
 			{
-				Assert.StartsWith("Kangaroo crossing ahead", text.GetTextRangeB(0, text.GetCharCount()));
+				Assert.Equal("Kangaroo crossing ahead", text.GetTextRangeB(0, text.GetCharCount()));
 				Link hit = Assert.Single(text.SearchText("crossing"));
 				Assert.Equal(1, hit.SourceId);
 				Assert.Equal(9, hit.TargetId);
