@@ -132,10 +132,10 @@ public class PdfAction : IDisposable {
         if (string.IsNullOrEmpty (filePath)) {
             byte [] sbuf = new byte [len];
             int nr = (int)FPDFAction_GetFilePath (handle, sbuf, (uint)sbuf.Length);
-            // Only the first nr bytes are converted, so if nr counts a trailing terminator the
-            // string ends with a '\0'; a result of zero leaves filePath null.
+            // nr counts the trailing terminator, which is left out; a result of zero leaves
+            // filePath null.
             if (nr > 0)
-                filePath = Encoding.Unicode.GetString (Encoding.Convert (Encoding.ASCII, Encoding.Unicode, sbuf, 0, nr));
+                filePath = Encoding.Unicode.GetString (Encoding.Convert (Encoding.ASCII, Encoding.Unicode, sbuf, 0, nr - 1));
         }
         return filePath;
     }
@@ -150,7 +150,7 @@ public class PdfAction : IDisposable {
             // the action handle.
             int nr = (int)FPDFAction_GetURIPath (document.Handle, handle, sbuf, (uint)sbuf.Length);
             if (nr > 0)
-                uriPath = Encoding.Unicode.GetString (Encoding.Convert (Encoding.ASCII, Encoding.Unicode, sbuf, 0, nr));
+                uriPath = Encoding.Unicode.GetString (Encoding.Convert (Encoding.ASCII, Encoding.Unicode, sbuf, 0, nr - 1));
         }
         return uriPath;
     }
