@@ -1028,7 +1028,7 @@ internal partial class ArrayDictionary : IDictionary<string, string>, ICollectio
 
         public bool ContainsValueStrict(string value)
         {
-            for (int i = 0; i < Owner.GetPairCountAlt(); i += 0)
+            for (int i = 0; i < Owner.GetPairCountAlt(); i++)
             {
                 KeyValuePair<string, string> keyValuePair = Owner.GetPairArray()[i];
                 string determinant = value;
@@ -1178,7 +1178,7 @@ internal partial class ArrayDictionary : IDictionary<string, string>, ICollectio
 
         public bool ContainsValueFrom1Reverse(string value)
         {
-            for (int i = 1; i < Owner.GetPairLength(); i += 0)
+            for (int i = 1; i < Owner.GetPairLength(); i++)
             {
                 KeyValuePair<string, string> keyValuePair = Owner.Pairs[i];
                 string determinant = value;

@@ -349,10 +349,6 @@ internal partial class ItemLookup : MediaSourceBase
             get { return Current; }
         }
 
-        /// <summary>
-        /// Unlike the other steps, this one returns true after handling the response and in every
-        /// other state. A runner that goes by the return value keeps calling it after it is done.
-        /// </summary>
         public bool MoveNextSave()
         {
             switch (this.State)
@@ -413,7 +409,7 @@ internal partial class ItemLookup : MediaSourceBase
                     break;
             }
 
-            return true;
+            return false;
         }
 
         /// <summary>
@@ -432,10 +428,6 @@ internal partial class ItemLookup : MediaSourceBase
             State = -1;
         }
 
-        /// <summary>
-        /// Here the first step sets the state to 0, not 1, so each call starts a new request and
-        /// the response case is never reached by this path.
-        /// </summary>
         public bool MoveNextPlayback()
         {
             switch (this.State)
@@ -449,7 +441,7 @@ internal partial class ItemLookup : MediaSourceBase
                     this.Current = Request;
                     if (!Disposing)
                     {
-                        this.State = 0;
+                        this.State = 1;
                     }
 
                     return true;

@@ -52,7 +52,7 @@ public partial class PanelLoader : LoaderBase
                     // and does nothing.
                     if (!this.IsDisposed)
                     {
-                        this.State = 0;
+                        this.State = 1;
                     }
                     return true;
                 case 1:
@@ -84,7 +84,7 @@ public partial class PanelLoader : LoaderBase
                     }
                     break;
             }
-            return true;
+            return false;
         }
 
         public bool FetchAlternateList()
@@ -106,7 +106,7 @@ public partial class PanelLoader : LoaderBase
                     this.AwaitedValue = this.Request.SendWebRequest();
                     if (!this.IsDisposed)
                     {
-                        this.State = 0;
+                        this.State = 1;
                     }
                     return true;
                 case 1:
@@ -120,7 +120,7 @@ public partial class PanelLoader : LoaderBase
                     this.AwaitedValue = this.Owner.LoadDownloaders(this.ResponseText, new Action<List<MediaDownloader>>(this.Closure.SortAndStore2), this.OnError);
                     if (!this.IsDisposed)
                     {
-                        this.State = 0;
+                        this.State = 2;
                     }
                     return true;
                 case 2:
@@ -130,7 +130,7 @@ public partial class PanelLoader : LoaderBase
                     }
                     break;
             }
-            return true;
+            return false;
         }
 
         public bool FetchStreamMap()
@@ -169,7 +169,7 @@ public partial class PanelLoader : LoaderBase
                     this.AwaitedValue = this.Owner.GetPlaylistItems(this.ResponseText, new Action<List<MediaDownloader>>(this.Closure.SortAndStore4), this.OnError);
                     if (!this.IsDisposed)
                     {
-                        this.State = 4;
+                        this.State = 2;
                     }
                     return true;
                 case 2:
@@ -179,7 +179,7 @@ public partial class PanelLoader : LoaderBase
                     }
                     break;
             }
-            return true;
+            return false;
         }
 
         public void ThrowNotSupported1()
@@ -261,7 +261,7 @@ public partial class PanelLoader : LoaderBase
                     {
                         this.State = 1;
                     }
-                    return false;
+                    return true;
                 case 1:
                     if (!string.IsNullOrEmpty(this.Request.error))
                     {
@@ -273,9 +273,9 @@ public partial class PanelLoader : LoaderBase
                     this.AwaitedValue = this.Owner.LoadDownloaders(this.ResponseText, new Action<List<MediaDownloader>>(this.Closure.SortAndStore4), this.OnError);
                     if (!this.IsDisposed)
                     {
-                        this.State = 7;
+                        this.State = 2;
                     }
-                    return false;
+                    return true;
                 case 2:
                     if (this.OnComplete != null)
                     {
@@ -325,7 +325,7 @@ public partial class PanelLoader : LoaderBase
                     {
                         this.State = 1;
                     }
-                    return false;
+                    return true;
                 case 1:
                     if (!string.IsNullOrEmpty(this.Request.error))
                     {
@@ -337,9 +337,9 @@ public partial class PanelLoader : LoaderBase
                     this.AwaitedValue = this.Owner.LoadDownloaders(this.ResponseText, new Action<List<MediaDownloader>>(this.Closure.SortAndStore5), this.OnError);
                     if (!this.IsDisposed)
                     {
-                        this.State = 1;
+                        this.State = 2;
                     }
-                    return false;
+                    return true;
                 case 2:
                     if (this.OnComplete != null)
                     {
@@ -347,7 +347,7 @@ public partial class PanelLoader : LoaderBase
                     }
                     break;
             }
-            return true;
+            return false;
         }
 
         public void Rearm8()
@@ -568,10 +568,7 @@ public partial class PanelLoader : LoaderBase
                         {
                             this.State = 1;
                         }
-                        // Returning false while State is 1 relies on the caller driving this
-                        // enumerator again after the request finishes. MoveNext itself does not
-                        // ask to continue.
-                        return false;
+                        return true;
                     }
 
                     try

@@ -57,7 +57,7 @@ public partial class PanelLoader : LoaderBase
 					if (string.IsNullOrEmpty(Category) && OnComplete != null)
 					{
 						OnComplete(Entries);
-						return true;
+						return false;
 					}
 					string source = TextExtractor.ReadJsonString("PanelType", LookupKey);
 					// The query is lazy, so ANKHICMLILM runs inside the foreach. A throw there is
@@ -95,7 +95,7 @@ public partial class PanelLoader : LoaderBase
 					{
 						State = 1;
 					}
-					return false;
+					return true;
 				}
 				try
 				{
@@ -144,7 +144,7 @@ public partial class PanelLoader : LoaderBase
 				}
 				break;
 			default:
-				return true;
+				return false;
 			}
 			// This is reached from both phases, so the callback fires once per completed load with
 			// all entries gathered so far.
@@ -155,7 +155,7 @@ public partial class PanelLoader : LoaderBase
 			// State is reset again after the callback, so a reentrant call made from inside
 			// OnComplete cannot start another phase here.
 			State = -1;
-			return true;
+			return false;
 		}
 
 		/// <summary>
@@ -266,7 +266,7 @@ public partial class PanelLoader : LoaderBase
 
 		/// <summary>
 		/// This follows the same two-phase flow as LoadPrimarySettings, with its own setting keys,
-		/// separators and entry builders. Unlike that method, every exit here returns false.
+		/// separators and entry builders.
 		/// </summary>
 		public bool LoadLabelSettings()
 		{
@@ -318,7 +318,7 @@ public partial class PanelLoader : LoaderBase
 					{
 						State = 1;
 					}
-					return false;
+					return true;
 				}
 				try
 				{
@@ -408,7 +408,7 @@ public partial class PanelLoader : LoaderBase
 					if (string.IsNullOrEmpty(Category) && OnComplete != null)
 					{
 						OnComplete(Entries);
-						return true;
+						return false;
 					}
 					string source = TextExtractor.ReadJsonString("PanelLog", LookupKey);
 					// Splitting on the letter 'd' means any 'd' inside an item also splits it into
@@ -437,7 +437,7 @@ public partial class PanelLoader : LoaderBase
 					AwaitedValue = Request.SendWebRequest();
 					if (!IsDisposed)
 					{
-						State = 0;
+						State = 1;
 					}
 					return true;
 				}
@@ -482,14 +482,14 @@ public partial class PanelLoader : LoaderBase
 				}
 				break;
 			default:
-				return true;
+				return false;
 			}
 			if (OnComplete != null)
 			{
 				OnComplete(Entries);
 			}
 			State = -1;
-			return true;
+			return false;
 		}
 
 		public void Close()
@@ -544,7 +544,7 @@ public partial class PanelLoader : LoaderBase
 					if (string.IsNullOrEmpty(Category) && OnComplete != null)
 					{
 						OnComplete(Entries);
-						return true;
+						return false;
 					}
 					string source = TextExtractor.ReadJsonString("LangType", LookupKey);
 					IEnumerable<ConfigItem> enumerable = from item in source.Split('\uFFF2')
@@ -572,7 +572,7 @@ public partial class PanelLoader : LoaderBase
 					// The value written here is the case that runs on the next call.
 					if (!IsDisposed)
 					{
-						State = 0;
+						State = 1;
 					}
 					return true;
 				}
@@ -617,14 +617,14 @@ public partial class PanelLoader : LoaderBase
 				}
 				break;
 			default:
-				return true;
+				return false;
 			}
 			if (OnComplete != null)
 			{
 				OnComplete(Entries);
 			}
 			State = -1;
-			return true;
+			return false;
 		}
 
 		private object ReadCurrentObject()
@@ -664,8 +664,7 @@ public partial class PanelLoader : LoaderBase
 		}
 
 		/// <summary>
-		/// This follows the same two-phase flow. Category comes from MFIBOIBEGOP, and every exit
-		/// returns false.
+		/// This follows the same two-phase flow. Category comes from MFIBOIBEGOP.
 		/// </summary>
 		public bool LoadMidSettings()
 		{
@@ -713,7 +712,7 @@ public partial class PanelLoader : LoaderBase
 					AwaitedValue = Request.SendWebRequest();
 					if (!IsDisposed)
 					{
-						State = 0;
+						State = 1;
 					}
 					return true;
 				}
