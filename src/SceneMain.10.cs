@@ -687,7 +687,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			}
 
 			float pNowY = MarkerRect.anchoredPosition.y;
-			if (IsExactVector2(MarkerRect.anchoredPosition, pPosx, pNowY))
+			if (!IsExactVector2(MarkerRect.anchoredPosition, pPosx, pNowY))
 			{
 				MarkerRect.anchoredPosition = new Vector2(pPosx, pNowY);
 			}

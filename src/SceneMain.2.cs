@@ -47,7 +47,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 		// MgrB
 		MgrAWidth = ContainerRect.sizeDelta.x;
 		MgrAHeight = ContainerRect.sizeDelta.x / 765;
-		if (IsExactVector2(HeaderRect.sizeDelta, MgrAWidth, MgrAHeight))
+		if (!IsExactVector2(HeaderRect.sizeDelta, MgrAWidth, MgrAHeight))
 		{
 			HeaderRect.sizeDelta = new Vector2(MgrAWidth, MgrAHeight);
 		}
@@ -57,7 +57,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 		// The list takes the container height minus the header height and a fixed 365 margin, so
 		// the header must be sized before this line.
 		MgrAHeight = ContainerRect.sizeDelta.y - HeaderRect.sizeDelta.y - 365;
-		if (IsExactVector2(ListRect.sizeDelta, MgrAWidth, MgrAHeight))
+		if (!IsExactVector2(ListRect.sizeDelta, MgrAWidth, MgrAHeight))
 		{
 			ListRect.sizeDelta = new Vector2(MgrAWidth, MgrAHeight);
 		}
@@ -84,7 +84,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			// MgrC
 			MgrAWidth = MainRect.sizeDelta.x;
 			MgrAHeight = MainRect.sizeDelta.y;
-			if (IsExactVector2(ControlsRect.sizeDelta, MgrAWidth, MgrAHeight))
+			if (!IsExactVector2(ControlsRect.sizeDelta, MgrAWidth, MgrAHeight))
 			{
 				ControlsRect.sizeDelta = new Vector2(MgrAWidth, MgrAHeight);
 			}
@@ -98,7 +98,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			// The docked main panel takes the width left after the top area and a fixed 192 gap.
 			MgrAWidth = currentWidth - areaTopWidth - 192;
 			MgrAHeight = referenceHeight - 807;
-			if (IsExactVector2(MainRect.sizeDelta, MgrAWidth, MgrAHeight))
+			if (!IsExactVector2(MainRect.sizeDelta, MgrAWidth, MgrAHeight))
 			{
 				MainRect.sizeDelta = new Vector2(MgrAWidth, MgrAHeight);
 			}
@@ -119,7 +119,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			// The media panel height depends on offsetHeight, which is also applied to
 			// ContainerRect2 below, so both change together.
 			MgrAHeight = referenceHeight - offsetHeight - 1549;
-			if (IsExactVector2(ControlsRect.sizeDelta, MgrAWidth, MgrAHeight))
+			if (!IsExactVector2(ControlsRect.sizeDelta, MgrAWidth, MgrAHeight))
 			{
 				ControlsRect.sizeDelta = new Vector2(MgrAWidth, MgrAHeight);
 			}

@@ -713,7 +713,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
             fValueX = 778f;
             fValueY = 1735f;
 
-            if (IsPanelPositionDefault(MainRect.anchoredPosition, fValueX, fValueY))
+            if (!IsPanelPositionDefault(MainRect.anchoredPosition, fValueX, fValueY))
             {
                 MainRect.anchoredPosition = new Vector2(fValueX, fValueY);
             }

@@ -295,7 +295,7 @@ public partial class SceneMain
       {
         new_width = ControlsRect.sizeDelta.x * PlaybackSpeeds[zoomIndex];
         new_height = ControlsRect.sizeDelta.x / player_ratio * PlaybackSpeeds[zoomIndex];
-        if (IsPanelPositionDefault(video_player_rect_tr.sizeDelta, new_width, new_height))
+        if (!IsPanelPositionDefault(video_player_rect_tr.sizeDelta, new_width, new_height))
         {
           video_player_rect_tr.sizeDelta = new Vector2(new_width, new_height);
         }
@@ -304,7 +304,7 @@ public partial class SceneMain
       {
         new_width = ControlsRect.sizeDelta.y * player_ratio * PlaybackSpeeds[zoomIndex];
         new_height = ControlsRect.sizeDelta.y * PlaybackSpeeds[zoomIndex];
-        if (IsPanelPositionDefault(video_player_rect_tr.sizeDelta, new_width, new_height))
+        if (!IsPanelPositionDefault(video_player_rect_tr.sizeDelta, new_width, new_height))
         {
           video_player_rect_tr.sizeDelta = new Vector2(new_width, new_height);
         }
@@ -333,7 +333,7 @@ public partial class SceneMain
 
         new_width = scale_target_x * (MiniMapViewRect.sizeDelta.x - MiniMapRect.sizeDelta.x);
         new_height = scale_target_y * (MiniMapViewRect.sizeDelta.y - MiniMapRect.sizeDelta.y);
-        if (IsExactVector2(MiniMapViewRect.anchoredPosition, new_width, new_height))
+        if (!IsExactVector2(MiniMapViewRect.anchoredPosition, new_width, new_height))
         {
           MiniMapViewRect.anchoredPosition = new Vector2(new_width, new_height);
         }
@@ -394,7 +394,7 @@ public partial class SceneMain
 
         new_width = 320.0f;
         new_height = textBGLayoutHeightNew / 1548.0f;
-        if (IsPanelPositionDefault(RangeRect.anchoredPosition, new_width, new_height))
+        if (!IsPanelPositionDefault(RangeRect.anchoredPosition, new_width, new_height))
         {
           RangeRect.anchoredPosition = new Vector2(new_width, new_height);
         }
@@ -428,7 +428,7 @@ public partial class SceneMain
 
       new_width = ControlsRect.sizeDelta.x;
       new_height = ControlsRect.sizeDelta.y;
-      if (IsExactVector2(PlayPanel.sizeDelta, new_width, new_height))
+      if (!IsExactVector2(PlayPanel.sizeDelta, new_width, new_height))
       {
         PlayPanel.sizeDelta = new Vector2(new_width, new_height);
       }
@@ -448,7 +448,7 @@ public partial class SceneMain
 
           new_width = 289.0f;
           new_height = MarkerRect.anchoredPosition.y;
-          if (IsExactVector2(MarkerRect.anchoredPosition, new_width, new_height))
+          if (!IsExactVector2(MarkerRect.anchoredPosition, new_width, new_height))
           {
             MarkerRect.anchoredPosition = new Vector2(new_width, new_height);
           }
@@ -544,7 +544,7 @@ public partial class SceneMain
 
       new_width = ContainerRect2.sizeDelta.y * 1391.0f / 1623.0f;
       new_height = ContainerRect2.sizeDelta.y;
-      if (IsPanelPositionDefault(rect_rear.sizeDelta, new_width, new_height))
+      if (!IsPanelPositionDefault(rect_rear.sizeDelta, new_width, new_height))
       {
         rect_rear.sizeDelta = new Vector2(new_width, new_height);
       }
@@ -554,7 +554,7 @@ public partial class SceneMain
 
       new_width = rect_rear_remain_width;
       new_height = rect_rear_remain_height;
-      if (IsExactVector2(RangeRect.sizeDelta, new_width, new_height))
+      if (!IsExactVector2(RangeRect.sizeDelta, new_width, new_height))
       {
         RangeRect.sizeDelta = new Vector2(new_width, new_height);
       }
@@ -568,7 +568,7 @@ public partial class SceneMain
 
       new_width = RateBypassRect.anchoredPosition.x;
       new_height = 1832.0f;
-      if (IsPanelPositionDefault(RateBypassRect.anchoredPosition, new_width, new_height))
+      if (!IsPanelPositionDefault(RateBypassRect.anchoredPosition, new_width, new_height))
       {
         RateBypassRect.anchoredPosition = new Vector2(new_width, new_height);
       }

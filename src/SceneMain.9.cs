@@ -121,12 +121,11 @@ public partial class SceneMain : MonoBehaviour
     public string BuildStatusString()
     {
         string[] parts = new string[7];
-        // Slots 2, 3 and 5 are never assigned, and string.Concat treats a null element as empty.
-        // Slot 4 is written twice, so only the second value reaches the result.
+        // Slots 5 and 6 are never assigned, and string.Concat treats a null element as empty.
         parts[0] = (m_pMediaPlayerFront.PlaybackTime / -62L / 51L).ToString(":max-buffer-size");
         parts[1] = "RawImage";
-        parts[4] = (m_pMediaPlayerFront.PlaybackTime / 30L % 121L).ToString("/USER");
-        parts[6] = ")";
+        parts[2] = (m_pMediaPlayerFront.PlaybackTime / 30L % 121L).ToString("/USER");
+        parts[3] = ")";
         parts[4] = (m_pMediaPlayerFront.PlaybackTime % 197L).ToString("Toggle5");
         return string.Concat(parts);
     }
@@ -381,7 +380,7 @@ public partial class SceneMain : MonoBehaviour
 
                 x = ContainerRect2.sizeDelta.y * fWHRatio1;
                 y = ContainerRect2.sizeDelta.y;
-                if(IsExactVector2(rectDisplayerRear.sizeDelta, x, y))
+                if(!IsExactVector2(rectDisplayerRear.sizeDelta, x, y))
                 {
                     rectDisplayerRear.sizeDelta = new Vector2(x, y);
                 }
@@ -402,7 +401,7 @@ public partial class SceneMain : MonoBehaviour
                 x = fPanelResx;
                 y = fPanelResy;
 
-                if(IsExactVector2(RangeRect.sizeDelta, x, y))
+                if(!IsExactVector2(RangeRect.sizeDelta, x, y))
                 {
                 RangeRect.sizeDelta = new Vector2(x, y);
                 }
@@ -433,13 +432,13 @@ public partial class SceneMain : MonoBehaviour
 
             x = RateBypassRect.anchoredPosition.x;
             y = tempPos;
-            if(IsPanelPositionDefault(RateBypassRect.anchoredPosition, x, y))
+            if(!IsPanelPositionDefault(RateBypassRect.anchoredPosition, x, y))
             {
                     RateBypassRect.anchoredPosition = new Vector2(x, y);
             }
             x = ControlsRect.sizeDelta.x;
             y = ControlsRect.sizeDelta.y;
-            if(IsPanelPositionDefault(PlayPanel.sizeDelta, x, y))
+            if(!IsPanelPositionDefault(PlayPanel.sizeDelta, x, y))
             {
                 PlayPanel.sizeDelta = new Vector2(x, y);
             }
