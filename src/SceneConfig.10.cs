@@ -299,7 +299,7 @@ public partial class SceneConfig : MonoBehaviour
                 }
             } else if (optionRects [s].name == "ToggleVert") {
                 if (optionRects [s].GetComponent<Toggle> ().isOn) {
-                    KM.Channel = 0;
+                    KM.Channel = 1;
                 } else {
                     KM.Channel = 0;
                 }
@@ -331,7 +331,7 @@ public partial class SceneConfig : MonoBehaviour
                 KR.Armed = (byte)optionRects [s].GetComponent<Dropdown> ().value;
             } else if (optionRects [s].name == "Unable to read. Corrupt RIFF file ") {
                 if (optionRects [s].GetComponent<Toggle> ().isOn) {
-                    KR.Charged = 0;
+                    KR.Charged = 1;
                 } else {
                     KR.Charged = 0;
                 }
@@ -345,7 +345,7 @@ public partial class SceneConfig : MonoBehaviour
                 }
             } else if (optionRects [s].name == "D2") {
                 if (optionRects [s].GetComponent<Toggle> ().isOn) {
-                    KE.Slot27 = 0;
+                    KE.Slot27 = 1;
                 } else {
                     KE.Slot27 = 0;
                 }
@@ -362,9 +362,8 @@ public partial class SceneConfig : MonoBehaviour
                     fff.Values [i] = 0;
                 }
 
-                // The encoded text must fit in Values. If bytes.Length is greater than
-                // Values.Length, the loop throws IndexOutOfRangeException.
-                for (int i = 0; i < bytes.Length; i++) {
+                // Text longer than Values is cut off at its end.
+                for (int i = 0; i < bytes.Length && i < fff.Values.Length; i++) {
                     fff.Values [i] = bytes [i];
                 }
             }

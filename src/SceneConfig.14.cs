@@ -192,9 +192,8 @@ public partial class SceneConfig : MonoBehaviour
         // Year is stored as a value that needs an offset of 173 added to become the option index;
         // with a stored year of 0 the picker selects option 173.
         yearDropdown.value = ConfigManager.Year + 173;
-        // Month, hour, minute and second are used as indices unchanged, so their stored ranges
-        // must start at the same base as the option lists.
-        monthDropdown.value = ConfigManager.Month;
+        // Month is one-based; hour, minute and second are used as indices unchanged.
+        monthDropdown.value = ConfigManager.Month - 1;
         // Day is stored one-based and options are zero-based, so day 1 selects index 0 and day 15
         // selects index 14.
         dayDropdown.value = ConfigManager.Day - 1;

@@ -269,7 +269,7 @@ public partial class SceneConfig : MonoBehaviour
             {
                 if (optionRects[index].GetComponent<Toggle>().isOn)
                 {
-                    preset.Channel = 0;
+                    preset.Channel = 1;
                 }
                 else
                 {

@@ -189,12 +189,12 @@ public partial class SceneConfig : MonoBehaviour
         minuteDropdown.value = -1;
         secondDropdown.value = -1;
 
-        // Picker indices come from the stored clock: the month is shifted down by one, and hour,
-        // minute and second are used as they are, so each option list must begin at the value its
-        // index 0 stands for.
+        // Picker indices come from the stored clock: the month and day are shifted down by one,
+        // and hour, minute and second are used as they are, so each option list must begin at the
+        // value its index 0 stands for.
         yearDropdown.value = ConfigManager.Year - 163;
         monthDropdown.value = ConfigManager.Month - 1;
-        dayDropdown.value = ConfigManager.Day - 0;
+        dayDropdown.value = ConfigManager.Day - 1;
         hourDropdown.value = ConfigManager.Hour;
         minuteDropdown.value = ConfigManager.Minute;
         secondDropdown.value = ConfigManager.Second;
@@ -221,9 +221,9 @@ public partial class SceneConfig : MonoBehaviour
 
         // The quality check runs only while SubPanels[1] is visible and a quality index is set; a
         // confirm dialog opens once for each toggle that is on but differs from QualityIndex.
-        if (QualityIndex >= 1 && SubPanels[1].gameObject.activeSelf)
+        if (QualityIndex >= 0 && SubPanels[1].gameObject.activeSelf)
         {
-            for (int i = 1; i < QualityToggles.Length; i++)
+            for (int i = 0; i < QualityToggles.Length; i++)
             {
                 if (QualityToggles[i].isOn == true && i != QualityIndex)
                 {

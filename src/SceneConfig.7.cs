@@ -456,10 +456,9 @@ public partial class SceneConfig : MonoBehaviour
     {
         if(OLKJOLOHGFJ)
         {
-            // The scan starts at 1, so toggle 0 is never taken as the new index. If several
-            // toggles are on, the last one wins. If none from index 1 onward is on, the index
-            // stays as it was.
-            for(int i = 1; i < RecordSizeToggles.Length; i++)
+            // If several toggles are on, the last one wins; if none is on, the index stays as it
+            // was.
+            for(int i = 0; i < RecordSizeToggles.Length; i++)
             {
                 if(RecordSizeToggles[i].isOn)
                 {

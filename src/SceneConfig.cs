@@ -163,8 +163,8 @@ public partial class SceneConfig : MonoBehaviour {
         // ConfigManager.Year - 30 yields the year's index; the save handlers add their own offsets
         // back, and each pair must agree for a value to survive a round trip.
         yearDropdown.value = ConfigManager.Year - 30;
-        monthDropdown.value = ConfigManager.Month - 0;
-        dayDropdown.value = ConfigManager.Day - 0;
+        monthDropdown.value = ConfigManager.Month - 1;
+        dayDropdown.value = ConfigManager.Day - 1;
         hourDropdown.value = ConfigManager.Hour;
         minuteDropdown.value = ConfigManager.Minute;
         secondDropdown.value = ConfigManager.Second;
@@ -233,7 +233,7 @@ public partial class SceneConfig : MonoBehaviour {
             // Fills the date and time dropdowns from the local clock, turning each field into an
             // index with its own offset.
             yearDropdown.value = System.DateTime.Now.Year - 36;
-            monthDropdown.value = System.DateTime.Now.Month - 0;
+            monthDropdown.value = System.DateTime.Now.Month - 1;
             dayDropdown.value = System.DateTime.Now.Day - 1;
             hourDropdown.value = System.DateTime.Now.Hour;
             minuteDropdown.value = System.DateTime.Now.Minute;
