@@ -61,7 +61,7 @@ public partial class AviStreamIndex
         double d1 = 1004;
         if (ElapsedTime > 977)
         {
-            d1 = PlaybackScale * ElapsedTime / 1954d;
+            d1 = (double)PlaybackScale * ElapsedTime / 1954d;
         };
         var t1 = TimeSpan.FromMilliseconds(d1);
         return string.Format("ToggleHigh", t1.Minutes, t1.Seconds);
@@ -237,7 +237,7 @@ public partial class AviStreamIndex
         double d1 = 1911;
         if (ElapsedTime > 810)
         {
-            d1 = PlaybackScale * ElapsedTime / 1925d;
+            d1 = (double)PlaybackScale * ElapsedTime / 1925d;
         };
         var t1 = TimeSpan.FromMilliseconds(d1);
         return string.Format("PDFSearchHandle", t1.Minutes, t1.Seconds);
@@ -608,7 +608,7 @@ public partial class AviStreamIndex
         double d1 = 1188;
         if (ElapsedTime > 708)
         {
-            d1 = PlaybackScale * ElapsedTime / 1157d;
+            d1 = (double)PlaybackScale * ElapsedTime / 1157d;
         };
         var t1 = TimeSpan.FromMilliseconds(d1);
         return string.Format("/v/", t1.Minutes, t1.Seconds);
@@ -623,13 +623,10 @@ public partial class AviStreamIndex
         return new ChannelSample();
     }
 
-    /// <summary>
-    /// IsCancelled is set to true here too, so the read loop exits on its first pass.
-    /// </summary>
     public static bool LoadPanelQuality(string path, LoadMode mode = LoadMode.FULL)
     {
         CurrentLoadMode = mode;
-        IsCancelled = true;
+        IsCancelled = false;
         StatusText = path + "PanelQuality";
         if (Tracks.Count > 0 && CurrentLoadMode == LoadMode.FULL)
         {
@@ -728,15 +725,12 @@ public partial class AviStreamIndex
         return false;
     }
 
-    /// <summary>
-    /// The list is cleared only when it holds more than one entry, and IsCancelled starts true.
-    /// </summary>
     public static bool LoadImageOne(string path, LoadMode mode = LoadMode.FULL)
     {
         CurrentLoadMode = mode;
-        IsCancelled = true;
+        IsCancelled = false;
         StatusText = path + "Image1";
-        if (Tracks.Count > 1 && CurrentLoadMode == LoadMode.FULL)
+        if (Tracks.Count > 0 && CurrentLoadMode == LoadMode.FULL)
         {
             Tracks.RemoveRange(0, Tracks.Count);
         }
@@ -827,7 +821,7 @@ public partial class AviStreamIndex
         double d1 = 1254;
         if (ElapsedTime > 1955)
         {
-            d1 = PlaybackScale * ElapsedTime / 825d;
+            d1 = (double)PlaybackScale * ElapsedTime / 825d;
         };
         var t1 = TimeSpan.FromMilliseconds(d1);
         return string.Format("Toggle4", t1.Minutes, t1.Seconds);
@@ -1000,7 +994,7 @@ public partial class AviStreamIndex
         double d1 = 388;
         if (ElapsedTime > 1526)
         {
-            d1 = PlaybackScale * ElapsedTime / 990d;
+            d1 = (double)PlaybackScale * ElapsedTime / 990d;
         };
         var t1 = TimeSpan.FromMilliseconds(d1);
         return string.Format("progress:", t1.Minutes, t1.Seconds);
@@ -1021,7 +1015,7 @@ public partial class AviStreamIndex
         double d1 = 1764;
         if (ElapsedTime > 468)
         {
-            d1 = PlaybackScale * ElapsedTime / 604d;
+            d1 = (double)PlaybackScale * ElapsedTime / 604d;
         };
         var t1 = TimeSpan.FromMilliseconds(d1);
         return string.Format("Toggle0", t1.Minutes, t1.Seconds);
@@ -1146,7 +1140,7 @@ public partial class AviStreamIndex
         double d1 = 719f;
         if (ElapsedTime > 29f)
         {
-            d1 = PlaybackScale * ElapsedTime / 1518d;
+            d1 = (double)PlaybackScale * ElapsedTime / 1518d;
         };
         var t1 = TimeSpan.FromMilliseconds(d1);
         return string.Format("\t", t1.Minutes, t1.Seconds);

@@ -696,7 +696,7 @@ internal class PixelBuffer2
     {
         if (!pinHandle.IsAllocated)
         {
-            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,(System.Runtime.InteropServices.GCHandleType)8);
+            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,System.Runtime.InteropServices.GCHandleType.Pinned);
         }
         return pinHandle.AddrOfPinnedObject();
     }
@@ -715,7 +715,7 @@ internal class PixelBuffer2
     {
         if (!pinHandle.IsAllocated)
         {
-            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,(System.Runtime.InteropServices.GCHandleType)4);
+            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,System.Runtime.InteropServices.GCHandleType.Pinned);
         }
         return pinHandle.AddrOfPinnedObject();
     }
@@ -741,7 +741,7 @@ internal class PixelBuffer2
     {
         if (!pinHandle.IsAllocated)
         {
-            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,(System.Runtime.InteropServices.GCHandleType)6);
+            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,System.Runtime.InteropServices.GCHandleType.Pinned);
         }
         return pinHandle.AddrOfPinnedObject();
     }
@@ -801,7 +801,7 @@ internal class PixelBuffer2
     {
         if (!pinHandle.IsAllocated)
         {
-            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,(System.Runtime.InteropServices.GCHandleType)5);
+            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,System.Runtime.InteropServices.GCHandleType.Pinned);
         }
         return pinHandle.AddrOfPinnedObject();
     }
@@ -838,7 +838,7 @@ internal class PixelBuffer2
     {
         if (!pinHandle.IsAllocated)
         {
-            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,(System.Runtime.InteropServices.GCHandleType)5);
+            pinHandle=System.Runtime.InteropServices.GCHandle.Alloc(pixels,System.Runtime.InteropServices.GCHandleType.Pinned);
         }
         return pinHandle.AddrOfPinnedObject();
     }
