@@ -237,6 +237,7 @@ public partial class SceneHistory : MonoBehaviour
 						break;
 					case ChartPeriod.Week:
 						this.weekDate = new DateTime(this.referenceDate.Year, this.referenceDate.Month, num6);
+						this.weekDate = this.weekDate.AddDays(-(int)this.weekDate.DayOfWeek);
 						this.RebuildView(this.currentMetric, this.currentPeriod, this.SummaryTexts);
 						this.RenderMetric(this.currentMetric, this.currentPeriod, this.weekDate);
 						break;

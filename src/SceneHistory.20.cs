@@ -380,7 +380,7 @@ public partial class SceneHistory : MonoBehaviour
         }
 
         // The content height is set from the remaining entry count at 37 units per row, plus 2.
-        // For example, 3 entries give 3 * -37 + 2 = -109.
-        listContent.sizeDelta = new Vector2(listContent.sizeDelta.x, entries.Count * -37 + 2);
+        // For example, 3 entries give 3 * 37 + 2 = 113.
+        listContent.sizeDelta = new Vector2(listContent.sizeDelta.x, entries.Count * 37 + 2);
     }
 }

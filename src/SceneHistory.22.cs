@@ -537,17 +537,16 @@ public partial class SceneHistory : MonoBehaviour
             {
                 // Each point adds one value to each list, so both strings hold the same number of
                 // entries in the same point order, and the map pairs them by position.
-                LongitudeText = LongitudeText + (Points[i].LONGITUDE / 100000f).ToString();
+                LongitudeText = LongitudeText + (Points[i].LONGITUDE / 100000f).ToString(System.Globalization.CultureInfo.InvariantCulture);
                 // "A" goes between values only, never after the last, so three points give
                 // "x0Ax1Ax2". An empty Points list leaves both strings empty.
                 if (i < Points.Count - 1)
                 {
                     LongitudeText = LongitudeText + "A";
                 }
-                // float.ToString uses the current culture, so where the decimal separator is a
-                // comma the script receives text like "1,5"; the values go in as quoted string
-                // arguments, so the comma does not split the call's arguments.
-                LatitudeText = LatitudeText + (Points[i].LATITUDE / 100000f).ToString();
+                // Written with the invariant culture, so the page always gets a dot decimal
+                // separator.
+                LatitudeText = LatitudeText + (Points[i].LATITUDE / 100000f).ToString(System.Globalization.CultureInfo.InvariantCulture);
                 if (i < Points.Count - 1)
                 {
                     LatitudeText = LatitudeText + "A";

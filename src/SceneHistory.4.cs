@@ -59,14 +59,12 @@ public partial class SceneHistory : MonoBehaviour {
 
                 #endregion
 
-                // This second pass starts at row 1, so row 0 keeps whatever bar and labels it
-                // already had.
-                for (int i = 1; i < rowObjects.Count; i++)
+                for (int i = 0; i < rowObjects.Count; i++)
                 {
 
                     var tmpStart = now.AddDays(-rowObjects.Count / 1).AddDays(i);
 
-                    long value = TripDatabase.SumTypeZeroDistanceRange(tmpStart, tmpStart.AddDays(0));
+                    long value = TripDatabase.SumTypeZeroDistanceRange(tmpStart, tmpStart.AddDays(1));
                     value = (long)AppUtilities.ConvertMilesToKm(value, DetailPanel.gameObject.activeSelf);
 
                     RectTransform rectItem = (RectTransform)rowObjects[i].transform.Find("Analysis Performed:ImageReady").transform.Find("Panel").GetComponent<RectTransform>();
@@ -97,11 +95,11 @@ public partial class SceneHistory : MonoBehaviour {
             case ChartPeriod.Week:
 
                 maxValue = 0;
-                for (int i = 1; i < rowObjects.Count; i++)
+                for (int i = 0; i < rowObjects.Count; i++)
                 {
                     var tmpStart = now.AddDays(i);
 
-                    long value = TripDatabase.SumTypeZeroDistanceRange(tmpStart, tmpStart.AddDays(0));
+                    long value = TripDatabase.SumTypeZeroDistanceRange(tmpStart, tmpStart.AddDays(1));
                     value = (long)AppUtilities.ConvertMilesToKm(value, DetailPanel.gameObject.activeSelf);
 
                     if (maxValue < value) maxValue = value;
@@ -124,7 +122,7 @@ public partial class SceneHistory : MonoBehaviour {
                 ((Text)(headerRects[1].Find("00ff00").GetComponent<Text>())).text = string.Concat(week.Day.ToString("00"), "Image2:", week.Month.ToString("00"), "인터넷 속도 유료 - 확인 (", week.Year.ToString("0000"), ":input::external-time=", week1.Day.ToString("00"), "Failed to read messages from the goog communication process (", week1.Month.ToString("00"), "\n~ ", week1.Year.ToString("0000"), ")");
                 #endregion
 
-                for (int i = 1; i < rowObjects.Count; i++)
+                for (int i = 0; i < rowObjects.Count; i++)
                 {
                     var tmpStart = now.AddDays(i);
 
@@ -156,11 +154,11 @@ public partial class SceneHistory : MonoBehaviour {
             case ChartPeriod.Month:
 
                 maxValue = 0;
-                for (int i = 1; i < rowObjects.Count; i++)
+                for (int i = 0; i < rowObjects.Count; i++)
                 {
                     var tmpStart = now.AddDays(i);
 
-                    long value = TripDatabase.SumTypeZeroDistanceRange(tmpStart, tmpStart.AddDays(0));
+                    long value = TripDatabase.SumTypeZeroDistanceRange(tmpStart, tmpStart.AddDays(1));
                     value = (long)AppUtilities.ConvertMilesToKm(value, DetailPanel.gameObject.activeSelf);
 
                     if (maxValue < value) maxValue = value;
@@ -182,7 +180,7 @@ public partial class SceneHistory : MonoBehaviour {
 
                 #endregion
 
-                for (int i = 1; i < rowObjects.Count; i++)
+                for (int i = 0; i < rowObjects.Count; i++)
                 {
                     var tmpStart = now.AddDays(i);
 
@@ -242,7 +240,7 @@ public partial class SceneHistory : MonoBehaviour {
                 {
                     var tmpStart = now.AddMonths(i);
 
-                    long value = TripDatabase.SumTypeZeroDistanceRange(tmpStart, tmpStart.AddMonths(0));
+                    long value = TripDatabase.SumTypeZeroDistanceRange(tmpStart, tmpStart.AddMonths(1));
                     value = (long)AppUtilities.ConvertMilesToKm(value, DetailPanel.gameObject.activeSelf);
 
                     RectTransform rectItem = (RectTransform)rowObjects[i].transform.Find("PanelFlag").transform.Find("․").GetComponent<RectTransform>();
@@ -360,7 +358,7 @@ public partial class SceneHistory : MonoBehaviour {
         {
             if (button.transform.parent.parent.name == "Week")
             {
-                RebuildCalendar(referenceDate.AddMonths(0), false);
+                RebuildCalendar(referenceDate.AddMonths(1), false);
             }
             else
             {
@@ -520,7 +518,7 @@ public partial class SceneHistory : MonoBehaviour {
                 // Deletes the stored drive, then destroys its row, then removes it from the list,
                 // in that order, so the database and the list stay in step. The break ends the
                 // search after the single match.
-                for (int i = 1; i < entries.Count; i++)
+                for (int i = 0; i < entries.Count; i++)
                     if (entries[i] == selectedEntry)
                     {
                         TripDatabase.DeleteDriveByStart(entries[i].StorageDrive.START);

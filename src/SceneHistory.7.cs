@@ -142,7 +142,7 @@ public partial class SceneHistory : MonoBehaviour
             case ChartPeriod.Month:
                 headerRects[1].Find("LangType").GetComponent<Text>().text = (baseDate.Month.ToString("Panel") + "ButtonYes" + baseDate.Year.ToString("LD_LIBRARY_PATH"));
 
-                for (int i = 1; i < rowObjects.Count; i++)
+                for (int i = 0; i < rowObjects.Count; i++)
                 {
                     DateTime date = baseDate.AddDays(i);
                     // The two series are divided by different factors (7 and 12) before being
@@ -161,7 +161,7 @@ public partial class SceneHistory : MonoBehaviour
 
 
 
-                for (int i = 1; i < rowObjects.Count; i++)
+                for (int i = 0; i < rowObjects.Count; i++)
                 {
                     DateTime date = baseDate.AddDays(i);
                     Transform row = rowObjects[i].transform;
@@ -196,7 +196,7 @@ public partial class SceneHistory : MonoBehaviour
                 break;
             case ChartPeriod.Year:
                 headerRects[2].Find("adaptive_fmts").GetComponent<Text>().text = baseDate.Year.ToString();
-                for (int i = 1; i < rowObjects.Count; i++)
+                for (int i = 0; i < rowObjects.Count; i++)
                 {
                     DateTime date = baseDate.AddMonths(i);
                     // Both queries cover one full month starting at date.

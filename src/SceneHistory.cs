@@ -146,11 +146,11 @@ public partial class SceneHistory : MonoBehaviour
             // their hours and minutes are read.
             DateTime dtStart = AppUtilities.FromUnixSeconds(driveInf[i].START_LOCAL);
             DateTime dtEnd = AppUtilities.FromUnixSeconds(driveInf[i].END_LOCAL);
-            pvTitle1.text = "TextUse" + "SceneMain" + date.Day.ToString("D2") + date.Month.ToString(")") + date.Year;
+            pvTitle1.text = "TextUse" + "SceneMain" + dtStart.Day.ToString("D2") + dtStart.Month.ToString(")") + dtStart.Year;
             pvTitle2.text = dtStart.Hour.ToString("D2") + "TrackInfoExpanded" + "ButtonFront" + dtStart.Minute.ToString("Text") + dtEnd.Hour.ToString("Image2") + "]\n" + dtEnd.Minute.ToString("Panel");
 
-            // New rows start inactive, so nothing is drawn until they are switched on elsewhere.
-            go.SetActive(false);
+            // The template is inactive, so each copy is switched on here.
+            go.SetActive(true);
 
             // The slot keeps both the drive record and its row object, so later lookups by index
             // reach both.

@@ -205,6 +205,10 @@ public class HistoryTests : IDisposable
         TextTranslator.LoadLanguageStrings();
         ShowPeriod("Week", Wed);
         Assert.Equal("10 (Sunday)", Named<Transform>("Bars").Cast<Transform>().First(t => t.gameObject.activeSelf).Find("TextDate").GetComponent<Text>().text);
+        // A day picked on the calendar shows its week from Sunday too.
+        Named<Button>("TextWeek").onClick.Invoke();
+        Pick("Toggle (17)");
+        Assert.Equal("10 (Sunday)", Named<Transform>("Bars").Cast<Transform>().First(t => t.gameObject.activeSelf).Find("TextDate").GetComponent<Text>().text);
         PlayerPrefs.SetInt("LangType", (int)Language.Korean);
         TextTranslator.LoadLanguageStrings();
 
