@@ -171,7 +171,7 @@ public class MainSceneTests : IDisposable
 
     static string[] Names(ExampleController list) { return list.android_dataList.Select(v => v.name).ToArray(); }
 
-    // ---- 1. start
+    // ---- start
 
     [Fact]
     public async System.Threading.Tasks.Task Start_RunsFramesAndExits()
@@ -192,7 +192,7 @@ public class MainSceneTests : IDisposable
         Assert.DoesNotContain("TLang.Load()", output);
     }
 
-    // ---- 2. open a folder
+    // ---- open a folder
 
     [Fact]
     public void OpenFolder_ListsClipsByCategory_EmptyFolderShowsNotice()
@@ -236,7 +236,7 @@ public class MainSceneTests : IDisposable
         Assert.Equal("블랙박스 데이터를 로드할 수 없습니다.", PanelText(DialogScene(), "PanelNormalTitle"));
     }
 
-    // ---- 3. SD card
+    // ---- SD card
 
     [Fact]
     public void SdCard_LoadsSettingsHistoryAndClips()
@@ -268,7 +268,7 @@ public class MainSceneTests : IDisposable
         Assert.Empty(List.android_dataList);
     }
 
-    // ---- 4. dialogs
+    // ---- dialogs
 
     [Fact]
     public void VersionInfo_ShowsFirmwareFromTheCard()
@@ -410,7 +410,7 @@ public class MainSceneTests : IDisposable
         }
     }
 
-    // ---- 5. language
+    // ---- language
 
     [Fact]
     public void Language_TableFollowsLangTypeAndTranslatesLabels()

@@ -169,7 +169,7 @@ public class PlaybackTests : IDisposable
     /// <summary>The frame a "X:+0.123" text shows (x = frame / 1000).</summary>
     int ShownFrame() { return (int)Math.Round(float.Parse(main.m_pTextGSensorX.text.Substring(2), CultureInfo.InvariantCulture) * 1000); }
 
-    // ---- 1. a clip chosen in the list plays with its overlay
+    // ---- a clip chosen in the list plays with its overlay
 
     [Fact]
     public void ListClip_PlaysBothTracks_OverlayFollowsTheFrame_MapGetsTheFix()
@@ -221,7 +221,7 @@ public class PlaybackTests : IDisposable
         Assert.Contains(graph.GetPixels32(), c => c.a > 0);
     }
 
-    // ---- 2. the controls act on both players
+    // ---- the controls act on both players
 
     [Fact]
     public void Controls_PauseSeekSpeedVolumeMuteMirrorZoomSwap()
@@ -316,7 +316,7 @@ public class PlaybackTests : IDisposable
         RunUntil(() => IsRed(Rear) && !IsRed(Front));
     }
 
-    // ---- 3. previous, next and the end of a clip
+    // ---- previous, next and the end of a clip
 
     [Fact]
     public void NextPrevAndEndOfClip_WalkTheList_NoFixShowsPanel()
@@ -353,7 +353,7 @@ public class PlaybackTests : IDisposable
         Assert.Equal(First, main.m_pTextPlayFileName.text);
     }
 
-    // ---- 4. files that can't play
+    // ---- files that can't play
 
     [Fact]
     public void InvalidOrMissingFile_ShowsMessageAndErrorPanel()
@@ -385,7 +385,7 @@ public class PlaybackTests : IDisposable
         Assert.False(Front.IsPlaying);
     }
 
-    // ---- 5. snapshot of the playing frame
+    // ---- snapshot of the playing frame
 
     [Fact]
     public void Snapshot_WritesTheCurrentFrameAsImage()
@@ -417,7 +417,7 @@ public class PlaybackTests : IDisposable
         Assert.Equal(160, (image[18] << 8) | image[19]);
     }
 
-    // ---- 6. the card is pulled while playing
+    // ---- the card is pulled while playing
 
     [Fact]
     public void SdCardRemovedWhilePlaying_StopsAndShowsMessage()
