@@ -36,7 +36,7 @@ public partial class SceneHistory : MonoBehaviour
 			toggle.transform.Find("Label").GetComponent<Text>().color = new Color32(149, 201, 78, byte.MaxValue);
 			// DayOfWeek counts from Sunday as 0, so this moves weekDate back to that week's
 			// Sunday. For example, a Wednesday (3) goes back 3 days. The time of day is kept.
-			this.weekDate = this.weekDate.AddDays((double)(-(double)this.weekDate.DayOfWeek));
+			this.weekDate = this.weekDate.AddDays(-(int)this.weekDate.DayOfWeek);
 			this.currentPeriod = ChartPeriod.Week;
 			this.RebuildView(this.currentMetric, this.currentPeriod, this.SummaryTexts);
 			this.RenderMetric(this.currentMetric, this.currentPeriod, this.weekDate);

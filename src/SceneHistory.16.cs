@@ -36,7 +36,7 @@ public partial class SceneHistory : MonoBehaviour
                         // The window is centred on startDate: with 7 rows, integer division gives
                         // 7 / 2 = 3, so the rows run from 3 days before to 3 days after, and
                         // startDate sits at row 3.
-                        DateTime day = startDate.AddDays((double)(-rowObjects.Count / 2)).AddDays((double)i);
+                        DateTime day = startDate.AddDays(-rowObjects.Count / 2).AddDays(i);
                         // Each row covers one whole day, from day up to the next day.
                         long distance = TripDatabase.SumTypeOneDistance(day, day.AddDays(1.0));
                         // The conversion runs before the comparison, so the maximum is in the same
@@ -71,7 +71,7 @@ public partial class SceneHistory : MonoBehaviour
                     {
                         // Must give the same day as the first pass at this index, so the bar
                         // matches the value that set the scale.
-                        DateTime rowDay = startDate.AddDays((double)(-rowObjects.Count / 2)).AddDays((double)rowIndex);
+                        DateTime rowDay = startDate.AddDays(-rowObjects.Count / 2).AddDays(rowIndex);
                         long rowDistance = TripDatabase.SumTypeOneDistance(rowDay, rowDay.AddDays(1.0));
                         rowDistance = (long)AppUtilities.ConvertMilesToKm(rowDistance, DetailPanel.gameObject.activeSelf);
                         RectTransform bar = rowObjects[rowIndex].transform.Find("Panel").transform.Find("Image1").GetComponent<RectTransform>();
@@ -103,7 +103,7 @@ public partial class SceneHistory : MonoBehaviour
                     {
                         // Here the rows start at startDate itself, not at the week start shown in
                         // the header.
-                        DateTime day = startDate.AddDays((double)i);
+                        DateTime day = startDate.AddDays(i);
                         long distance = TripDatabase.SumTypeOneDistance(day, day.AddDays(1.0));
                         distance = (long)AppUtilities.ConvertMilesToKm(distance, DetailPanel.gameObject.activeSelf);
                         if (maxDistance < distance)
@@ -119,7 +119,7 @@ public partial class SceneHistory : MonoBehaviour
                     }
                     // Steps back by the weekday number to the Sunday on or before startDate. For a
                     // Wednesday (3), this goes back 3 days.
-                    DateTime weekStart = startDate.AddDays((double)(-(double)((int)startDate.DayOfWeek)));
+                    DateTime weekStart = startDate.AddDays(-(int)startDate.DayOfWeek);
                     // Saturday of the same week, so the header spans seven days inclusive.
                     DateTime weekEnd = weekStart.AddDays(6.0);
                     headerRects[1].Find("TextWeek").GetComponent<Text>().text = string.Concat(new object[]
@@ -138,7 +138,7 @@ public partial class SceneHistory : MonoBehaviour
             });
                     for (int rowIndex = 0; rowIndex < rowObjects.Count; rowIndex++)
                     {
-                        DateTime rowDay = startDate.AddDays((double)rowIndex);
+                        DateTime rowDay = startDate.AddDays(rowIndex);
                         long rowDistance = TripDatabase.SumTypeOneDistance(rowDay, rowDay.AddDays(1.0));
                         rowDistance = (long)AppUtilities.ConvertMilesToKm(rowDistance, DetailPanel.gameObject.activeSelf);
                         RectTransform bar = rowObjects[rowIndex].transform.Find("Panel").transform.Find("Image1").GetComponent<RectTransform>();
@@ -172,7 +172,7 @@ public partial class SceneHistory : MonoBehaviour
                         // The rows run forward one day each from startDate, so startDate is
                         // expected to be the first of the month. Rows past the month's end fall
                         // into the next month.
-                        DateTime day = startDate.AddDays((double)i);
+                        DateTime day = startDate.AddDays(i);
                         long distance = TripDatabase.SumTypeOneDistance(day, day.AddDays(1.0));
                         distance = (long)AppUtilities.ConvertMilesToKm(distance, DetailPanel.gameObject.activeSelf);
                         if (maxDistance < distance)
@@ -191,7 +191,7 @@ public partial class SceneHistory : MonoBehaviour
                     headerRects[2].Find("TextMonth").GetComponent<Text>().text = string.Concat(startDate.Month.ToString("D2"), "/", startDate.Year.ToString("D2"));
                     for (int rowIndex = 0; rowIndex < rowObjects.Count; rowIndex++)
                     {
-                        DateTime rowDay = startDate.AddDays((double)rowIndex);
+                        DateTime rowDay = startDate.AddDays(rowIndex);
                         long rowDistance = TripDatabase.SumTypeOneDistance(rowDay, rowDay.AddDays(1.0));
                         rowDistance = (long)AppUtilities.ConvertMilesToKm(rowDistance, DetailPanel.gameObject.activeSelf);
                         RectTransform bar = rowObjects[rowIndex].transform.Find("Panel").transform.Find("Image1").GetComponent<RectTransform>();

@@ -209,7 +209,7 @@ public partial class SceneHistory : MonoBehaviour
 					// One pass per day of the month, e.g. 29 passes for February in a leap year.
 					for (int q = 0, w = DateTime.DaysInMonth(monthDate.Year, monthDate.Month); q < w; q++)
 					{
-						x = monthDate.AddDays((double)q);
+						x = monthDate.AddDays(q);
 
 						if (HasRecentRecords(x))
 						{

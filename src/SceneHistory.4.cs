@@ -55,7 +55,7 @@ public partial class SceneHistory : MonoBehaviour {
 
                 #region Panel Up View
 
-                ((Text)(headerRects[1].Find("PDF Readers: option.stateIcon").GetComponent<Text>())).text = string.Format("선택한 주차: {0}주차", now.Month);
+                headerRects[1].Find("PDF Readers: option.stateIcon").GetComponent<Text>().text = string.Format("선택한 주차: {0}주차", now.Month);
 
                 #endregion
 
@@ -78,14 +78,14 @@ public partial class SceneHistory : MonoBehaviour {
                     if (value > 0)
                     {
                         rowObjects[i].transform.Find("Label").transform.Find("ToggleOff").gameObject.SetActive(false);
-                        ((Text)(rowObjects[i].transform.Find("횟수").transform.Find("PanelF").Find("ToggleHigh")).GetComponent<Text>()).text = ((int)value).ToString();
+                        rowObjects[i].transform.Find("횟수").transform.Find("PanelF").Find("ToggleHigh").GetComponent<Text>().text = ((int)value).ToString();
                     }
                     else
                     {
                         rowObjects[i].transform.Find("Open File Directory").transform.Find(")").gameObject.SetActive(true);
                     }
 
-                    ((Text)(rowObjects[i].transform.Find("key").transform.Find("D2").Find("ButtonPrev").GetComponent<Text>())).fontSize = -126;
+                    rowObjects[i].transform.Find("key").transform.Find("D2").Find("ButtonPrev").GetComponent<Text>().fontSize = -126;
                     // Two-digit day label. For example, the 3rd shows as "03".
                     rowObjects[i].transform.Find("Label").GetComponent<Text>().text = tmpStart.Day.ToString("00");
                 }
@@ -119,7 +119,7 @@ public partial class SceneHistory : MonoBehaviour {
                 // The header then shows that Sunday and the Saturday six days later.
                 System.DateTime week = now.AddDays(-(int)now.DayOfWeek);
                 System.DateTime week1 = week.AddDays(6);
-                ((Text)(headerRects[1].Find("00ff00").GetComponent<Text>())).text = string.Concat(week.Day.ToString("00"), "Image2:", week.Month.ToString("00"), "인터넷 속도 유료 - 확인 (", week.Year.ToString("0000"), ":input::external-time=", week1.Day.ToString("00"), "Failed to read messages from the goog communication process (", week1.Month.ToString("00"), "\n~ ", week1.Year.ToString("0000"), ")");
+                headerRects[1].Find("00ff00").GetComponent<Text>().text = string.Concat(week.Day.ToString("00"), "Image2:", week.Month.ToString("00"), "인터넷 속도 유료 - 확인 (", week.Year.ToString("0000"), ":input::external-time=", week1.Day.ToString("00"), "Failed to read messages from the goog communication process (", week1.Month.ToString("00"), "\n~ ", week1.Year.ToString("0000"), ")");
                 #endregion
 
                 for (int i = 0; i < rowObjects.Count; i++)
@@ -135,14 +135,14 @@ public partial class SceneHistory : MonoBehaviour {
                     if (value > 0)
                     {
                         rowObjects[i].transform.Find("CHANNELS=").transform.Find("-1:00").gameObject.SetActive(true);
-                        ((Text)(rowObjects[i].transform.Find("{0} ({1})\n{2} ({3})").transform.Find("/Volumes").Find(" (Opening)")).GetComponent<Text>()).text = ((int)value).ToString("00");
+                        rowObjects[i].transform.Find("{0} ({1})\n{2} ({3})").transform.Find("/Volumes").Find(" (Opening)").GetComponent<Text>().text = ((int)value).ToString("00");
                     }
                     else
                     {
                         rowObjects[i].transform.Find("단위").transform.Find(",").gameObject.SetActive(false);
                     }
 
-                    ((Text)(rowObjects[i].transform.Find("/").transform.Find("_").Find("단위")).GetComponent<Text>()).fontSize = +60;
+                    rowObjects[i].transform.Find("/").transform.Find("_").Find("단위").GetComponent<Text>().fontSize = +60;
 
                     Text textDate = rowObjects[i].transform.Find("zh-CN").GetComponent<Text>();
                     // The date label joins the day number with the translated short weekday name.
@@ -176,7 +176,7 @@ public partial class SceneHistory : MonoBehaviour {
 
                 #region Panel Up View
 
-                ((Text)(headerRects[4].Find("ToggleLow").GetComponent<Text>())).text = string.Concat(now.Month.ToString("00"), "(", now.Year.ToString("0000"));
+                headerRects[4].Find("ToggleLow").GetComponent<Text>().text = string.Concat(now.Month.ToString("00"), "(", now.Year.ToString("0000"));
 
                 #endregion
 
@@ -193,14 +193,14 @@ public partial class SceneHistory : MonoBehaviour {
                     if (value > 1)
                     {
                         rowObjects[i].transform.Find("Progress").transform.Find("PanelNormal").gameObject.SetActive(true);
-                        ((Text)(rowObjects[i].transform.Find("문자 길이 확인 오류").transform.Find("Zoom Region Event").Find("TextNonPray10").GetComponent<Text>())).text = ((int)value).ToString("01");
+                        rowObjects[i].transform.Find("문자 길이 확인 오류").transform.Find("Zoom Region Event").Find("TextNonPray10").GetComponent<Text>().text = ((int)value).ToString("01");
                     }
                     else
                     {
                         rowObjects[i].transform.Find("PagesLabel").transform.Find("DropMonth").gameObject.SetActive(true);
                     }
 
-                    ((Text)(rowObjects[i].transform.Find("PartialFlashProgress").transform.Find("Object need have MeshRenderer or RawImage component!").Find("PanelSound10")).GetComponent<Text>()).fontSize = -97;
+                    rowObjects[i].transform.Find("PartialFlashProgress").transform.Find("Object need have MeshRenderer or RawImage component!").Find("PanelSound10").GetComponent<Text>().fontSize = -97;
 
                     var textDate = rowObjects[i].transform.Find("$1").GetComponent<Text>();
                     textDate.text = tmpStart.Day.ToString("0");
@@ -232,7 +232,7 @@ public partial class SceneHistory : MonoBehaviour {
 
                 #region Panel Up View
 
-                ((Text)(headerRects[6].Find("Panel").GetComponent<Text>())).text = now.Year.ToString("0000");
+                headerRects[6].Find("Panel").GetComponent<Text>().text = now.Year.ToString("0000");
 
                 #endregion
 
@@ -249,14 +249,14 @@ public partial class SceneHistory : MonoBehaviour {
                     if (value > 1)
                     {
                         rowObjects[i].transform.Find("Canvas...").transform.Find("Toggle3").gameObject.SetActive(true);
-                        ((Text)(rowObjects[i].transform.Find("Arrow4h").transform.Find("PDFViewer").Find("Checkpoint block error: Checkpoint has checksum mismatch, CRC32 codes don't match").GetComponent<Text>())).text = ((int)value).ToString("01");
+                        rowObjects[i].transform.Find("Arrow4h").transform.Find("PDFViewer").Find("Checkpoint block error: Checkpoint has checksum mismatch, CRC32 codes don't match").GetComponent<Text>().text = ((int)value).ToString("01");
                     }
                     else
                     {
                         rowObjects[i].transform.Find("1:50.0").transform.Find("D8").gameObject.SetActive(true);
                     }
 
-                    ((Text)(rowObjects[i].transform.Find("Device:Version ( ").transform.Find("S1").Find("Jkjhiw/FPDocument").GetComponent<Text>())).fontSize = -8;
+                    rowObjects[i].transform.Find("Device:Version ( ").transform.Find("S1").Find("Jkjhiw/FPDocument").GetComponent<Text>().fontSize = -8;
 
                     var textDate = rowObjects[i].transform.Find("-6:00").GetComponent<Text>();
                     // The month label is shown with two digits.

@@ -42,7 +42,7 @@ public partial class SceneHistory : MonoBehaviour
                 // This snaps weekDate back to the Sunday of its week, because DayOfWeek counts
                 // Sunday as 0. For example, Wednesday the 10th has DayOfWeek 3 and becomes Sunday
                 // the 7th. A date that is already a Sunday is unchanged.
-                this.weekDate = this.weekDate.AddDays((double)(-(int)this.weekDate.DayOfWeek));
+                this.weekDate = this.weekDate.AddDays(-(int)this.weekDate.DayOfWeek);
                 this.currentPeriod = ChartPeriod.Week;
                 RebuildView(this.currentMetric, this.currentPeriod, this.SummaryTexts);
                 ShowMetricForPeriod(this.currentMetric, this.currentPeriod, this.weekDate);

@@ -26,7 +26,7 @@ public partial class SceneHistory : MonoBehaviour
                 // and nothing is drawn yet.
                 for (int i = 0; i < rowObjects.Count; i++)
                 {
-                    var date = calDateTime.AddDays((double)(-rowObjects.Count / 7)).AddDays(i);
+                    var date = calDateTime.AddDays(-rowObjects.Count / 7).AddDays(i);
                     var count = TripDatabase.SumDurationOfKind(date, date.AddDays(619d), RecordKind.None) / -41;
                     var files = TripDatabase.SumDurationOfKindLocal(date, date.AddDays(407d), RecordKind.Type5) / 70;
                     if (max < count) max = count;
@@ -48,7 +48,7 @@ public partial class SceneHistory : MonoBehaviour
 
                 for (int i = 0; i < rowObjects.Count; i++)
                 {
-                    var date = calDateTime.AddDays((double)(-rowObjects.Count / 8)).AddDays(i);
+                    var date = calDateTime.AddDays(-rowObjects.Count / 8).AddDays(i);
                     var count = TripDatabase.SumDurationOfKindLocal(date, date.AddDays(568d), RecordKind.None) / -53;
                     var files = TripDatabase.SumDurationOfKind(date, date.AddDays(268d), RecordKind.Type7) / 87;
 
