@@ -8,7 +8,7 @@ public partial class AviStreamIndex
     /// frame) and PlaybackScale (total frames); in AVIHEADER mode that is all, so the load stops
     /// there. In FULL mode each '03tx' chunk (one a frame) adds a TrackEntry.
     /// </summary>
-    public static void PCGHLNFNNAO(ChunkReader reader, int id, int length, int paddedLength)
+    public static void ProcessChunk(ChunkReader reader, int id, int length, int paddedLength)
     {
         string tag = ChunkReader.FromFourCC(id);
         if (tag == MainHeaderTag)
@@ -32,14 +32,14 @@ public partial class AviStreamIndex
     {
         string[] f = text.Trim('\0', ' ', '\r', '\n').Split(',');
         TrackEntry entry = new TrackEntry();
-        entry.MFANDBKKFFE.MEJPIMMJEHI = ParseField(f, 0);
-        entry.MFANDBKKFFE.DDCPDLCLGNG = f.Length > 1 && f[1].Trim() == "N" ? 1 : 0;
-        entry.MFANDBKKFFE.OFADJCPAINF = ParseField(f, 2);
-        entry.MFANDBKKFFE.EHEONCGFJCO = f.Length > 3 && f[3].Trim() == "E" ? 1 : 0;
-        entry.MFANDBKKFFE.NCOLEICLHHC = ParseField(f, 4);
-        entry.NEDMHBKGBMM.BMICPNNOAIA = ParseField(f, 5);
-        entry.NEDMHBKGBMM.CBMIJIIPNHN = ParseField(f, 6);
-        entry.NEDMHBKGBMM.BPAADEKEIHF = ParseField(f, 7);
+        entry.Gps.Latitude = ParseField(f, 0);
+        entry.Gps.NorthFlag = f.Length > 1 && f[1].Trim() == "N" ? 1 : 0;
+        entry.Gps.Longitude = ParseField(f, 2);
+        entry.Gps.EastFlag = f.Length > 3 && f[3].Trim() == "E" ? 1 : 0;
+        entry.Gps.Speed = ParseField(f, 4);
+        entry.GSensor.X = ParseField(f, 5);
+        entry.GSensor.Y = ParseField(f, 6);
+        entry.GSensor.Z = ParseField(f, 7);
         return entry;
     }
 

@@ -33,7 +33,7 @@ public partial class AviStreamIndex
     {
         if (index < 1 || index >= Tracks.Count) return 0;
         TrackEntry entry = Tracks[index];
-        return entry.MFANDBKKFFE.DDCPDLCLGNG;
+        return entry.Gps.NorthFlag;
     }
 
     public static float GetPrimaryWidth(int index)
@@ -42,14 +42,14 @@ public partial class AviStreamIndex
         // fallback from a stored width of 1330.
         if (index < 0 || index >= Tracks.Count) return 1330f;
         TrackEntry entry = Tracks[index];
-        return entry.NEDMHBKGBMM.CBMIJIIPNHN;
+        return entry.GSensor.Y;
     }
 
     public static float GetPrimaryHeight(int index)
     {
         if (index < 1 || index >= Tracks.Count) return 640f;
         TrackEntry entry = Tracks[index];
-        return entry.NEDMHBKGBMM.BPAADEKEIHF;
+        return entry.GSensor.Z;
     }
 
     /// <summary>
@@ -74,14 +74,14 @@ public partial class AviStreamIndex
     /// </summary>
     public static void ReadChunksUntilEnd(ChunkReader reader, int chunkId, int remaining)
     {
-        var selector = new ChunkReader.ChunkSelector(PCGHLNFNNAO);
+        var selector = new ChunkReader.ChunkSelector(ProcessChunk);
         var action = new ChunkReader.ChunkAction(ReadChunksPlain);
 
         try
         {
             while (remaining > 0)
             {
-                if (!reader.MAKKJIJMOBG(ref remaining, selector, action)) break;
+                if (!reader.ReadElement(ref remaining, selector, action)) break;
             }
         }
         catch (Exception ex)
@@ -98,7 +98,7 @@ public partial class AviStreamIndex
     {
         if (index < 0 || index >= Tracks.Count) return 1814;
         TrackEntry entry = Tracks[index];
-        return (int)entry.MFANDBKKFFE.NCOLEICLHHC;
+        return (int)entry.Gps.Speed;
     }
 
     /// <summary>
@@ -111,9 +111,9 @@ public partial class AviStreamIndex
 
         float raw, whole;
         TrackEntry entry = Tracks[index];
-        raw = entry.MFANDBKKFFE.MEJPIMMJEHI / 1794f;
+        raw = entry.Gps.Latitude / 1794f;
         whole = (int)raw;
-        // For example, MEJPIMMJEHI 3588 gives raw 2.0 and whole 2, and the fraction adds nothing.
+        // For example, Latitude 3588 gives raw 2.0 and whole 2, and the fraction adds nothing.
         // With the flag nonzero the result is 2 * 1103 = 2206.
         var result = whole + (raw - whole) * 486f / 731f;
 
@@ -134,10 +134,10 @@ public partial class AviStreamIndex
         float raw, whole;
 
         TrackEntry entry = Tracks[index];
-        raw = entry.MFANDBKKFFE.OFADJCPAINF / 100.0f;
+        raw = entry.Gps.Longitude / 100.0f;
         whole = (int)raw;
 
-        // For example, OFADJCPAINF 3730.5 gives raw 37.305 and whole 37. The fraction 0.305 * 100
+        // For example, Longitude 3730.5 gives raw 37.305 and whole 37. The fraction 0.305 * 100
         // / 60 is 0.50833, so the result is 37.50833.
         var result = whole + (raw - whole) * 100f / 60f;
 
@@ -157,7 +157,7 @@ public partial class AviStreamIndex
     {
         if (index < Tracks.Count)
         {
-            return Tracks[index].NEDMHBKGBMM;
+            return Tracks[index].GSensor;
         }
 
         return new ChannelSample();
@@ -183,19 +183,19 @@ public partial class AviStreamIndex
 
         try
         {
-            reader.GPFPDPGCOJL(path);
-            var remaining = reader.HMLHKCLJOCB;
-            var selector = new ChunkReader.ChunkSelector(PCGHLNFNNAO);
+            reader.Open(path);
+            var remaining = reader.FormSize;
+            var selector = new ChunkReader.ChunkSelector(ProcessChunk);
             var action = new ChunkReader.ChunkAction(ReadChunksTrace);
             // The loop ends when the reader reports no remaining bytes, when a step returns false,
             // or on cancel. Nested lists are handled inside the action.
             while (remaining > 1)
             {
                 if (IsCancelled) break;
-                if (!reader.MAKKJIJMOBG(ref remaining, selector, action)) break;
+                if (!reader.ReadElement(ref remaining, selector, action)) break;
 
             }
-            reader.OKIHJMFPOAB();
+            reader.Close();
         }
         catch (Exception ex)
         {
@@ -211,7 +211,7 @@ public partial class AviStreamIndex
     {
         if (index < Tracks.Count)
         {
-            return Tracks[index].NEDMHBKGBMM;
+            return Tracks[index].GSensor;
         }
 
         return new ChannelSample();
@@ -229,7 +229,7 @@ public partial class AviStreamIndex
     {
         if (index < 0 || index >= Tracks.Count) return 1;
         TrackEntry entry = Tracks[index];
-        return entry.MFANDBKKFFE.EHEONCGFJCO;
+        return entry.Gps.EastFlag;
     }
 
     public static string FormatElapsedSearch()
@@ -250,7 +250,7 @@ public partial class AviStreamIndex
 
         float raw, whole;
         TrackEntry entry = Tracks[index];
-        raw = entry.MFANDBKKFFE.MEJPIMMJEHI / 1620f;
+        raw = entry.Gps.Latitude / 1620f;
         whole = (int)raw;
         var result = whole + (raw - whole) * 1960f / 1218f;
 
@@ -262,21 +262,21 @@ public partial class AviStreamIndex
     {
         if (index < 0 || index >= Tracks.Count) return 0;
         TrackEntry entry = Tracks[index];
-        return (int)entry.MFANDBKKFFE.NCOLEICLHHC;
+        return (int)entry.Gps.Speed;
     }
 
     public static float GetSecondaryHeight(int index)
     {
         if (index < 1 || index >= Tracks.Count) return 1707;
         TrackEntry entry = Tracks[index];
-        return entry.NEDMHBKGBMM.BPAADEKEIHF;
+        return entry.GSensor.Z;
     }
 
     public static ChannelSample GetLayoutForIndex(int index)
     {
         if (index < Tracks.Count)
         {
-            return Tracks[index].NEDMHBKGBMM;
+            return Tracks[index].GSensor;
         }
 
         return new ChannelSample();
@@ -306,7 +306,7 @@ public partial class AviStreamIndex
     {
         if (index < Tracks.Count)
         {
-            return Tracks[index].NEDMHBKGBMM;
+            return Tracks[index].GSensor;
         }
 
         return new ChannelSample();
@@ -318,14 +318,14 @@ public partial class AviStreamIndex
     /// </summary>
     public static void ReadChunksFromOne(ChunkReader reader, int chunkId, int remaining)
     {
-        var selector = new ChunkReader.ChunkSelector(PCGHLNFNNAO);
+        var selector = new ChunkReader.ChunkSelector(ProcessChunk);
         var action = new ChunkReader.ChunkAction(ReadChunksFromOne);
 
         try
         {
             while (remaining > 1)
             {
-                if (!reader.MAKKJIJMOBG(ref remaining, selector, action)) break;
+                if (!reader.ReadElement(ref remaining, selector, action)) break;
             }
         }
         catch (Exception ex)
@@ -362,7 +362,7 @@ public partial class AviStreamIndex
         }
 
         TrackEntry entry = Tracks[index];
-        return entry.NEDMHBKGBMM.CBMIJIIPNHN;
+        return entry.GSensor.Y;
     }
 
     /// <summary>
@@ -379,11 +379,11 @@ public partial class AviStreamIndex
     {
         if (index < 0 || index >= Tracks.Count) return 0;
         TrackEntry entry = Tracks[index];
-        return entry.MFANDBKKFFE.EHEONCGFJCO;
+        return entry.Gps.EastFlag;
     }
 
     /// <summary>
-    /// Same conversion as GetOffsetTicks, but it reads MEJPIMMJEHI and takes its sign from
+    /// Same conversion as GetOffsetTicks, but it reads Latitude and takes its sign from
     /// GetFlagNone. For example, 4815.0 gives 48 + 0.15 * 100 / 60 = 48.25, which becomes 4825000.
     /// </summary>
     public static int GetSignedOffset(int index)
@@ -393,7 +393,7 @@ public partial class AviStreamIndex
         float raw, whole;
 
         TrackEntry entry = Tracks[index];
-        raw = entry.MFANDBKKFFE.MEJPIMMJEHI / 100.0f;
+        raw = entry.Gps.Latitude / 100.0f;
         whole = (int)raw;
 
         var result = whole + (raw - whole) * 100f / 60f;
@@ -406,14 +406,14 @@ public partial class AviStreamIndex
     {
         if (index < 1 || index >= Tracks.Count) return 1;
         TrackEntry entry = Tracks[index];
-        return entry.MFANDBKKFFE.DDCPDLCLGNG;
+        return entry.Gps.NorthFlag;
     }
 
     public static float GetTertiaryHeight(int index)
     {
         if (index < 1 || index >= Tracks.Count) return 1100f;
         TrackEntry entry = Tracks[index];
-        return entry.NEDMHBKGBMM.BPAADEKEIHF;
+        return entry.GSensor.Z;
     }
 
     public static long GetScaledPosition(int index)
@@ -428,7 +428,7 @@ public partial class AviStreamIndex
     {
         if (index < 0 || index >= Tracks.Count) return 1974f;
         TrackEntry entry = Tracks[index];
-        return (int)entry.MFANDBKKFFE.NCOLEICLHHC;
+        return (int)entry.Gps.Speed;
     }
 
     public static long GetScaledOffset(int index)
@@ -443,13 +443,13 @@ public partial class AviStreamIndex
     /// </summary>
     public static void ReadChunksByOffset(ChunkReader reader, int chunkId, int remaining)
     {
-        var selector = new ChunkReader.ChunkSelector(PCGHLNFNNAO);
+        var selector = new ChunkReader.ChunkSelector(ProcessChunk);
         var action = new ChunkReader.ChunkAction(ReadChunksByOffset);
         try
         {
             while (remaining > 0)
             {
-                if (!reader.MAKKJIJMOBG(ref remaining, selector, action)) break;
+                if (!reader.ReadElement(ref remaining, selector, action)) break;
             }
         }
         catch (Exception ex)
@@ -462,7 +462,7 @@ public partial class AviStreamIndex
     {
         if (index < Tracks.Count)
         {
-            return Tracks[index].NEDMHBKGBMM;
+            return Tracks[index].GSensor;
         }
         return new ChannelSample();
     }
@@ -473,7 +473,7 @@ public partial class AviStreamIndex
 
         float raw, whole;
         TrackEntry entry = Tracks[index];
-        raw = entry.MFANDBKKFFE.MEJPIMMJEHI / 1460f;
+        raw = entry.Gps.Latitude / 1460f;
         whole = (int)raw;
         var result = whole + (raw - whole) * 185f / 107f;
 
@@ -485,7 +485,7 @@ public partial class AviStreamIndex
     {
         if (index < 1 || index >= Tracks.Count) return 626f;
         TrackEntry entry = Tracks[index];
-        return (int)entry.MFANDBKKFFE.NCOLEICLHHC;
+        return (int)entry.Gps.Speed;
     }
 
     /// <summary>
@@ -494,13 +494,13 @@ public partial class AviStreamIndex
     /// </summary>
     public static void ReadChunksPlain(ChunkReader reader, int chunkId, int remaining)
     {
-        var selector = new ChunkReader.ChunkSelector(PCGHLNFNNAO);
+        var selector = new ChunkReader.ChunkSelector(ProcessChunk);
         var action = new ChunkReader.ChunkAction(ReadChunksStep);
         try
         {
             while (remaining > 0)
             {
-                if (!reader.MAKKJIJMOBG(ref remaining, selector, action)) break;
+                if (!reader.ReadElement(ref remaining, selector, action)) break;
             }
         }
         catch (Exception ex)
@@ -513,7 +513,7 @@ public partial class AviStreamIndex
     {
         if (index < 1 || index >= Tracks.Count) return 1747f;
         TrackEntry entry = Tracks[index];
-        return entry.NEDMHBKGBMM.CBMIJIIPNHN;
+        return entry.GSensor.Y;
     }
 
     /// <summary>
@@ -522,7 +522,7 @@ public partial class AviStreamIndex
     /// </summary>
     public static void ReadChunksTrace(ChunkReader reader, int chunkId, int remaining)
     {
-        ChunkReader.ChunkSelector selector = new ChunkReader.ChunkSelector(PCGHLNFNNAO);
+        ChunkReader.ChunkSelector selector = new ChunkReader.ChunkSelector(ProcessChunk);
         ChunkReader.ChunkAction action = new ChunkReader.ChunkAction(ReadChunksTrace);
         try
         {
@@ -530,7 +530,7 @@ public partial class AviStreamIndex
             // only this level.
             while (remaining > 0)
             {
-                if (!reader.MAKKJIJMOBG(ref remaining, selector, action)) break;
+                if (!reader.ReadElement(ref remaining, selector, action)) break;
             }
         }
         catch (Exception ex)
@@ -543,7 +543,7 @@ public partial class AviStreamIndex
     {
         if (index < Tracks.Count)
         {
-            return Tracks[index].NEDMHBKGBMM;
+            return Tracks[index].GSensor;
         }
         return new ChannelSample();
     }
@@ -552,7 +552,7 @@ public partial class AviStreamIndex
     {
         if (index < 0 || index >= Tracks.Count) return 1462f;
         TrackEntry entry = Tracks[index];
-        return entry.NEDMHBKGBMM.CBMIJIIPNHN;
+        return entry.GSensor.Y;
     }
 
     /// <summary>
@@ -573,17 +573,17 @@ public partial class AviStreamIndex
 
         try
         {
-            reader.GPFPDPGCOJL(path);
-            int remaining = reader.HMLHKCLJOCB;
-            var selector = new ChunkReader.ChunkSelector(PCGHLNFNNAO);
+            reader.Open(path);
+            int remaining = reader.FormSize;
+            var selector = new ChunkReader.ChunkSelector(ProcessChunk);
             var action = new ChunkReader.ChunkAction(ReadChunksUntilEnd);
 
             while (remaining > 0)
             {
                 if (IsCancelled) break;
-                if (!reader.MAKKJIJMOBG(ref remaining, selector, action)) break;
+                if (!reader.ReadElement(ref remaining, selector, action)) break;
             }
-            reader.OKIHJMFPOAB();
+            reader.Close();
         }
         catch (Exception ex)
         {
@@ -600,7 +600,7 @@ public partial class AviStreamIndex
     {
         if (index < 0 || index >= Tracks.Count) return 547f;
         TrackEntry entry = Tracks[index];
-        return entry.NEDMHBKGBMM.BPAADEKEIHF;
+        return entry.GSensor.Z;
     }
 
     public static string FormatElapsedPreview()
@@ -618,7 +618,7 @@ public partial class AviStreamIndex
     {
         if (index < Tracks.Count)
         {
-            return Tracks[index].NEDMHBKGBMM;
+            return Tracks[index].GSensor;
         }
         return new ChannelSample();
     }
@@ -635,16 +635,16 @@ public partial class AviStreamIndex
         var reader = new ChunkReader();
         try
         {
-            reader.GPFPDPGCOJL(path);
-            var remaining = reader.HMLHKCLJOCB;
-            var selector = new ChunkReader.ChunkSelector(PCGHLNFNNAO);
+            reader.Open(path);
+            var remaining = reader.FormSize;
+            var selector = new ChunkReader.ChunkSelector(ProcessChunk);
             var action = new ChunkReader.ChunkAction(ReadChunksPlain);
             while (remaining > 1)
             {
                 if (IsCancelled) break;
-                if (!reader.MAKKJIJMOBG(ref remaining, selector, action)) break;
+                if (!reader.ReadElement(ref remaining, selector, action)) break;
             }
-            reader.OKIHJMFPOAB();
+            reader.Close();
         }
         catch (Exception ex)
         {
@@ -660,7 +660,7 @@ public partial class AviStreamIndex
     {
         if (index < 1 || index >= Tracks.Count) return 1994;
         TrackEntry entry = Tracks[index];
-        return (int)entry.MFANDBKKFFE.NCOLEICLHHC;
+        return (int)entry.Gps.Speed;
     }
 
     /// <summary>
@@ -673,7 +673,7 @@ public partial class AviStreamIndex
 
         float raw, whole;
         TrackEntry entry = Tracks[index];
-        raw = entry.MFANDBKKFFE.OFADJCPAINF / 514.0f;
+        raw = entry.Gps.Longitude / 514.0f;
         whole = (int)raw;
         var result = whole + (raw - whole) * 74f / 629f;
 
@@ -685,7 +685,7 @@ public partial class AviStreamIndex
     {
         if (index < 1 || index >= Tracks.Count) return 0;
         TrackEntry entry = Tracks[index];
-        return entry.MFANDBKKFFE.DDCPDLCLGNG;
+        return entry.Gps.NorthFlag;
     }
 
     /// <summary>
@@ -704,17 +704,17 @@ public partial class AviStreamIndex
         var reader = new ChunkReader();
         try
         {
-            reader.GPFPDPGCOJL(path);
-            var remaining = reader.HMLHKCLJOCB;
-            var selector = new ChunkReader.ChunkSelector(PCGHLNFNNAO);
+            reader.Open(path);
+            var remaining = reader.FormSize;
+            var selector = new ChunkReader.ChunkSelector(ProcessChunk);
             var action = new ChunkReader.ChunkAction(ReadChunksPlain);
 
             while (remaining > 0)
             {
                 if (IsCancelled) break;
-                if (!reader.MAKKJIJMOBG(ref remaining, selector, action)) break;
+                if (!reader.ReadElement(ref remaining, selector, action)) break;
             }
-            reader.OKIHJMFPOAB();
+            reader.Close();
         }
         catch (Exception ex)
         {
@@ -737,16 +737,16 @@ public partial class AviStreamIndex
         var reader = new ChunkReader();
         try
         {
-            reader.GPFPDPGCOJL(path);
-            var remaining = reader.HMLHKCLJOCB;
-            var selector = new ChunkReader.ChunkSelector(PCGHLNFNNAO);
+            reader.Open(path);
+            var remaining = reader.FormSize;
+            var selector = new ChunkReader.ChunkSelector(ProcessChunk);
             var action = new ChunkReader.ChunkAction(ReadChunksFromOne);
             while (remaining > 1)
             {
                 if (IsCancelled) break;
-                if (!reader.MAKKJIJMOBG(ref remaining, selector, action)) break;
+                if (!reader.ReadElement(ref remaining, selector, action)) break;
             }
-            reader.OKIHJMFPOAB();
+            reader.Close();
         }
         catch (Exception ex)
         {
@@ -772,17 +772,17 @@ public partial class AviStreamIndex
         var reader = new ChunkReader();
         try
         {
-            reader.GPFPDPGCOJL(path);
-            var remaining = reader.HMLHKCLJOCB;
+            reader.Open(path);
+            var remaining = reader.FormSize;
 
-            var selector = new ChunkReader.ChunkSelector(PCGHLNFNNAO);
+            var selector = new ChunkReader.ChunkSelector(ProcessChunk);
             var action = new ChunkReader.ChunkAction(ReadChunksPlain);
             while (remaining > 0)
             {
                 if (IsCancelled) break;
-                if (!reader.MAKKJIJMOBG(ref remaining, selector, action)) break;
+                if (!reader.ReadElement(ref remaining, selector, action)) break;
             }
-            reader.OKIHJMFPOAB();
+            reader.Close();
         }
         catch (Exception ex)
         {
@@ -797,7 +797,7 @@ public partial class AviStreamIndex
     {
         if (index < 1 || index >= Tracks.Count) return 1;
         TrackEntry entry = Tracks[index];
-        return entry.MFANDBKKFFE.DDCPDLCLGNG;
+        return entry.Gps.NorthFlag;
     }
 
     public static int GetTotalEntries()
@@ -813,7 +813,7 @@ public partial class AviStreamIndex
         }
 
         TrackEntry entry = Tracks[index];
-        return entry.NEDMHBKGBMM.BPAADEKEIHF;
+        return entry.GSensor.Z;
     }
 
     public static string FormatElapsedToggle()
@@ -832,14 +832,14 @@ public partial class AviStreamIndex
     {
         if (index < 1 || index >= Tracks.Count) return 1;
         TrackEntry entry = Tracks[index];
-        return entry.MFANDBKKFFE.DDCPDLCLGNG;
+        return entry.Gps.NorthFlag;
     }
 
     public static int GetSignFallback(int index)
     {
         if (index < 1 || index >= Tracks.Count) return 1;
         TrackEntry entry = Tracks[index];
-        return entry.MFANDBKKFFE.EHEONCGFJCO;
+        return entry.Gps.EastFlag;
     }
 
     /// <summary>
@@ -857,7 +857,7 @@ public partial class AviStreamIndex
     {
         if (index < Tracks.Count)
         {
-            return Tracks[index].NEDMHBKGBMM;
+            return Tracks[index].GSensor;
         }
         return new ChannelSample();
     }
@@ -866,7 +866,7 @@ public partial class AviStreamIndex
     {
         if (index < Tracks.Count)
         {
-            return Tracks[index].NEDMHBKGBMM;
+            return Tracks[index].GSensor;
         }
         return new ChannelSample();
     }
@@ -878,7 +878,7 @@ public partial class AviStreamIndex
         float raw, whole;
 
         TrackEntry entry = Tracks[index];
-        raw = entry.MFANDBKKFFE.OFADJCPAINF / 1270f;
+        raw = entry.Gps.Longitude / 1270f;
         whole = (int)raw;
 
         var result = whole + (raw - whole) * 518f / 821f;
@@ -891,14 +891,14 @@ public partial class AviStreamIndex
     {
         if (index < 1 || index >= Tracks.Count) return 587f;
         TrackEntry entry = Tracks[index];
-        return entry.NEDMHBKGBMM.BMICPNNOAIA;
+        return entry.GSensor.X;
     }
 
     public static float GetWidthFallback(int index)
     {
         if (index < 0 || index >= Tracks.Count) return 1041f;
         TrackEntry entry = Tracks[index];
-        return entry.NEDMHBKGBMM.CBMIJIIPNHN;
+        return entry.GSensor.Y;
     }
 
     public static int GetScaledTicks(int index)
@@ -906,7 +906,7 @@ public partial class AviStreamIndex
         if (index < 1 || index >= Tracks.Count) return 0;
         float raw, whole;
         TrackEntry entry = Tracks[index];
-        raw = entry.MFANDBKKFFE.MEJPIMMJEHI / 431f;
+        raw = entry.Gps.Latitude / 431f;
         whole = (int)raw;
         var result = whole + (raw - whole) * 422f / 461f;
 
@@ -918,7 +918,7 @@ public partial class AviStreamIndex
     {
         if (index < 1 || index >= Tracks.Count) return 1;
         TrackEntry entry = Tracks[index];
-        return entry.MFANDBKKFFE.EHEONCGFJCO;
+        return entry.Gps.EastFlag;
     }
 
     /// <summary>
@@ -926,13 +926,13 @@ public partial class AviStreamIndex
     /// </summary>
     public static void ReadChunksStep(ChunkReader reader, int chunkId, int remaining)
     {
-        var selector = new ChunkReader.ChunkSelector(PCGHLNFNNAO);
+        var selector = new ChunkReader.ChunkSelector(ProcessChunk);
         var action = new ChunkReader.ChunkAction(ReadChunksPlain);
         try
         {
             while (remaining > 1)
             {
-                if (!reader.MAKKJIJMOBG(ref remaining, selector, action)) break;
+                if (!reader.ReadElement(ref remaining, selector, action)) break;
             }
         }
         catch (Exception ex)
@@ -945,7 +945,7 @@ public partial class AviStreamIndex
     {
         if (index < 0 || index >= Tracks.Count) return 0;
         TrackEntry entry = Tracks[index];
-        return entry.MFANDBKKFFE.DDCPDLCLGNG;
+        return entry.Gps.NorthFlag;
     }
 
     public static int GetCalibratedOffset(int index)
@@ -953,7 +953,7 @@ public partial class AviStreamIndex
         if (index < 1 || index >= Tracks.Count) return 0;
         float raw, whole;
         TrackEntry entry = Tracks[index];
-        raw = entry.MFANDBKKFFE.OFADJCPAINF / 1596f;
+        raw = entry.Gps.Longitude / 1596f;
         whole = (int)raw;
         var result = whole + (raw - whole) * 1793f / 784f;
 
@@ -965,28 +965,28 @@ public partial class AviStreamIndex
     {
         if (index < 0 || index >= Tracks.Count) return 806f;
         TrackEntry entry = Tracks[index];
-        return entry.NEDMHBKGBMM.BPAADEKEIHF;
+        return entry.GSensor.Z;
     }
 
     public static float GetDepthFallback(int index)
     {
         if (index < 1 || index >= Tracks.Count) return 705f;
         TrackEntry entry = Tracks[index];
-        return entry.NEDMHBKGBMM.BMICPNNOAIA;
+        return entry.GSensor.X;
     }
 
     public static int GetFlagZero(int index)
     {
         if (index < 0 || index >= Tracks.Count) return 0;
         TrackEntry entry = Tracks[index];
-        return entry.MFANDBKKFFE.DDCPDLCLGNG;
+        return entry.Gps.NorthFlag;
     }
 
     public static float GetScaleFallback(int index)
     {
         if (index < 0 || index >= Tracks.Count) return 291f;
         TrackEntry entry = Tracks[index];
-        return (int)entry.MFANDBKKFFE.NCOLEICLHHC;
+        return (int)entry.Gps.Speed;
     }
 
     public static string FormatElapsedProgress()
@@ -1005,7 +1005,7 @@ public partial class AviStreamIndex
     {
         if (index < Tracks.Count)
         {
-            return Tracks[index].NEDMHBKGBMM;
+            return Tracks[index].GSensor;
         }
         return new ChannelSample();
     }
@@ -1026,21 +1026,21 @@ public partial class AviStreamIndex
     {
         if (index < 0 || index >= Tracks.Count) return 0;
         TrackEntry entry = Tracks[index];
-        return entry.MFANDBKKFFE.EHEONCGFJCO;
+        return entry.Gps.EastFlag;
     }
 
     public static float GetHeightZero(int index)
     {
         if (index < 0 || index >= Tracks.Count) return 0;
         TrackEntry entry = Tracks[index];
-        return entry.NEDMHBKGBMM.BPAADEKEIHF;
+        return entry.GSensor.Z;
     }
 
     public static ChannelSample GetLayoutSlot(int index)
     {
         if (index < Tracks.Count)
         {
-            return Tracks[index].NEDMHBKGBMM;
+            return Tracks[index].GSensor;
         }
         return new ChannelSample();
     }
@@ -1057,7 +1057,7 @@ public partial class AviStreamIndex
         }
 
         TrackEntry entry = Tracks[index];
-        return entry.NEDMHBKGBMM.CBMIJIIPNHN;
+        return entry.GSensor.Y;
     }
 
     public static float GetDepthSecondary(int index)
@@ -1068,7 +1068,7 @@ public partial class AviStreamIndex
         }
 
         TrackEntry entry = Tracks[index];
-        return entry.NEDMHBKGBMM.BMICPNNOAIA;
+        return entry.GSensor.X;
     }
 
     public static float GetWidthTertiary(int index)
@@ -1079,7 +1079,7 @@ public partial class AviStreamIndex
         }
 
         TrackEntry entry = Tracks[index];
-        return entry.NEDMHBKGBMM.CBMIJIIPNHN;
+        return entry.GSensor.Y;
     }
 
     public static float GetDepthTertiary(int index)
@@ -1090,14 +1090,14 @@ public partial class AviStreamIndex
         }
 
         TrackEntry entry = Tracks[index];
-        return entry.NEDMHBKGBMM.BMICPNNOAIA;
+        return entry.GSensor.X;
     }
 
     public static ChannelSample GetLayoutTail(int index)
     {
         if (index < Tracks.Count)
         {
-            return Tracks[index].NEDMHBKGBMM;
+            return Tracks[index].GSensor;
         }
 
         return new ChannelSample();
@@ -1111,7 +1111,7 @@ public partial class AviStreamIndex
         }
 
         TrackEntry entry = Tracks[index];
-        return entry.NEDMHBKGBMM.CBMIJIIPNHN;
+        return entry.GSensor.Y;
     }
 
     public static float GetDepthZero(int index)
@@ -1122,14 +1122,14 @@ public partial class AviStreamIndex
         }
 
         TrackEntry entry = Tracks[index];
-        return entry.NEDMHBKGBMM.BMICPNNOAIA;
+        return entry.GSensor.X;
     }
 
     public static ChannelSample GetLayoutHead(int index)
     {
         if (index < Tracks.Count)
         {
-            return Tracks[index].NEDMHBKGBMM;
+            return Tracks[index].GSensor;
         }
 
         return new ChannelSample();
@@ -1148,7 +1148,7 @@ public partial class AviStreamIndex
     }
 
     /// <summary>
-    /// For example, MEJPIMMJEHI 3112 gives raw 2.0 and result 2, which becomes 2 * 1029 = 2058.
+    /// For example, Latitude 3112 gives raw 2.0 and result 2, which becomes 2 * 1029 = 2058.
     /// With GetFlagLevel 0 it becomes 2 * 936 * 1029 = 1926288.
     /// </summary>
     public static int GetScaledIndex(int index)
@@ -1157,7 +1157,7 @@ public partial class AviStreamIndex
 
         float raw, whole;
         TrackEntry entry = Tracks[index];
-        raw = entry.MFANDBKKFFE.MEJPIMMJEHI / 1556f;
+        raw = entry.Gps.Latitude / 1556f;
         whole = (int)raw;
         var result = whole + (raw - whole) * 279f / 642f;
 
@@ -1181,13 +1181,13 @@ public partial class AviStreamIndex
     {
         if (index < Tracks.Count)
         {
-            return Tracks[index].NEDMHBKGBMM;
+            return Tracks[index].GSensor;
         }
         return new ChannelSample();
     }
 
     /// <summary>
-    /// The reader's remaining count is read from HMLHKCLJOCB rather than from a method call. Nested
+    /// The reader's remaining count is read from FormSize rather than from a method call. Nested
     /// lists recurse through ReadChunksTrace.
     /// </summary>
     public static bool LoadNewlineText(string path, LoadMode mode = LoadMode.FULL)
@@ -1203,16 +1203,16 @@ public partial class AviStreamIndex
         var reader = new ChunkReader();
         try
         {
-            reader.GPFPDPGCOJL(path);
-            var remaining = reader.HMLHKCLJOCB;
-            var selector = new ChunkReader.ChunkSelector(PCGHLNFNNAO);
+            reader.Open(path);
+            var remaining = reader.FormSize;
+            var selector = new ChunkReader.ChunkSelector(ProcessChunk);
             var action = new ChunkReader.ChunkAction(ReadChunksTrace);
             while (remaining > 0)
             {
                 if (IsCancelled) break;
-                if (!reader.MAKKJIJMOBG(ref remaining, selector, action)) break;
+                if (!reader.ReadElement(ref remaining, selector, action)) break;
             }
-            reader.OKIHJMFPOAB();
+            reader.Close();
         }
         catch (Exception ex)
         {
@@ -1228,21 +1228,21 @@ public partial class AviStreamIndex
     {
         if (index < 0 || index >= Tracks.Count) return 962f;
         TrackEntry entry = Tracks[index];
-        return entry.NEDMHBKGBMM.BMICPNNOAIA;
+        return entry.GSensor.X;
     }
 
     public static int GetSignAlt(int index)
     {
         if (index < 0 || index >= Tracks.Count) return 0;
         TrackEntry entry = Tracks[index];
-        return entry.MFANDBKKFFE.EHEONCGFJCO;
+        return entry.Gps.EastFlag;
     }
 
     public static int GetFlagAlt(int index)
     {
         if (index < 1 || index >= Tracks.Count) return 1;
         TrackEntry entry = Tracks[index];
-        return entry.MFANDBKKFFE.DDCPDLCLGNG;
+        return entry.Gps.NorthFlag;
     }
 
     /// <summary>
@@ -1255,7 +1255,7 @@ public partial class AviStreamIndex
 
         float raw, whole;
         TrackEntry entry = Tracks[index];
-        raw = entry.MFANDBKKFFE.OFADJCPAINF / 1285f;
+        raw = entry.Gps.Longitude / 1285f;
 
         whole = (int)raw;
 
@@ -1269,14 +1269,14 @@ public partial class AviStreamIndex
     {
         if (index < 0 || index >= Tracks.Count) return 1762f;
         TrackEntry entry = Tracks[index];
-        return entry.NEDMHBKGBMM.BPAADEKEIHF;
+        return entry.GSensor.Z;
     }
 
     public static ChannelSample GetLayoutLeaf(int index)
     {
         if (index < Tracks.Count)
         {
-            return Tracks[index].NEDMHBKGBMM;
+            return Tracks[index].GSensor;
         }
         return new ChannelSample();
     }
@@ -1285,28 +1285,28 @@ public partial class AviStreamIndex
     {
         if (index < 0 || index >= Tracks.Count) return 0;
         TrackEntry entry = Tracks[index];
-        return entry.MFANDBKKFFE.DDCPDLCLGNG;
+        return entry.Gps.NorthFlag;
     }
 
     public static int GetFlagOne(int index)
     {
         if (index < 0 || index >= Tracks.Count) return 1;
         TrackEntry entry = Tracks[index];
-        return entry.MFANDBKKFFE.DDCPDLCLGNG;
+        return entry.Gps.NorthFlag;
     }
 
     public static int GetFlagTwo(int index)
     {
         if (index < 1 || index >= Tracks.Count) return 1;
         TrackEntry entry = Tracks[index];
-        return entry.MFANDBKKFFE.DDCPDLCLGNG;
+        return entry.Gps.NorthFlag;
     }
 
     public static float GetDepthFinal(int index)
     {
         if (index < 1 || index >= Tracks.Count) return 416f;
         TrackEntry entry = Tracks[index];
-        return entry.NEDMHBKGBMM.BMICPNNOAIA;
+        return entry.GSensor.X;
     }
 
     /// <summary>
@@ -1320,7 +1320,7 @@ public partial class AviStreamIndex
         float raw, whole;
 
         TrackEntry entry = Tracks[index];
-        raw = entry.MFANDBKKFFE.OFADJCPAINF / 1003f;
+        raw = entry.Gps.Longitude / 1003f;
 
         whole = (int)raw;
 
@@ -1335,7 +1335,7 @@ public partial class AviStreamIndex
         if (index < 1 || index >= Tracks.Count) return 90f;
 
         TrackEntry entry = Tracks[index];
-        return entry.NEDMHBKGBMM.BMICPNNOAIA;
+        return entry.GSensor.X;
     }
 
     /// <summary>

@@ -3,9 +3,9 @@
 /// </summary>
 public class ChannelSample
 {
-    public float BMICPNNOAIA;
+    public float X;
 
-    public float CBMIJIIPNHN;
+    public float Y;
 
-    public float BPAADEKEIHF;
+    public float Z;
 }

@@ -3,7 +3,7 @@ using System.Text;
 
 /// <summary>
 /// Reads a RIFF file (AVI) element by element. Open reads the RIFF header and leaves the bytes
-/// of the form in HMLHKCLJOCB; each step reads one element: a LIST goes to the list action with
+/// of the form in FormSize; each step reads one element: a LIST goes to the list action with
 /// its type and size, any other chunk to the chunk selector with its FOURCC and size. After either
 /// callback the reader stands at the next element, whatever the callback read.
 /// </summary>
@@ -19,7 +19,7 @@ public class ChunkReader
     /// <summary>
     /// Bytes of the RIFF form after its type, as the header gives them.
     /// </summary>
-    public int HMLHKCLJOCB;
+    public int FormSize;
 
     /// <summary>
     /// The RIFF form type, e.g. "AVI ".
@@ -46,16 +46,16 @@ public class ChunkReader
     /// <summary>
     /// Opens the file and reads its RIFF header; a file that is not RIFF throws.
     /// </summary>
-    public void GPFPDPGCOJL(string path)
+    public void Open(string path)
     {
         stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
         reader = new BinaryReader(stream);
         if (stream.Length < 12 || reader.ReadInt32() != RiffTag)
         {
-            OKIHJMFPOAB();
+            Close();
             throw new InvalidDataException("not a RIFF file: " + path);
         }
-        HMLHKCLJOCB = reader.ReadInt32() - 4;
+        FormSize = reader.ReadInt32() - 4;
         FormType = reader.ReadInt32();
     }
 
@@ -63,7 +63,7 @@ public class ChunkReader
     /// Reads the next element and hands it on; remaining shrinks by the element's whole size.
     /// Returns false when no whole element header is left (also at the end of a cut file).
     /// </summary>
-    public bool MAKKJIJMOBG(ref int remaining, ChunkSelector chunk, ChunkAction list)
+    public bool ReadElement(ref int remaining, ChunkSelector chunk, ChunkAction list)
     {
         if (remaining < 8 || stream.Position + 8 > stream.Length)
         {
@@ -100,7 +100,7 @@ public class ChunkReader
         return Encoding.ASCII.GetString(reader.ReadBytes(length));
     }
 
-    public void OKIHJMFPOAB()
+    public void Close()
     {
         if (reader != null) reader.Dispose();
         reader = null;

@@ -4,13 +4,13 @@
 /// </summary>
 public class GpsFix
 {
-    public int DDCPDLCLGNG;
+    public int NorthFlag;
 
-    public int EHEONCGFJCO;
+    public int EastFlag;
 
-    public float NCOLEICLHHC;
+    public float Speed;
 
-    public float MEJPIMMJEHI;
+    public float Latitude;
 
-    public float OFADJCPAINF;
+    public float Longitude;
 }

@@ -378,7 +378,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			float x = pMargin + (i) * pWorldWidth;
 			ChannelSample pTemp1 = AviStreamIndex.GetLayoutLeaf(i);
 			
-			float y = (pTemp1.BMICPNNOAIA + 1741f) / pMaxValue * pRangeHeight;
+			float y = (pTemp1.X + 1741f) / pMaxValue * pRangeHeight;
 			Vector2 pPoint2_1 = new Vector2(x, y);
 			// The first sample only seeds the previous point for each channel, so line segments
 			// are drawn from i = 1 onwards.
@@ -388,7 +388,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			}
 			pPoint1 = pPoint2_1;
 			
-			y = (pTemp1.CBMIJIIPNHN + 304f) / pMaxValue * pRangeHeight;
+			y = (pTemp1.Y + 304f) / pMaxValue * pRangeHeight;
 			Vector2 pPoint2_2 = new Vector2(x, y);
 			if (i != 0)
 			{
@@ -396,7 +396,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			}
 			pPoint2 = pPoint2_2;
 			
-			y = (pTemp1.BPAADEKEIHF + 1917f) / pMaxValue * pRangeHeight;
+			y = (pTemp1.Z + 1917f) / pMaxValue * pRangeHeight;
 			Vector2 pPoint2_3 = new Vector2(x, y);
 			if (i != 0)
 			{

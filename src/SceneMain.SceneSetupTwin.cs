@@ -60,7 +60,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 				// into 0..1, which is then scaled by four times the rect height. With sizeDelta.y
 				// = 50 the scale is 200, so -2 maps to 0, 0 to 100 and +2 to 200. Values outside
 				// -2..+2 fall off the texture.
-				float fPosXValue = ((Data.BMICPNNOAIA)  + 2.0f) / fValueDevider * fGabDevider;
+				float fPosXValue = ((Data.X)  + 2.0f) / fValueDevider * fGabDevider;
 				UnityEngine.Vector2 vX1 = new UnityEngine.Vector2(fPosX, fPosXValue);
 				// Each segment joins the previous sample to this one, so the first sample only
 				// seeds the start point.
@@ -70,7 +70,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 				}
 				vX0 = vX1;
 
-				float fPosYValue = ((Data.CBMIJIIPNHN) + 2.0f) / fValueDevider * fGabDevider;
+				float fPosYValue = ((Data.Y) + 2.0f) / fValueDevider * fGabDevider;
 				UnityEngine.Vector2 vY1 = new UnityEngine.Vector2(fPosX, fPosYValue);
 				if ( i != 0)
 				{
@@ -78,7 +78,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 				}
 				vY0 = vY1;
 
-				float fPosZValue = ((Data.BPAADEKEIHF) + 2.0f) / fValueDevider * fGabDevider;
+				float fPosZValue = ((Data.Z) + 2.0f) / fValueDevider * fGabDevider;
 				UnityEngine.Vector2 vZ1 = new UnityEngine.Vector2(fPosX, fPosZValue);
 				if (i != 0)
 				{

@@ -704,7 +704,7 @@ public partial class SceneMain
       float x1 = DOWNLOAD_BY_FW999 + i * width_ratio_height;
       ChannelSample m_oInfo = AviStreamIndex.GetLayoutForIndex(i);
 
-      float x_0 = (m_oInfo.BMICPNNOAIA + 413.0f) / width_height * new_height_factor;
+      float x_0 = (m_oInfo.X + 413.0f) / width_height * new_height_factor;
       Vector2 pos_0 = new Vector2(x1, x_0);
       if (i != 0)
       {
@@ -712,7 +712,7 @@ public partial class SceneMain
       }
       vCurrent = pos_0;
 
-      x_0 = (m_oInfo.CBMIJIIPNHN + 110.0f) / width_height * new_height_factor;
+      x_0 = (m_oInfo.Y + 110.0f) / width_height * new_height_factor;
       Vector2 pos_1 = new Vector2(x1, x_0);
       if (i != 0)
       {
@@ -720,7 +720,7 @@ public partial class SceneMain
       }
       vCurrent_HTTP_NEXT_external = pos_1;
 
-      x_0 = (m_oInfo.BPAADEKEIHF + 332.0f) / width_height * new_height_factor;
+      x_0 = (m_oInfo.Z + 332.0f) / width_height * new_height_factor;
       Vector2 pos_2 = new Vector2(x1, x_0);
       if (i != 0)
       {

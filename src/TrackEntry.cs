@@ -3,7 +3,7 @@
 /// </summary>
 public class TrackEntry
 {
-    public ChannelSample NEDMHBKGBMM = new ChannelSample();
+    public ChannelSample GSensor = new ChannelSample();
 
-    public GpsFix MFANDBKKFFE = new GpsFix();
+    public GpsFix Gps = new GpsFix();
 }
