@@ -12,7 +12,7 @@ class AudioOutputGroup {
 	/// <summary>
 	/// A null array counts as ready, so callers still guard on outputs being non-null.
 	/// </summary>
-	public bool AllOutputsReady { get { if (outputs != null) foreach (var output in outputs) if (output == null || output.ONNOGNDKEIM == null) return false; return true; } }
+	public bool AllOutputsReady { get { if (outputs != null) foreach (var output in outputs) if (output == null || output.AudioSource == null) return false; return true; } }
 	public void PlayAll() {
 		if (outputs != null && AllOutputsReady) {
 			foreach (var output in outputs)
@@ -22,7 +22,7 @@ class AudioOutputGroup {
 	/// <summary>
 	/// If the outputs are not ready, this returns true without checking any buffer.
 	/// </summary>
-	public bool AllBuffersAssigned { get { if (outputs != null && AllOutputsReady) foreach (var output in outputs) if (output.MFEJBANNKLD == null) return false; return true; } }
+	public bool AllBuffersAssigned { get { if (outputs != null && AllOutputsReady) foreach (var output in outputs) if (output.SampleBuffer == null) return false; return true; } }
 	public void PlayEveryOutput() {
 		if (outputs != null && AllOutputsReady) {
 			foreach (var output in outputs)
@@ -30,7 +30,7 @@ class AudioOutputGroup {
 		}
 	}
 	public AudioSource[] Sources {
-		get { List<AudioSource> sources = new List<AudioSource>(); if (outputs != null && AllOutputsReady) foreach (var output in outputs) sources.Add(output.ONNOGNDKEIM); return sources.ToArray(); }
+		get { List<AudioSource> sources = new List<AudioSource>(); if (outputs != null && AllOutputsReady) foreach (var output in outputs) sources.Add(output.AudioSource); return sources.ToArray(); }
 	}
 	public void ClearAllHandlers() {
 		if (outputs != null && AllOutputsReady) {
@@ -44,7 +44,7 @@ class AudioOutputGroup {
 	/// <summary>
 	/// Only the first output whose id matches gets the buffer; false means no match or not ready.
 	/// </summary>
-	public bool TrySetBufferForeach(int id, float[] buffer) { if (outputs != null && AllOutputsReady) foreach (var output in outputs) if (output.NAOACAHCLFN == id) { output.MFEJBANNKLD = buffer; return true; } return false; }
+	public bool TrySetBufferForeach(int id, float[] buffer) { if (outputs != null && AllOutputsReady) foreach (var output in outputs) if (output.OutputId == id) { output.SampleBuffer = buffer; return true; } return false; }
 	public void StopEveryOutput() {
 		if (outputs != null && AllOutputsReady) {
 			foreach (var output in outputs)
@@ -54,7 +54,7 @@ class AudioOutputGroup {
 	public void SubscribeAllHandlers(System.Action<int, float[], UMP.AudioOutput.AudioSampleFormat> handler) {
 		if (outputs != null && AllOutputsReady) {
 			foreach (var output in outputs)
-				output.AOCGLGPLEOH += handler;
+				output.SamplesRequested += handler;
 		}
 	}
 	/// <summary>
@@ -70,7 +70,7 @@ class AudioOutputGroup {
 	public void ClearBufferAssignments() {
 		if (outputs != null && AllOutputsReady) {
 			foreach (var output in outputs)
-				output.MFEJBANNKLD = null;
+				output.SampleBuffer = null;
 		}
 	}
 	public void PauseAllEach() {

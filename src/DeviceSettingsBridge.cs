@@ -27,23 +27,23 @@ public class DeviceSettingsBridge {
                     string[] parts = stats.Split(new char[] { '@' });
                     // TryParse writes 0 into the field when a part fails to parse, overwriting its
                     // previous value.
-                    int.TryParse(parts[0], out mediaSettings.JANMKLHNDCN);
+                    int.TryParse(parts[0], out mediaSettings.ReadBytes);
                     // float.TryParse uses the current culture, so the decimal separator must match
                     // the device locale.
-                    float.TryParse(parts[1], out mediaSettings.DOABBHGJACJ);
-                    int.TryParse(parts[2], out mediaSettings.DNIEPECNHEA);
-                    float.TryParse(parts[3], out mediaSettings.OACNAEHOMPJ);
-                    int.TryParse(parts[4], out mediaSettings.CBNPHKPHMIC);
-                    int.TryParse(parts[5], out mediaSettings.NBDNPENLECO);
-                    int.TryParse(parts[6], out mediaSettings.MENHECBCIDG);
-                    int.TryParse(parts[7], out mediaSettings.AAPALFHEEBA);
-                    int.TryParse(parts[8], out mediaSettings.BIFHGGDAJGB);
-                    int.TryParse(parts[9], out mediaSettings.KIHPMMJPOMH);
-                    int.TryParse(parts[10], out mediaSettings.IIBDHINFKDG);
-                    int.TryParse(parts[11], out mediaSettings.KMGOBGGJICP);
-                    int.TryParse(parts[12], out mediaSettings.LELBFAOBCBI);
-                    int.TryParse(parts[13], out mediaSettings.JELLPGMNPJE);
-                    float.TryParse(parts[14], out mediaSettings.AJONKIMJFKB);
+                    float.TryParse(parts[1], out mediaSettings.InputBitrate);
+                    int.TryParse(parts[2], out mediaSettings.DemuxReadBytes);
+                    float.TryParse(parts[3], out mediaSettings.DemuxBitrate);
+                    int.TryParse(parts[4], out mediaSettings.DemuxCorrupted);
+                    int.TryParse(parts[5], out mediaSettings.DemuxDiscontinuity);
+                    int.TryParse(parts[6], out mediaSettings.DecodedVideo);
+                    int.TryParse(parts[7], out mediaSettings.DecodedAudio);
+                    int.TryParse(parts[8], out mediaSettings.DisplayedPictures);
+                    int.TryParse(parts[9], out mediaSettings.LostPictures);
+                    int.TryParse(parts[10], out mediaSettings.PlayedAudioBuffers);
+                    int.TryParse(parts[11], out mediaSettings.LostAudioBuffers);
+                    int.TryParse(parts[12], out mediaSettings.SentPackets);
+                    int.TryParse(parts[13], out mediaSettings.SentBytes);
+                    float.TryParse(parts[14], out mediaSettings.SendBitrate);
                 }
             }
             return mediaSettings;

@@ -8,21 +8,21 @@ using System.Runtime.InteropServices;
 [StructLayout(LayoutKind.Sequential)]
 public struct MediaSettings
 {
-    public int JANMKLHNDCN;
-    public float DOABBHGJACJ;
-    public int DNIEPECNHEA;
-    public float OACNAEHOMPJ;
-    public int CBNPHKPHMIC;
-    public int NBDNPENLECO;
-    public int MENHECBCIDG;
-    public int AAPALFHEEBA;
-    public int BIFHGGDAJGB;
-    public int KIHPMMJPOMH;
-    public int IIBDHINFKDG;
-    public int KMGOBGGJICP;
-    public int LELBFAOBCBI;
-    public int JELLPGMNPJE;
-    public float AJONKIMJFKB;
+    public int ReadBytes;
+    public float InputBitrate;
+    public int DemuxReadBytes;
+    public float DemuxBitrate;
+    public int DemuxCorrupted;
+    public int DemuxDiscontinuity;
+    public int DecodedVideo;
+    public int DecodedAudio;
+    public int DisplayedPictures;
+    public int LostPictures;
+    public int PlayedAudioBuffers;
+    public int LostAudioBuffers;
+    public int SentPackets;
+    public int SentBytes;
+    public float SendBitrate;
 }
 
 /// <summary>libvlc_media_track_info_t: codec, id, type, profile, level, then audio or video.</summary>

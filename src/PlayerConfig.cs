@@ -11,7 +11,7 @@ using UnityEngine;
 public class PlayerConfig
 {
     /// <summary>Default caching, in milliseconds.</summary>
-    protected const int NINGLFHEEON = 300;
+    protected const int DefaultCachingValue = 300;
     private const string FixedSizeWidthKey = "fixed-size-width";
     private const string FixedSizeHeightKey = "fixed-size-height";
 
@@ -45,7 +45,7 @@ public class PlayerConfig
     /// Value of a key: for bool whether the key is present, otherwise the stored text converted
     /// to T (default when absent).
     /// </summary>
-    protected T BOBABBELMND<T>(string key)
+    protected T GetValue<T>(string key)
     {
         string value;
         bool present = options.TryGetValue(key, out value);
@@ -59,13 +59,13 @@ public class PlayerConfig
     }
 
     /// <summary>Sets a key's value.</summary>
-    protected void HEINGIPLAJI(string key, string value)
+    protected void SetValue(string key, string value)
     {
         options[key] = value;
     }
 
     /// <summary>Removes a key.</summary>
-    protected void POMAKJAPOEK(string key)
+    protected void RemoveOption(string key)
     {
         options.Remove(key);
     }
@@ -73,7 +73,7 @@ public class PlayerConfig
     /// <summary>Fixed size of the video buffer; zero lets the media decide.</summary>
     public Vector2 FixedVideoSize
     {
-        get { return new Vector2(BOBABBELMND<int>(FixedSizeWidthKey), BOBABBELMND<int>(FixedSizeHeightKey)); }
+        get { return new Vector2(GetValue<int>(FixedSizeWidthKey), GetValue<int>(FixedSizeHeightKey)); }
     }
 
     /// <summary>The native arguments joined by separator, e.g. ":file-caching=300\n--rtsp-tcp".</summary>

@@ -29,71 +29,71 @@ public class PlayerOptions : PlayerConfig {
 	}
 	public bool VideoToolboxWaitAsync {
 		get {
-			return (base.BOBABBELMND<bool>(":videotoolbox-wait-async"));
+			return (base.GetValue<bool>(":videotoolbox-wait-async"));
 		}
 		set {
 			// This flag is only stored while VideoToolboxAsync is on. Set VideoToolboxAsync first,
 			// or a true value here is dropped.
 			if (this.VideoToolboxAsync && value) {
-				base.HEINGIPLAJI(":videotoolbox-wait-async", string.Empty);
+				base.SetValue(":videotoolbox-wait-async", string.Empty);
 			} else {
-				base.POMAKJAPOEK(":videotoolbox-wait-async");
+				base.RemoveOption(":videotoolbox-wait-async");
 			}
 		}
 	}
 	public int MaxBufferSize {
 		get {
-			return (base.BOBABBELMND<int>(":max-buffer-size"));
+			return (base.GetValue<int>(":max-buffer-size"));
 		}
 		set {
-			base.HEINGIPLAJI(":max-buffer-size", value.ToString());
+			base.SetValue(":max-buffer-size", value.ToString());
 		}
 	}
 	public bool InfiniteBuffer {
 		get {
-			return (base.BOBABBELMND<bool>(":infbuf"));
+			return (base.GetValue<bool>(":infbuf"));
 		}
 		set {
 			// Boolean options are stored as a key with an empty value when true and removed when
 			// false.
 			if (value) {
-				base.HEINGIPLAJI(":infbuf", string.Empty);
+				base.SetValue(":infbuf", string.Empty);
 			} else {
-				base.POMAKJAPOEK(":infbuf");
+				base.RemoveOption(":infbuf");
 			}
 		}
 	}
 	public int MaxFps {
 		get {
-			return (base.BOBABBELMND<int>(":max-fps"));
+			return (base.GetValue<int>(":max-fps"));
 		}
 		set {
-			base.HEINGIPLAJI(":max-fps", value.ToString());
+			base.SetValue(":max-fps", value.ToString());
 		}
 	}
 	public bool VideoToolboxAsync {
 		get {
-			return (base.BOBABBELMND<bool>(":videotoolbox-async"));
+			return (base.GetValue<bool>(":videotoolbox-async"));
 		}
 		set {
 			// Async decoding is only kept while VideoToolbox is on. Turning VideoToolbox off later
 			// does not clear this key.
 			if (this.VideoToolbox && value) {
-				base.HEINGIPLAJI(":videotoolbox-async", string.Empty);
+				base.SetValue(":videotoolbox-async", string.Empty);
 			} else {
-				base.POMAKJAPOEK(":videotoolbox-async");
+				base.RemoveOption(":videotoolbox-async");
 			}
 		}
 	}
 	public bool PacketBuffering {
 		get {
-			return (base.BOBABBELMND<bool>(":packet-buffering"));
+			return (base.GetValue<bool>(":packet-buffering"));
 		}
 		set {
 			if (value) {
-				base.HEINGIPLAJI(":packet-buffering", string.Empty);
+				base.SetValue(":packet-buffering", string.Empty);
 			} else {
-				base.POMAKJAPOEK(":packet-buffering");
+				base.RemoveOption(":packet-buffering");
 			}
 		}
 	}
@@ -101,7 +101,7 @@ public class PlayerOptions : PlayerConfig {
 		get {
 			// The stored text is read back as an int and cast unchecked, so a value outside 1 or 2
 			// still comes out as a PlayerBackend.
-			return ((PlayerOptions.PlayerBackend)base.BOBABBELMND<int>(":player-type"));
+			return ((PlayerOptions.PlayerBackend)base.GetValue<int>(":player-type"));
 		}
 		set {
 			UMP.UMPSettings settings = UMP.UMPSettings.Instance;
@@ -121,38 +121,38 @@ public class PlayerOptions : PlayerConfig {
 					}
 				}
 			}
-			base.HEINGIPLAJI(":player-type", ((int)selected).ToString());
+			base.SetValue(":player-type", ((int)selected).ToString());
 		}
 	}
 	public int MinFrames {
 		get {
-			return (base.BOBABBELMND<int>(":min-frames"));
+			return (base.GetValue<int>(":min-frames"));
 		}
 		set {
-			base.HEINGIPLAJI(":min-frames", value.ToString());
+			base.SetValue(":min-frames", value.ToString());
 		}
 	}
 	public bool FlipVertically {
 		get {
-			return (base.BOBABBELMND<bool>(":flip-vertically"));
+			return (base.GetValue<bool>(":flip-vertically"));
 		}
 		set {
 			if (value) {
-				base.HEINGIPLAJI(":flip-vertically", string.Empty);
+				base.SetValue(":flip-vertically", string.Empty);
 			} else {
-				base.POMAKJAPOEK(":flip-vertically");
+				base.RemoveOption(":flip-vertically");
 			}
 		}
 	}
 	public bool RtspTcp {
 		get {
-			return (base.BOBABBELMND<bool>(":rtsp-tcp"));
+			return (base.GetValue<bool>(":rtsp-tcp"));
 		}
 		set {
 			if (value) {
-				base.HEINGIPLAJI(":rtsp-tcp", string.Empty);
+				base.SetValue(":rtsp-tcp", string.Empty);
 			} else {
-				base.POMAKJAPOEK(":rtsp-tcp");
+				base.RemoveOption(":rtsp-tcp");
 			}
 		}
 	}
@@ -180,41 +180,41 @@ public class PlayerOptions : PlayerConfig {
 	}
 	public int MaxFrameWidth {
 		get {
-			return (base.BOBABBELMND<int>(":videotoolbox-max-frame-width"));
+			return (base.GetValue<int>(":videotoolbox-max-frame-width"));
 		}
 		set {
-			base.HEINGIPLAJI(":videotoolbox-max-frame-width", value.ToString());
+			base.SetValue(":videotoolbox-max-frame-width", value.ToString());
 		}
 	}
 	public bool VideoToolbox {
 		get {
-			return (base.BOBABBELMND<bool>(":videotoolbox"));
+			return (base.GetValue<bool>(":videotoolbox"));
 		}
 		set {
 			if (value) {
-				base.HEINGIPLAJI(":videotoolbox", string.Empty);
+				base.SetValue(":videotoolbox", string.Empty);
 			} else {
-				base.POMAKJAPOEK(":videotoolbox");
+				base.RemoveOption(":videotoolbox");
 			}
 		}
 	}
 	public int FrameDrop {
 		get {
-			return (base.BOBABBELMND<int>(":framedrop"));
+			return (base.GetValue<int>(":framedrop"));
 		}
 		set {
-			base.HEINGIPLAJI(":framedrop", value.ToString());
+			base.SetValue(":framedrop", value.ToString());
 		}
 	}
 	public bool PlayInBackground {
 		get {
-			return (base.BOBABBELMND<bool>(":play-in-background"));
+			return (base.GetValue<bool>(":play-in-background"));
 		}
 		set {
 			if (value) {
-				base.HEINGIPLAJI(":play-in-background", string.Empty);
+				base.SetValue(":play-in-background", string.Empty);
 			} else {
-				base.POMAKJAPOEK(":play-in-background");
+				base.RemoveOption(":play-in-background");
 			}
 		}
 	}

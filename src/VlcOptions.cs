@@ -35,60 +35,60 @@ public class VlcOptions : PlayerConfig
 	
 	public int FileCaching
 	{
-		get { return BOBABBELMND<int>(FileCachingKey); }
-		set { HEINGIPLAJI (FileCachingKey, value.ToString()); }
+		get { return GetValue<int>(FileCachingKey); }
+		set { SetValue (FileCachingKey, value.ToString()); }
 	}
 	public int LiveCaching
 	{
-		get { return BOBABBELMND<int>(LiveCachingKey); }
-		set { HEINGIPLAJI (LiveCachingKey, value.ToString()); }
+		get { return GetValue<int>(LiveCachingKey); }
+		set { SetValue (LiveCachingKey, value.ToString()); }
 	}
 	public int DiscCaching
 	{
-		get { return BOBABBELMND<int>(DiscCachingKey); }
-		set { HEINGIPLAJI (DiscCachingKey, value.ToString()); }
+		get { return GetValue<int>(DiscCachingKey); }
+		set { SetValue (DiscCachingKey, value.ToString()); }
 	}
 	public int NetworkCaching
 	{
-		get { return BOBABBELMND<int>(NetworkCachingKey); }
-		set { HEINGIPLAJI (NetworkCachingKey, value.ToString()); }
+		get { return GetValue<int>(NetworkCachingKey); }
+		set { SetValue (NetworkCachingKey, value.ToString()); }
 	}
 	
 	public int CrAverage
 	{
-		get { return BOBABBELMND<int>(CrAverageKey); }
-		set { HEINGIPLAJI (CrAverageKey, value.ToString()); }
+		get { return GetValue<int>(CrAverageKey); }
+		set { SetValue (CrAverageKey, value.ToString()); }
 	}
 	public PlayerConfig.OptionMode ClockSynchro
 	{
-		get { return (PlayerConfig.OptionMode) BOBABBELMND<int>(ClockSynchroKey); }
-		set { HEINGIPLAJI (ClockSynchroKey, ((int)value).ToString()); }
+		get { return (PlayerConfig.OptionMode) GetValue<int>(ClockSynchroKey); }
+		set { SetValue (ClockSynchroKey, ((int)value).ToString()); }
 	}
 	public int ClockJitter
 	{
-		get { return BOBABBELMND<int>(ClockJitterKey); }
-		set { HEINGIPLAJI (ClockJitterKey, value.ToString()); }
+		get { return GetValue<int>(ClockJitterKey); }
+		set { SetValue (ClockJitterKey, value.ToString()); }
 	}
 	public int SwscaleMode
 	{
-		get { return BOBABBELMND<int>(SwscaleModeKey); }
-		set { HEINGIPLAJI (SwscaleModeKey, value.ToString()); }
+		get { return GetValue<int>(SwscaleModeKey); }
+		set { SetValue (SwscaleModeKey, value.ToString()); }
 	}
 	
 	public bool FlipVertically
 	{
-		get { return BOBABBELMND<bool>(FlipVerticallyKey); }
+		get { return GetValue<bool>(FlipVerticallyKey); }
 		set {
-			if (value) HEINGIPLAJI (FlipVerticallyKey, string.Empty);
-			else POMAKJAPOEK(FlipVerticallyKey);
+			if (value) SetValue (FlipVerticallyKey, string.Empty);
+			else RemoveOption(FlipVerticallyKey);
 		}
 	}
 	public bool VideoBufferSize
 	{
-		get { return BOBABBELMND<bool>(VideoBufferSizeKey); }
+		get { return GetValue<bool>(VideoBufferSizeKey); }
 		set {
-			if (value) HEINGIPLAJI (VideoBufferSizeKey, string.Empty);
-			else POMAKJAPOEK(VideoBufferSizeKey);
+			if (value) SetValue (VideoBufferSizeKey, string.Empty);
+			else RemoveOption(VideoBufferSizeKey);
 		}
 	}
 	public void SetDuplicateOutput(bool display, string localPath)
@@ -98,25 +98,25 @@ public class VlcOptions : PlayerConfig
 			string O = "#duplicate{dst=file{dst=" + Path.GetFullPath(localPath) + "}";
 			O += display ? ",dst=display" : string.Empty;
 			O += "}";
-			HEINGIPLAJI (SoutKey, O);
+			SetValue (SoutKey, O);
 		}
 	}
 	///<summary>Whether enable H/W decoding</summary>
 	public PlayerConfig.OptionMode AvcodecHwState
 	{
-		get { return (PlayerConfig.OptionMode) BOBABBELMND<int>(AvcodecHwStateKey); }
+		get { return (PlayerConfig.OptionMode) GetValue<int>(AvcodecHwStateKey); }
 		set {
-			HEINGIPLAJI (AvcodecHwStateKey, ((int)value).ToString());
+			SetValue (AvcodecHwStateKey, ((int)value).ToString());
 			switch (value)
 			{
 				case PlayerConfig.OptionMode.Default:
-				HEINGIPLAJI(AvcodecHwKey, HardwareDecoders[UMPSettings.RuntimePlatformFolderName]);
+				SetValue(AvcodecHwKey, HardwareDecoders[UMPSettings.RuntimePlatformFolderName]);
 				break;
 				case PlayerConfig.OptionMode.Disable:
-				POMAKJAPOEK(AvcodecHwKey);
+				RemoveOption(AvcodecHwKey);
 				break;
 				default:
-				HEINGIPLAJI (AvcodecHwKey, "any");
+				SetValue (AvcodecHwKey, "any");
 				break;
 			}
 		}
@@ -124,34 +124,34 @@ public class VlcOptions : PlayerConfig
 	///<summary>Enable RTSP over TCP</summary>
 	public bool RtspTcp
 	{
-		get { return BOBABBELMND<bool>(RtspTcpKey); }
+		get { return GetValue<bool>(RtspTcpKey); }
 		set {
-			if (value) HEINGIPLAJI (RtspTcpKey, string.Empty);
-			else POMAKJAPOEK(RtspTcpKey);
+			if (value) SetValue (RtspTcpKey, string.Empty);
+			else RemoveOption(RtspTcpKey);
 		}
 	}
 	public string DirectxAudioDevice
 	{
-		get { return BOBABBELMND<string>(DirectxAudioDeviceKey); }
+		get { return GetValue<string>(DirectxAudioDeviceKey); }
 		set {
-			HEINGIPLAJI (DirectxAudioDeviceKey, value);
+			SetValue (DirectxAudioDeviceKey, value);
 		}
 	}
 	
 	public int PostprocQ
 	{
-		get { return BOBABBELMND<int>(PostprocQKey); }
-		set { HEINGIPLAJI (PostprocQKey, value.ToString()); }
+		get { return GetValue<int>(PostprocQKey); }
+		set { SetValue (PostprocQKey, value.ToString()); }
 	}
 	public VlcOptions(string[] args) : base(args)
 	{
 		BufferModeSetting = AudioMode.Disable;
 		AvcodecHwState = PlayerConfig.OptionMode.Default;
 		FlipVertically = true;
-		FileCaching = NINGLFHEEON;
-		LiveCaching = NINGLFHEEON;
-		DiscCaching = NINGLFHEEON;
-		NetworkCaching = NINGLFHEEON;
+		FileCaching = DefaultCachingValue;
+		LiveCaching = DefaultCachingValue;
+		DiscCaching = DefaultCachingValue;
+		NetworkCaching = DefaultCachingValue;
 		CrAverage = DefaultCrAverage;
 		ClockSynchro = PlayerConfig.OptionMode.Default;
 		ClockJitter = DefaultClockJitter;
@@ -159,96 +159,96 @@ public class VlcOptions : PlayerConfig
 	}
 	
 	public string GetFileUri()
-	{ return BOBABBELMND<string>("file://"); }
+	{ return GetValue<string>("file://"); }
 	public int GetFileUriCount()
-	{ return BOBABBELMND<int>("file://"); }
+	{ return GetValue<int>("file://"); }
 	public string GetPanelType()
-	{ return BOBABBELMND<string>("PanelType"); }
+	{ return GetValue<string>("PanelType"); }
 	public bool IsHttps()
-	{ return BOBABBELMND<bool>("https:"); }
+	{ return GetValue<bool>("https:"); }
 	public bool GetItemLogEnabled()
-	{ return BOBABBELMND<bool>("ItemLog"); }
+	{ return GetValue<bool>("ItemLog"); }
 	public int GetItemLogCount()
-	{ return BOBABBELMND<int>("ItemLog"); }
+	{ return GetValue<int>("ItemLog"); }
 	public bool GetThousand()
-	{ return BOBABBELMND<bool>("1000"); }
+	{ return GetValue<bool>("1000"); }
 	public int GetExpandedMediaStats()
-	{ return BOBABBELMND<int>("expandedGetMediaStats"); }
+	{ return GetValue<int>("expandedGetMediaStats"); }
 	public bool GetLabelEnabled()
-	{ return BOBABBELMND<bool>("Label"); }
+	{ return GetValue<bool>("Label"); }
 	public int GetButtonMax()
-	{ return BOBABBELMND<int>("ButtonMax"); }
+	{ return GetValue<int>("ButtonMax"); }
 	public int GetAacCount()
-	{ return BOBABBELMND<int>(".aac"); }
+	{ return GetValue<int>(".aac"); }
 	public int GetButtonSystem()
-	{ return BOBABBELMND<int>("ButtonSystem"); }
-	public void SetDateFormat(int value) => HEINGIPLAJI("{0:0000}-{1:00}-{2:00} {3:00}:{4:00}:{5:00}", value.ToString());
+	{ return GetValue<int>("ButtonSystem"); }
+	public void SetDateFormat(int value) => SetValue("{0:0000}-{1:00}-{2:00} {3:00}:{4:00}:{5:00}", value.ToString());
 	internal Action<LogDispatcher.LogEntry> GetCallbackHandler()
 	{ return eventCallback; }
-	public void SetMiPerHour(int value) => HEINGIPLAJI("Mi/h", value.ToString());
-	public void SetStopped(int value) => HEINGIPLAJI("Stopped", value.ToString());
+	public void SetMiPerHour(int value) => SetValue("Mi/h", value.ToString());
+	public void SetStopped(int value) => SetValue("Stopped", value.ToString());
 	public int GetJpgCount()
-	{ return BOBABBELMND<int>("jpg"); }
+	{ return GetValue<int>("jpg"); }
 	public int GetZeroTime()
-	{ return BOBABBELMND<int>("00:00"); }
+	{ return GetValue<int>("00:00"); }
 	public int GetClosingParen()
-	{ return BOBABBELMND<int>(")"); }
-	public void SetEmptyText(string value) { HEINGIPLAJI("", value); }
-	public void SetSettingsMode(PlayerConfig.OptionMode value) { HEINGIPLAJI("설정", ((int)value).ToString()); }
-	public void SetPanelNormalTitle(int value) => HEINGIPLAJI("PanelNormalTitle", value.ToString());
+	{ return GetValue<int>(")"); }
+	public void SetEmptyText(string value) { SetValue("", value); }
+	public void SetSettingsMode(PlayerConfig.OptionMode value) { SetValue("설정", ((int)value).ToString()); }
+	public void SetPanelNormalTitle(int value) => SetValue("PanelNormalTitle", value.ToString());
 	
 	public bool GetD2Enabled()
-	{ return BOBABBELMND<bool>("D2"); }
+	{ return GetValue<bool>("D2"); }
 	public string GetPanelSaveVideo()
-	{ return BOBABBELMND<string>("PanelSaveVideo"); }
+	{ return GetValue<string>("PanelSaveVideo"); }
 	public int GetSlashCount()
-	{ return BOBABBELMND<int>("/"); }
+	{ return GetValue<int>("/"); }
 	public int GetF1Count()
-	{ return BOBABBELMND<int>("F1"); }
+	{ return GetValue<int>("F1"); }
 	public bool GetButtonUnitMile()
-	{ return BOBABBELMND<bool>("ButtonUnitMile"); }
+	{ return GetValue<bool>("ButtonUnitMile"); }
 	public bool GetImagePlay()
-	{ return BOBABBELMND<bool>("ImagePlay"); }
+	{ return GetValue<bool>("ImagePlay"); }
 	public bool GetBoundedText()
-	{ return BOBABBELMND<bool>("Bounded text: "); }
+	{ return GetValue<bool>("Bounded text: "); }
 	public int GetUrlCount()
-	{ return BOBABBELMND<int>("url"); }
+	{ return GetValue<int>("url"); }
 	public bool GetAviEnabled()
-	{ return BOBABBELMND<bool>("_EVT_2.AVI"); }
+	{ return GetValue<bool>("_EVT_2.AVI"); }
 	public PlayerConfig.OptionMode GetToggleCheck()
-	{ return (PlayerConfig.OptionMode) BOBABBELMND<int>("ToggleCheck"); }
+	{ return (PlayerConfig.OptionMode) GetValue<int>("ToggleCheck"); }
 	public PlayerConfig.OptionMode GetUnitKind()
-	{ return (PlayerConfig.OptionMode) BOBABBELMND<int>("단위"); }
+	{ return (PlayerConfig.OptionMode) GetValue<int>("단위"); }
 	public int GetDownloadingDocumentCount()
-	{ return BOBABBELMND<int>("Downloading document..."); }
+	{ return GetValue<int>("Downloading document..."); }
 	public PlayerConfig.OptionMode GetDylib()
-	{ return (PlayerConfig.OptionMode) BOBABBELMND<int>("dylib"); }
+	{ return (PlayerConfig.OptionMode) GetValue<int>("dylib"); }
 	public PlayerConfig.OptionMode GetInstallDir()
-	{ return (PlayerConfig.OptionMode) BOBABBELMND<int>("InstallDir"); }
+	{ return (PlayerConfig.OptionMode) GetValue<int>("InstallDir"); }
 	public PlayerConfig.OptionMode GetTimeZoneOffset()
-	{ return (PlayerConfig.OptionMode) BOBABBELMND<int>("+11:30"); }
+	{ return (PlayerConfig.OptionMode) GetValue<int>("+11:30"); }
 	public PlayerConfig.OptionMode GetNewlineMode()
-	{ return (PlayerConfig.OptionMode) BOBABBELMND<int>("\n"); }
+	{ return (PlayerConfig.OptionMode) GetValue<int>("\n"); }
 	public int GetBufferingState()
-	{ return BOBABBELMND<int>(" (Buffering)"); }
+	{ return GetValue<int>(" (Buffering)"); }
 	public PlayerConfig.OptionMode GetAssets()
-	{ return (PlayerConfig.OptionMode) BOBABBELMND<int>("Assets"); }
+	{ return (PlayerConfig.OptionMode) GetValue<int>("Assets"); }
 	public PlayerConfig.OptionMode GetPanel()
-	{ return (PlayerConfig.OptionMode) BOBABBELMND<int>("Panel"); }
+	{ return (PlayerConfig.OptionMode) GetValue<int>("Panel"); }
 	public int GetTLangLoad()
-	{ return BOBABBELMND<int>("TLang.Load() "); }
+	{ return GetValue<int>("TLang.Load() "); }
 	internal Action<LogDispatcher.LogEntry> GetPlayerCallback()
 	{ return eventCallback; }
 	public bool GetPanelMemory()
-	{ return BOBABBELMND<bool>("PanelMemory"); }
+	{ return GetValue<bool>("PanelMemory"); }
 	public bool GetTrack1()
-	{ return BOBABBELMND<bool>("Track 1"); }
+	{ return GetValue<bool>("Track 1"); }
 	public bool GetVideoToolboxWait()
-	{ return BOBABBELMND<bool>(":videotoolbox-wait-async"); }
+	{ return GetValue<bool>(":videotoolbox-wait-async"); }
 	public bool GetTwentyFive()
-	{ return BOBABBELMND<bool>("25"); }
+	{ return GetValue<bool>("25"); }
 	public bool GetMonday()
-	{ return BOBABBELMND<bool>("월요일"); }
+	{ return GetValue<bool>("월요일"); }
 	internal Action<LogDispatcher.LogEntry> GetEventHandler()
 	{ return eventCallback; }
 	internal Action<LogDispatcher.LogEntry> PlayerEventCallback { get => eventCallback; set => eventCallback = value; }
@@ -281,23 +281,23 @@ public class VlcOptions : PlayerConfig
 	[System.Diagnostics.DebuggerBrowsableAttribute (System.Diagnostics.DebuggerBrowsableState.Never)] private UMP.AudioOutput[] audioOutputs;
 	public void SetTextEnabled(bool value)
 	{
-		if (value) HEINGIPLAJI("Text", string.Empty);
-		else POMAKJAPOEK("ToggleSlowMotion");
+		if (value) SetValue("Text", string.Empty);
+		else RemoveOption("ToggleSlowMotion");
 	}
-	public void SetKm(int value) => HEINGIPLAJI("Km", value.ToString());
+	public void SetKm(int value) => SetValue("Km", value.ToString());
 	public void SetPanelVisible(bool value)
 	{
-		if (value) HEINGIPLAJI("Panel", string.Empty);
-		else POMAKJAPOEK("25");
+		if (value) SetValue("Panel", string.Empty);
+		else RemoveOption("25");
 	}
-	public void SetSeparator(int value) => HEINGIPLAJI(" : ", value.ToString());
-	public void SetLabel(int value) => HEINGIPLAJI("Label", value.ToString());
-	public void SetFormattedStats(int value) => HEINGIPLAJI("{0:F2} ({1})\n{2:F2} ({3})", value.ToString());
-	public void SetPanelF(int value) => HEINGIPLAJI("PanelF", value.ToString());
+	public void SetSeparator(int value) => SetValue(" : ", value.ToString());
+	public void SetLabel(int value) => SetValue("Label", value.ToString());
+	public void SetFormattedStats(int value) => SetValue("{0:F2} ({1})\n{2:F2} ({3})", value.ToString());
+	public void SetPanelF(int value) => SetValue("PanelF", value.ToString());
 	public void SetTextCal(bool value)
 	{
-		if (value) HEINGIPLAJI("TextCal", string.Empty);
-		else POMAKJAPOEK("TextUse");
+		if (value) SetValue("TextCal", string.Empty);
+		else RemoveOption("TextUse");
 	}
 	public void SetAndroidDisplay(bool display, string localPath)
 	{
@@ -306,82 +306,82 @@ public class VlcOptions : PlayerConfig
 			string O = "android_display,none" + Path.GetFullPath(localPath) + "ToggleTripTime";
 			O += display ? "Km/h" : string.Empty;
 			O += "Toggle2";
-			HEINGIPLAJI("PanelScreen", O);
+			SetValue("PanelScreen", O);
 		}
 	}
 	public void SetPanel29(bool value)
 	{
-		if (value) HEINGIPLAJI("29", string.Empty);
-		else POMAKJAPOEK("Panel");
+		if (value) SetValue("29", string.Empty);
+		else RemoveOption("Panel");
 	}
-	public void SetMode3(PlayerConfig.OptionMode value) => HEINGIPLAJI("3", ((int)value).ToString());
+	public void SetMode3(PlayerConfig.OptionMode value) => SetValue("3", ((int)value).ToString());
 	public void SetSaveFileAsync(bool value)
 	{
-		if (value) HEINGIPLAJI("+11:30", string.Empty);
-		else POMAKJAPOEK("Save File Async");
+		if (value) SetValue("+11:30", string.Empty);
+		else RemoveOption("Save File Async");
 	}
 	public void SetPdfLink(bool value)
 	{
-		if (value) HEINGIPLAJI("PDFLink", string.Empty);
-		else POMAKJAPOEK("&");
+		if (value) SetValue("PDFLink", string.Empty);
+		else RemoveOption("&");
 	}
 	public void SetToggleOff(bool value)
 	{
-		if (value) HEINGIPLAJI("ToggleOff", string.Empty);
-		else POMAKJAPOEK("설정");
+		if (value) SetValue("ToggleOff", string.Empty);
+		else RemoveOption("설정");
 	}
 	public void SetPanelEnabled(bool value)
 	{
-		if (value) HEINGIPLAJI("Panel", string.Empty);
-		else POMAKJAPOEK("ButtonUnitMile");
+		if (value) SetValue("Panel", string.Empty);
+		else RemoveOption("ButtonUnitMile");
 	}
 	public void SetThursday(PlayerConfig.OptionMode value)
 	{
-		HEINGIPLAJI("목요일", ((int)value).ToString());
+		SetValue("목요일", ((int)value).ToString());
 	}
-	public void SetHoe(int value) => HEINGIPLAJI("회", value.ToString());
-	public void SetTimeFormat(int value) => HEINGIPLAJI("{0:D2}:{1:D2}", value.ToString());
-	public void SetFriday(int value) => HEINGIPLAJI("금요일", value.ToString());
+	public void SetHoe(int value) => SetValue("회", value.ToString());
+	public void SetTimeFormat(int value) => SetValue("{0:D2}:{1:D2}", value.ToString());
+	public void SetFriday(int value) => SetValue("금요일", value.ToString());
 	public void SetToggleMid(bool value)
 	{
-		if (value) HEINGIPLAJI("ToggleMid", string.Empty);
-		else POMAKJAPOEK("D2");
+		if (value) SetValue("ToggleMid", string.Empty);
+		else RemoveOption("D2");
 	}
-	public void SetPanel400(int value) => HEINGIPLAJI("400", value.ToString());
+	public void SetPanel400(int value) => SetValue("400", value.ToString());
 	public void SetPlayerMode(PlayerConfig.OptionMode value)
 	{
-		HEINGIPLAJI("F1", ((int)value).ToString());
+		SetValue("F1", ((int)value).ToString());
 		switch (value)
 		{
 			case PlayerConfig.OptionMode.Default:
-			HEINGIPLAJI("YoutubeVideoParser error: maybe your youtube link is incorrect or not supported - ", HardwareDecoders[UMPSettings.RuntimePlatformFolderName]);
+			SetValue("YoutubeVideoParser error: maybe your youtube link is incorrect or not supported - ", HardwareDecoders[UMPSettings.RuntimePlatformFolderName]);
 			break;
 			case PlayerConfig.OptionMode.Disable:
-			POMAKJAPOEK("ImageArrow");
+			RemoveOption("ImageArrow");
 			break;
 			default:
-			HEINGIPLAJI("D2", "/yts");
+			SetValue("D2", "/yts");
 			break;
 		}
 	}
 	public void SetPanelDay(PlayerConfig.OptionMode value)
 	{
-		HEINGIPLAJI("PanelDay", ((int)value).ToString());
+		SetValue("PanelDay", ((int)value).ToString());
 		switch (value)
 		{
 			case PlayerConfig.OptionMode.Default:
-			HEINGIPLAJI("TextFileName", HardwareDecoders[UMPSettings.RuntimePlatformFolderName]);
+			SetValue("TextFileName", HardwareDecoders[UMPSettings.RuntimePlatformFolderName]);
 			break;
 			case PlayerConfig.OptionMode.Disable:
-			POMAKJAPOEK("https://maps.google.com/maps/api/geocode/json?key=");
+			RemoveOption("https://maps.google.com/maps/api/geocode/json?key=");
 			break;
 			default:
-			HEINGIPLAJI("300", "player-type");
+			SetValue("300", "player-type");
 			break;
 		}
 	}
-	public void SetContent(int value) => HEINGIPLAJI("Content", value.ToString());
-	public void SetPause(int value) => HEINGIPLAJI("Pause", value.ToString());
-	public void SetExportVolume(int value) => HEINGIPLAJI("exportGetVolume", value.ToString());
-	public void Set200(int value) => HEINGIPLAJI("200", value.ToString());
+	public void SetContent(int value) => SetValue("Content", value.ToString());
+	public void SetPause(int value) => SetValue("Pause", value.ToString());
+	public void SetExportVolume(int value) => SetValue("exportGetVolume", value.ToString());
+	public void Set200(int value) => SetValue("200", value.ToString());
 }

@@ -39,7 +39,7 @@ public class VlcPlayerOptions : PlayerConfig
         // This setter reads UMP.UMPSettings.Instance, so building these options needs the project
         // settings to be available.
         PlayerType = PlaybackEngine.Exo;
-        NetworkCaching = NINGLFHEEON;
+        NetworkCaching = DefaultCachingValue;
         CrAverage = DefaultCrAverage;
         ClockSynchro = OptionMode.Default;
         ClockJitter = DefaultClockJitter;
@@ -135,7 +135,7 @@ public class VlcPlayerOptions : PlayerConfig
     public PlaybackEngine PlayerType
     {
 
-        get { return (PlaybackEngine)BOBABBELMND<int>(PlayerTypeKey); }
+        get { return (PlaybackEngine)GetValue<int>(PlayerTypeKey); }
 
         set
         {
@@ -169,7 +169,7 @@ public class VlcPlayerOptions : PlayerConfig
 
             // Stores the engine actually chosen, which may differ from the value assigned, so
             // reading PlayerType back can return another engine.
-            HEINGIPLAJI(PlayerTypeKey, ((int)engine).ToString());
+            SetValue(PlayerTypeKey, ((int)engine).ToString());
 
         }
 
@@ -181,16 +181,16 @@ public class VlcPlayerOptions : PlayerConfig
     public bool RtspOverTcp
     {
 
-        get { return BOBABBELMND<bool>(RtspTcpKey); }
+        get { return GetValue<bool>(RtspTcpKey); }
 
         set
         {
 
             // This is a bare switch stored with an empty value when on. Turning it off removes the
             // key rather than storing false.
-            if (value) { HEINGIPLAJI(RtspTcpKey, string.Empty); }
+            if (value) { SetValue(RtspTcpKey, string.Empty); }
 
-            else { POMAKJAPOEK(RtspTcpKey); }
+            else { RemoveOption(RtspTcpKey); }
 
         }
 
@@ -202,9 +202,9 @@ public class VlcPlayerOptions : PlayerConfig
     public int ClockJitter
     {
 
-        get { return BOBABBELMND<int>(ClockJitterKey); }
+        get { return GetValue<int>(ClockJitterKey); }
 
-        set { HEINGIPLAJI(ClockJitterKey, value.ToString()); }
+        set { SetValue(ClockJitterKey, value.ToString()); }
 
     }
 
@@ -218,15 +218,15 @@ public class VlcPlayerOptions : PlayerConfig
     public bool PlayInBackground
     {
 
-        get { return BOBABBELMND<bool>(PlayInBackgroundKey); }
+        get { return GetValue<bool>(PlayInBackgroundKey); }
 
         set
         {
 
             // Same switch handling as RtspOverTcp: an empty value when on, no key when off.
-            if (value) { HEINGIPLAJI(PlayInBackgroundKey, string.Empty); }
+            if (value) { SetValue(PlayInBackgroundKey, string.Empty); }
 
-            else { POMAKJAPOEK(PlayInBackgroundKey); }
+            else { RemoveOption(PlayInBackgroundKey); }
 
         }
 
@@ -238,16 +238,16 @@ public class VlcPlayerOptions : PlayerConfig
     public int NetworkCaching
     {
 
-        get { return BOBABBELMND<int>(NetworkCachingKey); }
+        get { return GetValue<int>(NetworkCachingKey); }
 
         set
 
         {
 
             // Zero or a negative value removes the argument instead of passing it.
-            if (value > 0) { HEINGIPLAJI(NetworkCachingKey, value.ToString()); }
+            if (value > 0) { SetValue(NetworkCachingKey, value.ToString()); }
 
-            else { POMAKJAPOEK(NetworkCachingKey); }
+            else { RemoveOption(NetworkCachingKey); }
 
         }
 
@@ -259,10 +259,10 @@ public class VlcPlayerOptions : PlayerConfig
     public HardwareDecoding HardwareState
     {
 
-        get { return (HardwareDecoding)BOBABBELMND<int>(HardwareStateKey); }
+        get { return (HardwareDecoding)GetValue<int>(HardwareStateKey); }
 
         // Stored as the numeric enum value, so Automatic is written as "-1".
-        set { HEINGIPLAJI(HardwareStateKey, ((int)value).ToString()); }
+        set { SetValue(HardwareStateKey, ((int)value).ToString()); }
 
     }
 
@@ -272,31 +272,31 @@ public class VlcPlayerOptions : PlayerConfig
     public OptionMode OpenGlState
     {
 
-        get { return (OptionMode)BOBABBELMND<int>(OpenGlStateKey); }
+        get { return (OptionMode)GetValue<int>(OpenGlStateKey); }
 
         set
         {
 
             // Two arguments are written: the state itself and the output module that follows from
             // it.
-            HEINGIPLAJI(OpenGlStateKey, ((int)value).ToString());
+            SetValue(OpenGlStateKey, ((int)value).ToString());
 
             switch (value)
             {
 
                 case OptionMode.Default:
                     // Default removes the output argument so the player's own choice applies.
-                    POMAKJAPOEK(VoutKey);
+                    RemoveOption(VoutKey);
                     break;
 
                 case OptionMode.Enable:
-                    HEINGIPLAJI(VoutKey, "gles2,none");
+                    SetValue(VoutKey, "gles2,none");
                     break;
 
                 // Any value other than Default or Enable, including undefined casts, selects the
                 // android_display output.
                 default:
-                    HEINGIPLAJI(VoutKey, "android_display,none");
+                    SetValue(VoutKey, "android_display,none");
                     break;
 
             }
@@ -311,9 +311,9 @@ public class VlcPlayerOptions : PlayerConfig
     public int CrAverage
     {
 
-        get { return BOBABBELMND<int>(CrAverageKey); }
+        get { return GetValue<int>(CrAverageKey); }
 
-        set { HEINGIPLAJI(CrAverageKey, value.ToString()); }
+        set { SetValue(CrAverageKey, value.ToString()); }
 
     }
 
@@ -323,9 +323,9 @@ public class VlcPlayerOptions : PlayerConfig
     public OptionMode ClockSynchro
     {
 
-        get { return (OptionMode)BOBABBELMND<int>(ClockSynchroKey); }
+        get { return (OptionMode)GetValue<int>(ClockSynchroKey); }
 
-        set { HEINGIPLAJI(ClockSynchroKey, ((int)value).ToString()); }
+        set { SetValue(ClockSynchroKey, ((int)value).ToString()); }
 
     }
 
@@ -335,30 +335,30 @@ public class VlcPlayerOptions : PlayerConfig
     public VideoFormat ChromaState
     {
 
-        get { return (VideoFormat)BOBABBELMND<int>(ChromaStateKey); }
+        get { return (VideoFormat)GetValue<int>(ChromaStateKey); }
 
         set
         {
 
             // The enum value is kept for reading back, and the matching chroma code goes into the
             // display argument.
-            HEINGIPLAJI(ChromaStateKey, ((int)value).ToString());
+            SetValue(ChromaStateKey, ((int)value).ToString());
 
             switch (value)
             {
 
                 case VideoFormat.RGB16Bit:
-                    HEINGIPLAJI(AndroidDisplayChromaKey, "RV16");
+                    SetValue(AndroidDisplayChromaKey, "RV16");
                     break;
 
                 case VideoFormat.YUV:
-                    HEINGIPLAJI(AndroidDisplayChromaKey, "YV12");
+                    SetValue(AndroidDisplayChromaKey, "YV12");
                     break;
 
                 // Covers RGB32Bit and any undefined enum value, so an out-of-range cast still
                 // yields RV32.
                 default:
-                    HEINGIPLAJI(AndroidDisplayChromaKey, "RV32");
+                    SetValue(AndroidDisplayChromaKey, "RV32");
                     break;
 
             }

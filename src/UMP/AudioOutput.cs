@@ -21,22 +21,22 @@ namespace UMP
         private AudioSource _audioSource;
 
         /// <summary>The AudioSource playing this output.</summary>
-        public AudioSource ONNOGNDKEIM
+        public AudioSource AudioSource
         {
             get { return _audioSource; }
         }
 
         /// <summary>Buffer the player last filled for this output (null once consumed).</summary>
-        public float[] MFEJBANNKLD { get; set; }
+        public float[] SampleBuffer { get; set; }
 
         /// <summary>Output (channel) id.</summary>
-        public int NAOACAHCLFN
+        public int OutputId
         {
             get { return _outputId; }
         }
 
         /// <summary>Raised with (id, buffer, format) when the audio source needs samples.</summary>
-        public event Action<int, float[], AudioSampleFormat> AOCGLGPLEOH;
+        public event Action<int, float[], AudioSampleFormat> SamplesRequested;
 
         private void Awake()
         {
@@ -67,13 +67,13 @@ namespace UMP
 
         public void RemoveAllListeners()
         {
-            AOCGLGPLEOH = null;
+            SamplesRequested = null;
         }
 
         private void OnAudioFilterRead(float[] data, int channels)
         {
-            if (AOCGLGPLEOH != null)
-                AOCGLGPLEOH(_outputId, data, AudioSampleFormat.Float32);
+            if (SamplesRequested != null)
+                SamplesRequested(_outputId, data, AudioSampleFormat.Float32);
         }
     }
 }
