@@ -19,7 +19,7 @@ internal partial class ItemLookup : MediaSourceBase
 
     /// <summary>
     /// The stream-update coroutine: hands Owner to Completed in its first step. A scrambled
-    /// signature (KGCDEGBMIAM) stays as it is; no player-script decipher is in this code.
+    /// signature (RequiresDecryption) stays as it is; no player-script decipher is in this code.
     /// </summary>
     private sealed class ActionEnumerator : IEnumerator, IDisposable, IEnumerator<object>
     {

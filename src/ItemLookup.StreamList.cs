@@ -24,7 +24,7 @@ internal partial class ItemLookup : MediaSourceBase
             predicate.TargetId = int.Parse(tag);
             // SingleOrDefault throws if the stored table holds more than one entry with this id; a
             // table with duplicate ids therefore breaks every lookup for that id.
-            var stream = VideoStream.COIDHMFNFLD.SingleOrDefault(predicate.MatchesStoredId);
+            var stream = VideoStream.Defaults.SingleOrDefault(predicate.MatchesStoredId);
             if (stream != null)
             {
                 // Known ids are copied from the stored entry rather than changed in place, so the
@@ -32,9 +32,9 @@ internal partial class ItemLookup : MediaSourceBase
                 // and live flag.
                 stream = new VideoStream(stream)
                 {
-                    EBFBPNEBKIN = (group.Url).ToString(),
-                    PCOHPGCEEAP = sourceInfo,
-                    KGCDEGBMIAM = group.IsLive
+                    DownloadUrl = (group.Url).ToString(),
+                    Title = sourceInfo,
+                    RequiresDecryption = group.IsLive
                 };
             }
             else
@@ -43,7 +43,7 @@ internal partial class ItemLookup : MediaSourceBase
                 // info and live flag stay at their defaults.
                 stream = new VideoStream(predicate.TargetId)
                 {
-                    EBFBPNEBKIN = (group.Url).ToString()
+                    DownloadUrl = (group.Url).ToString()
                 };
             }
 
@@ -109,7 +109,7 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ExtractTitle(ItemSource source)
     {
         String value = null;
-        if(source["100"].AMEEALJMFNH.Contains("PanelItem"))
+        if(source["100"].Keys.Contains("PanelItem"))
         {
             value = Regex.Unescape(source["Toggle10x"]["Image2"].Value);
         }
@@ -135,7 +135,7 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ExtractSceneName(ItemSource source)
     {
         String value = null;
-        if (source["url_encoded_fmt_stream_map"].AMEEALJMFNH.Contains("11"))
+        if (source["url_encoded_fmt_stream_map"].Keys.Contains("11"))
         {
             value = Regex.Unescape(source["Panel"]["SceneMsg"].Value);
         }
@@ -177,7 +177,7 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ExtractNetworkSetting(ItemSource source)
     {
         String value = null;
-        if(source["/"].AMEEALJMFNH.Contains("Panel"))
+        if(source["/"].Keys.Contains("Panel"))
         {
             value = Regex.Unescape(source[")"]["--network-caching"].Value);
         }
@@ -208,7 +208,7 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ExtractFileUrl(ItemSource source)
     {
         String value = null;
-        if(source["ButtonLog"].AMEEALJMFNH.Contains(":max-buffer-size"))
+        if(source["ButtonLog"].Keys.Contains(":max-buffer-size"))
         {
             value = Regex.Unescape(source["PanelItem"]["Image Files"].Value);
         }

@@ -29,7 +29,7 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ReadStoppedPlayerUrl(ItemSource source)
     {
         string obj = null;
-        if (source["TextUse"].AMEEALJMFNH.Contains("확인 버튼을 누르면 재시작합니다."))
+        if (source["TextUse"].Keys.Contains("확인 버튼을 누르면 재시작합니다."))
         {
             obj = Regex.Unescape(source["OnPlayerStopped"][""].Value);
         }
@@ -50,7 +50,7 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ReadVlcInstallPath(ItemSource source)
     {
         string obj = null;
-        if (source["PanelRecord"].AMEEALJMFNH.Contains("PanelTipSpeed"))
+        if (source["PanelRecord"].Keys.Contains("PanelTipSpeed"))
         {
             obj = Regex.Unescape(source["Image1"]["SOFTWARE\\WOW6432Node\\VideoLAN\\VLC"].Value);
         }
@@ -68,7 +68,7 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ReadSlashValue(ItemSource source)
     {
         string obj = null;
-        if (source["PanelQuality"].AMEEALJMFNH.Contains("/"))
+        if (source["PanelQuality"].Keys.Contains("/"))
         {
             obj = Regex.Unescape(source["Panel"]["/"].Value);
         }
@@ -248,7 +248,7 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ReadFlvUrl(ItemSource source)
     {
         string obj = null;
-        if (source["21"].AMEEALJMFNH.Contains("이동거리"))
+        if (source["21"].Keys.Contains("이동거리"))
         {
             obj = Regex.Unescape(source["//"][".flv"].Value);
         }
@@ -264,7 +264,7 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ReadTrackInfo(ItemSource source)
     {
         string obj = null;
-        if (source["10"].AMEEALJMFNH.Contains("00:00"))
+        if (source["10"].Keys.Contains("00:00"))
         {
             obj = Regex.Unescape(source["Panel"]["TrackInfo"].Value);
         }
@@ -304,21 +304,21 @@ internal partial class ItemLookup : MediaSourceBase
             var temp = QueryStringHelper.ParseQueryString(group.Url.Query)
                 [" (EncounteredError)"];
             predicates.TargetId = Int32.Parse(temp);
-            var video = ((VideoStream.COIDHMFNFLD).Where(predicates.MatchesStoredId)).SingleOrDefault();
+            var video = ((VideoStream.Defaults).Where(predicates.MatchesStoredId)).SingleOrDefault();
             if (video != null)
             {
                 video = new VideoStream(video)
                 {
-                    EBFBPNEBKIN = (group.Url.ToString()),
-                    PCOHPGCEEAP = title,
-                    KGCDEGBMIAM = group.IsLive,
+                    DownloadUrl = (group.Url.ToString()),
+                    Title = title,
+                    RequiresDecryption = group.IsLive,
                 };
             }
             else
             {
                 video = new VideoStream(predicates.TargetId)
                 {
-                    EBFBPNEBKIN = (group.Url.ToString())
+                    DownloadUrl = (group.Url.ToString())
                 };
             }
 
@@ -384,21 +384,21 @@ internal partial class ItemLookup : MediaSourceBase
             var predicates = new IdPredicates();
             var temp = QueryStringHelper.ParseQueryString(group.Url.Query)["Toggle1"];
             predicates.TargetId = Int32.Parse(temp);
-            var video = ((VideoStream.COIDHMFNFLD).Where(predicates.MatchesStoredId)).SingleOrDefault();
+            var video = ((VideoStream.Defaults).Where(predicates.MatchesStoredId)).SingleOrDefault();
             if (video != null)
             {
                 video = new VideoStream(video)
                 {
-                    EBFBPNEBKIN = (group.Url.ToString()),
-                    PCOHPGCEEAP = title,
-                    KGCDEGBMIAM = group.IsLive,
+                    DownloadUrl = (group.Url.ToString()),
+                    Title = title,
+                    RequiresDecryption = group.IsLive,
                 };
             }
             else
             {
                 video = new VideoStream(predicates.TargetId)
                 {
-                    EBFBPNEBKIN = (group.Url.ToString())
+                    DownloadUrl = (group.Url.ToString())
                 };
             }
 
@@ -456,7 +456,7 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ReadPacketBufferValue(ItemSource source)
     {
         string obj = null;
-        if (source[":packet-buffering"].AMEEALJMFNH.Contains("5000"))
+        if (source[":packet-buffering"].Keys.Contains("5000"))
         {
             obj = Regex.Unescape(source["functionID"]["F2"].Value);
         }
@@ -498,7 +498,7 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ReadFolderPath(ItemSource source)
     {
         string obj = null;
-        if (source["}"].AMEEALJMFNH.Contains("Open Folder Async"))
+        if (source["}"].Keys.Contains("Open Folder Async"))
         {
             obj = Regex.Unescape(source["expandedGetMediaStats"][":file-caching"].Value);
         }
@@ -547,20 +547,20 @@ internal partial class ItemLookup : MediaSourceBase
             var predicates = new IdPredicates();
             var temp = QueryStringHelper.ParseQueryString(group.Url.Query)["주차 충격 이벤트"];
             predicates.TargetId = Int32.Parse(temp);
-            var video = ((VideoStream.COIDHMFNFLD).Where(predicates.MatchesStoredId)).SingleOrDefault();
+            var video = ((VideoStream.Defaults).Where(predicates.MatchesStoredId)).SingleOrDefault();
             if (video != null)
             {
                 var copy = new VideoStream(video);
-                copy.EBFBPNEBKIN = (group.Url.ToString());
-                copy.PCOHPGCEEAP = title;
-                copy.KGCDEGBMIAM = group.IsLive;
+                copy.DownloadUrl = (group.Url.ToString());
+                copy.Title = title;
+                copy.RequiresDecryption = group.IsLive;
                 video = copy;
             }
             else
             {
                 video = new VideoStream(predicates.TargetId)
                 {
-                    EBFBPNEBKIN = (group.Url.ToString())
+                    DownloadUrl = (group.Url.ToString())
                 };
             }
 
@@ -604,7 +604,7 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ReadRateValue(ItemSource source)
     {
         string obj = null;
-        if (source["][lon:"].AMEEALJMFNH.Contains("F1"))
+        if (source["][lon:"].Keys.Contains("F1"))
         {
             obj = Regex.Unescape(source["\n"]["Panel"].Value);
         }
@@ -665,7 +665,7 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ReadAdaptiveFormats(ItemSource source)
     {
         string obj = null;
-        if (source["args"].AMEEALJMFNH.Contains("adaptive_fmts"))
+        if (source["args"].Keys.Contains("adaptive_fmts"))
         {
             obj = Regex.Unescape(source["args"]["adaptive_fmts"].Value);
         }
@@ -681,7 +681,7 @@ internal partial class ItemLookup : MediaSourceBase
     private static string ReadStreamMap(ItemSource source)
     {
         string obj = null;
-        if (source["args"].AMEEALJMFNH.Contains("url_encoded_fmt_stream_map"))
+        if (source["args"].Keys.Contains("url_encoded_fmt_stream_map"))
         {
             obj = Regex.Unescape(source["args"]["url_encoded_fmt_stream_map"].Value);
         }

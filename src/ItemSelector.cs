@@ -30,7 +30,7 @@ public partial class ItemSelector
         var result = false;
         foreach (var loader in loaders)
         {
-            if (loader.MHCNFLJLGAG(key))
+            if (loader.IsValidUrl(key))
             {
                 result = false;
                 break;
@@ -39,7 +39,7 @@ public partial class ItemSelector
         return result;
     }
     /// <summary>
-    /// Returns true as soon as any loader's MHCNFLJLGAG accepts the key. With no loaders it returns
+    /// Returns true as soon as any loader's IsValidUrl accepts the key. With no loaders it returns
     /// false.
     /// </summary>
     public bool HasMatchingRule(string key)
@@ -47,7 +47,7 @@ public partial class ItemSelector
         var result = false;
         foreach (var loader in loaders)
         {
-            if (loader.MHCNFLJLGAG(key))
+            if (loader.IsValidUrl(key))
             {
                 result = true;
                 break;
@@ -60,7 +60,7 @@ public partial class ItemSelector
         var result = false;
         foreach (var loader in loaders)
         {
-            if (loader.MHCNFLJLGAG(key))
+            if (loader.IsValidUrl(key))
             {
                 result = false;
                 break;
@@ -73,7 +73,7 @@ public partial class ItemSelector
         var result = false;
         foreach (var loader in loaders)
         {
-            if (loader.MHCNFLJLGAG(key))
+            if (loader.IsValidUrl(key))
             {
                 result = false;
                 break;
@@ -86,7 +86,7 @@ public partial class ItemSelector
         var result = false;
         foreach (var loader in loaders)
         {
-            if (loader.MHCNFLJLGAG(key))
+            if (loader.IsValidUrl(key))
             {
                 result = true;
                 break;
@@ -99,7 +99,7 @@ public partial class ItemSelector
         var result = false;
         foreach (var loader in loaders)
         {
-            if (loader.MHCNFLJLGAG(key))
+            if (loader.IsValidUrl(key))
             {
                 result = true;
                 break;
@@ -108,7 +108,7 @@ public partial class ItemSelector
         return result;
     }
     /// <summary>
-    /// Returns true when no loader's MHCNFLJLGAG accepts the key, including when the list is empty.
+    /// Returns true when no loader's IsValidUrl accepts the key, including when the list is empty.
     /// It stops at the first match and returns false.
     /// </summary>
     public bool AllowsKeyIfNoRule(string key)
@@ -116,7 +116,7 @@ public partial class ItemSelector
         var result = true;
         foreach (var loader in loaders)
         {
-            if (loader.MHCNFLJLGAG(key))
+            if (loader.IsValidUrl(key))
             {
                 result = false;
                 break;
@@ -129,7 +129,7 @@ public partial class ItemSelector
         var result = false;
         foreach (var loader in loaders)
         {
-            if (loader.MHCNFLJLGAG(key))
+            if (loader.IsValidUrl(key))
             {
                 result = false;
                 break;
@@ -142,7 +142,7 @@ public partial class ItemSelector
         var result = false;
         foreach (var loader in loaders)
         {
-            if (loader.MHCNFLJLGAG(key))
+            if (loader.IsValidUrl(key))
             {
                 result = true;
                 break;
@@ -151,7 +151,7 @@ public partial class ItemSelector
         return result;
     }
     /// <summary>
-    /// Both paths leave the result true, so it returns true for any key. MHCNFLJLGAG is still
+    /// Both paths leave the result true, so it returns true for any key. IsValidUrl is still
     /// called on loaders until the first match.
     /// </summary>
     public bool AlwaysPermitsKey(string key)
@@ -159,7 +159,7 @@ public partial class ItemSelector
         var result = true;
         foreach (var loader in loaders)
         {
-            if (loader.MHCNFLJLGAG(key))
+            if (loader.IsValidUrl(key))
             {
                 result = true;
                 break;
@@ -172,7 +172,7 @@ public partial class ItemSelector
         var result = true;
         foreach (var loader in loaders)
         {
-            if (loader.MHCNFLJLGAG(key))
+            if (loader.IsValidUrl(key))
             {
                 result = true;
                 break;
@@ -185,7 +185,7 @@ public partial class ItemSelector
         var result = true;
         foreach (var loader in loaders)
         {
-            if (loader.MHCNFLJLGAG(key))
+            if (loader.IsValidUrl(key))
             {
                 result = false;
                 break;
@@ -198,7 +198,7 @@ public partial class ItemSelector
         var result = false;
         foreach (var loader in loaders)
         {
-            if (loader.MHCNFLJLGAG(key))
+            if (loader.IsValidUrl(key))
             {
                 result = true;
                 break;
@@ -211,7 +211,7 @@ public partial class ItemSelector
         var result = false;
         foreach (var loader in loaders)
         {
-            if (loader.MHCNFLJLGAG(key))
+            if (loader.IsValidUrl(key))
             {
                 result = true;
                 break;
@@ -224,7 +224,7 @@ public partial class ItemSelector
         var result = true;
         foreach (var loader in loaders)
         {
-            if (loader.MHCNFLJLGAG(key))
+            if (loader.IsValidUrl(key))
             {
                 result = false;
                 break;
@@ -237,7 +237,7 @@ public partial class ItemSelector
         var result = true;
         foreach (var loader in loaders)
         {
-            if (loader.MHCNFLJLGAG(key))
+            if (loader.IsValidUrl(key))
             {
                 result = true;
                 break;
@@ -257,142 +257,142 @@ public partial class ItemSelector
         public int Bound;
 
         /// <summary>
-        /// Threshold below 0 compares only LLDHNHNEFGF with Bound. Otherwise any one of three
+        /// Threshold below 0 compares only Resolution with Bound. Otherwise any one of three
         /// conditions is enough to accept.
         /// </summary>
         public bool AcceptsCandidate03(MediaDownloader candidate)
         {
-            return Threshold < 0 ? candidate.LLDHNHNEFGF > Bound :
-                candidate.LLDHNHNEFGF > Bound ||
-                candidate.FJOKKJCDDBK < 1 || candidate.FJOKKJCDDBK <=
+            return Threshold < 0 ? candidate.Resolution > Bound :
+                candidate.Resolution > Bound ||
+                candidate.AudioBitrate < 1 || candidate.AudioBitrate <=
                 Threshold;
         }
 
         /// <summary>
-        /// Threshold below 1, which includes 0 and the default -1, uses only LLDHNHNEFGF.
+        /// Threshold below 1, which includes 0 and the default -1, uses only Resolution.
         /// Otherwise all three conditions must hold. Example: with Threshold 2 and Bound 10,
-        /// LLDHNHNEFGF must be at most 10 and FJOKKJCDDBK must be at least 3.
+        /// Resolution must be at most 10 and AudioBitrate must be at least 3.
         /// </summary>
         public bool AcceptsCandidate06(MediaDownloader candidate)
         {
-            return Threshold < 1 ? candidate.LLDHNHNEFGF > Bound :
-                candidate.LLDHNHNEFGF <= Bound &&
-                candidate.FJOKKJCDDBK >= 1 && candidate.FJOKKJCDDBK >
+            return Threshold < 1 ? candidate.Resolution > Bound :
+                candidate.Resolution <= Bound &&
+                candidate.AudioBitrate >= 1 && candidate.AudioBitrate >
                 Threshold;
         }
 
         public bool AcceptsCandidate07(MediaDownloader candidate)
         {
-            return Threshold < 1 ? candidate.LLDHNHNEFGF > Bound :
-                candidate.LLDHNHNEFGF > Bound ||
-                candidate.FJOKKJCDDBK < 1 || candidate.FJOKKJCDDBK >
+            return Threshold < 1 ? candidate.Resolution > Bound :
+                candidate.Resolution > Bound ||
+                candidate.AudioBitrate < 1 || candidate.AudioBitrate >
                 Threshold;
         }
 
         public bool AcceptsCandidate11(MediaDownloader candidate)
         {
-            return Threshold < 1 ? candidate.LLDHNHNEFGF <= Bound :
-                candidate.LLDHNHNEFGF <= Bound &&
-                candidate.FJOKKJCDDBK >= 0 && candidate.FJOKKJCDDBK >
+            return Threshold < 1 ? candidate.Resolution <= Bound :
+                candidate.Resolution <= Bound &&
+                candidate.AudioBitrate >= 0 && candidate.AudioBitrate >
                 Threshold;
         }
 
         public bool AcceptsCandidate12(MediaDownloader candidate)
         {
-            return Threshold < 1 ? candidate.LLDHNHNEFGF <= Bound :
-                candidate.LLDHNHNEFGF > Bound ||
-                candidate.FJOKKJCDDBK < 0 || candidate.FJOKKJCDDBK >
+            return Threshold < 1 ? candidate.Resolution <= Bound :
+                candidate.Resolution > Bound ||
+                candidate.AudioBitrate < 0 || candidate.AudioBitrate >
                 Threshold;
         }
 
         public bool AcceptsCandidate17(MediaDownloader candidate)
         {
-            return Threshold < 0 ? candidate.LLDHNHNEFGF <= Bound :
-                candidate.LLDHNHNEFGF <= Bound &&
-                candidate.FJOKKJCDDBK >= 1 && candidate.FJOKKJCDDBK >
+            return Threshold < 0 ? candidate.Resolution <= Bound :
+                candidate.Resolution <= Bound &&
+                candidate.AudioBitrate >= 1 && candidate.AudioBitrate >
                 Threshold;
         }
 
         public bool AcceptsCandidate21(MediaDownloader candidate)
         {
-            return Threshold < 1 ? candidate.LLDHNHNEFGF > Bound :
-                candidate.LLDHNHNEFGF > Bound ||
-                candidate.FJOKKJCDDBK < 1 || candidate.FJOKKJCDDBK >
+            return Threshold < 1 ? candidate.Resolution > Bound :
+                candidate.Resolution > Bound ||
+                candidate.AudioBitrate < 1 || candidate.AudioBitrate >
                 Threshold;
         }
 
         public bool AcceptsCandidate25(MediaDownloader candidate)
         {
-            // Both branches require LLDHNHNEFGF at most Bound. A non-negative Threshold also
-            // requires FJOKKJCDDBK to be in the range from 0 to Threshold.
-            return Threshold < 0 ? candidate.LLDHNHNEFGF <= Bound :
-                candidate.LLDHNHNEFGF <= Bound &&
-                candidate.FJOKKJCDDBK >= 0 && candidate.FJOKKJCDDBK <=
+            // Both branches require Resolution at most Bound. A non-negative Threshold also
+            // requires AudioBitrate to be in the range from 0 to Threshold.
+            return Threshold < 0 ? candidate.Resolution <= Bound :
+                candidate.Resolution <= Bound &&
+                candidate.AudioBitrate >= 0 && candidate.AudioBitrate <=
                 Threshold;
         }
 
         public bool AcceptsCandidate26(MediaDownloader candidate)
         {
-            return Threshold < 0 ? candidate.LLDHNHNEFGF > Bound :
-                candidate.LLDHNHNEFGF > Bound ||
-                candidate.FJOKKJCDDBK < 0 || candidate.FJOKKJCDDBK <=
+            return Threshold < 0 ? candidate.Resolution > Bound :
+                candidate.Resolution > Bound ||
+                candidate.AudioBitrate < 0 || candidate.AudioBitrate <=
                 Threshold;
         }
 
         public bool AcceptsCandidate29(MediaDownloader candidate)
         {
-            return Threshold < 1 ? candidate.LLDHNHNEFGF <= Bound :
-                candidate.LLDHNHNEFGF > Bound ||
-                candidate.FJOKKJCDDBK < 0 || candidate.FJOKKJCDDBK <=
+            return Threshold < 1 ? candidate.Resolution <= Bound :
+                candidate.Resolution > Bound ||
+                candidate.AudioBitrate < 0 || candidate.AudioBitrate <=
                 Threshold;
         }
 
         public bool AcceptsCandidate30(MediaDownloader candidate)
         {
-            return Threshold < 1 ? candidate.LLDHNHNEFGF <= Bound :
-                candidate.LLDHNHNEFGF > Bound ||
-                candidate.FJOKKJCDDBK < 0 || candidate.FJOKKJCDDBK <=
+            return Threshold < 1 ? candidate.Resolution <= Bound :
+                candidate.Resolution > Bound ||
+                candidate.AudioBitrate < 0 || candidate.AudioBitrate <=
                 Threshold;
         }
 
         public bool AcceptsCandidate31(MediaDownloader candidate)
         {
-            return Threshold < 0 ? candidate.LLDHNHNEFGF > Bound :
-                candidate.LLDHNHNEFGF > Bound ||
-                candidate.FJOKKJCDDBK < 0 || candidate.FJOKKJCDDBK <=
+            return Threshold < 0 ? candidate.Resolution > Bound :
+                candidate.Resolution > Bound ||
+                candidate.AudioBitrate < 0 || candidate.AudioBitrate <=
                 Threshold;
         }
 
         public bool AcceptsCandidate32(MediaDownloader candidate)
         {
-            // A negative Threshold needs only LLDHNHNEFGF at most Bound. Otherwise FJOKKJCDDBK
-            // must be non-negative and FJOKKJCDDBK must be above Threshold.
-            return Threshold < 0 ? candidate.LLDHNHNEFGF <= Bound :
-                candidate.LLDHNHNEFGF <= Bound && candidate.FJOKKJCDDBK >=
-                0 && candidate.FJOKKJCDDBK > Threshold;
+            // A negative Threshold needs only Resolution at most Bound. Otherwise AudioBitrate
+            // must be non-negative and AudioBitrate must be above Threshold.
+            return Threshold < 0 ? candidate.Resolution <= Bound :
+                candidate.Resolution <= Bound && candidate.AudioBitrate >=
+                0 && candidate.AudioBitrate > Threshold;
         }
 
         public bool AcceptsCandidate33(MediaDownloader candidate)
         {
-            return Threshold < 1 ? candidate.LLDHNHNEFGF > Bound :
-                candidate.LLDHNHNEFGF <= Bound &&
-                candidate.FJOKKJCDDBK >= 1 && candidate.FJOKKJCDDBK >
+            return Threshold < 1 ? candidate.Resolution > Bound :
+                candidate.Resolution <= Bound &&
+                candidate.AudioBitrate >= 1 && candidate.AudioBitrate >
                 Threshold;
         }
 
         public bool AcceptsCandidate37(MediaDownloader candidate)
         {
-            return Threshold < 1 ? candidate.LLDHNHNEFGF > Bound :
-                candidate.LLDHNHNEFGF <= Bound &&
-                candidate.FJOKKJCDDBK >= 1 && candidate.FJOKKJCDDBK <=
+            return Threshold < 1 ? candidate.Resolution > Bound :
+                candidate.Resolution <= Bound &&
+                candidate.AudioBitrate >= 1 && candidate.AudioBitrate <=
                 Threshold;
         }
     }
 
     /// <summary>
     /// Threshold defaults to -1, which makes AcceptsCandidate03 take its negative-threshold branch,
-    /// a single comparison of LLDHNHNEFGF against bound. Example: with bound 5 and the default
-    /// threshold, a candidate with LLDHNHNEFGF of 6 passes and one with 5 fails.
+    /// a single comparison of Resolution against bound. Example: with bound 5 and the default
+    /// threshold, a candidate with Resolution of 6 passes and one with 5 fails.
     /// </summary>
     public static Option PickFirstBelowLimit(List<Option> options, int
         bound, int threshold = -1)
@@ -419,13 +419,13 @@ public partial class ItemSelector
             if (candidates.Count > 0)
             {
                 // FindAll keeps the original order. OrderBy and ThenBy are stable sorts, and
-                // LastOrDefault takes the greatest LLDHNHNEFGF, breaking ties on the greatest
-                // FJOKKJCDDBK. If the filter rejects every candidate, the result is null, not the
+                // LastOrDefault takes the greatest Resolution, breaking ties on the greatest
+                // AudioBitrate. If the filter rejects every candidate, the result is null, not the
                 // options[0] fallback.
                 candidates = candidates.FindAll(filter.AcceptsCandidate03);
                 result = candidates.OrderBy(candidate =>
-                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
-                    candidate.FJOKKJCDDBK).LastOrDefault();
+                    candidate.Resolution).ThenBy(candidate =>
+                    candidate.AudioBitrate).LastOrDefault();
             }
         }
 
@@ -459,8 +459,8 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate07);
                 result = candidates.OrderBy(candidate =>
-                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
-                    candidate.FJOKKJCDDBK).LastOrDefault();
+                    candidate.Resolution).ThenBy(candidate =>
+                    candidate.AudioBitrate).LastOrDefault();
             }
         }
 
@@ -488,8 +488,8 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate30);
                 result = candidates.OrderBy(candidate =>
-                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
-                    candidate.FJOKKJCDDBK).LastOrDefault();
+                    candidate.Resolution).ThenBy(candidate =>
+                    candidate.AudioBitrate).LastOrDefault();
             }
         }
 
@@ -517,8 +517,8 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate26);
                 result = candidates.OrderBy(candidate =>
-                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
-                    candidate.FJOKKJCDDBK).LastOrDefault();
+                    candidate.Resolution).ThenBy(candidate =>
+                    candidate.AudioBitrate).LastOrDefault();
             }
         }
 
@@ -549,8 +549,8 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate06);
                 result = candidates.OrderBy(candidate =>
-                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
-                    candidate.FJOKKJCDDBK).LastOrDefault();
+                    candidate.Resolution).ThenBy(candidate =>
+                    candidate.AudioBitrate).LastOrDefault();
             }
         }
 
@@ -578,8 +578,8 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate31);
                 result = candidates.OrderBy(candidate =>
-                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
-                    candidate.FJOKKJCDDBK).LastOrDefault();
+                    candidate.Resolution).ThenBy(candidate =>
+                    candidate.AudioBitrate).LastOrDefault();
             }
         }
 
@@ -607,8 +607,8 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate32);
                 result = candidates.OrderBy(candidate =>
-                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
-                    candidate.FJOKKJCDDBK).LastOrDefault();
+                    candidate.Resolution).ThenBy(candidate =>
+                    candidate.AudioBitrate).LastOrDefault();
             }
         }
 
@@ -636,8 +636,8 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate12);
                 result = candidates.OrderBy(candidate =>
-                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
-                    candidate.FJOKKJCDDBK).LastOrDefault();
+                    candidate.Resolution).ThenBy(candidate =>
+                    candidate.AudioBitrate).LastOrDefault();
             }
         }
 
@@ -667,8 +667,8 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate07);
                 result = candidates.OrderBy(candidate =>
-                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
-                    candidate.FJOKKJCDDBK).LastOrDefault();
+                    candidate.Resolution).ThenBy(candidate =>
+                    candidate.AudioBitrate).LastOrDefault();
             }
         }
 
@@ -696,8 +696,8 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate06);
                 result = candidates.OrderBy(candidate =>
-                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
-                    candidate.FJOKKJCDDBK).LastOrDefault();
+                    candidate.Resolution).ThenBy(candidate =>
+                    candidate.AudioBitrate).LastOrDefault();
             }
         }
 
@@ -725,8 +725,8 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate17);
                 result = candidates.OrderBy(candidate =>
-                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
-                    candidate.FJOKKJCDDBK).LastOrDefault();
+                    candidate.Resolution).ThenBy(candidate =>
+                    candidate.AudioBitrate).LastOrDefault();
             }
         }
 
@@ -754,8 +754,8 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate37);
                 result = candidates.OrderBy(candidate =>
-                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
-                    candidate.FJOKKJCDDBK).LastOrDefault();
+                    candidate.Resolution).ThenBy(candidate =>
+                    candidate.AudioBitrate).LastOrDefault();
             }
         }
 
@@ -783,8 +783,8 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate29);
                 result = candidates.OrderBy(candidate =>
-                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
-                    candidate.FJOKKJCDDBK).LastOrDefault();
+                    candidate.Resolution).ThenBy(candidate =>
+                    candidate.AudioBitrate).LastOrDefault();
             }
         }
 
@@ -812,8 +812,8 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate21);
                 result = candidates.OrderBy(candidate =>
-                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
-                    candidate.FJOKKJCDDBK).LastOrDefault();
+                    candidate.Resolution).ThenBy(candidate =>
+                    candidate.AudioBitrate).LastOrDefault();
             }
         }
 
@@ -841,8 +841,8 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate06);
                 result = candidates.OrderBy(candidate =>
-                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
-                    candidate.FJOKKJCDDBK).LastOrDefault();
+                    candidate.Resolution).ThenBy(candidate =>
+                    candidate.AudioBitrate).LastOrDefault();
             }
         }
 
@@ -870,8 +870,8 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate11);
                 result = candidates.OrderBy(candidate =>
-                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
-                    candidate.FJOKKJCDDBK).LastOrDefault();
+                    candidate.Resolution).ThenBy(candidate =>
+                    candidate.AudioBitrate).LastOrDefault();
             }
         }
 
@@ -899,8 +899,8 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate25);
                 result = candidates.OrderBy(candidate =>
-                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
-                    candidate.FJOKKJCDDBK).LastOrDefault();
+                    candidate.Resolution).ThenBy(candidate =>
+                    candidate.AudioBitrate).LastOrDefault();
             }
         }
 
@@ -930,8 +930,8 @@ public partial class ItemSelector
             {
                 candidates = candidates.FindAll(filter.AcceptsCandidate33);
                 result = candidates.OrderBy(candidate =>
-                    candidate.LLDHNHNEFGF).ThenBy(candidate =>
-                    candidate.FJOKKJCDDBK).LastOrDefault();
+                    candidate.Resolution).ThenBy(candidate =>
+                    candidate.AudioBitrate).LastOrDefault();
             }
         }
 
@@ -1120,9 +1120,9 @@ public partial class ItemSelector
             while (RuleEnumerator.MoveNext())
             {
                 CurrentRule = RuleEnumerator.Current;
-                if (CurrentRule.MHCNFLJLGAG(Key))
+                if (CurrentRule.IsValidUrl(Key))
                 {
-                    CurrentValue = CurrentRule.OHEGEMNCLAE(Key, OnSuccess, OnError);
+                    CurrentValue = CurrentRule.GetVideos(Key, OnSuccess, OnError);
                     if (!IsDone)
                     {
                         State = 1;

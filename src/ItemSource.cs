@@ -19,13 +19,13 @@ public class ItemSource
 	}
 
 	/// <summary>True for an array node.</summary>
-	public bool IPPAFFCHHHL => element.ValueKind == JsonValueKind.Array;
+	public bool IsArray => element.ValueKind == JsonValueKind.Array;
 
 	/// <summary>The keys of an object node in text order (empty for other nodes).</summary>
-	public List<string> AMEEALJMFNH => element.ValueKind == JsonValueKind.Object ? element.EnumerateObject().Select(p => p.Name).ToList() : new List<string>();
+	public List<string> Keys => element.ValueKind == JsonValueKind.Object ? element.EnumerateObject().Select(p => p.Name).ToList() : new List<string>();
 
 	/// <summary>Number of entries of an array or object node.</summary>
-	public int AFPPHPCOGNP => IPPAFFCHHHL ? element.GetArrayLength() : AMEEALJMFNH.Count;
+	public int Count => IsArray ? element.GetArrayLength() : Keys.Count;
 
 	/// <summary>The text of a string node, the JSON text of any other node.</summary>
 	public string Value => element.ValueKind == JsonValueKind.String ? element.GetString() : element.GetRawText();

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 /// </summary>
 public abstract class LoaderBase
 {
-	public abstract bool MHCNFLJLGAG(string url);
+	public abstract bool IsValidUrl(string url);
 
-	public abstract IEnumerator OHEGEMNCLAE(string url, Action<List<Option>> onComplete, Action<string> onError = null);
+	public abstract IEnumerator GetVideos(string url, Action<List<Option>> onComplete, Action<string> onError = null);
 }

@@ -11,16 +11,16 @@ public partial class MediaDownloader : Option
 	public MediaDownloader(string title, ConfigItem query, string jsPlayerUrl)
 	{
 		int itag = int.Parse(new ArrayDictionary(query.Uri)["itag"]);
-		VideoStream format = VideoStream.COIDHMFNFLD.FirstOrDefault(s => s.FormatCode == itag) ?? new VideoStream(itag);
-		LLDHNHNEFGF = format.LLDHNHNEFGF;
-		FJOKKJCDDBK = format.FJOKKJCDDBK;
+		VideoStream format = VideoStream.Defaults.FirstOrDefault(s => s.FormatCode == itag) ?? new VideoStream(itag);
+		Resolution = format.Resolution;
+		AudioBitrate = format.AudioBitrate;
 	}
 
 	/// <summary>Video height in lines.</summary>
-	public int LLDHNHNEFGF { get; private set; }
+	public int Resolution { get; private set; }
 
 	/// <summary>Audio bitrate in kbit/s.</summary>
-	public int FJOKKJCDDBK { get; private set; }
+	public int AudioBitrate { get; private set; }
 
 	private partial class TransformRouter
 	{

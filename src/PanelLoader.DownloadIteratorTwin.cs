@@ -391,7 +391,7 @@ public partial class PanelLoader : LoaderBase
 
             private static int SelectSortKey4(MediaDownloader downloader)
             {
-                return downloader.LLDHNHNEFGF;
+                return downloader.Resolution;
             }
 
             internal void SortAndStore1(List<MediaDownloader> items)
@@ -407,37 +407,37 @@ public partial class PanelLoader : LoaderBase
 
             private static int SelectSortKey5(MediaDownloader downloader)
             {
-                return downloader.LLDHNHNEFGF;
+                return downloader.Resolution;
             }
 
             private static int SelectSortKey6(MediaDownloader downloader)
             {
-                return downloader.FJOKKJCDDBK;
+                return downloader.AudioBitrate;
             }
 
             private static int SelectSortKey9(MediaDownloader downloader)
             {
-                return downloader.FJOKKJCDDBK;
+                return downloader.AudioBitrate;
             }
 
             private static int SelectSortKey10(MediaDownloader downloader)
             {
-                return downloader.LLDHNHNEFGF;
+                return downloader.Resolution;
             }
 
             private static int SelectSortKey13(MediaDownloader downloader)
             {
-                return downloader.LLDHNHNEFGF;
+                return downloader.Resolution;
             }
 
             private static int SelectSortKey14(MediaDownloader downloader)
             {
-                return downloader.FJOKKJCDDBK;
+                return downloader.AudioBitrate;
             }
 
             private static int SelectSortKey15(MediaDownloader downloader)
             {
-                return downloader.FJOKKJCDDBK;
+                return downloader.AudioBitrate;
             }
 
             internal void SortAndStore2(List<MediaDownloader> items)
@@ -449,7 +449,7 @@ public partial class PanelLoader : LoaderBase
 
             private static int SelectSortKey16(MediaDownloader downloader)
             {
-                return downloader.FJOKKJCDDBK;
+                return downloader.AudioBitrate;
             }
 
             internal void SortAndStore3(List<MediaDownloader> items)

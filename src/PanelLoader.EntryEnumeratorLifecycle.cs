@@ -60,7 +60,7 @@ public partial class PanelLoader : LoaderBase
 						return false;
 					}
 					string source = TextExtractor.ReadJsonString("PanelType", LookupKey);
-					// The query is lazy, so ANKHICMLILM runs inside the foreach. A throw there is
+					// The query is lazy, so ResolvePart9 runs inside the foreach. A throw there is
 					// caught below, and the entries added before it are kept.
 					IEnumerable<ConfigItem> enumerable = from item in source.Split(new char[] { '\uFFC8' })
 						select ResolvePart9(item);
@@ -664,7 +664,7 @@ public partial class PanelLoader : LoaderBase
 		}
 
 		/// <summary>
-		/// This follows the same two-phase flow. Category comes from MFIBOIBEGOP.
+		/// This follows the same two-phase flow. Category comes from GetPlayerScriptUrl.
 		/// </summary>
 		public bool LoadMidSettings()
 		{

@@ -60,7 +60,7 @@ public partial class PanelLoader : LoaderBase {
     }
 
     [System.Diagnostics.DebuggerHidden]
-    public override IEnumerator OHEGEMNCLAE(string url, Action<List<Option>> onComplete, Action<string> onError = null)
+    public override IEnumerator GetVideos(string url, Action<List<Option>> onComplete, Action<string> onError = null)
     {
         return new DownloadIterator
         {
@@ -74,7 +74,7 @@ public partial class PanelLoader : LoaderBase {
     /// <summary>
     /// Returns true when any excluded keyword occurs as a case-sensitive substring of the URL.
     /// </summary>
-    public override bool MHCNFLJLGAG(string url)
+    public override bool IsValidUrl(string url)
     {
         foreach (string keyword in ExcludedKeywords)
         {

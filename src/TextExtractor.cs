@@ -9,11 +9,11 @@ internal static class TextExtractor {
 			}
 			// Advancing past the key lets a non-matching occurrence resume the search after it.
 			int pos = (startIndex += text.Length);
-			pos = AAPFCKJDNNJ.ALMAJPKKOFP(json, pos);
+			pos = JsonTextScanner.SkipWhitespace(json, pos);
 			if (json[pos++] != ':') {
 				continue;
 			}
-			pos = AAPFCKJDNNJ.ALMAJPKKOFP(json, pos);
+			pos = JsonTextScanner.SkipWhitespace(json, pos);
 			if (json[pos++] != '"') {
 				continue;
 			}

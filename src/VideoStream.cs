@@ -19,8 +19,8 @@ public class VideoStream
 		139, 0, 48, 140, 0, 128, 141, 0, 256
 	};
 
-	public static IEnumerable<VideoStream> COIDHMFNFLD = Enumerable.Range(0, Formats.Length / 3)
-		.Select(i => new VideoStream(Formats[3 * i]) { LLDHNHNEFGF = Formats[3 * i + 1], FJOKKJCDDBK = Formats[3 * i + 2] }).ToList();
+	public static IEnumerable<VideoStream> Defaults = Enumerable.Range(0, Formats.Length / 3)
+		.Select(i => new VideoStream(Formats[3 * i]) { Resolution = Formats[3 * i + 1], AudioBitrate = Formats[3 * i + 2] }).ToList();
 
 	public VideoStream(int formatCode)
 	{
@@ -30,29 +30,29 @@ public class VideoStream
 	public VideoStream(VideoStream info)
 	{
 		FormatCode = info.FormatCode;
-		LLDHNHNEFGF = info.LLDHNHNEFGF;
-		FJOKKJCDDBK = info.FJOKKJCDDBK;
+		Resolution = info.Resolution;
+		AudioBitrate = info.AudioBitrate;
 	}
 
 	public int FormatCode { get; private set; }
 
 	/// <summary>Video height in lines.</summary>
-	public int LLDHNHNEFGF { get; private set; }
+	public int Resolution { get; private set; }
 
 	/// <summary>Audio bitrate in kbit/s.</summary>
-	public int FJOKKJCDDBK { get; private set; }
+	public int AudioBitrate { get; private set; }
 
 	/// <summary>The stream's link.</summary>
-	public string EBFBPNEBKIN { get; set; }
+	public string DownloadUrl { get; set; }
 
 	/// <summary>The video's title.</summary>
-	public string PCOHPGCEEAP { get; set; }
+	public string Title { get; set; }
 
 	/// <summary>The link's signature is scrambled and must be deciphered before playing.</summary>
-	public bool KGCDEGBMIAM { get; set; }
+	public bool RequiresDecryption { get; set; }
 
 	/// <summary>The scrambled signature has been deciphered.</summary>
-	public bool HJGNAHJNFMJ { get; set; }
+	public bool IsDecrypted { get; set; }
 
 	public string PlayerVersion { get; set; }
 }

@@ -44,7 +44,7 @@ public class VideoStreamLoader
 
 	public VideoStream SelectStreamForQuality(VideoStream[] streams, int maxQuality)
 	{
-		// Starting from a stream built with 0 means only streams whose LLDHNHNEFGF is above 0 and
+		// Starting from a stream built with 0 means only streams whose Resolution is above 0 and
 		// at most maxQuality can win. If none qualifies, this placeholder is returned rather than
 		// null.
 		VideoStream result = new VideoStream(0);
@@ -52,7 +52,7 @@ public class VideoStreamLoader
 		{
 			// Strict > keeps the first of several equal values. For example, with values 360, 720,
 			// 720 and maxQuality 1080, the first 720 is returned.
-			if (stream.LLDHNHNEFGF <= maxQuality && stream.LLDHNHNEFGF > result.LLDHNHNEFGF)
+			if (stream.Resolution <= maxQuality && stream.Resolution > result.Resolution)
 			{
 				result = stream;
 			}
@@ -171,20 +171,20 @@ public class VideoStreamLoader
 
 	public VideoStream SelectBestStream(VideoStream[] streams)
 	{
-		// The running best starts at 1, so a stream must have LLDHNHNEFGF of 2 or more to
+		// The running best starts at 1, so a stream must have Resolution of 2 or more to
 		// replace the default index 0.
 		int num = 1;
 		int result = 0;
 		for (int i = 0; i < streams.Length; i++)
 		{
-			if (streams[i].FJOKKJCDDBK > 0 && streams[i].LLDHNHNEFGF > num)
+			if (streams[i].AudioBitrate > 0 && streams[i].Resolution > num)
 			{
-				num = streams[i].LLDHNHNEFGF;
+				num = streams[i].Resolution;
 				result = i;
 			}
 		}
 		// streams must not be empty, because index 0 is read even when nothing passes the filter.
-		// For example, if every LLDHNHNEFGF is at most 1, streams[0] is returned.
+		// For example, if every Resolution is at most 1, streams[0] is returned.
 		return streams[result];
 	}
 
@@ -222,11 +222,11 @@ public class VideoStreamLoader
 		{
 			for (int i = 0; i < entry.Value.Length; i++)
 			{
-				if (entry.Value[i].EBFBPNEBKIN != stream.EBFBPNEBKIN)
+				if (entry.Value[i].DownloadUrl != stream.DownloadUrl)
 				{
 					continue;
 				}
-				if (stream.KGCDEGBMIAM && !stream.HJGNAHJNFMJ)
+				if (stream.RequiresDecryption && !stream.IsDecrypted)
 				{
 					if (updateRoutine != null)
 					{
@@ -237,7 +237,7 @@ public class VideoStreamLoader
 					// The coroutine works on the same stream instance that is written into the
 					// cache below.
 					owner.StartCoroutine(updateRoutine);
-					stream.HJGNAHJNFMJ = false;
+					stream.IsDecrypted = false;
 				}
 				entry.Value[i] = stream;
 			}
@@ -265,7 +265,7 @@ public class VideoStreamLoader
 		VideoStream result = new VideoStream(1);
 		foreach (VideoStream stream in streams)
 		{
-			if (stream.LLDHNHNEFGF <= maxQuality && stream.LLDHNHNEFGF > result.LLDHNHNEFGF)
+			if (stream.Resolution <= maxQuality && stream.Resolution > result.Resolution)
 			{
 				result = stream;
 			}
@@ -280,7 +280,7 @@ public class VideoStreamLoader
 		for (int i = 1; i < array.Length; i++)
 		{
 			VideoStream stream = array[i];
-			if (stream.LLDHNHNEFGF <= maxQuality && stream.LLDHNHNEFGF > result.LLDHNHNEFGF)
+			if (stream.Resolution <= maxQuality && stream.Resolution > result.Resolution)
 			{
 				result = stream;
 			}
@@ -327,9 +327,9 @@ public class VideoStreamLoader
 		int result = 0;
 		for (int i = 1; i < streams.Length; i++)
 		{
-			if (streams[i].FJOKKJCDDBK > 0 && streams[i].LLDHNHNEFGF > num)
+			if (streams[i].AudioBitrate > 0 && streams[i].Resolution > num)
 			{
-				num = streams[i].LLDHNHNEFGF;
+				num = streams[i].Resolution;
 				result = i;
 			}
 		}
@@ -342,9 +342,9 @@ public class VideoStreamLoader
 		int result = 0;
 		for (int i = 0; i < streams.Length; i++)
 		{
-			if (streams[i].FJOKKJCDDBK > 1 && streams[i].LLDHNHNEFGF > num)
+			if (streams[i].AudioBitrate > 1 && streams[i].Resolution > num)
 			{
-				num = streams[i].LLDHNHNEFGF;
+				num = streams[i].Resolution;
 				result = i;
 			}
 		}
@@ -357,9 +357,9 @@ public class VideoStreamLoader
 		int result = 0;
 		for (int i = 0; i < streams.Length; i++)
 		{
-			if (streams[i].FJOKKJCDDBK > 0 && streams[i].LLDHNHNEFGF > num)
+			if (streams[i].AudioBitrate > 0 && streams[i].Resolution > num)
 			{
-				num = streams[i].LLDHNHNEFGF;
+				num = streams[i].Resolution;
 				result = i;
 			}
 		}
@@ -410,9 +410,9 @@ public class VideoStreamLoader
 		int result = 0;
 		for (int i = 0; i < streams.Length; i++)
 		{
-			if (streams[i].FJOKKJCDDBK > 0 && streams[i].LLDHNHNEFGF > num)
+			if (streams[i].AudioBitrate > 0 && streams[i].Resolution > num)
 			{
-				num = streams[i].LLDHNHNEFGF;
+				num = streams[i].Resolution;
 				result = i;
 			}
 		}
@@ -425,11 +425,11 @@ public class VideoStreamLoader
 		{
 			for (int i = 0; i < entry.Value.Length; i++)
 			{
-				if (entry.Value[i].EBFBPNEBKIN != stream.EBFBPNEBKIN)
+				if (entry.Value[i].DownloadUrl != stream.DownloadUrl)
 				{
 					continue;
 				}
-				if (stream.KGCDEGBMIAM && !stream.HJGNAHJNFMJ)
+				if (stream.RequiresDecryption && !stream.IsDecrypted)
 				{
 					if (updateRoutine != null)
 					{
@@ -440,11 +440,11 @@ public class VideoStreamLoader
 					onStreamUpdated = onUpdated;
 					updateRoutine = currentSource.StreamVideoInfo(stream, OnStreamPatched);
 					owner.StartCoroutine(updateRoutine);
-					// Setting HJGNAHJNFMJ makes the check above false for this stream, so patching
+					// Setting IsDecrypted makes the check above false for this stream, so patching
 					// it again does not restart its update.
-					stream.HJGNAHJNFMJ = true;
+					stream.IsDecrypted = true;
 				}
-				// Every cached array slot whose stream has the same EBFBPNEBKIN is replaced,
+				// Every cached array slot whose stream has the same DownloadUrl is replaced,
 				// across all URLs. This happens whether or not an update coroutine was started.
 				entry.Value[i] = stream;
 			}
@@ -552,9 +552,9 @@ public class VideoStreamLoader
 		int result = 1;
 		for (int i = 1; i < streams.Length; i++)
 		{
-			if (streams[i].FJOKKJCDDBK > 0 && streams[i].LLDHNHNEFGF > num)
+			if (streams[i].AudioBitrate > 0 && streams[i].Resolution > num)
 			{
-				num = streams[i].LLDHNHNEFGF;
+				num = streams[i].Resolution;
 				result = i;
 			}
 		}
@@ -670,7 +670,7 @@ public class VideoStreamLoader
 		VideoStream result = new VideoStream(0);
 		foreach (VideoStream stream in streams)
 		{
-			if (stream.LLDHNHNEFGF <= maxQuality && stream.LLDHNHNEFGF > result.LLDHNHNEFGF)
+			if (stream.Resolution <= maxQuality && stream.Resolution > result.Resolution)
 			{
 				result = stream;
 			}

@@ -75,8 +75,8 @@ public class LoadersTests : IDisposable
         }));
 
         Assert.Null(error);
-        Assert.Equal(new[] { 720, 360, 0 }, found.Select(d => d.LLDHNHNEFGF));
-        Assert.Equal(new[] { 192, 96, 128 }, found.Select(d => d.FJOKKJCDDBK));
+        Assert.Equal(new[] { 720, 360, 0 }, found.Select(d => d.Resolution));
+        Assert.Equal(new[] { 192, 96, 128 }, found.Select(d => d.AudioBitrate));
         var best = (MediaDownloader)ItemSelector.PickFirstAtFloor(found.Cast<Option>().ToList(), 480);
         Assert.Same(found[1], best);
     }
@@ -85,16 +85,16 @@ public class LoadersTests : IDisposable
     public void ResolverTakesOnlyYouTubeLinksAndALinkWithoutVideoIdFailsBeforeAnyRequest()
     {
         var loader = PanelLoader.CreateDefault();
-        Assert.True(loader.MHCNFLJLGAG("https://youtu.be/abc"));
-        Assert.True(loader.MHCNFLJLGAG("https://www.youtube.com/watch?v=abc"));
-        Assert.False(loader.MHCNFLJLGAG("https://vimeo.com/123"));
+        Assert.True(loader.IsValidUrl("https://youtu.be/abc"));
+        Assert.True(loader.IsValidUrl("https://www.youtube.com/watch?v=abc"));
+        Assert.False(loader.IsValidUrl("https://vimeo.com/123"));
 
         var normalize = typeof(PanelLoader).GetMethod("TryNormalizeVideoUrl", Private);
         var args = new object[] { "https://www.youtube.com/embed/xyz", null };
         Assert.True((bool)normalize.Invoke(loader, args));
         Assert.Equal("https://youtube.com/watch?v=xyz", args[1]);
 
-        var routine = loader.OHEGEMNCLAE("https://www.youtube.com/playlist?list=PL1", _ => { });
+        var routine = loader.GetVideos("https://www.youtube.com/playlist?list=PL1", _ => { });
         Assert.Throws<ArgumentException>(() => routine.MoveNext());
 
         string failure = null;
@@ -117,15 +117,15 @@ public class LoadersTests : IDisposable
 
         Assert.Null(error);
         Assert.Equal(2, streams.Length);
-        Assert.Equal("https://r.example/videoplayback?itag=22&signature=ABC&ratebypass=yes", streams[0].EBFBPNEBKIN);
-        Assert.True(streams[0].KGCDEGBMIAM);
-        Assert.Equal(720, streams[0].LLDHNHNEFGF);
-        Assert.Equal("Clip", streams[0].PCOHPGCEEAP);
+        Assert.Equal("https://r.example/videoplayback?itag=22&signature=ABC&ratebypass=yes", streams[0].DownloadUrl);
+        Assert.True(streams[0].RequiresDecryption);
+        Assert.Equal(720, streams[0].Resolution);
+        Assert.Equal("Clip", streams[0].Title);
         Assert.Equal("-en_US-vfl3", streams[0].PlayerVersion);
         // An unknown format code keeps only its code and link.
         Assert.Equal(999, streams[1].FormatCode);
-        Assert.Equal("https://r.example/videoplayback?itag=999&ratebypass=yes", streams[1].EBFBPNEBKIN);
-        Assert.Null(streams[1].PCOHPGCEEAP);
+        Assert.Equal("https://r.example/videoplayback?itag=999&ratebypass=yes", streams[1].DownloadUrl);
+        Assert.Null(streams[1].Title);
 
         loader.RequestStreamsWithFlag(FileUrl("gone.html", "<div id=\"watch-player-unavailable\"></div>"), found => streams = null, e => error = e);
         RunFramesUntil(() => error != null);
@@ -145,7 +145,7 @@ public class LoadersTests : IDisposable
             "{\"title\":\"Clip\",\"js\":\"//s.example/player.js\",\"dashmpd\":\"" + manifest + "\"}",
             (Action<List<MediaDownloader>>)(list => found = list), (Action<string>)errors.Add
         }));
-        Assert.Equal(new[] { 1080 }, found.Select(d => d.LLDHNHNEFGF));
+        Assert.Equal(new[] { 1080 }, found.Select(d => d.Resolution));
 
         Run((IEnumerator)load.Invoke(loader, new object[]
         {
