@@ -143,7 +143,7 @@ public class PdfTests
 		File.WriteAllBytes(Path.Combine(Application.persistentDataPath, "report.pdf"), MakePdf());
 		PDFViewer viewer = MakeViewer();
 		viewer.LoadDocument(0);
-		Assert.True(viewer.PMOJGEMHFDG);
+		Assert.True(viewer.IsLoaded);
 		Assert.Equal(2, viewer.m_Internal.m_PageContainer.childCount);
 		var firstPage = viewer.m_Internal.m_PageContainer.GetChild(0).GetComponent<RawImage>();
 		Assert.True(InkPixels((Texture2D)firstPage.texture) > 100);
@@ -246,10 +246,10 @@ public class PdfTests
 
 		PDFViewer viewer = MakeViewer();
 		viewer.LoadDocumentFromWeb("http://127.0.0.1:" + port + "/report.pdf", string.Empty, 1);
-		RunFramesUntil(() => viewer.PMOJGEMHFDG);
+		RunFramesUntil(() => viewer.IsLoaded);
 		listener.Stop();
 
-		Assert.True(viewer.PMOJGEMHFDG);
+		Assert.True(viewer.IsLoaded);
 		Assert.Equal(1, viewer.CurrentPageIndex);
 		UnityEngine.Object.DestroyImmediate(viewer.gameObject);
 	}
@@ -268,7 +268,7 @@ public class PdfTests
 
 		PDFViewer viewer = MakeViewer();
 		viewer.LoadDocument(new PdfDocument(locked, "wrong"), "wrong", 0);
-		Assert.False(viewer.PMOJGEMHFDG);
+		Assert.False(viewer.IsLoaded);
 		Assert.Throws<FileNotFoundException>(() => viewer.LoadDocumentWithFile(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".pdf"), string.Empty, 0));
 		UnityEngine.Object.DestroyImmediate(viewer.gameObject);
 	}

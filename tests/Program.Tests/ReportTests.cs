@@ -116,7 +116,7 @@ public class ReportTests : IDisposable
 
         GameObject scene = ReportScene();
         PDFViewer viewer = Find(scene, "PDFViewer").GetComponent<PDFViewer>();
-        Assert.True(viewer.PMOJGEMHFDG);
+        Assert.True(viewer.IsLoaded);
         Assert.Equal(1, viewer.Document.FetchPageCount());
         // Each reload lays out its own page at the PDF's size, as the first load does.
         Transform pages = viewer.m_Internal.m_PageContainer;
@@ -135,7 +135,7 @@ public class ReportTests : IDisposable
         Click(scene, "ButtonEnter");
         Assert.Contains("Hit from behind at the lights", PdfText(report));
         Assert.NotSame(before, viewer.Document);
-        Assert.True(viewer.PMOJGEMHFDG);
+        Assert.True(viewer.IsLoaded);
         PageLaidOut();
 
         // The other form (rear image first) keeps the memo.

@@ -19,10 +19,10 @@ namespace Paroxe.PdfRenderer
 		public delegate void ViewerEventHandler(PDFViewer sender, PdfDocument document);
 
 		/// <summary>Raised once a document is loaded and its pages are laid out.</summary>
-		public event ViewerEventHandler AFDHEEPOMIB;
+		public event ViewerEventHandler OnDocumentLoaded;
 
 		/// <summary>Raised before the shown document is closed.</summary>
-		public event ViewerEventHandler NLCAKODEJGJ;
+		public event ViewerEventHandler OnDocumentUnloaded;
 
 		public PDFViewerInternal m_Internal;
 
@@ -68,9 +68,9 @@ namespace Paroxe.PdfRenderer
 
 		public PdfDocument Document { get { return m_Document; } }
 
-		public PdfDocument KKHGFFCGGHG { get { return m_Document; } }
+		public PdfDocument CurrentDocument { get { return m_Document; } }
 
-		public bool PMOJGEMHFDG { get { return m_Document != null && m_Document.IsLoaded; } }
+		public bool IsLoaded { get { return m_Document != null && m_Document.IsLoaded; } }
 
 		public int CurrentPageIndex { get { return m_CurrentPageIndex; } }
 
@@ -165,16 +165,16 @@ namespace Paroxe.PdfRenderer
 			if (m_Internal.m_LeftPanel != null)
 				m_Internal.m_LeftPanel.OnDocumentLoaded(document);
 			GoToPage(pageIndex);
-			if (AFDHEEPOMIB != null)
-				AFDHEEPOMIB(this, document);
+			if (OnDocumentLoaded != null)
+				OnDocumentLoaded(this, document);
 		}
 
 		public void UnloadDocument()
 		{
 			if (m_Document == null)
 				return;
-			if (NLCAKODEJGJ != null)
-				NLCAKODEJGJ(this, m_Document);
+			if (OnDocumentUnloaded != null)
+				OnDocumentUnloaded(this, m_Document);
 			if (m_Internal.m_LeftPanel != null)
 				m_Internal.m_LeftPanel.OnDocumentUnloaded();
 			IndexRange.RefreshTexturesDirectWrite(m_LastRange, new IndexRange(), m_Document, m_Pages, null, m_ZoomFactor, null, m_PageSizes);
@@ -192,7 +192,7 @@ namespace Paroxe.PdfRenderer
 
 		public void GoToPage(int pageIndex)
 		{
-			if (!PMOJGEMHFDG)
+			if (!IsLoaded)
 				return;
 			pageIndex = Mathf.Clamp(pageIndex, 0, m_PageSizes.Length - 1);
 			RectTransform container = m_Internal.m_PageContainer;
@@ -228,7 +228,7 @@ namespace Paroxe.PdfRenderer
 			}
 			if (m_SearchHits.Count > 0)
 				GoToPage(m_SearchHits[0].SourceId);
-			if (PMOJGEMHFDG)
+			if (IsLoaded)
 				UpdatePages(true);
 		}
 
@@ -333,7 +333,7 @@ namespace Paroxe.PdfRenderer
 
 		private void Update()
 		{
-			if (PMOJGEMHFDG)
+			if (IsLoaded)
 				UpdatePages(false);
 		}
 

@@ -20,10 +20,10 @@ namespace Paroxe.PdfRenderer.Examples
       m_Viewer.LoadDocumentFromWeb("http://www.pdf995.com/samples/pdf.pdf", string.Empty, 0);
       // Polls once per frame; reading the document before this flag is set would act on a document
       // that has not finished loading.
-      while (!m_Viewer.PMOJGEMHFDG)
+      while (!m_Viewer.IsLoaded)
         yield return null;
 
-      var document = m_Viewer.KKHGFFCGGHG;
+      var document = m_Viewer.CurrentDocument;
       Debug.Log("Page count: " + document.FetchPageCount());
       var page = document.OpenPage(0);
       Debug.Log("First Page Size: " + page.GetPageSizeCached(1));

@@ -5,7 +5,7 @@ namespace Paroxe.PdfRenderer.Internal
 		/// <summary>
 		/// Cubic ease-out: time t of duration d, from b by change c.
 		/// </summary>
-		public static float MDGIPDNAKMD(float t, float b, float c, float d)
+		public static float EaseOutCubic(float t, float b, float c, float d)
 		{
 			t = t / d - 1f;
 			return c * (t * t * t + 1f) + b;

@@ -40,7 +40,7 @@ namespace Paroxe.PdfRenderer.Internal.Viewer
 
     public void Open()
     {
-      if (this.m_IsOpened || !this.m_Viewer.PMOJGEMHFDG)
+      if (this.m_IsOpened || !this.m_Viewer.IsLoaded)
         return;
       this.m_IsOpened = true;
       this.m_Visibility = 0.0f;
@@ -69,7 +69,7 @@ namespace Paroxe.PdfRenderer.Internal.Viewer
     {
       // When the viewer reports false here the panel closes itself; Open refuses in the same
       // state.
-      if (!this.m_Viewer.PMOJGEMHFDG)
+      if (!this.m_Viewer.IsLoaded)
         this.Close();
       // Stepping through hits in the viewer changes its index, so the "n of m" text is refreshed
       // here instead of in the button handlers.
@@ -83,7 +83,7 @@ namespace Paroxe.PdfRenderer.Internal.Viewer
         this.m_Visibility = Mathf.Clamp01(this.m_Visibility + Time.deltaTime / this.m_PanelShowDuration);
         // Slides the panel from y=135 down to y=0 as visibility rises; only y changes, x is kept.
         // At the 0.4 s duration a 0.1 s frame adds 0.25 visibility.
-        this.m_ContentPanel.anchoredPosition = Vector2.Lerp(new Vector2(this.m_ContentPanel.anchoredPosition.x, 135f), new Vector2(this.m_ContentPanel.anchoredPosition.x, 0.0f), Easing.MDGIPDNAKMD(this.m_Visibility, 0.0f, 1f, 1f));
+        this.m_ContentPanel.anchoredPosition = Vector2.Lerp(new Vector2(this.m_ContentPanel.anchoredPosition.x, 135f), new Vector2(this.m_ContentPanel.anchoredPosition.x, 0.0f), Easing.EaseOutCubic(this.m_Visibility, 0.0f, 1f, 1f));
         // Focus and the first search happen only on the frame visibility reaches exactly 1, which
         // Clamp01 guarantees at the end of the slide.
         if ((double) this.m_Visibility != 1.0)
@@ -101,7 +101,7 @@ namespace Paroxe.PdfRenderer.Internal.Viewer
         this.m_Visibility = Mathf.Clamp01(this.m_Visibility + Time.deltaTime / this.m_PanelShowDuration);
         // Closing runs the same slide in reverse: 1 - visibility moves the panel from y=0 back up
         // to y=135.
-        this.m_ContentPanel.anchoredPosition = Vector2.Lerp(new Vector2(this.m_ContentPanel.anchoredPosition.x, 135f), new Vector2(this.m_ContentPanel.anchoredPosition.x, 0.0f), Easing.MDGIPDNAKMD(1f - this.m_Visibility, 0.0f, 1f, 1f));
+        this.m_ContentPanel.anchoredPosition = Vector2.Lerp(new Vector2(this.m_ContentPanel.anchoredPosition.x, 135f), new Vector2(this.m_ContentPanel.anchoredPosition.x, 0.0f), Easing.EaseOutCubic(1f - this.m_Visibility, 0.0f, 1f, 1f));
         if ((double) this.m_Visibility != 1.0)
           return;
         // The count is reset only once the panel is fully hidden, so the text stays readable while
@@ -145,8 +145,8 @@ namespace Paroxe.PdfRenderer.Internal.Viewer
       // The search object is destroyed on disable, so a later enable has none until a document
       // loads again.
       this.DestroySearch();
-      this.m_Viewer.AFDHEEPOMIB -= new PDFViewer.ViewerEventHandler(this.OnViewerDocumentLoaded);
-      this.m_Viewer.NLCAKODEJGJ -= new PDFViewer.ViewerEventHandler(this.OnViewerDocumentUnloaded);
+      this.m_Viewer.OnDocumentLoaded -= new PDFViewer.ViewerEventHandler(this.OnViewerDocumentLoaded);
+      this.m_Viewer.OnDocumentUnloaded -= new PDFViewer.ViewerEventHandler(this.OnViewerDocumentUnloaded);
     }
 
     private void OnSearchResultsReady(PDFProgressiveSearch search, IList<Link>[] results)
@@ -229,8 +229,8 @@ namespace Paroxe.PdfRenderer.Internal.Viewer
       // The viewer is looked up once among the parents and kept for later enables.
       if ((Object) this.m_Viewer == (Object) null)
         this.m_Viewer = this.GetComponentInParent<PDFViewer>();
-      this.m_Viewer.AFDHEEPOMIB += new PDFViewer.ViewerEventHandler(this.OnViewerDocumentLoaded);
-      this.m_Viewer.NLCAKODEJGJ += new PDFViewer.ViewerEventHandler(this.OnViewerDocumentUnloaded);
+      this.m_Viewer.OnDocumentLoaded += new PDFViewer.ViewerEventHandler(this.OnViewerDocumentLoaded);
+      this.m_Viewer.OnDocumentUnloaded += new PDFViewer.ViewerEventHandler(this.OnViewerDocumentUnloaded);
     }
 
     private void OnViewerDocumentLoaded(PDFViewer sender, PdfDocument document)
@@ -238,7 +238,7 @@ namespace Paroxe.PdfRenderer.Internal.Viewer
       // An existing search object is reused when a new document loads; only the event subscription
       // is added again.
       if ((Object) this.m_CurrentSearch == (Object) null)
-        this.m_CurrentSearch = PDFProgressiveSearch.CreateSearch(this.m_Viewer.KKHGFFCGGHG, sender.IAGFBFCMONC);
+        this.m_CurrentSearch = PDFProgressiveSearch.CreateSearch(this.m_Viewer.CurrentDocument, sender.IAGFBFCMONC);
       this.m_CurrentSearch.ResultsReady += new PDFProgressiveSearch.SearchResultsHandler(this.OnSearchResultsReady);
       this.m_CurrentSearch.ProgressChanged += new PDFProgressiveSearch.SearchProgressHandler(this.OnSearchProgressChanged);
       this.m_IsSubscribedToSearch = true;
