@@ -452,9 +452,9 @@ public partial class SceneConfig : MonoBehaviour
     /// This takes the dialog answer for the capacity group. True accepts the toggle that is now on,
     /// and false switches the stored one back on.
     /// </summary>
-    private void OnCapacityToggled(bool OLKJOLOHGFJ)
+    private void OnCapacityToggled(bool isOn)
     {
-        if(OLKJOLOHGFJ)
+        if(isOn)
         {
             // If several toggles are on, the last one wins; if none is on, the index stays as it
             // was.
