@@ -308,7 +308,6 @@ namespace ReuseScroller
 
             if (indexNext != -1)
             {
-                if (indexNext + 1 >= android_dataList.Count) return false;
                 OnPlay(indexNext + 1);
             }
             else
