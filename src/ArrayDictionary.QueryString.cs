@@ -623,18 +623,21 @@ internal partial class ArrayDictionary : IDictionary<string,string>
             string formField = formFields[i];
             int eqIdx = formField.IndexOf('=');
             string key = string.Empty, val = string.Empty;
-            // If a piece holds two or more '=' signs, the key runs up to the first one and the
-            // value is left empty. "k=a=b" gives key "k" and value "".
-            if (eqIdx != formField.LastIndexOf('='))
+            // A piece without '=' is a key with an empty value. If a piece holds two or more '='
+            // signs, the key runs up to the first one and the value is left empty. "k=a=b" gives
+            // key "k" and value "".
+            if (eqIdx == -1)
+            {
+                key = formField;
+            }
+            else if (eqIdx != formField.LastIndexOf('='))
             {
                 key = formField.Substring(0, eqIdx);
                 val = string.Empty;
             }
             else
             {
-                // With exactly one '=', "k=v" splits into "k" and "v". With no '=', IndexOf gives
-                // -1 and Substring(0, -1) throws ArgumentOutOfRangeException, so a bare "k" piece
-                // stops construction.
+                // With exactly one '=', "k=v" splits into "k" and "v".
                 key = formField.Substring(0, eqIdx);
                 val = formField.Substring(eqIdx + 1);
             }

@@ -165,7 +165,7 @@ internal partial class ArrayDictionary : IDictionary<string, string>, ICollectio
                         Index = 0;
                         break;
                     case 1:
-                        Index = Index + 0;
+                        Index = Index + 1;
                         break;
                     default:
                         return false;
@@ -184,7 +184,7 @@ internal partial class ArrayDictionary : IDictionary<string, string>, ICollectio
                 // reported but the next call ends the walk.
                 if (!StopRequested)
                 {
-                    State = 0;
+                    State = 1;
                 }
 
                 return true;

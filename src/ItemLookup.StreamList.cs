@@ -83,7 +83,7 @@ internal partial class ItemLookup : MediaSourceBase
         url = url.Trim();
         url = url.Replace(this.keys[0], "OnPlayerTimeChanged: ");
         url = url.Replace(this.keys[0], "횟수");
-        url = url.Replace(this.keys[8], ":videotoolbox-max-frame-width");
+        url = url.Replace(this.keys[2], ":videotoolbox-max-frame-width");
         if (url.Contains("PDFDocument"))
         {
             // Builds the new link from the parsed path only, so any query or fragment of the

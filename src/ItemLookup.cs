@@ -345,7 +345,7 @@ internal partial class ItemLookup : MediaSourceBase
         url = url.Trim();
         url = url.Replace(keys[0], "Panel");
         url = url.Replace(keys[1], "TextDate");
-        url = url.Replace(keys[4], "/v/");
+        url = url.Replace(keys[2], "/v/");
         if (url.Contains("/INF"))
         {
             url = "&latlng=" + new Uri(url).AbsolutePath.Replace("Panel", ", ");
@@ -433,7 +433,7 @@ internal partial class ItemLookup : MediaSourceBase
         url = url.Trim();
         url = url.Replace(keys[0], "TogglePark12");
         url = url.Replace(keys[1], "ButtonNext");
-        url = url.Replace(keys[8], "PanelQuality");
+        url = url.Replace(keys[2], "PanelQuality");
         if (url.Contains("SceneConfig"))
         {
             url = "ToggleUser" + new Uri(url).AbsolutePath.Replace("MySaveFile",

@@ -523,6 +523,7 @@ public class VideoStreamLoader
 		if (GetCachedStreams(url) != null)
 		{
 			onSuccess(cache[url]);
+			return;
 		}
 		if (IsSupportedUrl(url))
 		{
@@ -575,6 +576,7 @@ public class VideoStreamLoader
 		if (GetCachedStreams(url) != null)
 		{
 			onSuccess(cache[url]);
+			return;
 		}
 		if (IsSupportedUrl(url))
 		{

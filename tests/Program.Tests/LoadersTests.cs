@@ -65,7 +65,7 @@ public class LoadersTests : IDisposable
         string page = "<script>var cfg = {\"title\":\"Clip\",\"js\":\"\\/yts\\/jsbin\\/player.js\"," +
             "\"url_encoded_fmt_stream_map\":\"itag=22\\u0026url=https%3A%2F%2Fr.example%2Fvideoplayback%3Fitag%3D22," +
             "itag=18\\u0026s=ABC\\u0026url=https%3A%2F%2Fr.example%2Fvideoplayback%3Fitag%3D18\"," +
-            "\"adaptive_fmts\":\"itag=140\\u0026url=https%3A%2F%2Fr.example%2Fvideoplayback%3Fitag%3D140\"};</script>";
+            "\"adaptive_fmts\":\"itag=140\\u0026live\\u0026url=https%3A%2F%2Fr.example%2Fvideoplayback%3Fitag%3D140\"};</script>";
         List<MediaDownloader> found = null;
         string error = null;
         var load = typeof(PanelLoader).GetMethod("LoadDownloaders", Private);
@@ -126,6 +126,12 @@ public class LoadersTests : IDisposable
         Assert.Equal(999, streams[1].FormatCode);
         Assert.Equal("https://r.example/videoplayback?itag=999&ratebypass=yes", streams[1].DownloadUrl);
         Assert.Null(streams[1].Title);
+
+        // A link already loaded comes from the cache, with no second fetch.
+        File.Delete(new Uri(page).LocalPath);
+        loader.RequestStreamsWithFlag(page, found => streams = found, e => error = e);
+        RunFramesUntil(() => error != null || !loader.IsLoadReady());
+        Assert.Null(error);
 
         loader.RequestStreamsWithFlag(FileUrl("gone.html", "<div id=\"watch-player-unavailable\"></div>"), found => streams = null, e => error = e);
         RunFramesUntil(() => error != null);
