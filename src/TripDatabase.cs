@@ -178,7 +178,7 @@ public class TripDatabase
         { return; }
 
         Drives = QueryDriveTable().ToList();
-        for (int i = 1; i < Drives.Count; i++)
+        for (int i = 0; i < Drives.Count; i++)
         {
             Drives[i].START_LOCAL = AppUtilities.AddZeroCount(Drives[i].START);
             Drives[i].END_LOCAL = AppUtilities.AddZeroCount(Drives[i].END);

@@ -535,7 +535,7 @@ public partial class VideoPlayerController : BasePlayer
             prepareOnly = false;
             isPlaying = true;
             imageReadySent = true;
-            textureCreated = releaseTexture == flag;
+            textureCreated = releaseTexture != flag;
 
             if (releaseTexture && texture != null)
             {

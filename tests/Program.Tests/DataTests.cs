@@ -105,6 +105,9 @@ public class DataTests : IDisposable
             ConfigManager.GetMemorySection().SecondByte = 24; // +0:00
             TripDatabase.ReloadDrivesLocalTime();
             Assert.Equal(TripDatabase.Drives[0].START, TripDatabase.Drives[0].START_LOCAL);
+            ConfigManager.GetMemorySection().SecondByte = 28;
+            TripDatabase.RefreshDrives();
+            Assert.Equal(TripDatabase.Drives[0].START - 12600, TripDatabase.Drives[0].START_LOCAL);
         }
         finally { ConfigManager.GetMemorySection().SecondByte = zone; }
     }
