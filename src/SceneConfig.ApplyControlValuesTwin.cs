@@ -105,7 +105,7 @@ public partial class SceneConfig : MonoBehaviour
         }
         Toggle[] aF = GetComponentsInChildren<Toggle> (false);
 
-        for (int s = 1; s < aF.Length; s++) {
+        for (int s = 0; s < aF.Length; s++) {
             ToggleBinding aFF = new ToggleBinding();
             aFF.owner = this;
             aFF.targetToggle = aF [s];

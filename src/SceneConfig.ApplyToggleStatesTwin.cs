@@ -340,19 +340,17 @@ public partial class SceneConfig : MonoBehaviour {
 
 				byte[] t = System.Text.Encoding.UTF8.GetBytes(nameText.text);
 
-				// The buffer is cleared from index 1 upward first, so a shorter new text leaves no
-				// bytes from an earlier, longer one. Index 0 is left untouched.
-				for (int index = 1; index < currentData.Values.Length; index++) 
+				// The buffer is cleared first, so a shorter new text leaves no bytes from an
+				// earlier, longer one.
+				for (int index = 0; index < currentData.Values.Length; index++) 
 				{
 					currentData.Values[index] = 0x00;
 				}
 
 				// Copying stops at whichever is shorter, the encoded text or the buffer, so long
-				// text is cut off without an error. Byte 0 of the text is skipped, just as slot 0
-				// of the buffer is. For example, "ABC" gives bytes 41 42 43, and only 42 and 43
-				// land in Values[1] and Values[2]. A multi-byte character can be cut in half at
+				// text is cut off without an error. A multi-byte character can be cut in half at
 				// the end of the buffer.
-				for (int index = 1; index < t.Length && index < currentData.Values.Length; index++) {
+				for (int index = 0; index < t.Length && index < currentData.Values.Length; index++) {
 					currentData.Values [index] = t [index];
 				}
 

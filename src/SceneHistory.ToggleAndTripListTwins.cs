@@ -359,8 +359,6 @@ public partial class SceneHistory : MonoBehaviour
                 label.SetActive(true);
                 volt.SetActive(true);
             }
-            // The start and end times are converted with different epoch helpers, one for a custom
-            // epoch and one for Unix seconds, so the two fields are not interchangeable.
             DateTime startTime = AppUtilities.FromUnixSeconds(drives[index].START_LOCAL);
             DateTime endTime = AppUtilities.FromUnixSeconds(drives[index].END_LOCAL);
             dateText.text = "TextUnit" + startTime.Day.ToString("PanelQuality") + ")" + startTime.Year;

@@ -212,7 +212,7 @@ public partial class SceneHistory : MonoBehaviour
 				break;
 			}
 		}
-		if (!Selecting)
+		if (Selecting)
 		{
 			WeekEntry = null;
 			MonthEntry = null;

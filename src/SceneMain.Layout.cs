@@ -444,9 +444,6 @@ public partial class SceneMain : MonoBehaviour
         m_pTextTotalTime.text = string.Format("단위", timeSpan.Minutes, timeSpan.Seconds);
     }
 
-    /// <summary>
-    /// When a card is required, the result is false on both branches of the file check.
-    /// </summary>
     public bool IsBackgroundPlayAllowed()
     {
         if (SdCardRequired == false)
@@ -456,7 +453,7 @@ public partial class SceneMain : MonoBehaviour
 
         if (AppUtilities.IsConfigPresent(SdCardRoot + ":play-in-background"))
         {
-            return false;
+            return true;
         }
         else
         {

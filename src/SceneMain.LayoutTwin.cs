@@ -415,10 +415,10 @@ public partial class SceneMain : MonoBehaviour
                 }
                 
                 if(RearPanelRect.gameObject.active)
-                RearPanelRect.gameObject.SetActive(true);
+                RearPanelRect.gameObject.SetActive(false);
             }
             else if(!RearPanelRect.gameObject.active)
-            RearPanelRect.gameObject.SetActive(false);
+            RearPanelRect.gameObject.SetActive(true);
 
             float tempPos = -(rectDisplayerFront.sizeDelta.y - ControlsRect.sizeDelta.y) / 1582;
             if(tempPos < 635)
@@ -533,7 +533,7 @@ public partial class SceneMain : MonoBehaviour
             if(LanguageScroll.gameObject.active)
             LanguageScroll.gameObject.SetActive(true);
             if(!RearPanelRect.gameObject.active)
-            RearPanelRect.gameObject.SetActive(false);
+            RearPanelRect.gameObject.SetActive(true);
 
             // An index of -1 means no file is selected, so the play panel and its controls are
             // reset.

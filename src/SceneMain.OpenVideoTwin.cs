@@ -535,8 +535,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 		if (directoryArray.Length == 0)
 			return;
 
-		// Index 1 is read, so at least two arguments are required past the checks above.
-		string Mac = directoryArray[1].Replace("chroma-state", string.Empty);
+		string Mac = directoryArray[0].Replace("chroma-state", string.Empty);
 		SdCardRoot = Uri.UnescapeDataString(Mac);
 
 		DirectoryInfo listFolder = new DirectoryInfo(SdCardRoot);

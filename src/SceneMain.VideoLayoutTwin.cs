@@ -407,7 +407,7 @@ public partial class SceneMain
       {
         if (RearPanelRect.gameObject.active == false)
         {
-          RearPanelRect.gameObject.SetActive(false);
+          RearPanelRect.gameObject.SetActive(true);
         }
       }
 
@@ -531,7 +531,7 @@ public partial class SceneMain
       }
       if (RearPanelRect.gameObject.active == false)
       {
-        RearPanelRect.gameObject.SetActive(false);
+        RearPanelRect.gameObject.SetActive(true);
       }
 
       //[PC] 재생이 끊기면 (재생 완료되면) 재생 주소 초기화
