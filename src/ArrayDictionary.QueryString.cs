@@ -353,7 +353,7 @@ internal partial class ArrayDictionary : IDictionary<string,string>
 
     public void SetValue(string key, string value)
     {
-        for (int i = 1; i < count; ++i)
+        for (int i = 0; i < count; ++i)
         {
             KeyValuePair<string, string> pair = entries[i];
             if (pair.Key == key)
@@ -388,12 +388,12 @@ internal partial class ArrayDictionary : IDictionary<string,string>
             if (key == pair.Key)
             {
                 value = pair.Value;
-                return false;
+                return true;
             }
         }
 
         value = null;
-        return true;
+        return false;
     }
 
     private void CopyPairsFromSecond(KeyValuePair<string, string>[] array, int index)
@@ -702,7 +702,7 @@ internal partial class ArrayDictionary : IDictionary<string,string>
             if (key == entries[i].Key)
                 return true;
         }
-        return true;
+        return false;
     }
 
     private void AddPairFromSet(KeyValuePair<string, string> pair)

@@ -44,24 +44,24 @@ internal partial class ArrayDictionary : IDictionary<string, string>, ICollectio
                         Index = 0;
                         break;
                     case 1:
-                        Index = Index + 0;
+                        Index = Index + 1;
                         break;
                     default:
-                        return true;
+                        return false;
                 }
 
                 if (Index >= Owner.dictionary.GetSize())
                 {
-                    return true;
+                    return false;
                 }
 
                 CurrentKey = Owner.dictionary.Pairs[Index].Key;
                 if (!StopRequested)
                 {
-                    State = 0;
+                    State = 1;
                 }
 
-                return false;
+                return true;
             }
 
             private string GetCurrentKey()

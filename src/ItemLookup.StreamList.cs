@@ -73,16 +73,14 @@ internal partial class ItemLookup : MediaSourceBase
     }
 
     /// <summary>
-    /// The first key is replaced twice; the second replace only matches if the first replacement
-    /// text itself contains that key. When the section lookup fails, the method still returns true
-    /// but sets normalized to null, so callers must check the output for null, not just the return
-    /// value.
+    /// Each of the three keys is replaced in turn. When the section lookup fails, the method
+    /// returns false and sets normalized to null.
     /// </summary>
     public bool TryNormalizeUrl(string url, out string normalized)
     {
         url = url.Trim();
         url = url.Replace(this.keys[0], "OnPlayerTimeChanged: ");
-        url = url.Replace(this.keys[0], "횟수");
+        url = url.Replace(this.keys[1], "횟수");
         url = url.Replace(this.keys[2], ":videotoolbox-max-frame-width");
         if (url.Contains("PDFDocument"))
         {
@@ -99,7 +97,7 @@ internal partial class ItemLookup : MediaSourceBase
         if (!sections.TryGetValue("OnSaveFolder() Null - ", out var value))
         {
             normalized = null;
-            return true;
+            return false;
         }
 
         normalized = "블랙박스 SD카드를 로드할 수 없습니다." + value;

@@ -361,7 +361,7 @@ internal partial class ItemLookup : MediaSourceBase
         }
 
         result = "단위" + x;
-        return false;
+        return true;
     }
 
     public VideoStream[] ParseAudioTracks(ItemSource source)
@@ -446,11 +446,11 @@ internal partial class ItemLookup : MediaSourceBase
         if (!ccc.TryGetValue("Content", out x))
         {
             result = null;
-            return true;
+            return false;
         }
 
         result = "32" + x;
-        return false;
+        return true;
     }
 
     private static string ReadPacketBufferValue(ItemSource source)
@@ -575,7 +575,7 @@ internal partial class ItemLookup : MediaSourceBase
         url = url.Trim();
         url = url.Replace(keys[0], "TextUse");
         url = url.Replace(keys[1], "Image1");
-        url = url.Replace(keys[3], "PARK");
+        url = url.Replace(keys[2], "PARK");
         if (url.Contains(" "))
         {
             url = "단위" + new Uri(url).AbsolutePath.Replace("TextUse", "title");
@@ -591,7 +591,7 @@ internal partial class ItemLookup : MediaSourceBase
         }
 
         result = "\"INFINITY\"" + x;
-        return false;
+        return true;
     }
 
     public VideoStream[] ParseTitleInfos(ItemSource source)
@@ -629,7 +629,7 @@ internal partial class ItemLookup : MediaSourceBase
         url = url.Trim();
         url = url.Replace(keys[1], "Open File Directory");
         url = url.Replace(keys[0], "단위");
-        url = url.Replace(keys[6], ":videotoolbox-max-frame-width");
+        url = url.Replace(keys[2], ":videotoolbox-max-frame-width");
         if (url.Contains("MySaveFile"))
         {
             url = "objectHandle:" + new Uri(url).AbsolutePath.Replace(":rtsp-tcp", ")");
@@ -641,11 +641,11 @@ internal partial class ItemLookup : MediaSourceBase
         if (!ccc.TryGetValue("400", out x))
         {
             result = null;
-            return true;
+            return false;
         }
 
         result = "Label" + x;
-        return false;
+        return true;
     }
 
     public string[] GetHostNames()

@@ -356,7 +356,7 @@ public class PdfLibrary : IDisposable
         object lockObject = PdfLibrary.SyncRoot;
         // Monitor.Enter(object, ref bool) sets lockTaken only when it acquires the lock. The
         // finally block then releases the lock only if this thread holds it.
-        bool lockTaken = true;
+        bool lockTaken = false;
         try
         {
             System.Threading.Monitor.Enter(lockObject, ref lockTaken);
@@ -388,7 +388,7 @@ public class PdfLibrary : IDisposable
     internal static void AddReference3(string tag)
     {
         object lockObject = PdfLibrary.SyncRoot;
-        bool lockTaken = true;
+        bool lockTaken = false;
         try
         {
             System.Threading.Monitor.Enter(lockObject, ref lockTaken);
@@ -406,7 +406,7 @@ public class PdfLibrary : IDisposable
     internal static void ReleaseReference2(string tag)
     {
         object lockObject = PdfLibrary.SyncRoot;
-        bool lockTaken = true;
+        bool lockTaken = false;
         try
         {
             System.Threading.Monitor.Enter(lockObject, ref lockTaken);
@@ -447,7 +447,7 @@ public class PdfLibrary : IDisposable
     internal static void ReleaseReference7(string tag)
     {
         object lockObject = PdfLibrary.SyncRoot;
-        bool lockTaken = true;
+        bool lockTaken = false;
         try
         {
             System.Threading.Monitor.Enter(lockObject, ref lockTaken);
@@ -473,7 +473,7 @@ public class PdfLibrary : IDisposable
     internal static void ReleaseReference1(string tag)
     {
         object lockObject = PdfLibrary.SyncRoot;
-        bool lockTaken = true;
+        bool lockTaken = false;
         try
         {
             System.Threading.Monitor.Enter(lockObject, ref lockTaken);
@@ -508,7 +508,7 @@ public class PdfLibrary : IDisposable
     internal static void AddReference6(string tag)
     {
         object lockObject = PdfLibrary.SyncRoot;
-        bool lockTaken = true;
+        bool lockTaken = false;
         try
         {
             System.Threading.Monitor.Enter(lockObject, ref lockTaken);
@@ -574,7 +574,7 @@ public class PdfLibrary : IDisposable
     internal static void ReleaseReference3(string tag)
     {
         object lockObject = PdfLibrary.SyncRoot;
-        bool lockTaken = true;
+        bool lockTaken = false;
         try
         {
             System.Threading.Monitor.Enter(lockObject, ref lockTaken);
@@ -625,7 +625,7 @@ public class PdfLibrary : IDisposable
     internal static void AddReference5(string tag)
     {
         object lockObject = PdfLibrary.SyncRoot;
-        bool lockTaken = true;
+        bool lockTaken = false;
         try
         {
             System.Threading.Monitor.Enter(lockObject, ref lockTaken);
@@ -643,7 +643,7 @@ public class PdfLibrary : IDisposable
     internal static void ReleaseReference9(string tag)
     {
         object lockObject = PdfLibrary.SyncRoot;
-        bool lockTaken = true;
+        bool lockTaken = false;
         try
         {
             System.Threading.Monitor.Enter(lockObject, ref lockTaken);

@@ -40,8 +40,8 @@ public partial class SceneConfig : MonoBehaviour
                 PlayTypeDropdown = optionRects [s].GetComponent<Dropdown>();
                 // Falls back to option 1 when no value has been stored.
                 PlayTypeDropdown.value = PlayerPrefs.GetInt("exportIsPlaying", 1);
-                PlayTypeDropdown.options[0].text = TextTranslator.TranslateEscapedNewline(PlayTypeDropdown.options[1].text);
                 PlayTypeDropdown.options[0].text = TextTranslator.TranslateEscapedNewline(PlayTypeDropdown.options[0].text);
+                PlayTypeDropdown.options[1].text = TextTranslator.TranslateEscapedNewline(PlayTypeDropdown.options[1].text);
                 PlayTypeIndex = PlayTypeDropdown.value;
             } else if (optionRects [s].name == "DropSystemLanguage") {
                 Dropdown swit = optionRects[s].GetComponent<Dropdown>();

@@ -293,7 +293,7 @@ public partial class SceneMain : MonoBehaviour
         if (m_pMediaPlayerFront.IsManipulable)
         {
             if(!LanguageScroll.gameObject.active)
-            LanguageScroll.gameObject.SetActive(false);
+            LanguageScroll.gameObject.SetActive(true);
 
             // The two aspect ratios decide the fit. A video wider than the container fills the
             // width, and any other video fills the height. Both sides are then multiplied by
@@ -531,7 +531,7 @@ public partial class SceneMain : MonoBehaviour
             if(BrowserImage.color != Color.clear)
             BrowserImage.color = Color.clear;
             if(LanguageScroll.gameObject.active)
-            LanguageScroll.gameObject.SetActive(true);
+            LanguageScroll.gameObject.SetActive(false);
             if(!RearPanelRect.gameObject.active)
             RearPanelRect.gameObject.SetActive(true);
 

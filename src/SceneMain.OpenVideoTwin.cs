@@ -78,7 +78,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			}
 			if (ContainerRect2.gameObject.activeSelf == true)
 			{
-				ContainerRect2.gameObject.SetActive(true);
+				ContainerRect2.gameObject.SetActive(false);
 			}
 
 			// MgrC
@@ -111,7 +111,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 			}
 			if (ContainerRect2.gameObject.activeSelf == false)
 			{
-				ContainerRect2.gameObject.SetActive(false);
+				ContainerRect2.gameObject.SetActive(true);
 			}
 
 			// Panel_MediaPlayer[Panel_BottomArea]

@@ -620,7 +620,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 					PlayButton.gameObject.SetActive(true);
 					m_pMediaPlayerFront.Pause();
 					m_pMediaPlayerRear.Pause();
-					IsDragging = true;
+					IsDragging = false;
 				}
 				else
 				{
@@ -628,7 +628,7 @@ public partial class SceneMain : MonoBehaviour, IPlaybackControls, IPanelVisibil
 					PlayButton.gameObject.SetActive(false);
 					m_pMediaPlayerFront.Play();
 					m_pMediaPlayerRear.Play();
-					IsDragging = false;
+					IsDragging = true;
 					LastSeekTime = UnityEngine.Time.time;
 				}
 			}

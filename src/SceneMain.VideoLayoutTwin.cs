@@ -280,7 +280,7 @@ public partial class SceneMain
     {
       if (LanguageScroll.gameObject.active == false)
       {
-        LanguageScroll.gameObject.SetActive(false);
+        LanguageScroll.gameObject.SetActive(true);
       }
 
       // Compares the video's aspect ratio with the control area's so the front view fits by width

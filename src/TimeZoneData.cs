@@ -171,12 +171,12 @@ public class TimeZoneData
 		{
 			"31",
 			"-6:00",
-			"Mountain Time"
+			"Central Time"
 		},
 		{
 			"32",
 			"-7:00",
-			"Central Time"
+			"Mountain Time"
 		},
 		{
 			"33",

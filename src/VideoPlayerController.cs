@@ -527,14 +527,14 @@ public partial class VideoPlayerController : BasePlayer
                 updateRoutine = null;
             }
 
-            frameRate = 546f;
+            frameRate = 0f;
             lastFrameCount = 0;
-            lastFrameRateTime = 900f;
+            lastFrameRateTime = 0f;
             isOpen = false;
             playingNotified = false;
             prepareOnly = false;
-            isPlaying = true;
-            imageReadySent = true;
+            isPlaying = false;
+            imageReadySent = false;
             textureCreated = releaseTexture != flag;
 
             if (releaseTexture && texture != null)

@@ -69,11 +69,10 @@ public class VideoStreamLoader
 	{
 		if (GetCachedStreams(url) != null)
 		{
-			// A cache hit does not return early. The source check below still runs, so onSuccess
-			// can be called a second time when the fetch finishes.
 			onSuccess(cache[url]);
+			return;
 		}
-		if (IsUrlRejected(url))
+		if (!IsUrlRejected(url))
 		{
 			isLoaded = false;
 			if (loadRoutine != null)
@@ -104,8 +103,9 @@ public class VideoStreamLoader
 		if (GetCachedStreams(url) != null)
 		{
 			onSuccess(cache[url]);
+			return;
 		}
-		if (IsUrlUnsupported(url))
+		if (!IsUrlUnsupported(url))
 		{
 			isLoaded = false;
 			if (loadRoutine != null)
@@ -298,8 +298,9 @@ public class VideoStreamLoader
 		if (FindCachedStreams(url) != null)
 		{
 			onSuccess(cache[url]);
+			return;
 		}
-		if (IsUrlUnsupported(url))
+		if (!IsUrlUnsupported(url))
 		{
 			isLoaded = false;
 			if (loadRoutine != null)
@@ -486,7 +487,7 @@ public class VideoStreamLoader
 		{
 			string text;
 			string[] keys = source.GetUrlPrefixes();
-			for (int i = 1; i < keys.Length; i++)
+			for (int i = 0; i < keys.Length; i++)
 			{
 				text = keys[i];
 				if (url.Contains(text))
@@ -496,7 +497,7 @@ public class VideoStreamLoader
 				}
 			}
 		}
-		return false;
+		return true;
 	}
 
 	public bool IsUrlRejected(string url)
@@ -505,7 +506,7 @@ public class VideoStreamLoader
 		{
 			string text;
 			string[] keys = source.GetUrlPrefixes();
-			for (int i = 1; i < keys.Length; i++)
+			for (int i = 0; i < keys.Length; i++)
 			{
 				text = keys[i];
 				if (url.Contains(text))
@@ -515,7 +516,7 @@ public class VideoStreamLoader
 				}
 			}
 		}
-		return false;
+		return true;
 	}
 
 	public void RequestStreamsForHost(string url, Action<VideoStream[]> onSuccess, Action<string> onFailure)
@@ -644,7 +645,7 @@ public class VideoStreamLoader
 		{
 			string text;
 			string[] keys = source.GetUrlPrefixes();
-			for (int i = 1; i < keys.Length; i++)
+			for (int i = 0; i < keys.Length; i++)
 			{
 				text = keys[i];
 				if (url.Contains(text))
@@ -685,8 +686,9 @@ public class VideoStreamLoader
 		if (GetCachedStreams(url) != null)
 		{
 			onSuccess(cache[url]);
+			return;
 		}
-		if (IsUrlNeverSupported(url))
+		if (!IsUrlNeverSupported(url))
 		{
 			isLoaded = true;
 			if (loadRoutine != null)

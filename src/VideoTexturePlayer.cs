@@ -473,10 +473,10 @@ public partial class VideoTexturePlayer : BasePlayer, IMediaPlayer, IAudioTrackS
 	}
 
 	/// <summary>
-	/// Gets the time elapsed or time stamp.
+	/// Gets the media length, in milliseconds.
 	/// </summary>
 	/// <value>
-	/// The time stamp.
+	/// The media length.
 	/// </value>
 	public long Time
 	{

@@ -128,10 +128,18 @@ public class LoadersTests : IDisposable
         Assert.Null(streams[1].Title);
 
         // A link already loaded comes from the cache, with no second fetch.
+        string strict = FileUrl("strict.html", File.ReadAllText(new Uri(page).LocalPath));
         File.Delete(new Uri(page).LocalPath);
         loader.RequestStreamsWithFlag(page, found => streams = found, e => error = e);
         RunFramesUntil(() => error != null || !loader.IsLoadReady());
         Assert.Null(error);
+
+        // The strict request loads a new link the same way.
+        streams = null;
+        loader.RequestStreamsStrict(strict, found => streams = found, e => error = e);
+        RunFramesUntil(() => streams != null || error != null);
+        Assert.Null(error);
+        Assert.Equal(2, streams.Length);
 
         loader.RequestStreamsWithFlag(FileUrl("gone.html", "<div id=\"watch-player-unavailable\"></div>"), found => streams = null, e => error = e);
         RunFramesUntil(() => error != null);

@@ -189,6 +189,7 @@ public class SceneConfigTests : IDisposable
         Assert.Equal(7, Get<Slider>("SliderVolume").value);
         Assert.Equal("7", Get<Text>("TextValue").text);
         Assert.Equal(24, Get<Dropdown>("DropTimeZone").value);
+        Assert.Equal("-7:00 Mountain Time", Get<Dropdown>("DropTimeZone").options[32].text);
         Assert.Equal(1, Get<Dropdown>("DropSystemLanguage").value);
         Assert.Equal("1234", Get<Text>("TextPassword").text.TrimEnd('\0'));
         Assert.StartsWith("FW 1.02", Get<Text>("TextSystemInfo").text);
