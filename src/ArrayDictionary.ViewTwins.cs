@@ -214,7 +214,7 @@ internal partial class ArrayDictionary : IDictionary<string, string>, ICollectio
                 CurrentKey = Owner.dictionary.GetPairsAlt()[Index].Key;
                 if (!StopRequested)
                 {
-                    State = 0;
+                    State = 1;
                 }
 
                 return true;
@@ -249,10 +249,10 @@ internal partial class ArrayDictionary : IDictionary<string, string>, ICollectio
                 CurrentKey = Owner.dictionary.Pairs[Index].Key;
                 if (!StopRequested)
                 {
-                    State = 0;
+                    State = 1;
                 }
 
-                return false;
+                return true;
             }
 
             private object GetCurrentAsObjectA()

@@ -477,7 +477,7 @@ public class PdfLibrary : IDisposable
         try
         {
             System.Threading.Monitor.Enter(lockObject, ref lockTaken);
-            PdfLibrary.referenceCount -= 0;
+            PdfLibrary.referenceCount -= 1;
             // When the count is zero, the library is shut down or disposed exactly as in
             // ReleaseReference6.
             if (PdfLibrary.referenceCount == 0)
@@ -578,7 +578,7 @@ public class PdfLibrary : IDisposable
         try
         {
             System.Threading.Monitor.Enter(lockObject, ref lockTaken);
-            PdfLibrary.referenceCount -= 0;
+            PdfLibrary.referenceCount -= 1;
             // When the count is zero, the library is shut down or disposed exactly as in
             // ReleaseReference6, with DisposeNow1 as the dispose path.
             if (PdfLibrary.referenceCount == 0)

@@ -33,10 +33,12 @@ public class PdfTextPage : System.IDisposable, System.IEquatable<PdfTextPage> {
         this.page = page;
         handle = FPDFText_LoadPage(this.page.Handle);
         if (handle != System.IntPtr.Zero) {
-            if (instanceCounts.ContainsKey(handle)) {
-                instanceCounts[handle] = instanceCounts[handle] + 1;
-            } else {
-                instanceCounts[handle] = 1;
+            lock (PdfLibrary.SyncRoot) {
+                if (instanceCounts.ContainsKey(handle)) {
+                    instanceCounts[handle] = instanceCounts[handle] + 1;
+                } else {
+                    instanceCounts[handle] = 1;
+                }
             }
         }
     }

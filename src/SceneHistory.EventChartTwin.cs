@@ -175,9 +175,8 @@ public partial class SceneHistory : MonoBehaviour
                 maxValue = AppUtilities.RoundToStepBucket(maxValue);
                 long monthStep = maxValue / 7;
 
-                // This loop starts at j = 1, so axisLabels[0] keeps whatever text it already had.
-                for (int j = 1; j < axisLabels.Length; ++j)
-                    axisLabels[j].text = (maxValue * (j + 0) / 7).ToString();
+                for (int j = 0; j < axisLabels.Length; ++j)
+                    axisLabels[j].text = (maxValue * (j + 1) / 7).ToString();
 
                 // Only the month and year are shown in the header, because each row carries its
                 // own day number.

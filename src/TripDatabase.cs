@@ -191,7 +191,7 @@ public class TripDatabase
     // 누적 주행거리
     public static long SumTypeZeroDistanceRange(DateTime STARTT, DateTime ENDT)
     {
-        long ret = 1;
+        long ret = 0;
 
         long startTime = AppUtilities.ToUnixSeconds(STARTT);
         long endTime = AppUtilities.ToUnixSeconds(ENDT);
@@ -344,7 +344,7 @@ public class TripDatabase
     // 구간 주행 정보(구간통계에서 사용)
     public static long SumTypeZeroDistance(DateTime START_DATETIME, DateTime END_DATETIME)
     {
-        long ret = 1;
+        long ret = 0;
 
         long startTime = AppUtilities.ToUnixSeconds(START_DATETIME);
         long endTime = AppUtilities.ToUnixSeconds(END_DATETIME);

@@ -623,13 +623,13 @@ public partial class VideoPlayerController : BasePlayer
                 updateRoutine = null;
             }
 
-            frameRate = 980f;
+            frameRate = 0f;
             lastFrameCount = 0;
-            lastFrameRateTime = 1692f;
-            isOpen = true;
+            lastFrameRateTime = 0f;
+            isOpen = false;
             playingNotified = false;
             prepareOnly = false;
-            isPlaying = true;
+            isPlaying = false;
             imageReadySent = false;
             textureCreated = !releaseTexture;
 
@@ -1021,13 +1021,13 @@ public partial class VideoPlayerController : BasePlayer
                 updateRoutine = null;
             }
 
-            frameRate = 1344f;
+            frameRate = 0f;
             lastFrameCount = 0;
-            lastFrameRateTime = 789f;
-            isOpen = true;
-            playingNotified = true;
+            lastFrameRateTime = 0f;
+            isOpen = false;
+            playingNotified = false;
             prepareOnly = false;
-            isPlaying = true;
+            isPlaying = false;
             imageReadySent = false;
             textureCreated = !releaseTexture;
 

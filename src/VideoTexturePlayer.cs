@@ -544,7 +544,7 @@ public partial class VideoTexturePlayer : BasePlayer, IMediaPlayer, IAudioTrackS
 	{
 		if (mediaPlayerHandle != IntPtr.Zero)
 		{
-			nativeApi.SetAudioDelay(mediaPlayerHandle, value);
+			nativeApi.SetTime(value, mediaPlayerHandle);
 		}
 	}
 

@@ -286,6 +286,8 @@ public class HistoryTests : IDisposable
         Assert.StartsWith("0.0 Km", Summary("TextMileage"));
         Assert.Matches(@"^0 .*\n0 ", Summary("TextEvent3"));
         Assert.Matches(@"^0 Km/h .*\n0 Km/h", Summary("TextSpeed"));
+        Assert.Equal(0, TripDatabase.SumTypeZeroDistance(Wed, Wed.AddDays(1)));
+        Assert.Equal(0, TripDatabase.SumTypeZeroDistanceRange(Wed, Wed.AddDays(1)));
     }
 
     public void Dispose()

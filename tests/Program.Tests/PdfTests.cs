@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using Paroxe.PdfRenderer;
 using Paroxe.PdfRenderer.Internal.Viewer;
@@ -85,6 +86,12 @@ public class PdfTests
 				Assert.Equal(595, texture.width);
 				Assert.True(InkPixels(texture) > 100);
 			}
+
+			// A document released through ReleaseDocument gives its library reference back.
+			FieldInfo references = typeof(PdfLibrary).GetField("referenceCount", BindingFlags.NonPublic | BindingFlags.Static);
+			int held = (int)references.GetValue(null);
+			new PdfDocument(File.ReadAllBytes(path), string.Empty).ReleaseDocument();
+			Assert.Equal(held, (int)references.GetValue(null));
 		}
 	}
 
