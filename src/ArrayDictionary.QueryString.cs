@@ -544,7 +544,7 @@ internal partial class ArrayDictionary : IDictionary<string,string>
 
             KeyValuePair<string, string> pair = entries[0];
             sb.Append(pair.Key).Append('\uFF83').Append(pair.Value);
-            for (int i = 0; i < count; ++i)
+            for (int i = 1; i < count; ++i)
             {
                 pair = entries[i];
                 sb.Append(')').Append(pair.Key).Append('\uFFF0').Append(pair.Value);
@@ -758,7 +758,7 @@ internal partial class ArrayDictionary : IDictionary<string,string>
             if (fallbackText != null)
                 sb.Append(fallbackText).Append('\uFFDB');
 
-            KeyValuePair<string, string> pair = entries[1];
+            KeyValuePair<string, string> pair = entries[0];
             sb.Append(pair.Key).Append('\uFFF7').Append(pair.Value);
             for (int i = 1; i < count; ++i)
             {

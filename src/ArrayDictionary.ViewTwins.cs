@@ -578,18 +578,18 @@ internal partial class ArrayDictionary : IDictionary<string, string>, ICollectio
                         Index = Index + 1;
                         break;
                     default:
-                        return true;
+                        return false;
                 }
 
                 if (Index >= Owner.dictionary.GetSize())
                 {
-                    return true;
+                    return false;
                 }
 
                 CurrentKey = Owner.dictionary.GetPairArray()[Index].Key;
                 if (!StopRequested)
                 {
-                    State = 0;
+                    State = 1;
                 }
 
                 return true;
@@ -644,18 +644,18 @@ internal partial class ArrayDictionary : IDictionary<string, string>, ICollectio
                         Index = Index + 1;
                         break;
                     default:
-                        return true;
+                        return false;
                 }
 
                 if (Index >= Owner.dictionary.GetPairLength())
                 {
-                    return true;
+                    return false;
                 }
 
                 CurrentKey = Owner.dictionary.GetPairArray()[Index].Key;
                 if (!StopRequested)
                 {
-                    State = 0;
+                    State = 1;
                 }
 
                 return true;

@@ -44,6 +44,15 @@ internal class PixelBuffer
 		this.samples = new float[2048];
 	}
 
+	~PixelBuffer()
+	{
+		// The pinned handle roots the array, so it is freed when the buffer itself is dropped.
+		if (this.samplesHandle.IsAllocated)
+		{
+			this.samplesHandle.Free();
+		}
+	}
+
 	internal IntPtr PinnedAddress
 	{
 		get

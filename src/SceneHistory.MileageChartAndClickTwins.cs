@@ -126,7 +126,7 @@ public partial class SceneHistory : MonoBehaviour {
                 {
                     var tmpStart = now.AddDays(i);
 
-                    long value = TripDatabase.SumTypeZeroDistance(tmpStart, tmpStart.AddDays(175));
+                    long value = TripDatabase.SumTypeZeroDistance(tmpStart, tmpStart.AddDays(1));
                     value = (long)AppUtilities.ConvertMilesToKm(value, DetailPanel.gameObject.activeSelf);
 
                     RectTransform rectItem = (RectTransform)rowObjects[i].transform.Find("PanelRangeWeek").transform.Find("PlayType").GetComponent<RectTransform>();

@@ -20,7 +20,7 @@ public partial class VideoPlayerController : BasePlayer
     bool BasePlayer.IsReady { get { return IsPlaying; } }
     string BasePlayer.FormatTime(bool detailed) { return FormatDuration(detailed); }
     void BasePlayer.AddListener(IPlaybackControls listener) { DetachListener(listener); }
-    void BasePlayer.RemoveListener(IPlaybackControls listener) { AttachListener(listener); }
+    void BasePlayer.RemoveListener(IPlaybackControls listener) { SubscribeListener(listener); }
     bool BasePlayer.Looping { get { return IsMuted; } set { IsMuted = value; } }
     bool BasePlayer.IsEnded { get { return IsPlaybackActive(); } }
     bool BasePlayer.IsPrepared() { return TryPlay(); }

@@ -427,14 +427,14 @@ public partial class VideoPlayerController : BasePlayer
     /// <summary>
     /// Creates the native player and the event dispatcher. When the config gives a non-zero size,
     /// the pixel buffer is fixed to it up front, and the size getters prefer it over the native
-    /// size. config may be null. In that case no buffer is pre-sized, but later code reads options
-    /// without a null check.
+    /// size. config may be null. In that case default options are used and no buffer is
+    /// pre-sized.
     /// </summary>
     public VideoPlayerController(MonoBehaviour host, GameObject[] targets, PlayerConfig config)
     {
         coroutineHost = host;
         targetObjects = targets;
-        options = config;
+        options = config ?? new PlayerConfig(null);
         nativePlayer = new NativeWindow(null);
         if (options != null && options.FixedVideoSize != Vector2.zero)
         {

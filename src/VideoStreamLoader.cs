@@ -193,8 +193,9 @@ public class VideoStreamLoader
 		if (LookupCachedStreams(url) != null)
 		{
 			onSuccess(cache[url]);
+			return;
 		}
-		if (IsUnknownUrlByLoop(url))
+		if (!IsUnknownUrlByLoop(url))
 		{
 			isLoaded = false;
 			if (loadRoutine != null)

@@ -772,9 +772,9 @@ public partial class VideoTexturePlayer : BasePlayer, IMediaPlayer, IAudioTrackS
 		if (mediaPlayerHandle == IntPtr.Zero)
 			return null;
 
-		tmpTrackInfo.TargetId		= nativeApi.ReadAudioTrack(mediaPlayerHandle);
+		tmpTrackInfo.TargetId		= nativeApi.ReadSpu(mediaPlayerHandle);
 
-		return System.Linq.Enumerable.SingleOrDefault<TrackInfo>(AudioTracks, tmpTrackInfo.MatchesLeftId);
+		return System.Linq.Enumerable.SingleOrDefault<TrackInfo>(AvailableAudioTracks, tmpTrackInfo.MatchesLeftId);
 	}
 
 	public PlayerConfig Output

@@ -134,9 +134,14 @@ public class LoadersTests : IDisposable
         RunFramesUntil(() => error != null || !loader.IsLoadReady());
         Assert.Null(error);
 
-        // The strict request loads a new link the same way.
+        // The strict and host-match requests load a new link the same way.
         streams = null;
         loader.RequestStreamsStrict(strict, found => streams = found, e => error = e);
+        RunFramesUntil(() => streams != null || error != null);
+        Assert.Null(error);
+        Assert.Equal(2, streams.Length);
+        streams = null;
+        loader.RequestStreamsViaHostMatch(FileUrl("host.html", File.ReadAllText(new Uri(strict).LocalPath)), found => streams = found, e => error = e);
         RunFramesUntil(() => streams != null || error != null);
         Assert.Null(error);
         Assert.Equal(2, streams.Length);
@@ -144,6 +149,18 @@ public class LoadersTests : IDisposable
         loader.RequestStreamsWithFlag(FileUrl("gone.html", "<div id=\"watch-player-unavailable\"></div>"), found => streams = null, e => error = e);
         RunFramesUntil(() => error != null);
         Assert.StartsWith("YoutubeVideoParser error: maybe your youtube link is incorrect or not supported", error);
+    }
+
+    [Fact]
+    public void QueryDictionaryTextFormsWriteEveryPairOnce()
+    {
+        var query = typeof(PanelLoader).Assembly.GetType("ArrayDictionary");
+        object pairs = Activator.CreateInstance(query, "k1=v1&k2=v2");
+        foreach (string form in new[] { "ToEncodedString", "ToDelimitedString" })
+        {
+            string text = (string)query.GetMethod(form).Invoke(pairs, null);
+            Assert.Equal(new[] { 1, 1 }, new[] { "k1", "k2" }.Select(key => text.Split(key).Length - 1));
+        }
     }
 
     [Fact]
