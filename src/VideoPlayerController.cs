@@ -436,7 +436,7 @@ public partial class VideoPlayerController : BasePlayer
         targetObjects = targets;
         options = config ?? new PlayerConfig(null);
         nativePlayer = new NativeWindow(null);
-        if (options != null && options.FixedVideoSize != Vector2.zero)
+        if (options.FixedVideoSize != Vector2.zero)
         {
             pixelBuffer = new PixelBuffer2((int)options.FixedVideoSize.x, (int)options.FixedVideoSize.y);
         }
